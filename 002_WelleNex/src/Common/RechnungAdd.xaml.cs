@@ -1,0 +1,314 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using WelleNex.DbModel.TableDescription;
+using WelleNex._Resources.Languages;
+using System.Data.SqlClient;
+using System.Windows.Input;
+using WelleNex.Common.Editors;
+using System.Runtime.Serialization.Json;
+using System.Windows.Controls;
+using System.Windows.Media;
+using combit.ListLabel20;
+using KingBill.Dokumente;
+using WelleNex.DbModel;
+using WelleNex.Common.Controls;
+using AURIS.EmailApi;
+using KingBill.Credentials;
+using WelleNex.Common;
+using WindowState = System.Windows.WindowState;
+
+namespace WelleNex.Common
+{
+    /// <summary>
+    /// Interaction logic for WizardView.xaml
+    /// </summary>
+    public partial class WizardView
+    { 
+        private void ErstelleDokumentVariables(DbModel.TableDescription.Dokument newDocument, string subject)
+        {
+            var payments = "";
+            var paymentsValue = "";
+
+            int seitenNummer = 0;
+            _ll.Variables.Add("DokumentTyp.Angebot", newDocument is DokumentAngebot);
+            _ll.Variables.Add("DokumentTyp.Auftrag", newDocument is DokumentAuftrag);
+            _ll.Variables.Add("DokumentTyp.Bestellung", newDocument is DokumentBestellung);
+            _ll.Variables.Add("DokumentTyp.Gutschrift", newDocument is DokumentGutschrift);
+            _ll.Variables.Add("DokumentTyp.Lieferschein", newDocument is DokumentLieferschein);
+            _ll.Variables.Add("DokumentTyp.Mahnung", false);
+            _ll.Variables.Add("DokumentTyp.Rechnung", newDocument is DokumentRechnung);
+            _ll.Variables.Add("DokumentTyp.Sammelrechnung", false);
+            _ll.Variables.Add("DokumentTyp.Schlussrechnung", false);
+            _ll.Variables.Add("Kunde.Adresse", newDocument.KundeAdresse, combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("Kunde.Anrede", newDocument.KundeAnrede, combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("Kunde.Email", newDocument.KundeEmail);
+            _ll.Variables.Add("Kunde.Fax", newDocument.Customer != null ? newDocument.Customer.Telefax : (newDocument.Distributor != null ? newDocument.Distributor.Telefax : ""));
+            _ll.Variables.Add("Kunde.Firma", newDocument.KundeName);
+            _ll.Variables.Add("Kunde.Gruppe", newDocument.Customer != null ? newDocument.Customer.Gruppe : "");
+            _ll.Variables.Add("Kunde.Homepage", newDocument.Customer != null ? newDocument.Customer.Homepage : "");
+            _ll.Variables.Add("Kunde.Kommentar", newDocument.Customer != null ? newDocument.Customer.Kommentar : "");
+            _ll.Variables.Add("Kunde.Kontaktperson", newDocument.KontaktPerson);
+            _ll.Variables.Add("Kunde.Land", newDocument.KundeLand);
+            _ll.Variables.Add("Kunde.Lieferadresse", string.IsNullOrWhiteSpace(newDocument.LieferAdresse) ? string.Empty : newDocument.LieferAdresse);
+            _ll.Variables.Add("Kunde.Mobil", newDocument.Customer != null ? newDocument.Customer.TelefonMobil : "");
+            _ll.Variables.Add("Kunde.Nummer", string.IsNullOrEmpty(newDocument.KundeNummer) ? (newDocument.Customer != null ? newDocument.Customer.Nummer.ToString() : "") : newDocument.KundeNummer);
+            _ll.Variables.Add("Kunde.Ort", newDocument.KundeOrt);
+            _ll.Variables.Add("Kunde.Plz", newDocument.KundePLZ);
+            _ll.Variables.Add("Kunde.Steuernummer", newDocument.Customer != null ? newDocument.Customer.SteuerNr : "");
+            _ll.Variables.Add("Kunde.Telefon", newDocument.KundeTelefon);
+            _ll.Variables.Add("Kunde.TelefonPrivat", newDocument.Customer != null ? newDocument.Customer.TelefonPrivat : "");
+            _ll.Variables.Add("Kunde.Titel", newDocument.KundeTitel ?? "");
+            _ll.Variables.Add("Kunde.UID", newDocument.UID);
+            _ll.Variables.Add("Kunde.Zusatzfeld1", newDocument.Customer != null ? newDocument.Customer.Field1 : "");
+            _ll.Variables.Add("Kunde.Zusatzfeld2", newDocument.Customer != null ? newDocument.Customer.Field2 : "");
+            _ll.Variables.Add("Kunde.Zusatzfeld3", newDocument.Customer != null ? newDocument.Customer.Field3 : "");
+            _ll.Variables.Add("Kunde.Zusatzfeld4", newDocument.Customer != null ? newDocument.Customer.Field4 : "");
+            _ll.Variables.Add("Kunde.Zusatzfeld5", newDocument.Customer != null ? newDocument.Customer.Field5 : "");
+            _ll.Variables.Add("Kunde.Zusatzfeld6", newDocument.Customer != null ? newDocument.Customer.Field6 : "");
+            _ll.Variables.Add("Kunde.Zusatzfeld7", newDocument.Customer != null ? newDocument.Customer.Field7 : "");
+            _ll.Variables.Add("Kunde.Zusatzfeld8", newDocument.Customer != null ? newDocument.Customer.Field8 : "");
+            _ll.Variables.Add("Kunde.Zusatzfeld9", newDocument.Customer != null ? newDocument.Customer.Field9 : "");
+            _ll.Variables.Add("Kunde.Zusatzfeld10", newDocument.Customer != null ? newDocument.Customer.Field10 : "");
+            _ll.Variables.Add("Kunde.MeineLieferantennummer", newDocument.Customer != null ? newDocument.Customer.MeineLieferantenNummer : "");
+
+            var summen = DokumentRechner.Berechnung(newDocument);
+            for (int i = 0; i <= 3; i++)
+            {
+                // Runs only when there are at least two VAT rates. The inner foreach advances i
+                // itself, so after it finishes the outer loop stops; with two rates, slots 1 and 2
+                // get values, and slots 0 and 3 are never filled here.
+                if (i <= summen.Aufteilungen.Count && summen.Aufteilungen.Count > 1)
+                {
+                    foreach (var item in summen.Aufteilungen)
+                    {
+                        // Increment before use, so the first rate lands in slot 1, not 0. With
+                        // three rates the inner loop writes slots 1 to 3 and leaves i at 3, which
+                        // ends the outer loop after its i++.
+                        i++;
+
+                        _ll.Variables.Add("MwSt.Wert" + i, item.MwStBetragGerundet);
+                        _ll.Variables.Add("MwSt.NettoSumme" + i, item.NettoBetragGerundet);
+                        _ll.Variables.Add("MwSt.VAT" + i, item.MwStSatz);
+                        // A net amount of zero writes an empty line, so the designer shows no VAT
+                        // sentence for that rate, for example for a small business exempt from
+                        // VAT.
+                        if (item.NettoBetragGerundet != 0)
+                        {
+                            _ll.Variables.Add("MwSt.Text" + i, item.MwStSatz + "% " + Strings.VAT + " auf " + item.NettoBetragGerundet + " = " + item.MwStBetragGerundet);
+                        }
+                        //Kleinstunternehmer
+                        else
+                        {
+                            _ll.Variables.Add("MwSt.Text" + i, "");
+                        }
+                    }
+                }
+                else
+                {
+                    // With zero or one rate every slot 0 to 3 is zeroed here, so the layout always
+                    // finds the MwSt.Wert/NettoSumme/VAT/Text variables and shows no breakdown.
+                    _ll.Variables.Add("MwSt.Wert" + i, 0);
+                    _ll.Variables.Add("MwSt.NettoSumme" + i, 0);
+                    _ll.Variables.Add("MwSt.VAT" + i, 0);
+                    _ll.Variables.Add("MwSt.Text" + i, "");
+                }
+            }
+            // Same threshold as the loop above: a breakdown is printed only with two or more
+            // rates. Otherwise the single rate goes into the VAT text instead.
+            if (summen.Aufteilungen.Count > 1)
+            {
+                _ll.Variables.Add("MwSt.Kopfzeile", Einstellungen.Settings.Instance.MwstProzentText);
+                _ll.Variables.Add("MwSt.Text", Einstellungen.Settings.Instance.MwstSummeText);
+            }
+            else
+            {
+                _ll.Variables.Add("MwSt.Kopfzeile", "");
+                // FirstOrDefault on an empty list gives the default value, 0, so a document with
+                // no rate prints "0" followed by the percent text. "0.##" trims trailing zeros, so
+                // 20.00 prints as "20" and 7.50 as "7.5".
+                _ll.Variables.Add("MwSt.Text", summen.MwStList.FirstOrDefault().ToString("0.##") + Einstellungen.Settings.Instance.MwstProzentText);
+            }
+            _ll.Variables.Add("MwSt.Summe", summen.SummeMwst);
+            _ll.Variables.Add("AbschlagText", newDocument.ZuschlagName ?? "");
+            _ll.Variables.Add("AbschlagWert", summen.SummeZuschlag != 0 ? summen.SummeZuschlag : 0);
+            // Placeholders for the payment text and value are set first and overwritten further
+            // down once the payments are known, so the variables exist for every document type.
+            _ll.Variables.Add("AnzahlungOffen", newDocument.OffeneBetrag);
+            _ll.Variables.Add("AnzahlungText", "", combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("AnzahlungWert", "", combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("Bearbeiter", newDocument.Bearbeiter ?? "", combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("Betreff", newDocument.Betreff.Value, combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("BruttoSumme", newDocument.SummeBrutto);
+            _ll.Variables.Add("BruttoText", Einstellungen.Settings.Instance.Bruttotext, combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("Datum", newDocument.Datum);
+            _ll.Variables.Add("DruckKopie", subject, combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("ExtraText", newDocument.ExtraText, combit.ListLabel20.LlFieldType.MultipleLineText);
+            _ll.Variables.Add("ExtraTextTitel", Einstellungen.Settings.Instance.Extrafeld, combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("FaelligkeitsDatum", newDocument.FaelligkeitsDatum);
+            _ll.Variables.Add("ZeigeFaelligkeit", newDocument.ZeigeFaelligkeit);
+            _ll.Variables.Add("IstKleinstunternehmer", Einstellungen.Settings.Instance.Kleinstunternehmer, LlFieldType.Boolean);
+            _ll.Variables.Add("KundennummerLieferant", newDocument.Distributor != null ? newDocument.Distributor.MeineKundennummer : "", LlFieldType.String);
+            _ll.Variables.Add("Leistungszeitraum", newDocument.Leistungszeitraum, combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("NettoSumme", newDocument.SummeNetto);
+            _ll.Variables.Add("NettoText", Einstellungen.Settings.Instance.Nettotext, combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("RabattText", newDocument.RabattName ?? "", combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("RabattWert", summen.SummeRabatt > 0 ? summen.SummeRabatt : 0);
+            _ll.Variables.Add("Referenz", String.IsNullOrEmpty(newDocument.ReferenzText) ? "" : newDocument.ReferenzText);
+            _ll.Variables.Add("Schlusstext", newDocument.Schlusstext, combit.ListLabel20.LlFieldType.MultipleLineText);
+            // Reads _newDocument, the field, not the newDocument parameter, so the text can come
+            // from a different document than the one being printed.
+            _ll.Variables.Add("Skonto", CredentialManager.Credential.Skonto.Aktiv ? _newDocument.SkontoText : "");
+            _ll.Variables.Add("UseSkonto", CredentialManager.Credential.Skonto.Aktiv);
+            _ll.Variables.Add("VersandkostenText", newDocument.VersandkostenName);
+            _ll.Variables.Add("VersandkostenWert", summen.SummeVersandkosten);
+            _ll.Variables.Add("Vortext", newDocument.Vortext, combit.ListLabel20.LlFieldType.MultipleLineText);
+            _ll.Variables.Add("Waehrung", newDocument.CurCode ?? Einstellungen.Settings.Instance.Waehrung);
+            _ll.Variables.Add("Zahlungsbedingungen", newDocument.ZahlungsBedingungen, combit.ListLabel20.LlFieldType.MultipleLineText);
+            _ll.Variables.Add("ZeigeLogo", newDocument.ZeigeLogo);
+            _ll.Variables.Add("ZeigeSumme", newDocument.ZeigeSumme);
+            _ll.Variables.Add("ZusatzVorlage", newDocument.Template ?? "", combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("IsBrutto", newDocument.IsBrutto);
+            // Counts positions that have a discount. The header is only set when at least one has
+            // one; otherwise it stays empty so the layout can hide the discount column.
+            int i2 = 0;
+            //Übergibt die Information ob eine Spalte in der Positionsliste über DetailGetRowCount ausgenullt wird
+            foreach (var item in newDocument.Positionen)
+            {
+                if (item.SummeRabatt > 0)
+                {
+                    // Can be added once per discounted position; every call sets the same text, so
+                    // repeats make no difference.
+                    _ll.Variables.Add("RabattKopfzeile", Strings.RABATT);
+                    i2++;
+                }
+            }
+            if (i2 == 0)
+            {
+                _ll.Variables.Add("RabattKopfzeile", "");
+            }
+            _ll.Variables.Add("Status", newDocument.Status);
+
+            //Spaltenfarbe Kopfzeile- über Druck-Variable
+            if (!String.IsNullOrEmpty(Einstellungen.Settings.Instance.DruckvorlageTableHeadColour))
+            {
+                // ConvertFromString takes any WPF colour string, such as a name or "#RRGGBB", and
+                // throws on text it cannot parse. The result is written as "R,G,B", for example
+                // "#FF8000" becomes "255,128,0".
+                _ll.Variables.Add("ColumnHeadColour", ((System.Windows.Media.Color)System.Windows.Media.ColorConverter.ConvertFromString(Einstellungen.Settings.Instance.DruckvorlageTableHeadColour)).R + "," + ((System.Windows.Media.Color)System.Windows.Media.ColorConverter.ConvertFromString(Einstellungen.Settings.Instance.DruckvorlageTableHeadColour)).G + "," + ((System.Windows.Media.Color)System.Windows.Media.ColorConverter.ConvertFromString(Einstellungen.Settings.Instance.DruckvorlageTableHeadColour)).B);
+            }
+            else
+            {
+                // Black, "0,0,0", is used when no header colour is configured.
+                _ll.Variables.Add("ColumnHeadColour", 0 + "," + 0 + "," + 0);
+            }
+            _ll.Variables.Add("MeineFirma.Firmenname", Einstellungen.Settings.Instance.Firma, combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("MeineFirma.Adresse", Einstellungen.Settings.Instance.FirmenAdresse, combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("MeineFirma.Bank", Einstellungen.Settings.Instance.FirmenBank, combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("MeineFirma.Bic", Einstellungen.Settings.Instance.FirmenBic, combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("MeineFirma.Blz", Einstellungen.Settings.Instance.FirmenBlz, combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("MeineFirma.Email", Einstellungen.Settings.Instance.FirmenEmail, combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("MeineFirma.Iban", Einstellungen.Settings.Instance.FirmenIban, combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("MeineFirma.KontoInhaber", Einstellungen.Settings.Instance.FirmenKontoInhaber, combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("MeineFirma.KontoNummer", Einstellungen.Settings.Instance.FirmenKontoNummer, combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("MeineFirma.Land", Einstellungen.Settings.Instance.FirmenLand, combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("MeineFirma.Nachname", Einstellungen.Settings.Instance.FirmenNachname, combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("MeineFirma.Ort", Einstellungen.Settings.Instance.FirmenOrt, combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("MeineFirma.Plz", Einstellungen.Settings.Instance.FirmenPlz, combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("MeineFirma.Telefon", Einstellungen.Settings.Instance.FirmenTelefon, combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("MeineFirma.UidNummer", Einstellungen.Settings.Instance.FirmenUidNummer, combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("MeineFirma.Vorname", Einstellungen.Settings.Instance.FirmenVorname, combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("MeineFirma.Fax", Einstellungen.Settings.Instance.FirmenFax, combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("MeineFirma.Homepage", Einstellungen.Settings.Instance.FirmenHomepage, combit.ListLabel20.LlFieldType.String);
+            _ll.Variables.Add("MeineFirma.MeinLogo", MeinLogoPath);
+            //Mahnwesen
+            _ll.Variables.Add("Mahnung.Betreff", "");
+            // Dunning values start at zero and are overwritten only for an invoice whose dunning
+            // level has a configured step, so every other document prints no dunning data.
+            _ll.Variables.Add("Mahnung.Mahnspesen", 0);
+            _ll.Variables.Add("Mahnung.OffeneForderung", 0);
+            _ll.Variables.Add("Mahnung.OffenerBetrag", 0);
+            _ll.Variables.Add("Mahnung.Rechnungsbetrag", 0);
+            _ll.Variables.Add("Mahnung.Rechnungsdatum", newDocument.Datum);
+            _ll.Variables.Add("Mahnung.SummeEingaenge", 0);
+            _ll.Variables.Add("Mahnung.Verzugszinsen", 0);
+            if (newDocument is DokumentRechnung)
+            {
+                var mahnInfo = Einstellungen.Settings.Instance.GetMahnSchrittByLevel(newDocument.MahnStatus);
+                if (mahnInfo != null)
+                {
+                    _ll.Variables.Add("Mahnung.Betreff", mahnInfo.Bezeichnung);
+                    _ll.Variables.Add("Mahnung.Mahnspesen", mahnInfo.Mahnspesen);
+                    // Total claim = open amount + fees + default interest, for example 100 + 5 +
+                    // 1.50 = 106.50.
+                    _ll.Variables.Add("Mahnung.OffeneForderung", newDocument.OffeneBetrag + mahnInfo.Mahnspesen + mahnInfo.Verzugszinsen);
+                    _ll.Variables.Add("Mahnung.OffenerBetrag", newDocument.OffeneBetrag);
+                    _ll.Variables.Add("Mahnung.Rechnungsbetrag", newDocument.SummeBrutto);
+                    _ll.Variables.Add("Mahnung.Rechnungsdatum", newDocument.Datum);
+                    // Received payments are not included here; this stays 0 even when the invoice
+                    // has payments.
+                    _ll.Variables.Add("Mahnung.SummeEingaenge", 0);
+                    _ll.Variables.Add("Mahnung.Verzugszinsen", mahnInfo.Verzugszinsen);
+                }
+            }
+            //Anzahlungen
+            var payments1 = (newDocument is DokumentRechnung) ? ((DokumentRechnung)newDocument).Payments : null;
+            if (payments1 != null)
+            {
+                if (payments1.Any())
+                {
+                    foreach (var item in payments1)
+                    {
+                        // Datum.Value throws when a payment has no date. Each payment adds one
+                        // line, so the text column and the value column line up row by row.
+                        payments += item.Datum.Value.ToString("dd.MM.yyyy") + " " + item.Bemerkungen + "\n";
+                        // Always uses the configured currency, not the document's CurCode. "N"
+                        // formats with group separators and two decimals in the current culture,
+                        // for example 1234.5 becomes "1,234.50" in English.
+                        paymentsValue += Einstellungen.Settings.Instance.Waehrung + " " + item.Betrag.ToString("N") + "\n";
+                    }
+                    _ll.Variables.Add("AnzahlungText", payments, combit.ListLabel20.LlFieldType.String);
+                    _ll.Variables.Add("AnzahlungWert", paymentsValue, combit.ListLabel20.LlFieldType.String);
+                }
+                else
+                {
+                    _ll.Variables.Add("AnzahlungText", "");
+                    _ll.Variables.Add("AnzahlungWert", "");
+                }
+            }
+            else
+            {
+                _ll.Variables.Add("AnzahlungText", "");
+                _ll.Variables.Add("AnzahlungWert", "");
+            }
+
+            var gruppen = DokumentRechner.BerechnungUeberGruppen(newDocument);
+            string nummer = "";
+            string name = "";
+            string summe = "";
+
+            // Groups with an empty key are skipped and get no number. The three variables are
+            // parallel, newline-separated lists with one line per named chapter, numbered from 1.
+            foreach (KeyValuePair<string, DokumentRechner.DokumentSummen> kapitel in gruppen)
+            {
+                if (!String.IsNullOrEmpty(kapitel.Key))
+                {
+                    seitenNummer = seitenNummer + 1;
+                    name = name + kapitel.Key + "\n";
+                    nummer = nummer + seitenNummer + "\n";
+
+                    // The subtotal is gross or net to match the document's IsBrutto mode, so the
+                    // chapter sums agree with how the positions are shown.
+                    decimal betrag = newDocument.IsBrutto ? kapitel.Value.SummeBrutto : kapitel.Value.SummeNetto;
+                    // The amount is wrapped between the "# " and " §" markers; the layout depends
+                    // on these exact characters to find it.
+                    summe = summe + "# " + (betrag).ToString("N") + " §" + "\n";
+                }
+            }
+
+            _ll.Variables.Add("Kapitel.Nummer", nummer);
+            _ll.Variables.Add("Kapitel.Name", name);
+            _ll.Variables.Add("Kapitel.Summe", summe);}
+    }
+}

@@ -1,0 +1,47 @@
+namespace WelleNex.Extensions
+{
+    using System.ComponentModel;
+    using System.Windows;
+
+    using WelleNex.Tools;
+
+    public class WellenexWindow : Window
+    {
+        #region Constructors and Destructors
+
+        public WellenexWindow()
+        {
+            Closing += WellenexWindow_Closing;
+
+            //Scheint für Kbo3 immer wieder kurz auf Hidden gesetzt zu werden
+            //, selbst wenn auf Visible, das führt dann zum darunterliegenden KB2, ist umständlich zu machen!
+            IsVisibleChanged += WelleNexWindow_VisibleChanged;
+        }
+
+        #endregion
+
+        #region Methods
+
+        public void WellenexWindow_Closing(object sender, CancelEventArgs e)
+        {
+            e.Cancel = true;
+            Visibility = Visibility.Hidden;
+        }
+
+        private static void WelleNexWindow_VisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            if (CommonCode.IsKbo3)
+            {
+                ((WellenexWindow)sender).Topmost = true;
+            }
+        }
+
+        public void ShowWindow()
+        {
+            this.ShowDialog();
+            this.Activate();
+        }
+
+        #endregion
+    }
+}

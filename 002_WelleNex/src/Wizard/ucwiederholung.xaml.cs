@@ -1,0 +1,21 @@
+using System.Windows;
+using System.Windows.Controls;
+using KingBill.Library;
+using WelleNex._Resources.Languages;
+
+namespace WelleNex.Wizard
+{
+    /// <summary>
+    /// Interaction logic for ucwiederholung.xaml
+    /// </summary>
+    public partial class UcWiederholung
+    {
+        public UcWiederholung(BodyWizardViewModel vm)
+        {
+            // The repeat settings view model wraps the shared wizard view model, so
+            // repeating-invoice options are stored on the edited document.
+            DataContext = new WiederholungViewModel(vm);
+            InitializeComponent();
+        }
+    }
+}
