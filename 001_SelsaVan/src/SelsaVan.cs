@@ -60,7 +60,7 @@ namespace SelsaVan
       // Only the drive root of Program Files is used. For "C:\Program Files" the root is "C:\", so
       // the 2013 check becomes "C:\WelleNex GmbH\WelleNex 2013\database\main.mdb".
       var programDir = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
-      var pathRoot = Path.GetPathRoot(programDir);
+      var pathRoot = programDir == "" ? "/" : Path.GetPathRoot(programDir);
       var checkPath = Path.Combine(pathRoot, "Programme\\WelleNex40\\database\\main.mdb");
       if (File.Exists(checkPath))
         _existingVersions.Add(KbVersion.Kb3, checkPath);

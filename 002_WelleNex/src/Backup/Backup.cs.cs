@@ -5,9 +5,8 @@ using System.IO.Compression;
 using System.Linq;
 using System.Windows;
 using WelleNex.Common;
-using KingBill.Einstellungen;
+using WelleNex.Einstellungen;
 using WelleNex.FileUtility;
-using WelleNex.Settings;
 using WelleNex._Resources.Languages;
 using Microsoft.Win32;
 
@@ -500,7 +499,7 @@ namespace WelleNex.Backup
 					// Mandant numbers are read 1..Counter; gaps yield null and are skipped.
 					for (var i = 1; i <= mandantenAnzahlInt; i++)
 					{
-						var mandant = Mandant.ReadMandant(i, mandantenSettingsFile);
+						var mandant = Mandant.ReadMandant(mandantenSettingsFile, i);
 						if (mandant == null)
 						{
 							continue;
@@ -549,7 +548,7 @@ namespace WelleNex.Backup
 			string sourceConnection = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + dbPath;
 			string targetConnection = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + tempPathName;
 
-			JRO.JetEngine jro = (JRO.JetEngine)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("DE88C160-FF2C-11D1-BB6F-00C04FAE22DA")));
+			JRO.JetEngine jro = new JRO.JetEngine();
 			jro.CompactDatabase(sourceConnection, targetConnection);
 
 			File.Copy(tempPathName, dbPath, true);

@@ -3,12 +3,14 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using WelleNex.DbModel.TableDescription;
-using KingBill.Dokumente;
-using KingBill.Einstellungen;
+using WelleNex.Dokumente;
+using WelleNex.Einstellungen;
 using WelleNex._Resources.Languages;
 
 namespace WelleNex.DbModel.DAL
 {
+    using Settings = WelleNex.Einstellungen.Settings;
+
     /// <summary>
     /// Data access layer für Carrier
     /// </summary>

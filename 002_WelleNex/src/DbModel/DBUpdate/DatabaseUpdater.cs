@@ -1,8 +1,8 @@
 using WelleNex.Backup;
-using KingBill.Einstellungen;
-using KingBill.ExceptionHandler;
+using WelleNex.Einstellungen;
+using WelleNex.ExceptionHandler;
 using WelleNex.FileUtility;
-using KingBill.Mahnungen;
+using WelleNex.Mahnungen;
 using SelsaVan.DBUpdate;
 using SelsaVan.DBUpdate.V12;
 using combit.ListLabel20;
@@ -17,13 +17,14 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using System.Windows;
+using System.Windows.Forms;
 using WelleNex.DbModel.TableDescription;
 using WelleNex.DbModel.DAL;
-using KingBill.Kassenbuch;
 
 namespace WelleNex.DbModel.DBUpdate
 {
+    using Settings = WelleNex.Einstellungen.Settings;
+
     public static class DatabaseUpdater
     {
         public delegate void ReportProgress(int progressInPercent, String message);
@@ -841,8 +842,8 @@ namespace WelleNex.DbModel.DBUpdate
                             Mandant mandant = Mandant.ReadMandant(Paths.MandantenSettingsDatei.AbsoluterPfad, i);
                             if (mandant != null && !String.IsNullOrEmpty(mandant.Name))
                             {
-                                var result = MessageBox.Show(Strings.Alte_Mandanten_vorhanden_USW, Strings.Alte_Mandanten_migrieren, MessageBoxButton.YesNo, MessageBoxImage.Question);
-                                if (result == MessageBoxResult.Yes)
+                                var result = MessageBox.Show(Strings.Alte_Mandanten_vorhanden_USW, Strings.Alte_Mandanten_migrieren, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                                if (result == DialogResult.Yes)
                                 {
                                     break;
                                 }
@@ -995,8 +996,8 @@ namespace WelleNex.DbModel.DBUpdate
                         if (networkInUse)
                         {
                             var result = MessageBox.Show(Strings.MIGRATION_DATENBANK_NETZWERKMODUS_VERHINDERT_AUSFUEHRUNG_ALTER_VERSIONEN_FORTFAHREN,
-                                                     Strings.FORTSETZEN, MessageBoxButton.YesNo);
-                            proceed = (result == MessageBoxResult.Yes);
+                                                     Strings.FORTSETZEN, MessageBoxButtons.YesNo);
+                            proceed = (result == DialogResult.Yes);
                             // Returning null tells the caller that the user chose not to continue,
                             // as distinct from false for a failure.
                             if (!proceed)

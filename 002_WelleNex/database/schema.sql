@@ -1,0 +1,39 @@
+-- Leere Datenbank von WelleNex 2015 (Version 26). Die Tabellen und Spalten folgen den
+-- TableDescription-Klassen und dem SQL im Programm. Der Build legt daraus
+-- bin/database/main_leer.mdb an (eine .mdb ist hier eine SQLite-Datei, siehe stubs/Jet).
+
+CREATE TABLE Setting (ID INTEGER PRIMARY KEY, Section TEXT, [Key] TEXT, Val TEXT);
+INSERT INTO Setting (Section, [Key], Val) VALUES ('Database', 'Version', '26');
+
+CREATE TABLE Customer (ID INTEGER PRIMARY KEY, Nummer TEXT, Gruppe TEXT);
+CREATE TABLE Distributor (ID INTEGER PRIMARY KEY, Nummer TEXT);
+CREATE TABLE Carrier (ID INTEGER PRIMARY KEY, Nummer TEXT);
+CREATE TABLE Ansprechpartner (ID INTEGER PRIMARY KEY, ID_Carrier INTEGER);
+CREATE TABLE Product (ID INTEGER PRIMARY KEY, CodeNr TEXT, Name TEXT, Category TEXT, PurchasePrice DECIMAL(24,6),
+    StockTot DECIMAL(24,6));
+CREATE TABLE Eingangsrechnung (ID INTEGER PRIMARY KEY, Buchungsnummer TEXT);
+
+CREATE TABLE KassenbuchKasse (ID INTEGER PRIMARY KEY, Name TEXT, ResetStyle INTEGER, Anfangssaldo DECIMAL(24,6),
+    NaechsteNummer INTEGER, NaechsteNummerTimeStamp DATETIME);
+
+CREATE TABLE PayReminderLog (ID INTEGER PRIMARY KEY, ID_DokumentRechnung INTEGER, Datum DATETIME, Mahnstufe INTEGER,
+    Mahnspesen DECIMAL(24,6), Verzugszinsen DECIMAL(24,6));
+CREATE TABLE PayReminderLogPayment (ID INTEGER PRIMARY KEY, ID_DokumentRechnung INTEGER, Datum DATETIME, Betrag DECIMAL(24,6));
+
+CREATE TABLE DokumentRechnung (ID INTEGER PRIMARY KEY, Betreff TEXT, Datum DATETIME, Status INTEGER, MahnStatus INTEGER,
+    ID_Customer INTEGER, KundeNummer TEXT, KundeAnrede TEXT, KundeTitel TEXT, KundeName TEXT, KundeAdresse TEXT, KundePLZ TEXT,
+    KundeOrt TEXT, KundeLand TEXT, KundeEmail TEXT, KundeTelefon TEXT, KontaktPerson TEXT, UID TEXT, LieferAdresse TEXT,
+    ReferenzText TEXT, Leistungszeitraum TEXT, Bearbeiter TEXT, CurCode TEXT, TemplateDatei TEXT, Template TEXT, SkontoText TEXT,
+    Vortext TEXT, ExtraText TEXT, ZahlungsBedingungen TEXT, Schlusstext TEXT,
+    IsBrutto BOOLEAN, ZeigeLogo BOOLEAN, ZeigeSumme BOOLEAN, ZeigeFaelligkeit BOOLEAN, NotUseMwst BOOLEAN, WiederholungStatus BOOLEAN,
+    SummeNetto DECIMAL(24,6), SummeBrutto DECIMAL(24,6), OffeneBetrag DECIMAL(24,6),
+    VersandkostenName TEXT, VersandkostenNetto DECIMAL(24,6), VersandkostenMwStProzent DECIMAL(24,6),
+    ZuschlagName TEXT, ZuschlagNetto DECIMAL(24,6), ZuschlagProzent DECIMAL(24,6), ZuschlagMwStProzent DECIMAL(24,6),
+    RabattName TEXT, RabattNetto DECIMAL(24,6), RabattProzent DECIMAL(24,6), RabattMwStProzent DECIMAL(24,6),
+    FaelligkeitsDatum DATETIME, NextMahnDatum DATETIME, Wiederholung DATETIME);
+CREATE TABLE DokumentRechnungPosition (ID INTEGER PRIMARY KEY, ID_DokumentRechnung INTEGER, ID_Product INTEGER, PosIndex INTEGER,
+    PosNummer TEXT, HauptGruppe TEXT, SubGruppe TEXT, Artikelname TEXT, Artikelnummer TEXT, Einheit TEXT, Beschreibung TEXT,
+    Menge DECIMAL(24,6), EinzelpreisNetto DECIMAL(24,6), RabattProzent DECIMAL(24,6), MwStProzent DECIMAL(24,6),
+    IsAlternativposition BOOLEAN);
+CREATE TABLE Payment (ID INTEGER PRIMARY KEY, ID_DokumentRechnung INTEGER, ID_KassenbuchEintrag INTEGER, Datum DATETIME,
+    Betrag DECIMAL(24,6), Skonto DECIMAL(24,6), MahnspesenVerzugszinsen DECIMAL(24,6), Bemerkungen TEXT, Buchhaltungskonto TEXT);

@@ -1,0 +1,21 @@
+using System;
+using System.ComponentModel;
+
+namespace WelleNex.DbModel.TableDescription
+{
+    /// <summary>
+    /// Kunde
+    /// </summary>
+    [Serializable]
+    public class Customer : Tabelleneintrag
+    {
+        private NumberString _nummer = new NumberString("");
+
+        [DisplayName("Nummer")]
+        public NumberString Nummer
+        {
+            get { return _nummer; }
+            set { _nummer = value; OnPropertyChanged("Nummer"); }
+        }
+    }
+}

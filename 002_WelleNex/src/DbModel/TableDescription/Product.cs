@@ -1,0 +1,21 @@
+using System;
+using System.ComponentModel;
+
+namespace WelleNex.DbModel.TableDescription
+{
+    /// <summary>
+    /// Artikel
+    /// </summary>
+    [Serializable]
+    public class Product : Tabelleneintrag
+    {
+        private NumberString _codenr = new NumberString("");
+
+        [DisplayName("CodeNr")]
+        public NumberString CodeNr
+        {
+            get { return _codenr; }
+            set { _codenr = value; OnPropertyChanged("CodeNr"); }
+        }
+    }
+}

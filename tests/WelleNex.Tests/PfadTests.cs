@@ -1,0 +1,52 @@
+using System.IO;
+using WelleNex.FileUtility;
+using Xunit;
+
+namespace WelleNex.Tests
+{
+    public class PfadTests
+    {
+        [Fact]
+        public void Pfade_folgen_der_umschaltbaren_Wurzel()
+        {
+            var alt = Pfad.Root;
+            try
+            {
+                Pfad.Root = Path.Combine("mandanten", "7");
+
+                Assert.Equal(Path.Combine("mandanten", "7", "database", "main.mdb"), Paths.DatabaseDatei.AbsoluterPfad);
+                Assert.Equal(Path.Combine("alt", "settings.ini"), Paths.SettingsDatei.GetPathWithAnotherRoot("alt"));
+                Assert.Equal("main.mdb", Paths.DatabaseDatei.Name);
+                Assert.Equal("database", Paths.DatabaseOrdner.Name);
+                Assert.Equal(Paths.ReportsOrdnerNetzwerk.AbsoluterPfad, Path.GetDirectoryName(Paths.MainReportDatei.AbsoluterPfad));
+
+                Pfad.Root = null;
+                Assert.Equal(Pfad.AppRoot, Pfad.Root);
+            }
+            finally
+            {
+                Pfad.Root = alt;
+            }
+        }
+
+        [Fact]
+        public void CopyFrom_kopiert_dasselbe_Element_aus_der_alten_Wurzel_auch_umbenannt()
+        {
+            var alteWurzel = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            var mandant = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(Path.Combine(alteWurzel, "Artikel", "Gruppe"));
+            File.WriteAllText(Path.Combine(alteWurzel, "Artikel", "Gruppe", "a.txt"), "A");
+            Directory.CreateDirectory(Paths.ReportsOrdnerNetzwerk.GetPathWithAnotherRoot(alteWurzel));
+            File.WriteAllText(Paths.MainReportDatei.GetPathWithAnotherRoot(alteWurzel), "V");
+
+            Paths.ArtikelOrdner.CopyFrom(alteWurzel, mandant, null);
+            Paths.MainReportDatei.CopyFrom(alteWurzel, mandant, "Druckvorlage13-anna.lst");
+
+            Assert.Equal("A", File.ReadAllText(Path.Combine(mandant, "Artikel", "Gruppe", "a.txt")));
+            Assert.Equal("V", File.ReadAllText(Path.Combine(Paths.ReportsOrdnerNetzwerk.GetPathWithAnotherRoot(mandant), "Druckvorlage13-anna.lst")));
+            Assert.Throws<FileNotFoundException>(() => Paths.SettingsDatei.CopyFrom(alteWurzel, mandant, null));
+            Directory.Delete(alteWurzel, true);
+            Directory.Delete(mandant, true);
+        }
+    }
+}
