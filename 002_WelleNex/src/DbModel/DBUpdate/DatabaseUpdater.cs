@@ -903,7 +903,7 @@ namespace WelleNex.DbModel.DBUpdate
                                     // example, with mandanten = 4 (three client companies plus
                                     // main), i = 1 covers 25 to 50. The remaining slice is left
                                     // for the main database.
-                                    UpdateDatabase(dbpath, newdbpath, reportProgress, (int)((i) / mandanten * 100), (int)(((i + 1) / mandanten) * 100), false, null, before2011, before2014);
+                                    UpdateDatabase(dbpath, newdbpath, reportProgress, (int)((i) / mandanten * 100), (int)(((i + 1) / mandanten) * 100), false, null, before2011, GetDbVersion(dbpath) <= 12);
                                 }
                                 else //init file auslesen und schaung wos mit dem netzwerk is
                                 {
@@ -1650,19 +1650,18 @@ namespace WelleNex.DbModel.DBUpdate
                 using (var reader = readCmd.ExecuteReader())
                 {
                     var mahnungen = WelleNex.DbModel.DAL.PayReminderLog.Get();
+                    var anzahl = Convert.ToInt32(new OleDbCommand("SELECT COUNT(*) FROM PayReminderLogs", oldConnection).ExecuteScalar());
                     double i = 0.0;
                     while (reader != null && reader.Read())
                     {
-                        // Fills the second half of the range. The divisor is the count in the new
-                        // table, so the value can go past the range end when the old table has
-                        // more rows.
+                        // Fills the second half of the range, one step per old log row.
                         var progress = CalculateProgress(
                             progressRangeFrom,
                             progressRangeTo,
-                            i / mahnungen.Count * 50 + 50);
+                            i / anzahl * 50 + 50);
 
                         if (report != null)
-                            report(progress, "Aktualisiere Tabellen Schritt " + i + " von " + mahnungen.Count);
+                            report(progress, "Aktualisiere Tabellen Schritt " + i + " von " + anzahl);
 
                         // Each old log row may yield a reminder, a reminder payment, both or
                         // neither. A null result simply skips that part.
