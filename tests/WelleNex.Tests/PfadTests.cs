@@ -30,6 +30,30 @@ namespace WelleNex.Tests
         }
 
         [Fact]
+        public void Im_Netzwerkbetrieb_liegen_die_gemeinsamen_Daten_unter_dem_Netzwerkpfad()
+        {
+            var alt = Pfad.Root;
+            Pfad.Root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            try
+            {
+                var netz = Path.Combine(Pfad.Root, "netz");
+                Directory.CreateDirectory(Pfad.Root);
+                File.WriteAllText(Paths.SettingsDatei.AbsoluterPfad, "[Network]\nInUse=1\nPath=" + netz + "\n");
+
+                Assert.Equal(Path.Combine(netz, "database", "main.mdb"), Paths.DatabaseDatei.AbsoluterPfad);
+                Assert.Equal(Path.Combine(Pfad.Root, "Reports", "InUse"), Paths.ReportsInUseOrdner.AbsoluterPfad);
+
+                File.WriteAllText(Paths.SettingsDatei.AbsoluterPfad, "[Network]\nInUse=0\nPath=" + netz + "\n");
+                Assert.Equal(Path.Combine(Pfad.Root, "database", "main.mdb"), Paths.DatabaseDatei.AbsoluterPfad);
+                Directory.Delete(Pfad.Root, true);
+            }
+            finally
+            {
+                Pfad.Root = alt;
+            }
+        }
+
+        [Fact]
         public void CopyFrom_kopiert_dasselbe_Element_aus_der_alten_Wurzel_auch_umbenannt()
         {
             var alteWurzel = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using WelleNex.Einstellungen;
 
 namespace WelleNex.FileUtility
 {
@@ -43,9 +44,20 @@ namespace WelleNex.FileUtility
             get { return Path.GetFileName(_relativerPfad); }
         }
 
+        /// <summary>
+        /// Der Pfad unter der Wurzel; im Netzwerkbetrieb (settings.ini der Wurzel: [Network] InUse=1
+        /// und Path) liegen netzwerkabhängige Elemente unter dem Netzwerkpfad.
+        /// </summary>
         public string AbsoluterPfad
         {
-            get { return GetPathWithAnotherRoot(Root); }
+            get { return GetPathWithAnotherRoot((IsNetworkDependent() ? Netzwerkpfad() : null) ?? Root); }
+        }
+
+        private static string Netzwerkpfad()
+        {
+            var settings = new IniReader(Paths.SettingsDatei.GetPathWithAnotherRoot(Root));
+            var pfad = settings.GetSetting("Network", "Path");
+            return settings.GetSetting("Network", "InUse") == "1" && !String.IsNullOrEmpty(pfad) ? pfad : null;
         }
 
         public string GetPathWithAnotherRoot(string root)
