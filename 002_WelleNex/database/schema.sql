@@ -3,7 +3,16 @@
 -- bin/database/main_leer.mdb an (eine .mdb ist hier eine SQLite-Datei, siehe stubs/Jet).
 
 CREATE TABLE Setting (ID INTEGER PRIMARY KEY, Section TEXT, [Key] TEXT, Val TEXT);
-INSERT INTO Setting (Section, [Key], Val) VALUES ('Database', 'Version', '26');
+INSERT INTO Setting (Section, [Key], Val) VALUES ('Database', 'Version', '26'),
+    ('Document', 'InvoiceSubject', 'RE-'), ('Document', 'StartInvoiceNr', '1000'),
+    ('Document', 'CollectiveInvoiceSubject', 'SR-'), ('Document', 'FinalInvoiceSubject', 'SL-'),
+    ('Document', 'CreditNoteSubject', 'GU-'), ('Document', 'StartCreditNoteNr', '1000'),
+    ('Document', 'DeliveryNoteSubject', 'LS-'), ('Document', 'StartDeliveryNoteNr', '1000'),
+    ('Document', 'PurchaseOrderSubject', 'BE-'), ('Document', 'StartPurchaseOrderNr', '1000'),
+    ('Document', 'OrderSubject', 'AB-'), ('Document', 'StartOrderNr', '1000'),
+    ('Document', 'Logo', 'True'), ('Document', 'GrossPrices', '0'), ('Document', 'Currency', 'EUR'),
+    ('Document', 'ShowDueDate', 'True'), ('Document', 'DueDays', '14'),
+    ('Document', 'NetText', 'Netto'), ('Document', 'VatText', 'MwSt.'), ('Document', 'GrossText', 'Brutto');
 
 CREATE TABLE Customer (ID INTEGER PRIMARY KEY, Nummer TEXT, Gruppe TEXT);
 CREATE TABLE Distributor (ID INTEGER PRIMARY KEY, Nummer TEXT);
@@ -24,9 +33,8 @@ CREATE TABLE DokumentRechnung (ID INTEGER PRIMARY KEY, Betreff TEXT, Datum DATET
     ID_Customer INTEGER, KundeNummer TEXT, KundeAnrede TEXT, KundeTitel TEXT, KundeName TEXT, KundeAdresse TEXT, KundePLZ TEXT,
     KundeOrt TEXT, KundeLand TEXT, KundeEmail TEXT, KundeTelefon TEXT, KontaktPerson TEXT, UID TEXT, LieferAdresse TEXT,
     ReferenzText TEXT, Leistungszeitraum TEXT, Bearbeiter TEXT, CurCode TEXT, TemplateDatei TEXT, Template TEXT, SkontoText TEXT,
-    Vortext TEXT, ExtraText TEXT, ZahlungsBedingungen TEXT, Schlusstext TEXT,
     IsBrutto BOOLEAN, ZeigeLogo BOOLEAN, ZeigeSumme BOOLEAN, ZeigeFaelligkeit BOOLEAN, NotUseMwst BOOLEAN, WiederholungStatus BOOLEAN,
-    SummeNetto DECIMAL(24,6), SummeBrutto DECIMAL(24,6), OffeneBetrag DECIMAL(24,6),
+    SummeNetto DECIMAL(24,6), SummeBrutto DECIMAL(24,6), SummeNettoOhneVersand DECIMAL(24,6), OffeneBetrag DECIMAL(24,6),
     VersandkostenName TEXT, VersandkostenNetto DECIMAL(24,6), VersandkostenMwStProzent DECIMAL(24,6),
     ZuschlagName TEXT, ZuschlagNetto DECIMAL(24,6), ZuschlagProzent DECIMAL(24,6), ZuschlagMwStProzent DECIMAL(24,6),
     RabattName TEXT, RabattNetto DECIMAL(24,6), RabattProzent DECIMAL(24,6), RabattMwStProzent DECIMAL(24,6),
@@ -35,5 +43,77 @@ CREATE TABLE DokumentRechnungPosition (ID INTEGER PRIMARY KEY, ID_DokumentRechnu
     PosNummer TEXT, HauptGruppe TEXT, SubGruppe TEXT, Artikelname TEXT, Artikelnummer TEXT, Einheit TEXT, Beschreibung TEXT,
     Menge DECIMAL(24,6), EinzelpreisNetto DECIMAL(24,6), RabattProzent DECIMAL(24,6), MwStProzent DECIMAL(24,6),
     IsAlternativposition BOOLEAN);
+CREATE TABLE DokumentGutschrift (ID INTEGER PRIMARY KEY, Betreff TEXT, Datum DATETIME, Status INTEGER, MahnStatus INTEGER,
+    ID_Customer INTEGER, KundeNummer TEXT, KundeAnrede TEXT, KundeTitel TEXT, KundeName TEXT, KundeAdresse TEXT, KundePLZ TEXT,
+    KundeOrt TEXT, KundeLand TEXT, KundeEmail TEXT, KundeTelefon TEXT, KontaktPerson TEXT, UID TEXT, LieferAdresse TEXT,
+    ReferenzText TEXT, Leistungszeitraum TEXT, Bearbeiter TEXT, CurCode TEXT, TemplateDatei TEXT, Template TEXT, SkontoText TEXT,
+    IsBrutto BOOLEAN, ZeigeLogo BOOLEAN, ZeigeSumme BOOLEAN, ZeigeFaelligkeit BOOLEAN, NotUseMwst BOOLEAN, WiederholungStatus BOOLEAN,
+    SummeNetto DECIMAL(24,6), SummeBrutto DECIMAL(24,6), SummeNettoOhneVersand DECIMAL(24,6), OffeneBetrag DECIMAL(24,6),
+    VersandkostenName TEXT, VersandkostenNetto DECIMAL(24,6), VersandkostenMwStProzent DECIMAL(24,6),
+    ZuschlagName TEXT, ZuschlagNetto DECIMAL(24,6), ZuschlagProzent DECIMAL(24,6), ZuschlagMwStProzent DECIMAL(24,6),
+    RabattName TEXT, RabattNetto DECIMAL(24,6), RabattProzent DECIMAL(24,6), RabattMwStProzent DECIMAL(24,6),
+    FaelligkeitsDatum DATETIME, NextMahnDatum DATETIME, Wiederholung DATETIME);
+CREATE TABLE DokumentGutschriftPosition (ID INTEGER PRIMARY KEY, ID_DokumentGutschrift INTEGER, ID_Product INTEGER, PosIndex INTEGER,
+    PosNummer TEXT, HauptGruppe TEXT, SubGruppe TEXT, Artikelname TEXT, Artikelnummer TEXT, Einheit TEXT, Beschreibung TEXT,
+    Menge DECIMAL(24,6), EinzelpreisNetto DECIMAL(24,6), RabattProzent DECIMAL(24,6), MwStProzent DECIMAL(24,6),
+    IsAlternativposition BOOLEAN);
+CREATE TABLE DokumentLieferschein (ID INTEGER PRIMARY KEY, Betreff TEXT, Datum DATETIME, Status INTEGER, MahnStatus INTEGER,
+    ID_Customer INTEGER, KundeNummer TEXT, KundeAnrede TEXT, KundeTitel TEXT, KundeName TEXT, KundeAdresse TEXT, KundePLZ TEXT,
+    KundeOrt TEXT, KundeLand TEXT, KundeEmail TEXT, KundeTelefon TEXT, KontaktPerson TEXT, UID TEXT, LieferAdresse TEXT,
+    ReferenzText TEXT, Leistungszeitraum TEXT, Bearbeiter TEXT, CurCode TEXT, TemplateDatei TEXT, Template TEXT, SkontoText TEXT,
+    IsBrutto BOOLEAN, ZeigeLogo BOOLEAN, ZeigeSumme BOOLEAN, ZeigeFaelligkeit BOOLEAN, NotUseMwst BOOLEAN, WiederholungStatus BOOLEAN,
+    SummeNetto DECIMAL(24,6), SummeBrutto DECIMAL(24,6), SummeNettoOhneVersand DECIMAL(24,6), OffeneBetrag DECIMAL(24,6),
+    VersandkostenName TEXT, VersandkostenNetto DECIMAL(24,6), VersandkostenMwStProzent DECIMAL(24,6),
+    ZuschlagName TEXT, ZuschlagNetto DECIMAL(24,6), ZuschlagProzent DECIMAL(24,6), ZuschlagMwStProzent DECIMAL(24,6),
+    RabattName TEXT, RabattNetto DECIMAL(24,6), RabattProzent DECIMAL(24,6), RabattMwStProzent DECIMAL(24,6),
+    FaelligkeitsDatum DATETIME, NextMahnDatum DATETIME, Wiederholung DATETIME);
+CREATE TABLE DokumentLieferscheinPosition (ID INTEGER PRIMARY KEY, ID_DokumentLieferschein INTEGER, ID_Product INTEGER, PosIndex INTEGER,
+    PosNummer TEXT, HauptGruppe TEXT, SubGruppe TEXT, Artikelname TEXT, Artikelnummer TEXT, Einheit TEXT, Beschreibung TEXT,
+    Menge DECIMAL(24,6), EinzelpreisNetto DECIMAL(24,6), RabattProzent DECIMAL(24,6), MwStProzent DECIMAL(24,6),
+    IsAlternativposition BOOLEAN);
+CREATE TABLE DokumentBestellung (ID INTEGER PRIMARY KEY, Betreff TEXT, Datum DATETIME, Status INTEGER, MahnStatus INTEGER,
+    ID_Customer INTEGER, KundeNummer TEXT, KundeAnrede TEXT, KundeTitel TEXT, KundeName TEXT, KundeAdresse TEXT, KundePLZ TEXT,
+    KundeOrt TEXT, KundeLand TEXT, KundeEmail TEXT, KundeTelefon TEXT, KontaktPerson TEXT, UID TEXT, LieferAdresse TEXT,
+    ReferenzText TEXT, Leistungszeitraum TEXT, Bearbeiter TEXT, CurCode TEXT, TemplateDatei TEXT, Template TEXT, SkontoText TEXT,
+    IsBrutto BOOLEAN, ZeigeLogo BOOLEAN, ZeigeSumme BOOLEAN, ZeigeFaelligkeit BOOLEAN, NotUseMwst BOOLEAN, WiederholungStatus BOOLEAN,
+    SummeNetto DECIMAL(24,6), SummeBrutto DECIMAL(24,6), SummeNettoOhneVersand DECIMAL(24,6), OffeneBetrag DECIMAL(24,6),
+    VersandkostenName TEXT, VersandkostenNetto DECIMAL(24,6), VersandkostenMwStProzent DECIMAL(24,6),
+    ZuschlagName TEXT, ZuschlagNetto DECIMAL(24,6), ZuschlagProzent DECIMAL(24,6), ZuschlagMwStProzent DECIMAL(24,6),
+    RabattName TEXT, RabattNetto DECIMAL(24,6), RabattProzent DECIMAL(24,6), RabattMwStProzent DECIMAL(24,6),
+    FaelligkeitsDatum DATETIME, NextMahnDatum DATETIME, Wiederholung DATETIME);
+CREATE TABLE DokumentBestellungPosition (ID INTEGER PRIMARY KEY, ID_DokumentBestellung INTEGER, ID_Product INTEGER, PosIndex INTEGER,
+    PosNummer TEXT, HauptGruppe TEXT, SubGruppe TEXT, Artikelname TEXT, Artikelnummer TEXT, Einheit TEXT, Beschreibung TEXT,
+    Menge DECIMAL(24,6), EinzelpreisNetto DECIMAL(24,6), RabattProzent DECIMAL(24,6), MwStProzent DECIMAL(24,6),
+    IsAlternativposition BOOLEAN);
+CREATE TABLE DokumentAuftrag (ID INTEGER PRIMARY KEY, Betreff TEXT, Datum DATETIME, Status INTEGER, MahnStatus INTEGER,
+    ID_Customer INTEGER, KundeNummer TEXT, KundeAnrede TEXT, KundeTitel TEXT, KundeName TEXT, KundeAdresse TEXT, KundePLZ TEXT,
+    KundeOrt TEXT, KundeLand TEXT, KundeEmail TEXT, KundeTelefon TEXT, KontaktPerson TEXT, UID TEXT, LieferAdresse TEXT,
+    ReferenzText TEXT, Leistungszeitraum TEXT, Bearbeiter TEXT, CurCode TEXT, TemplateDatei TEXT, Template TEXT, SkontoText TEXT,
+    IsBrutto BOOLEAN, ZeigeLogo BOOLEAN, ZeigeSumme BOOLEAN, ZeigeFaelligkeit BOOLEAN, NotUseMwst BOOLEAN, WiederholungStatus BOOLEAN,
+    SummeNetto DECIMAL(24,6), SummeBrutto DECIMAL(24,6), SummeNettoOhneVersand DECIMAL(24,6), OffeneBetrag DECIMAL(24,6),
+    VersandkostenName TEXT, VersandkostenNetto DECIMAL(24,6), VersandkostenMwStProzent DECIMAL(24,6),
+    ZuschlagName TEXT, ZuschlagNetto DECIMAL(24,6), ZuschlagProzent DECIMAL(24,6), ZuschlagMwStProzent DECIMAL(24,6),
+    RabattName TEXT, RabattNetto DECIMAL(24,6), RabattProzent DECIMAL(24,6), RabattMwStProzent DECIMAL(24,6),
+    FaelligkeitsDatum DATETIME, NextMahnDatum DATETIME, Wiederholung DATETIME);
+CREATE TABLE DokumentAuftragPosition (ID INTEGER PRIMARY KEY, ID_DokumentAuftrag INTEGER, ID_Product INTEGER, PosIndex INTEGER,
+    PosNummer TEXT, HauptGruppe TEXT, SubGruppe TEXT, Artikelname TEXT, Artikelnummer TEXT, Einheit TEXT, Beschreibung TEXT,
+    Menge DECIMAL(24,6), EinzelpreisNetto DECIMAL(24,6), RabattProzent DECIMAL(24,6), MwStProzent DECIMAL(24,6),
+    IsAlternativposition BOOLEAN);
+-- Vortext, Extratext, Zahlungsbedingungen und Schlusstext eines Dokuments (Dokument = Tabelle)
+CREATE TABLE DokumentText (ID INTEGER PRIMARY KEY, Dokument TEXT, ID_Dokument INTEGER, Vortext TEXT, ExtraText TEXT,
+    ZahlungsBedingungen TEXT, Schlusstext TEXT);
+CREATE TABLE DokumentRechnungWiederholung (ID INTEGER PRIMARY KEY, ID_DokumentRechnung INTEGER, Zeit TEXT, Abstand INTEGER);
+CREATE TABLE StandardText (ID INTEGER PRIMARY KEY, Dokument TEXT, Typ INTEGER, Standard BOOLEAN, Value TEXT);
+CREATE TABLE ActionLog (ID INTEGER PRIMARY KEY, Task INTEGER, Datum DATETIME, Benutzer TEXT,
+    Source_ID_DokumentAngebot INTEGER, Source_ID_DokumentAuftrag INTEGER, Source_ID_DokumentBestellung INTEGER,
+    Source_ID_DokumentGutschrift INTEGER, Source_ID_DokumentLieferschein INTEGER, Source_ID_DokumentRechnung INTEGER,
+    Target_ID_DokumentAngebot INTEGER, Target_ID_DokumentAuftrag INTEGER, Target_ID_DokumentBestellung INTEGER,
+    Target_ID_DokumentGutschrift INTEGER, Target_ID_DokumentLieferschein INTEGER, Target_ID_DokumentRechnung INTEGER);
+CREATE TABLE DatensatzInformation (ID INTEGER PRIMARY KEY, ID_Carrier INTEGER, ID_Customer INTEGER, ID_Distributor INTEGER,
+    ID_DokumentAngebot INTEGER, ID_DokumentAuftrag INTEGER, ID_DokumentBestellung INTEGER, ID_DokumentGutschrift INTEGER,
+    ID_DokumentLieferschein INTEGER, ID_DokumentRechnung INTEGER);
+CREATE TABLE FibuUebertragung (ID INTEGER PRIMARY KEY, ID_DokumentRechnung INTEGER, ID_DokumentGutschrift INTEGER, IstUebertragen BOOLEAN);
+CREATE TABLE ProductMovement (ID INTEGER PRIMARY KEY, ID_Product INTEGER, ID_DokumentRechnung INTEGER, ID_DokumentLieferschein INTEGER,
+    ID_DokumentGutschrift INTEGER, ID_DokumentBestellung INTEGER, Incoming BOOLEAN, Quantity DECIMAL(24,6));
 CREATE TABLE Payment (ID INTEGER PRIMARY KEY, ID_DokumentRechnung INTEGER, ID_KassenbuchEintrag INTEGER, Datum DATETIME,
     Betrag DECIMAL(24,6), Skonto DECIMAL(24,6), MahnspesenVerzugszinsen DECIMAL(24,6), Bemerkungen TEXT, Buchhaltungskonto TEXT);

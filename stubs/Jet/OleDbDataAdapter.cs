@@ -1,5 +1,5 @@
 // Stand-in for the Microsoft Jet OLE DB provider (System.Data.OleDb) on SQLite.
-// Only Fill(DataTable) of a SELECT. A closed connection is opened for the fill and
+// Only Fill(DataTable) of a SELECT (text with its connection, or a command with parameters). A closed connection is opened for the fill and
 // closed again afterwards; an open connection stays open.
 
 using System;
@@ -9,13 +9,18 @@ namespace System.Data.OleDb
 {
     public sealed class OleDbDataAdapter : IDisposable
     {
-        private readonly string selectCommandText;
+        private readonly OleDbCommand selectCommand;
         private readonly OleDbConnection connection;
 
         public OleDbDataAdapter(string selectCommandText, OleDbConnection selectConnection)
+            : this(new OleDbCommand(selectCommandText, selectConnection))
         {
-            this.selectCommandText = selectCommandText;
-            connection = selectConnection;
+        }
+
+        public OleDbDataAdapter(OleDbCommand selectCommand)
+        {
+            this.selectCommand = selectCommand;
+            connection = selectCommand.Connection;
         }
 
         public int Fill(DataTable dataTable)
@@ -27,8 +32,7 @@ namespace System.Data.OleDb
             }
             try
             {
-                using (var cmd = new OleDbCommand(selectCommandText, connection))
-                using (OleDbDataReader reader = cmd.ExecuteReader())
+                using (OleDbDataReader reader = selectCommand.ExecuteReader())
                 {
                     return reader.FillTable(dataTable);
                 }

@@ -122,7 +122,7 @@ namespace WelleNex.Tests
             File.Copy(Path.Combine(Pfad.AppRoot, "database", "main_leer.mdb"), datei);
             Sql(datei, @"DROP TABLE Setting; DROP TABLE PayReminderLog; DROP TABLE PayReminderLogPayment;
 CREATE TABLE Settings (ID INTEGER PRIMARY KEY, Section TEXT, [Key] TEXT, Val TEXT);
-INSERT INTO Settings (Section, [Key], Val) VALUES ('Database', 'Version', '12'), ('Document', 'Logo', '1'), ('Document', 'OrderSubject', 'AB-');
+INSERT INTO Settings (Section, [Key], Val) VALUES ('Database', 'Version', '12'), ('Document', 'Logo', '0'), ('Document', 'OrderSubject', 'ABS-');
 CREATE TABLE PayReminderLogs (ID INTEGER PRIMARY KEY, Variablen TEXT, Felder TEXT);
 INSERT INTO PayReminderLogs (Variablen, Felder) VALUES ('RechnungID=1' || char(10) || 'Datum=01.03.2014' || char(10) || 'Mahnstufe=1' || char(10) || 'Mahnspesen=5,00' || char(10) || 'Verzugszinsen=1,25', 'Betrag=20,50' || char(10) || 'Datum=05.03.2014');
 CREATE TABLE PaymentsReminder (ID INTEGER PRIMARY KEY, Typ TEXT, Bezeichnung TEXT, Vortext TEXT, Bedingungen TEXT, Frist INTEGER, Mahnspesen DECIMAL(24,6), Verzugszinsen DECIMAL(24,6));
@@ -144,8 +144,8 @@ INSERT INTO Payment (ID_DokumentRechnung, Datum, Betrag) VALUES (1, '2014-02-10 
             Assert.Equal("RE-1", Sql(datei, "SELECT Betreff FROM DokumentRechnung"));
             Assert.Equal("2", Sql(datei, "SELECT COUNT(*) FROM DokumentRechnungPosition"));
             Assert.Equal("50", Sql(datei, "SELECT Betrag FROM Payment"));
-            Assert.Equal("True", Sql(datei, "SELECT Val FROM Setting WHERE Section = 'Document' AND [Key] = 'Logo'"));
-            Assert.Equal("AB-", Sql(datei, "SELECT Val FROM Setting WHERE Section = 'Document' AND [Key] = 'OrderSubject'"));
+            Assert.Equal("False", Sql(datei, "SELECT Val FROM Setting WHERE Section = 'Document' AND [Key] = 'Logo'"));
+            Assert.Equal("ABS-", Sql(datei, "SELECT Val FROM Setting WHERE Section = 'Document' AND [Key] = 'OrderSubject'"));
             Assert.Equal("Druckvorlage13.lst", Sql(datei, "SELECT Val FROM Setting WHERE Section = 'Document' AND [Key] = 'Standardvorlage'"));
             Assert.Equal("Erste Mahnung|14|5", Sql(datei, "SELECT group_concat(Val, '|') FROM (SELECT Val FROM Setting WHERE Section = 'Mahnstufe1' AND [Key] IN ('Bezeichnung', 'Frist', 'Mahnspesen') ORDER BY [Key])"));
             Assert.Equal("1|1|5", Sql(datei, "SELECT ID_DokumentRechnung || '|' || Mahnstufe || '|' || Mahnspesen FROM PayReminderLog"));

@@ -1,4 +1,6 @@
 using System.Globalization;
+using System.Linq;
+using System.Reflection;
 using WelleNex.Mahnungen;
 
 namespace WelleNex.Einstellungen
@@ -16,6 +18,32 @@ namespace WelleNex.Einstellungen
         private readonly Setting _kundennummerNn = Db("Nummernkreis", "Kundennummer");
         private readonly Setting _lieferantennummerNn = Db("Nummernkreis", "Lieferantennummer");
         private readonly Setting _spediteursnummerNn = Db("Nummernkreis", "Spediteursnummer");
+        private readonly Setting _betreffRechnung = Db("Document", "InvoiceSubject");
+        private readonly Setting _betreffGutschrift = Db("Document", "CreditNoteSubject");
+        private readonly Setting _betreffLieferschein = Db("Document", "DeliveryNoteSubject");
+        private readonly Setting _betreffBestellung = Db("Document", "PurchaseOrderSubject");
+        private readonly Setting _betreffAuftrag = Db("Document", "OrderSubject");
+        private readonly Setting _betreffSammelrechnung = Db("Document", "CollectiveInvoiceSubject");
+        private readonly Setting _betreffSchlussrechnung = Db("Document", "FinalInvoiceSubject");
+        private readonly Setting _nummerRechnung = Db("Document", "StartInvoiceNr");
+        private readonly Setting _nummerGutschrift = Db("Document", "StartCreditNoteNr");
+        private readonly Setting _nummerLieferschein = Db("Document", "StartDeliveryNoteNr");
+        private readonly Setting _nummerBestellung = Db("Document", "StartPurchaseOrderNr");
+        private readonly Setting _nummerAuftrag = Db("Document", "StartOrderNr");
+        private readonly Setting _pdfRechnung = Db("Pdf", "Rechnung");
+        private readonly Setting _pdfGutschrift = Db("Pdf", "Gutschrift");
+        private readonly Setting _pdfLieferschein = Db("Pdf", "Lieferschein");
+        private readonly Setting _pdfBestellung = Db("Pdf", "Bestellung");
+        private readonly Setting _pdfAuftrag = Db("Pdf", "Auftrag");
+        private readonly Setting _logo = Db("Document", "Logo");
+        private readonly Setting _einzelpreise = Db("Document", "GrossPrices");
+        private readonly Setting _waehrung = Db("Document", "Currency");
+        private readonly Setting _faelligkeit = Db("Document", "ShowDueDate");
+        private readonly Setting _faelligkeitZeit = Db("Document", "DueDays");
+        private readonly Setting _nettotext = Db("Document", "NetText");
+        private readonly Setting _mwstSummeText = Db("Document", "VatText");
+        private readonly Setting _bruttotext = Db("Document", "GrossText");
+        private readonly Setting _networkInUse = new Setting("Network", "InUse", Setting.Source.IniFile, Setting.ValueType.String);
 
         private Settings()
         {
@@ -69,11 +97,199 @@ namespace WelleNex.Einstellungen
         }
 
         /// <summary>
+        /// Der Betreff vor der Rechnungsnummer, etwa "RE-".
+        /// </summary>
+        public string BetreffRechnung
+        {
+            get { return _betreffRechnung.Val; }
+            set { _betreffRechnung.Val = value; }
+        }
+
+        public string BetreffGutschrift
+        {
+            get { return _betreffGutschrift.Val; }
+            set { _betreffGutschrift.Val = value; }
+        }
+
+        public string BetreffLieferschein
+        {
+            get { return _betreffLieferschein.Val; }
+            set { _betreffLieferschein.Val = value; }
+        }
+
+        public string BetreffBestellung
+        {
+            get { return _betreffBestellung.Val; }
+            set { _betreffBestellung.Val = value; }
+        }
+
+        public string BetreffAuftrag
+        {
+            get { return _betreffAuftrag.Val; }
+            set { _betreffAuftrag.Val = value; }
+        }
+
+        public string BetreffSammelrechnung
+        {
+            get { return _betreffSammelrechnung.Val; }
+            set { _betreffSammelrechnung.Val = value; }
+        }
+
+        public string BetreffSchlussrechnung
+        {
+            get { return _betreffSchlussrechnung.Val; }
+            set { _betreffSchlussrechnung.Val = value; }
+        }
+
+        /// <summary>
+        /// Die nächste Rechnungsnummer (ohne Betreff).
+        /// </summary>
+        public string NummerRechnung
+        {
+            get { return _nummerRechnung.Val; }
+            set { _nummerRechnung.Val = value; }
+        }
+
+        public string NummerGutschrift
+        {
+            get { return _nummerGutschrift.Val; }
+            set { _nummerGutschrift.Val = value; }
+        }
+
+        public string NummerLieferschein
+        {
+            get { return _nummerLieferschein.Val; }
+            set { _nummerLieferschein.Val = value; }
+        }
+
+        public string NummerBestellung
+        {
+            get { return _nummerBestellung.Val; }
+            set { _nummerBestellung.Val = value; }
+        }
+
+        public string NummerAuftrag
+        {
+            get { return _nummerAuftrag.Val; }
+            set { _nummerAuftrag.Val = value; }
+        }
+
+        /// <summary>
+        /// Der Ordner, in den Rechnungen als PDF gespeichert werden.
+        /// </summary>
+        public string PdfRechnung
+        {
+            get { return _pdfRechnung.Val; }
+            set { _pdfRechnung.Val = value; }
+        }
+
+        public string PdfGutschrift
+        {
+            get { return _pdfGutschrift.Val; }
+            set { _pdfGutschrift.Val = value; }
+        }
+
+        public string PdfLieferschein
+        {
+            get { return _pdfLieferschein.Val; }
+            set { _pdfLieferschein.Val = value; }
+        }
+
+        public string PdfBestellung
+        {
+            get { return _pdfBestellung.Val; }
+            set { _pdfBestellung.Val = value; }
+        }
+
+        public string PdfAuftrag
+        {
+            get { return _pdfAuftrag.Val; }
+            set { _pdfAuftrag.Val = value; }
+        }
+
+        /// <summary>
+        /// "True", wenn Dokumente das Logo zeigen.
+        /// </summary>
+        public string Logo
+        {
+            get { return _logo.Val; }
+            set { _logo.Val = value; }
+        }
+
+        /// <summary>
+        /// "1", wenn Einzelpreise brutto eingegeben werden.
+        /// </summary>
+        public string Einzelpreise
+        {
+            get { return _einzelpreise.Val; }
+            set { _einzelpreise.Val = value; }
+        }
+
+        public string Waehrung
+        {
+            get { return _waehrung.Val; }
+            set { _waehrung.Val = value; }
+        }
+
+        /// <summary>
+        /// "True", wenn Rechnungen ein Fälligkeitsdatum zeigen.
+        /// </summary>
+        public string Faelligkeit
+        {
+            get { return _faelligkeit.Val; }
+            set { _faelligkeit.Val = value; }
+        }
+
+        /// <summary>
+        /// Tage vom Rechnungsdatum bis zur Fälligkeit.
+        /// </summary>
+        public string FaelligkeitZeit
+        {
+            get { return _faelligkeitZeit.Val; }
+            set { _faelligkeitZeit.Val = value; }
+        }
+
+        public string Nettotext
+        {
+            get { return _nettotext.Val; }
+            set { _nettotext.Val = value; }
+        }
+
+        public string MwstSummeText
+        {
+            get { return _mwstSummeText.Val; }
+            set { _mwstSummeText.Val = value; }
+        }
+
+        public string Bruttotext
+        {
+            get { return _bruttotext.Val; }
+            set { _bruttotext.Val = value; }
+        }
+
+        /// <summary>
+        /// "1", wenn die Installation im Netzwerk arbeitet (settings.ini).
+        /// </summary>
+        public string NetworkInUse
+        {
+            get { return _networkInUse.Val; }
+        }
+
+        /// <summary>
+        /// Liest die nächste Rechnungsnummer neu, die im Netzwerk auch andere Arbeitsplätze vergeben.
+        /// </summary>
+        public void RefreshRechnungNummer()
+        {
+            _nummerRechnung.Refresh();
+        }
+
+        /// <summary>
         /// Liest die Nummernkreise neu, denn im Netzwerk vergeben auch andere Arbeitsplätze Nummern.
         /// </summary>
         public void RefreshNummern()
         {
-            foreach (var setting in new[] { _artikelnummerNn, _eingangsrechnungsnummerNn, _kundennummerNn, _lieferantennummerNn, _spediteursnummerNn })
+            foreach (var setting in new[] { _artikelnummerNn, _eingangsrechnungsnummerNn, _kundennummerNn, _lieferantennummerNn, _spediteursnummerNn,
+                                             _nummerRechnung, _nummerGutschrift, _nummerLieferschein, _nummerBestellung, _nummerAuftrag })
                 setting.Refresh();
         }
 
@@ -82,8 +298,8 @@ namespace WelleNex.Einstellungen
         /// </summary>
         public void RefreshAllSettings()
         {
-            RefreshNummern();
-            _standardvorlage.Refresh();
+            foreach (var feld in GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => f.FieldType == typeof(Setting)))
+                ((Setting)feld.GetValue(this)).Refresh();
         }
 
         /// <summary>

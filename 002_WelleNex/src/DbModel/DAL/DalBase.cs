@@ -21,13 +21,21 @@ namespace WelleNex.DbModel.DAL
             get { return "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + Paths.DatabaseDatei.AbsoluterPfad; }
         }
 
-        public static DataTable SQL_select_DataTable(string sql)
+        /// <summary>
+        /// Das Ergebnis der Abfrage; die Werte werden der Reihe nach an die ? gebunden.
+        /// </summary>
+        public static DataTable SQL_select_DataTable(string sql, params object[] werte)
         {
             var table = new DataTable();
             using (var connection = new OleDbConnection(ConnectionString))
-            using (var adapter = new OleDbDataAdapter(sql, connection))
             {
-                adapter.Fill(table);
+                var command = new OleDbCommand(sql, connection);
+                foreach (var wert in werte)
+                    command.Parameters.AddWithValue("?", ToDatabase(wert));
+                using (var adapter = new OleDbDataAdapter(command))
+                {
+                    adapter.Fill(table);
+                }
             }
             return table;
         }
@@ -35,9 +43,9 @@ namespace WelleNex.DbModel.DAL
         /// <summary>
         /// Liest die Zeilen als Objekte von T; jede Spalte füllt die gleichnamige Eigenschaft.
         /// </summary>
-        public static List<T> SQL_select<T>(string sql) where T : new()
+        public static List<T> SQL_select<T>(string sql, params object[] werte) where T : new()
         {
-            var table = SQL_select_DataTable(sql);
+            var table = SQL_select_DataTable(sql, werte);
             var properties = typeof(T).GetProperties().Where(p => p.CanWrite && IsDataBaseSupportedType(p.PropertyType)).ToList();
             var result = new List<T>();
             foreach (DataRow row in table.Rows)
@@ -68,10 +76,11 @@ namespace WelleNex.DbModel.DAL
 
         /// <summary>
         /// Löscht (_DELETE), fügt ein (ID 0; die neue ID wird in die Zeile geschrieben) oder ändert
-        /// die Zeile. Geschrieben werden nur Eigenschaften, zu denen die Tabelle eine Spalte hat.
+        /// die Zeile. Geschrieben werden nur Eigenschaften, zu denen die Tabelle eine Spalte hat;
+        /// beim Ändern nicht die Spalten in ohneSpalten.
         /// </summary>
         /// <returns>Die ID der Zeile</returns>
-        public static int UpdateInsertDelete(string tableName, object row)
+        public static int UpdateInsertDelete(string tableName, object row, params string[] ohneSpalten)
         {
             var eintrag = (Tabelleneintrag)row;
             using (var connection = new OleDbConnection(ConnectionString))
@@ -89,7 +98,8 @@ namespace WelleNex.DbModel.DAL
                 var spalten = new HashSet<string>(SQL_select_DataTable("SELECT * FROM [" + tableName + "] WHERE 1 = 0").Columns
                     .Cast<DataColumn>().Select(c => c.ColumnName), StringComparer.OrdinalIgnoreCase);
                 var properties = row.GetType().GetProperties()
-                    .Where(p => p.CanRead && p.Name != "ID" && spalten.Contains(p.Name) && IsDataBaseSupportedType(p.PropertyType)).ToList();
+                    .Where(p => p.CanRead && p.Name != "ID" && spalten.Contains(p.Name) && IsDataBaseSupportedType(p.PropertyType))
+                    .Where(p => eintrag.ID == 0 || !ohneSpalten.Contains(p.Name)).ToList();
                 foreach (var property in properties)
                     command.Parameters.AddWithValue("@" + property.Name, ToDatabase(property.GetValue(row)));
 

@@ -14,6 +14,8 @@ using WelleNex.Common;
 
 namespace WelleNex.DbModel.DAL
 {
+    using Settings = WelleNex.Einstellungen.Settings;
+
     /// <summary>
     /// Data access for delivery notes. Its structure matches DokumentGutschrift, with the
     /// differences noted at each step.

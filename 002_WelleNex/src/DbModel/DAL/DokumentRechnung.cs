@@ -7,15 +7,17 @@ using System.Threading;
 using System.Windows;
 using WelleNex.Common;
 using WelleNex.DbModel.TableDescription;
-using KingBill.Einstellungen;
-using KingBill.ExceptionHandler;
+using WelleNex.Einstellungen;
+using WelleNex.ExceptionHandler;
 using WelleNex._Resources.Languages;
-using Logger = AURIS.CoreFramework.LogicalLayer.Tracing.Logger;
+using Logger = WelleNex.Logger;
 using System.Collections.ObjectModel;
-using KingBill.Dokumente;
+using WelleNex.Dokumente;
 
 namespace WelleNex.DbModel.DAL
 {
+    using Settings = WelleNex.Einstellungen.Settings;
+
     /// <summary>
     /// Invoice data access; saving also advances the invoice number and stores dependent records on
     /// background workers.

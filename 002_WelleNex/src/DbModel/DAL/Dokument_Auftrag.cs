@@ -13,6 +13,8 @@ using WelleNex.Dokumente;
 using WelleNex.Common;
 namespace WelleNex.DbModel.DAL
 {
+    using Settings = WelleNex.Einstellungen.Settings;
+
     #region DOKUMENT AUFTRAG
 
     /// <summary>

@@ -13,6 +13,8 @@ using WelleNex.Dokumente;
 
 namespace WelleNex.DbModel.DAL
 {
+    using Settings = WelleNex.Einstellungen.Settings;
+
     #region DOKUMENT BESTELLUNG
 
     /// <summary>

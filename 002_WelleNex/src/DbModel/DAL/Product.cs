@@ -17,5 +17,15 @@ namespace WelleNex.DbModel.DAL
         {
             return table.Get("");
         }
+
+        /// <summary>
+        /// Speichert, fügt ein oder löscht den Artikel; den Lagerbestand ändert es nur mit
+        /// updateStockTot, einen neuen Artikel legt es mit seinem Bestand an.
+        /// </summary>
+        /// <returns>ID des Datensatzes</returns>
+        public static int UpdateInsertDelete(TableDescription.Product product, bool updateStockTot = false)
+        {
+            return updateStockTot ? DalBase.UpdateInsertDelete(table.TableName, product) : DalBase.UpdateInsertDelete(table.TableName, product, "StockTot");
+        }
     }
 }

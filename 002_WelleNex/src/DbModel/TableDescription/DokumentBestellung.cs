@@ -6,10 +6,12 @@ using System.Data;
 using System.Linq;
 using WelleNex._Resources.Languages;
 using WelleNex.DbModel.DAL;
-using KingBill.Einstellungen;
+using WelleNex.Einstellungen;
 
 namespace WelleNex.DbModel.TableDescription
 {
+    using Settings = WelleNex.Einstellungen.Settings;
+
     /// <summary>
     /// Purchase order document; it is created with defaults from the settings only when the
     /// constructor gets true, so loading and copying skip the number lookup.

@@ -5,11 +5,13 @@ using System.Data;
 using System.Linq;
 using WelleNex._Resources.Languages;
 using WelleNex.DbModel.DAL;
-using KingBill.Einstellungen;
+using WelleNex.Einstellungen;
 using System.ComponentModel;
 
 namespace WelleNex.DbModel.TableDescription
 {
+    using Settings = WelleNex.Einstellungen.Settings;
+
     /// <summary>
     /// Credit note document; unlike the purchase order it also takes the default template file when
     /// created with settings.

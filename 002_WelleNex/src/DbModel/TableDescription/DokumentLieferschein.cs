@@ -5,11 +5,13 @@ using System.Data;
 using System.Linq;
 using WelleNex._Resources.Languages;
 using WelleNex.DbModel.DAL;
-using KingBill.Einstellungen;
+using WelleNex.Einstellungen;
 using System.ComponentModel;
 
 namespace WelleNex.DbModel.TableDescription
 {
+    using Settings = WelleNex.Einstellungen.Settings;
+
     /// <summary>
     /// Delivery note document; it can be marked for inclusion in a collective invoice.
     /// </summary>

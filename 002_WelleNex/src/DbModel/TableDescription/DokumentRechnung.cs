@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
-using WelleNex.Apps.CashBook;
+using WelleNex.Apps.Cashbook;
 using WelleNex.DbModel.DAL;
 using WelleNex.Dokumente;
 using WelleNex.Einstellungen;
@@ -11,6 +11,8 @@ using WelleNex._Resources.Languages;
 
 namespace WelleNex.DbModel.TableDescription
 {
+    using Settings = WelleNex.Einstellungen.Settings;
+
     /// <summary>
     /// Invoice document. Status 1 means paid and Status 3 means open, as IstRechnungBezahlt maps
     /// them. The open amount adds reminder fees and default interest to the unpaid gross. Related

@@ -17,5 +17,16 @@ namespace WelleNex.DbModel.TableDescription
             get { return _codenr; }
             set { _codenr = value; OnPropertyChanged("CodeNr"); }
         }
+
+        public string Name { get; set; }
+
+        public string Category { get; set; }
+
+        public decimal PurchasePrice { get; set; }
+
+        /// <summary>
+        /// Der Lagerbestand.
+        /// </summary>
+        public decimal StockTot { get; set; }
     }
 }

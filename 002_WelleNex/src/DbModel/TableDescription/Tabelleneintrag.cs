@@ -27,6 +27,17 @@ namespace WelleNex.DbModel.TableDescription
         /// </summary>
         public bool _DELETE { get; set; }
 
+        /// <summary>
+        /// Setzt das Feld und meldet die Änderung, wenn sich der Wert ändert.
+        /// </summary>
+        protected void Setze<T>(ref T feld, T wert, string propertyName)
+        {
+            if (Equals(feld, wert))
+                return;
+            feld = wert;
+            OnPropertyChanged(propertyName);
+        }
+
         protected void OnPropertyChanged(string propertyName)
         {
             var handler = PropertyChanged;

@@ -1243,6 +1243,12 @@ namespace WelleNex._Resources.Languages
             }
         }
         
+        public static string AUFTRAG {
+            get {
+                return ResourceManager.GetString("AUFTRAG", resourceCulture);
+            }
+        }
+        
         public static string BANKDATEN {
             get {
                 return ResourceManager.GetString("BANKDATEN", resourceCulture);

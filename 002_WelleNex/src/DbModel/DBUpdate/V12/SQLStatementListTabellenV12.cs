@@ -12,8 +12,10 @@ namespace SelsaVan.DBUpdate
     {
         private static readonly string[] Tabellen =
         {
-            "Customer", "Distributor", "Carrier", "Ansprechpartner", "Product", "Eingangsrechnung", "KassenbuchKasse",
-            "DokumentRechnung", "DokumentRechnungPosition", "Payment"
+            "Customer", "Distributor", "Carrier", "Ansprechpartner", "Product", "ProductMovement", "Eingangsrechnung", "KassenbuchKasse",
+            "DokumentRechnung", "DokumentRechnungPosition", "DokumentGutschrift", "DokumentGutschriftPosition", "DokumentLieferschein",
+            "DokumentLieferscheinPosition", "DokumentBestellung", "DokumentBestellungPosition", "DokumentAuftrag", "DokumentAuftragPosition",
+            "DokumentText", "DokumentRechnungWiederholung", "StandardText", "ActionLog", "DatensatzInformation", "FibuUebertragung", "Payment"
         };
 
         private static List<string> getSQLStatement(string temppath)
