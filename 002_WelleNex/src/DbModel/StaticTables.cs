@@ -1,10 +1,12 @@
 using System.Collections.ObjectModel;
 using WelleNex.DbModel.TableDescription;
+using WelleNex.FileUtility;
 
 namespace WelleNex.DbModel
 {
     /// <summary>
-    /// Eine im Speicher gehaltene Tabelle: beim ersten Zugriff geladen, mit Refresh neu.
+    /// Eine im Speicher gehaltene Tabelle der aktuellen Datenbank: beim ersten Zugriff geladen,
+    /// mit Refresh neu, und neu, sobald eine andere Datenbank (ein anderer Mandant) gilt.
     /// </summary>
     public class StaticTable<T> where T : Tabelleneintrag, new()
     {
@@ -13,6 +15,8 @@ namespace WelleNex.DbModel
         private readonly ObservableCollection<T> _collection = new ObservableCollection<T>();
 
         private long? _checksum;
+
+        private string _datenbank;
 
         public StaticTable(string tableName)
         {
@@ -23,7 +27,7 @@ namespace WelleNex.DbModel
         {
             get
             {
-                if (_checksum == null)
+                if (_datenbank != Paths.DatabaseDatei.AbsoluterPfad)
                     Refresh();
                 return _collection;
             }
@@ -36,10 +40,11 @@ namespace WelleNex.DbModel
         public bool Refresh()
         {
             var checksum = _table.Checksum();
-            if (checksum == _checksum)
+            if (checksum == _checksum && _datenbank == Paths.DatabaseDatei.AbsoluterPfad)
                 return false;
 
             _checksum = checksum;
+            _datenbank = Paths.DatabaseDatei.AbsoluterPfad;
             _collection.Clear();
             foreach (var zeile in _table.Get(""))
                 _collection.Add(zeile);

@@ -6,7 +6,7 @@ namespace WelleNex.Einstellungen
     /// <summary>
     /// Eine Einstellung unter Abschnitt und Schlüssel, gespeichert in der settings.ini oder in der
     /// Tabelle Setting der Datenbank. Der Wert wird beim ersten Lesen geladen und bleibt, bis
-    /// Refresh ihn neu lädt.
+    /// Refresh ihn neu lädt oder eine andere Datei (ein anderer Mandant) gilt.
     /// </summary>
     public class Setting
     {
@@ -29,7 +29,7 @@ namespace WelleNex.Einstellungen
 
         private string _val;
 
-        private bool _geladen;
+        private string _geladenAus;
 
         public Setting(string section, string key, Source source, ValueType valueType)
         {
@@ -42,7 +42,7 @@ namespace WelleNex.Einstellungen
         {
             get
             {
-                if (!_geladen)
+                if (_geladenAus != Quelle)
                     Refresh();
                 return _val;
             }
@@ -59,12 +59,13 @@ namespace WelleNex.Einstellungen
                     DbModel.DAL.Setting.UpdateInsertDelete(zeile, false);
                 }
                 _val = value;
-                _geladen = true;
+                _geladenAus = Quelle;
             }
         }
 
         public void Refresh()
         {
+            _geladenAus = Quelle;
             if (_source == Source.IniFile)
             {
                 _val = new IniReader(Paths.SettingsDatei.AbsoluterPfad).GetSetting(_section, _key);
@@ -74,7 +75,11 @@ namespace WelleNex.Einstellungen
                 var zeile = Zeile();
                 _val = zeile == null ? null : zeile.Val;
             }
-            _geladen = true;
+        }
+
+        private string Quelle
+        {
+            get { return (_source == Source.IniFile ? Paths.SettingsDatei : Paths.DatabaseDatei).AbsoluterPfad; }
         }
 
         private DbModel.TableDescription.Setting Zeile()

@@ -727,6 +727,7 @@ namespace WelleNex.DbModel.TableDescription
                             Settings.Instance.Bruttotext) + "\r\n\r\n" + beschreibung,
                         Menge = 1,
                         MwStProzent = mwst,
+                        EinzelpreisNetto = betrag / (1 + (mwst / 100)),
                         PosIndex = newRechnung.Positionen.Count - 1,
                     });
             }
