@@ -10,12 +10,13 @@ INSERT INTO Setting (Section, [Key], Val) VALUES ('Database', 'Version', '26'),
     ('Document', 'DeliveryNoteSubject', 'LS-'), ('Document', 'StartDeliveryNoteNr', '1000'),
     ('Document', 'PurchaseOrderSubject', 'BE-'), ('Document', 'StartPurchaseOrderNr', '1000'),
     ('Document', 'OrderSubject', 'AB-'), ('Document', 'StartOrderNr', '1000'),
+    ('Document', 'OfferSubject', 'AN-'), ('Document', 'StartOfferNr', '1000'),
     ('Document', 'Logo', 'True'), ('Document', 'GrossPrices', '0'), ('Document', 'Currency', 'EUR'),
     ('Document', 'ShowDueDate', 'True'), ('Document', 'DueDays', '14'),
     ('Document', 'NetText', 'Netto'), ('Document', 'VatText', 'MwSt.'), ('Document', 'GrossText', 'Brutto');
 
-CREATE TABLE Customer (ID INTEGER PRIMARY KEY, Nummer TEXT, Gruppe TEXT);
-CREATE TABLE Distributor (ID INTEGER PRIMARY KEY, Nummer TEXT);
+CREATE TABLE Customer (ID INTEGER PRIMARY KEY, Nummer TEXT, Gruppe TEXT, IsPrivat BOOLEAN, Vorname TEXT, Nachname TEXT, Firma TEXT);
+CREATE TABLE Distributor (ID INTEGER PRIMARY KEY, Nummer TEXT, Name TEXT);
 CREATE TABLE Carrier (ID INTEGER PRIMARY KEY, Nummer TEXT);
 CREATE TABLE Ansprechpartner (ID INTEGER PRIMARY KEY, ID_Carrier INTEGER);
 CREATE TABLE Product (ID INTEGER PRIMARY KEY, CodeNr TEXT, Name TEXT, Category TEXT, PurchasePrice DECIMAL(24,6),
@@ -99,6 +100,20 @@ CREATE TABLE DokumentAuftragPosition (ID INTEGER PRIMARY KEY, ID_DokumentAuftrag
     PosNummer TEXT, HauptGruppe TEXT, SubGruppe TEXT, Artikelname TEXT, Artikelnummer TEXT, Einheit TEXT, Beschreibung TEXT,
     Menge DECIMAL(24,6), EinzelpreisNetto DECIMAL(24,6), RabattProzent DECIMAL(24,6), MwStProzent DECIMAL(24,6),
     IsAlternativposition BOOLEAN);
+CREATE TABLE DokumentAngebot (ID INTEGER PRIMARY KEY, Betreff TEXT, Datum DATETIME, Status INTEGER, MahnStatus INTEGER,
+    ID_Customer INTEGER, KundeNummer TEXT, KundeAnrede TEXT, KundeTitel TEXT, KundeName TEXT, KundeAdresse TEXT, KundePLZ TEXT,
+    KundeOrt TEXT, KundeLand TEXT, KundeEmail TEXT, KundeTelefon TEXT, KontaktPerson TEXT, UID TEXT, LieferAdresse TEXT,
+    ReferenzText TEXT, Leistungszeitraum TEXT, Bearbeiter TEXT, CurCode TEXT, TemplateDatei TEXT, Template TEXT, SkontoText TEXT,
+    IsBrutto BOOLEAN, ZeigeLogo BOOLEAN, ZeigeSumme BOOLEAN, ZeigeFaelligkeit BOOLEAN, NotUseMwst BOOLEAN, WiederholungStatus BOOLEAN,
+    SummeNetto DECIMAL(24,6), SummeBrutto DECIMAL(24,6), SummeNettoOhneVersand DECIMAL(24,6), OffeneBetrag DECIMAL(24,6),
+    VersandkostenName TEXT, VersandkostenNetto DECIMAL(24,6), VersandkostenMwStProzent DECIMAL(24,6),
+    ZuschlagName TEXT, ZuschlagNetto DECIMAL(24,6), ZuschlagProzent DECIMAL(24,6), ZuschlagMwStProzent DECIMAL(24,6),
+    RabattName TEXT, RabattNetto DECIMAL(24,6), RabattProzent DECIMAL(24,6), RabattMwStProzent DECIMAL(24,6),
+    FaelligkeitsDatum DATETIME, NextMahnDatum DATETIME, Wiederholung DATETIME);
+CREATE TABLE DokumentAngebotPosition (ID INTEGER PRIMARY KEY, ID_DokumentAngebot INTEGER, ID_Product INTEGER, PosIndex INTEGER,
+    PosNummer TEXT, HauptGruppe TEXT, SubGruppe TEXT, Artikelname TEXT, Artikelnummer TEXT, Einheit TEXT, Beschreibung TEXT,
+    Menge DECIMAL(24,6), EinzelpreisNetto DECIMAL(24,6), RabattProzent DECIMAL(24,6), MwStProzent DECIMAL(24,6),
+    IsAlternativposition BOOLEAN);
 -- Vortext, Extratext, Zahlungsbedingungen und Schlusstext eines Dokuments (Dokument = Tabelle)
 CREATE TABLE DokumentText (ID INTEGER PRIMARY KEY, Dokument TEXT, ID_Dokument INTEGER, Vortext TEXT, ExtraText TEXT,
     ZahlungsBedingungen TEXT, Schlusstext TEXT);
@@ -117,3 +132,9 @@ CREATE TABLE ProductMovement (ID INTEGER PRIMARY KEY, ID_Product INTEGER, ID_Dok
     ID_DokumentGutschrift INTEGER, ID_DokumentBestellung INTEGER, Incoming BOOLEAN, Quantity DECIMAL(24,6));
 CREATE TABLE Payment (ID INTEGER PRIMARY KEY, ID_DokumentRechnung INTEGER, ID_KassenbuchEintrag INTEGER, Datum DATETIME,
     Betrag DECIMAL(24,6), Skonto DECIMAL(24,6), MahnspesenVerzugszinsen DECIMAL(24,6), Bemerkungen TEXT, Buchhaltungskonto TEXT);
+CREATE TABLE ProductPrice (ID INTEGER PRIMARY KEY, ID_Product INTEGER, ID_Customer INTEGER, ID_Distributor INTEGER, Preis DECIMAL(24,6));
+CREATE TABLE KassenbuchEintrag (ID INTEGER PRIMARY KEY, ID_KassenbuchKasse INTEGER, Datum DATETIME, Nummer INTEGER);
+CREATE TABLE Provision (ID INTEGER PRIMARY KEY, ID_DokumentRechnung INTEGER, ID_DokumentRechnungPosition INTEGER, ID_Employee INTEGER,
+    Prozent DECIMAL(24,6), Provisionsbetrag DECIMAL(24,6), Verrechnungsdatum DATETIME, ProvisionTyp INTEGER);
+CREATE TABLE Employee (ID INTEGER PRIMARY KEY, Nachname TEXT);
+CREATE TABLE List (ID INTEGER PRIMARY KEY, Section TEXT, Val TEXT, Buchhaltungskonto TEXT);

@@ -23,6 +23,7 @@ namespace WelleNex.Einstellungen
         private readonly Setting _betreffLieferschein = Db("Document", "DeliveryNoteSubject");
         private readonly Setting _betreffBestellung = Db("Document", "PurchaseOrderSubject");
         private readonly Setting _betreffAuftrag = Db("Document", "OrderSubject");
+        private readonly Setting _betreffAngebot = Db("Document", "OfferSubject");
         private readonly Setting _betreffSammelrechnung = Db("Document", "CollectiveInvoiceSubject");
         private readonly Setting _betreffSchlussrechnung = Db("Document", "FinalInvoiceSubject");
         private readonly Setting _nummerRechnung = Db("Document", "StartInvoiceNr");
@@ -30,11 +31,13 @@ namespace WelleNex.Einstellungen
         private readonly Setting _nummerLieferschein = Db("Document", "StartDeliveryNoteNr");
         private readonly Setting _nummerBestellung = Db("Document", "StartPurchaseOrderNr");
         private readonly Setting _nummerAuftrag = Db("Document", "StartOrderNr");
+        private readonly Setting _nummerAngebot = Db("Document", "StartOfferNr");
         private readonly Setting _pdfRechnung = Db("Pdf", "Rechnung");
         private readonly Setting _pdfGutschrift = Db("Pdf", "Gutschrift");
         private readonly Setting _pdfLieferschein = Db("Pdf", "Lieferschein");
         private readonly Setting _pdfBestellung = Db("Pdf", "Bestellung");
         private readonly Setting _pdfAuftrag = Db("Pdf", "Auftrag");
+        private readonly Setting _pdfAngebot = Db("Pdf", "Angebot");
         private readonly Setting _logo = Db("Document", "Logo");
         private readonly Setting _einzelpreise = Db("Document", "GrossPrices");
         private readonly Setting _waehrung = Db("Document", "Currency");
@@ -123,6 +126,12 @@ namespace WelleNex.Einstellungen
             set { _betreffBestellung.Val = value; }
         }
 
+        public string BetreffAngebot
+        {
+            get { return _betreffAngebot.Val; }
+            set { _betreffAngebot.Val = value; }
+        }
+
         public string BetreffAuftrag
         {
             get { return _betreffAuftrag.Val; }
@@ -168,6 +177,12 @@ namespace WelleNex.Einstellungen
             set { _nummerBestellung.Val = value; }
         }
 
+        public string NummerAngebot
+        {
+            get { return _nummerAngebot.Val; }
+            set { _nummerAngebot.Val = value; }
+        }
+
         public string NummerAuftrag
         {
             get { return _nummerAuftrag.Val; }
@@ -199,6 +214,12 @@ namespace WelleNex.Einstellungen
         {
             get { return _pdfBestellung.Val; }
             set { _pdfBestellung.Val = value; }
+        }
+
+        public string PdfAngebot
+        {
+            get { return _pdfAngebot.Val; }
+            set { _pdfAngebot.Val = value; }
         }
 
         public string PdfAuftrag
@@ -289,7 +310,7 @@ namespace WelleNex.Einstellungen
         public void RefreshNummern()
         {
             foreach (var setting in new[] { _artikelnummerNn, _eingangsrechnungsnummerNn, _kundennummerNn, _lieferantennummerNn, _spediteursnummerNn,
-                                             _nummerRechnung, _nummerGutschrift, _nummerLieferschein, _nummerBestellung, _nummerAuftrag })
+                                             _nummerRechnung, _nummerGutschrift, _nummerLieferschein, _nummerBestellung, _nummerAuftrag, _nummerAngebot })
                 setting.Refresh();
         }
 

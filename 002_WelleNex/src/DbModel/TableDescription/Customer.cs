@@ -17,5 +17,16 @@ namespace WelleNex.DbModel.TableDescription
             get { return _nummer; }
             set { _nummer = value; OnPropertyChanged("Nummer"); }
         }
+
+        /// <summary>
+        /// Privatkunde: angezeigt mit Vor- und Nachname, sonst mit der Firma.
+        /// </summary>
+        public bool IsPrivat { get; set; }
+
+        public string Vorname { get; set; }
+
+        public string Nachname { get; set; }
+
+        public string Firma { get; set; }
     }
 }

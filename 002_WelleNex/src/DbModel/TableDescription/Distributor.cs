@@ -17,5 +17,7 @@ namespace WelleNex.DbModel.TableDescription
             get { return _nummer; }
             set { _nummer = value; OnPropertyChanged("Nummer"); }
         }
+
+        public string Name { get; set; }
     }
 }

@@ -1219,6 +1219,12 @@ namespace WelleNex._Resources.Languages
             }
         }
         
+        public static string ANGEBOT {
+            get {
+                return ResourceManager.GetString("ANGEBOT", resourceCulture);
+            }
+        }
+        
         public static string ANHANG_NICHT_GEFUNDEN {
             get {
                 return ResourceManager.GetString("ANHANG_NICHT_GEFUNDEN", resourceCulture);

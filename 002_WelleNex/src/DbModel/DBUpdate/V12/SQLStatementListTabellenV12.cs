@@ -15,7 +15,8 @@ namespace SelsaVan.DBUpdate
             "Customer", "Distributor", "Carrier", "Ansprechpartner", "Product", "ProductMovement", "Eingangsrechnung", "KassenbuchKasse",
             "DokumentRechnung", "DokumentRechnungPosition", "DokumentGutschrift", "DokumentGutschriftPosition", "DokumentLieferschein",
             "DokumentLieferscheinPosition", "DokumentBestellung", "DokumentBestellungPosition", "DokumentAuftrag", "DokumentAuftragPosition",
-            "DokumentText", "DokumentRechnungWiederholung", "StandardText", "ActionLog", "DatensatzInformation", "FibuUebertragung", "Payment"
+            "DokumentAngebot", "DokumentAngebotPosition", "DokumentText", "DokumentRechnungWiederholung", "StandardText", "ActionLog",
+            "DatensatzInformation", "FibuUebertragung", "Payment", "ProductPrice", "KassenbuchEintrag", "Provision", "Employee", "List"
         };
 
         private static List<string> getSQLStatement(string temppath)

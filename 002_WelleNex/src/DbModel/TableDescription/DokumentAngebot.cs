@@ -1,0 +1,170 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.ComponentModel;
+using System.Data;
+using System.Linq;
+using WelleNex._Resources.Languages;
+using WelleNex.DbModel.DAL;
+using WelleNex.Einstellungen;
+
+namespace WelleNex.DbModel.TableDescription
+{
+    using Settings = WelleNex.Einstellungen.Settings;
+
+    /// <summary>
+    /// Angebot; Vorgaben aus den Einstellungen bekommt sie nur, wenn der Konstruktor
+    /// true erhält, so dass Laden und Kopieren keine Nummer ziehen.
+    /// </summary>
+    [Serializable]
+    public sealed class DokumentAngebot : Dokument
+    {
+        public DokumentAngebot()
+            : this(false)
+        {
+        }
+
+        /// <summary>
+        /// With ladeSettings false only the type is set; every other field keeps its default until
+        /// loaded or copied.
+        /// </summary>
+        public DokumentAngebot(bool ladeSettings)
+        {
+            this.typ = Strings.ANGEBOT;
+            if (ladeSettings)
+            {
+                // The number is taken from the settings, which are refreshed first when the
+                // network setting is "1".
+                this.Betreff = this.CreateBetreff();
+                this.Datum = DateTime.Today;
+
+                bool zeigeLogo;
+                // A logo setting that does not parse as a boolean leaves ZeigeLogo at its default.
+                if (bool.TryParse(Settings.Instance.Logo, out zeigeLogo))
+                    this.ZeigeLogo = zeigeLogo;
+
+                // Only the exact string "1" selects gross unit prices; any other value means net.
+                this.IsBrutto = Settings.Instance.Einzelpreise == "1";
+                this.ZeigeSumme = true;
+                this.CurCode = Settings.Instance.Waehrung;
+
+                // Each default text is applied only if one exists for this document type and text
+                // kind; otherwise the field keeps its default.
+                var standardText = StandardText.GetDefaultStandardText(typeof(DokumentAngebot), StandardText.StandardTextType.PayCondition);
+                if (standardText != null)
+                    ZahlungsBedingungen = standardText.Value;
+                standardText = StandardText.GetDefaultStandardText(typeof(DokumentAngebot), StandardText.StandardTextType.ExtraText);
+                if (standardText != null)
+                    ExtraText = standardText.Value;
+                standardText = StandardText.GetDefaultStandardText(typeof(DokumentAngebot), StandardText.StandardTextType.ShortText);
+                if (standardText != null)
+                    Vortext = standardText.Value;
+                standardText = StandardText.GetDefaultStandardText(typeof(DokumentAngebot), StandardText.StandardTextType.EndText);
+                if (standardText != null)
+                    Schlusstext = standardText.Value;
+           }
+        }
+
+        /// <summary>
+        /// Chains to the parameterless constructor, so no settings are read before the base values
+        /// are copied in.
+        /// </summary>
+        public DokumentAngebot(Dokument oBASE) : this()
+        {
+            CopyBaseToChild.DoCopy(oBASE,this);
+        }
+
+        #region Collection JOINS
+
+        [DisplayName("ActionLog")]
+        public override ObservableCollection<ActionLog> ActionLog
+        {
+            get
+            {
+                // Loaded lazily from the cached log table, filtered by this offer's ID.
+                if (this.ActionLogs == null)
+                    this.ActionLogs = new ObservableCollection<ActionLog>(StaticTables.Actionlog.Collection.Where(status => status.Source_ID_DokumentAngebot == ID));
+                return this.ActionLogs;
+            }
+            set
+            {
+                this.ActionLogs = value;
+                // A null value is stored without a handler; collection changes are raised as an
+                // "ActionLog" change. The handler on a replaced collection is not removed.
+                if(ActionLogs != null)
+                CollectionChangedEventManager.AddHandler(this.ActionLogs,
+                    (sender, args) => OnPropertyChanged("ActionLog"));
+
+                OnPropertyChanged("ActionLog");
+            }
+        }
+
+        #endregion
+
+        public override string GetDefaultPath()
+        {
+            return Settings.Instance.PdfAngebot;
+        }
+
+        public override void SetDefaultPath(string path)
+        {
+            Settings.Instance.PdfAngebot = path;
+        }
+
+        public override DokumentPosition NewPosition()
+        {
+            return new DokumentAngebotPosition(true);
+        }
+
+        public override object Clone()
+        {
+            return MemberwiseClone();
+        }
+
+        /// <summary>
+        /// Concatenates prefix and current counter, e.g. prefix "B-" and counter "1005" give
+        /// "B-1005".
+        /// </summary>
+        public override NumberString CreateBetreff()
+        {
+            if (Settings.Instance.NetworkInUse == "1")
+                Settings.Instance.RefreshNummern();
+
+            return new NumberString(Settings.Instance.BetreffAngebot + Settings.Instance.NummerAngebot);
+        }
+
+        /// <summary>
+        /// Reloads the offer table first so numbers saved by other workstations are included. The
+        /// loaded copy of this offer also matches its own number.
+        /// </summary>
+        public bool CheckForDoubleNumber()
+        {
+            StaticTables.Angebote.Refresh();
+            return StaticTables.Angebote.Collection.Any((angebot) => angebot.Betreff.Value == Betreff.Value);
+        }
+
+        /// <summary>
+        /// Copies every readable, writable, database-typed property from a fresh copy of the row;
+        /// returns false and leaves this object unchanged if the row is missing.
+        /// </summary>
+        public override bool Refresh()
+        {
+            var newbill = DalBase.SQL_select<DokumentAngebot>("SELECT * FROM DokumentAngebot WHERE ID = ?", ID).SingleOrDefault();
+            if (newbill != null)
+            {
+                var properties = (from x in newbill.GetType().GetProperties() where x.CanRead && x.CanWrite && DalBase.IsDataBaseSupportedType(x.PropertyType) select x);
+                foreach (var property in properties)
+                {
+                    property.SetValue(this, property.GetValue(newbill));
+                }
+                return true;
+            }
+            return false;
+        }
+
+        public override bool RefreshAll()
+        {
+            return StaticTables.Angebote.Refresh();
+        }
+    }
+}
