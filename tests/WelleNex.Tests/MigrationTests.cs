@@ -92,6 +92,7 @@ namespace WelleNex.Tests
 
             Assert.Equal("26", Sql(datei, "SELECT Val FROM Setting WHERE Section = 'Database' AND [Key] = 'Version'"));
             Assert.Equal("K-1", Sql(datei, "SELECT Nummer FROM Customer"));
+            Assert.False(DatabaseUpdater.StartupDatabaseUpdate(Path.Combine(_alt, "fehlt.mdb"), 20));
         }
 
         /// <summary>

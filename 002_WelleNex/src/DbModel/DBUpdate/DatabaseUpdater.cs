@@ -436,13 +436,20 @@ namespace WelleNex.DbModel.DBUpdate
 
         /// <summary>
         /// Updates the database in place (old and new path are the same) with no progress
-        /// reporting, and always returns true. Errors surface only as exceptions from
-        /// UpdateDatabase.
+        /// reporting. An error is logged and returns false.
         /// </summary>
         public static bool StartupDatabaseUpdate(string path, int currentVersion)
         {
-            UpdateDatabase(path, path, null, 0, 0, true, currentVersion);
-            return true;
+            try
+            {
+                UpdateDatabase(path, path, null, 0, 0, true, currentVersion);
+                return true;
+            }
+            catch (Exception e)
+            {
+                Logger.Error(e.ToString());
+                return false;
+            }
         }
 
 
