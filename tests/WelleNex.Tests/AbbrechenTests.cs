@@ -33,6 +33,7 @@ namespace WelleNex.Tests
             worker.Abort();
 
             Assert.True(beendet.Wait(10000));
+            Assert.True(SpinWait.SpinUntil(() => !worker.IsBusy, 10000));
             Assert.False(weitergelaufen);
             Assert.False(abgeschlossen);
         }
