@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.OleDb;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using WelleNex.DbModel.TableDescription;
 using WelleNex.FileUtility;
 

@@ -458,9 +458,13 @@ namespace WelleNex.DbModel.TableDescription
         {
             get
             {
-                var fremdschluessel = typeof(DatensatzInformation).GetProperty("ID_" + GetType().Name);
-                return _dokumentStatus ?? (_dokumentStatus = new ObservableCollection<DatensatzInformation>(
-                    StaticTables.DatensatzInformationen.Collection.Where(status => (int)fremdschluessel.GetValue(status) == ID)));
+                if (_dokumentStatus == null)
+                {
+                    var fremdschluessel = typeof(DatensatzInformation).GetProperty("ID_" + GetType().Name);
+                    _dokumentStatus = new ObservableCollection<DatensatzInformation>(
+                        StaticTables.DatensatzInformationen.Collection.Where(status => (int)fremdschluessel.GetValue(status) == ID));
+                }
+                return _dokumentStatus;
             }
             set { _dokumentStatus = value; OnPropertyChanged("DokumentStatus"); }
         }
