@@ -3,8 +3,6 @@ namespace WelleNex.Extensions
     using System.ComponentModel;
     using System.Windows;
 
-    using WelleNex.Tools;
-
     public class WellenexWindow : Window
     {
         #region Constructors and Destructors
