@@ -270,11 +270,7 @@ namespace WelleNex.Common
         {
             // All SMTP fields must be set; otherwise the settings dialog is opened and this send
             // attempt is abandoned, so the user must press Send again.
-            if ((Email.EmailSettings.MailAddress == "")
-                || (Email.EmailSettings.Password == "")
-                || (Email.EmailSettings.Port == 0)
-                || (Email.EmailSettings.SmtpAddress == "")
-                || (Email.EmailSettings.User == ""))
+            if (!Email.KontoVollstaendig)
             {
                 MessageBox.Show(Strings.BITTE_SMTP_ZUGANGSDATEN);
                 EinstellungenNurEine.Instance.FirmaEmail();
@@ -454,7 +450,7 @@ namespace WelleNex.Common
 
         private void ButtonMailAnhaenge_OnClick(object sender, RoutedEventArgs e)
         {
-            var file = KingbillFileDialog.OpenFileDialog("Alle Dateien (*.*)|*.*");
+            var file = WellenexFileDialog.OpenFileDialog("Alle Dateien (*.*)|*.*");
             if (string.IsNullOrEmpty(file))
             {
                 return;

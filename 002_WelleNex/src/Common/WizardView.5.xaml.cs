@@ -410,7 +410,7 @@ namespace WelleNex.Common
                                 // A cancelled dialog gives null or empty, and nothing is exported
                                 // in that case. The chosen folder becomes the default for next
                                 // time.
-                                _exportBase = KingbillFileDialog.SaveFileDialog("PDF (.pdf)|*.pdf", ".pdf", _betreffExport + ".pdf", GetDefaultPath());
+                                _exportBase = WellenexFileDialog.SaveFileDialog("PDF (.pdf)|*.pdf", ".pdf", _betreffExport + ".pdf", GetDefaultPath());
 
                                 if (!string.IsNullOrEmpty(_exportBase))
                                     SetDefaultPath(new FileInfo(_exportBase).DirectoryName);
@@ -426,7 +426,7 @@ namespace WelleNex.Common
                                 ErstellePreViewDokument(_type, "");
                                 _betreffExport = GetBetreffExport();
                                 _exportTarget = LlExportTarget.Excel2007;
-                                _exportBase = KingbillFileDialog.SaveFileDialog("Excel (.xlsx)|*.xlsx", ".xlsx", _betreffExport + ".xlsx", GetDefaultPath());
+                                _exportBase = WellenexFileDialog.SaveFileDialog("Excel (.xlsx)|*.xlsx", ".xlsx", _betreffExport + ".xlsx", GetDefaultPath());
 
                                 if (!string.IsNullOrEmpty(_exportBase))
                                 {

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Drawing.Printing;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -47,6 +49,52 @@ namespace WelleNex.Einstellungen
         private readonly Setting _mwstSummeText = Db("Document", "VatText");
         private readonly Setting _bruttotext = Db("Document", "GrossText");
         private readonly Setting _networkInUse = new Setting("Network", "InUse", Setting.Source.IniFile, Setting.ValueType.String);
+        private readonly Setting _zusatzfeldKunde1 = Db("Zusatzfelder", "Kunde1");
+        private readonly Setting _zusatzfeldKunde2 = Db("Zusatzfelder", "Kunde2");
+        private readonly Setting _zusatzfeldKunde3 = Db("Zusatzfelder", "Kunde3");
+        private readonly Setting _zusatzfeldKunde4 = Db("Zusatzfelder", "Kunde4");
+        private readonly Setting _zusatzfeldKunde5 = Db("Zusatzfelder", "Kunde5");
+        private readonly Setting _zusatzfeldKunde6 = Db("Zusatzfelder", "Kunde6");
+        private readonly Setting _zusatzfeldKunde7 = Db("Zusatzfelder", "Kunde7");
+        private readonly Setting _zusatzfeldKunde8 = Db("Zusatzfelder", "Kunde8");
+        private readonly Setting _zusatzfeldKunde9 = Db("Zusatzfelder", "Kunde9");
+        private readonly Setting _zusatzfeldKunde10 = Db("Zusatzfelder", "Kunde10");
+        private readonly Setting _zusatzfeldLieferant1 = Db("Zusatzfelder", "Lieferant1");
+        private readonly Setting _zusatzfeldLieferant2 = Db("Zusatzfelder", "Lieferant2");
+        private readonly Setting _zusatzfeldLieferant3 = Db("Zusatzfelder", "Lieferant3");
+        private readonly Setting _zusatzfeldLieferant4 = Db("Zusatzfelder", "Lieferant4");
+        private readonly Setting _zusatzfeldLieferant5 = Db("Zusatzfelder", "Lieferant5");
+        private readonly Setting _zusatzfeldLieferant6 = Db("Zusatzfelder", "Lieferant6");
+        private readonly Setting _zusatzfeldLieferant7 = Db("Zusatzfelder", "Lieferant7");
+        private readonly Setting _zusatzfeldLieferant8 = Db("Zusatzfelder", "Lieferant8");
+        private readonly Setting _zusatzfeldLieferant9 = Db("Zusatzfelder", "Lieferant9");
+        private readonly Setting _zusatzfeldLieferant10 = Db("Zusatzfelder", "Lieferant10");
+        private readonly Setting _zusatzfeldSpediteur1 = Db("Zusatzfelder", "Spediteur1");
+        private readonly Setting _zusatzfeldSpediteur2 = Db("Zusatzfelder", "Spediteur2");
+        private readonly Setting _zusatzfeldSpediteur3 = Db("Zusatzfelder", "Spediteur3");
+        private readonly Setting _zusatzfeldSpediteur4 = Db("Zusatzfelder", "Spediteur4");
+        private readonly Setting _zusatzfeldSpediteur5 = Db("Zusatzfelder", "Spediteur5");
+        private readonly Setting _zusatzfeldSpediteur6 = Db("Zusatzfelder", "Spediteur6");
+        private readonly Setting _zusatzfeldSpediteur7 = Db("Zusatzfelder", "Spediteur7");
+        private readonly Setting _zusatzfeldSpediteur8 = Db("Zusatzfelder", "Spediteur8");
+        private readonly Setting _zusatzfeldSpediteur9 = Db("Zusatzfelder", "Spediteur9");
+        private readonly Setting _zusatzfeldSpediteur10 = Db("Zusatzfelder", "Spediteur10");
+        private readonly Setting _zusatzfeldProdukt1 = Db("Zusatzfelder", "Produkt1");
+        private readonly Setting _zusatzfeldProdukt2 = Db("Zusatzfelder", "Produkt2");
+        private readonly Setting _zusatzfeldProdukt3 = Db("Zusatzfelder", "Produkt3");
+        private readonly Setting _zusatzfeldProdukt4 = Db("Zusatzfelder", "Produkt4");
+        private readonly Setting _zusatzfeldProdukt5 = Db("Zusatzfelder", "Produkt5");
+        private readonly Setting _zusatzfeldProdukt6 = Db("Zusatzfelder", "Produkt6");
+        private readonly Setting _zusatzfeldProdukt7 = Db("Zusatzfelder", "Produkt7");
+        private readonly Setting _zusatzfeldProdukt8 = Db("Zusatzfelder", "Produkt8");
+        private readonly Setting _zusatzfeldProdukt9 = Db("Zusatzfelder", "Produkt9");
+        private readonly Setting _zusatzfeldProdukt10 = Db("Zusatzfelder", "Produkt10");
+        private readonly Setting _drucker1 = Db("DruckKopien", "Drucker1");
+        private readonly Setting _drucker2 = Db("DruckKopien", "Drucker2");
+        private readonly Setting _drucker3 = Db("DruckKopien", "Drucker3");
+        private readonly Setting _drucker4 = Db("DruckKopien", "Drucker4");
+        private readonly Setting _drucker5 = Db("DruckKopien", "Drucker5");
+        private readonly Setting _themeSelected = new Setting("Theme", "Name", Setting.Source.IniFile, Setting.ValueType.String);
 
         private Settings()
         {
@@ -294,6 +342,309 @@ namespace WelleNex.Einstellungen
         public string NetworkInUse
         {
             get { return _networkInUse.Val; }
+        }
+
+        /// <summary>
+        /// Das Farbschema (Blue, BluePlain, Pink, ...); steht in der settings.ini unter [Theme] Name,
+        /// die der Start liest.
+        /// </summary>
+        public string ThemeSelected
+        {
+            get { return _themeSelected.Val; }
+            set { _themeSelected.Val = value; }
+        }
+
+        /// <summary>
+        /// Die Namen der zehn Zusatzfelder der Kunden.
+        /// </summary>
+        public string ZusatzfeldKunde1
+        {
+            get { return _zusatzfeldKunde1.Val; }
+            set { _zusatzfeldKunde1.Val = value; }
+        }
+
+        public string ZusatzfeldKunde2
+        {
+            get { return _zusatzfeldKunde2.Val; }
+            set { _zusatzfeldKunde2.Val = value; }
+        }
+
+        public string ZusatzfeldKunde3
+        {
+            get { return _zusatzfeldKunde3.Val; }
+            set { _zusatzfeldKunde3.Val = value; }
+        }
+
+        public string ZusatzfeldKunde4
+        {
+            get { return _zusatzfeldKunde4.Val; }
+            set { _zusatzfeldKunde4.Val = value; }
+        }
+
+        public string ZusatzfeldKunde5
+        {
+            get { return _zusatzfeldKunde5.Val; }
+            set { _zusatzfeldKunde5.Val = value; }
+        }
+
+        public string ZusatzfeldKunde6
+        {
+            get { return _zusatzfeldKunde6.Val; }
+            set { _zusatzfeldKunde6.Val = value; }
+        }
+
+        public string ZusatzfeldKunde7
+        {
+            get { return _zusatzfeldKunde7.Val; }
+            set { _zusatzfeldKunde7.Val = value; }
+        }
+
+        public string ZusatzfeldKunde8
+        {
+            get { return _zusatzfeldKunde8.Val; }
+            set { _zusatzfeldKunde8.Val = value; }
+        }
+
+        public string ZusatzfeldKunde9
+        {
+            get { return _zusatzfeldKunde9.Val; }
+            set { _zusatzfeldKunde9.Val = value; }
+        }
+
+        public string ZusatzfeldKunde10
+        {
+            get { return _zusatzfeldKunde10.Val; }
+            set { _zusatzfeldKunde10.Val = value; }
+        }
+
+        /// <summary>
+        /// Die Namen der zehn Zusatzfelder der Lieferanten.
+        /// </summary>
+        public string ZusatzfeldLieferant1
+        {
+            get { return _zusatzfeldLieferant1.Val; }
+            set { _zusatzfeldLieferant1.Val = value; }
+        }
+
+        public string ZusatzfeldLieferant2
+        {
+            get { return _zusatzfeldLieferant2.Val; }
+            set { _zusatzfeldLieferant2.Val = value; }
+        }
+
+        public string ZusatzfeldLieferant3
+        {
+            get { return _zusatzfeldLieferant3.Val; }
+            set { _zusatzfeldLieferant3.Val = value; }
+        }
+
+        public string ZusatzfeldLieferant4
+        {
+            get { return _zusatzfeldLieferant4.Val; }
+            set { _zusatzfeldLieferant4.Val = value; }
+        }
+
+        public string ZusatzfeldLieferant5
+        {
+            get { return _zusatzfeldLieferant5.Val; }
+            set { _zusatzfeldLieferant5.Val = value; }
+        }
+
+        public string ZusatzfeldLieferant6
+        {
+            get { return _zusatzfeldLieferant6.Val; }
+            set { _zusatzfeldLieferant6.Val = value; }
+        }
+
+        public string ZusatzfeldLieferant7
+        {
+            get { return _zusatzfeldLieferant7.Val; }
+            set { _zusatzfeldLieferant7.Val = value; }
+        }
+
+        public string ZusatzfeldLieferant8
+        {
+            get { return _zusatzfeldLieferant8.Val; }
+            set { _zusatzfeldLieferant8.Val = value; }
+        }
+
+        public string ZusatzfeldLieferant9
+        {
+            get { return _zusatzfeldLieferant9.Val; }
+            set { _zusatzfeldLieferant9.Val = value; }
+        }
+
+        public string ZusatzfeldLieferant10
+        {
+            get { return _zusatzfeldLieferant10.Val; }
+            set { _zusatzfeldLieferant10.Val = value; }
+        }
+
+        /// <summary>
+        /// Die Namen der zehn Zusatzfelder der Spediteure.
+        /// </summary>
+        public string ZusatzfeldSpediteur1
+        {
+            get { return _zusatzfeldSpediteur1.Val; }
+            set { _zusatzfeldSpediteur1.Val = value; }
+        }
+
+        public string ZusatzfeldSpediteur2
+        {
+            get { return _zusatzfeldSpediteur2.Val; }
+            set { _zusatzfeldSpediteur2.Val = value; }
+        }
+
+        public string ZusatzfeldSpediteur3
+        {
+            get { return _zusatzfeldSpediteur3.Val; }
+            set { _zusatzfeldSpediteur3.Val = value; }
+        }
+
+        public string ZusatzfeldSpediteur4
+        {
+            get { return _zusatzfeldSpediteur4.Val; }
+            set { _zusatzfeldSpediteur4.Val = value; }
+        }
+
+        public string ZusatzfeldSpediteur5
+        {
+            get { return _zusatzfeldSpediteur5.Val; }
+            set { _zusatzfeldSpediteur5.Val = value; }
+        }
+
+        public string ZusatzfeldSpediteur6
+        {
+            get { return _zusatzfeldSpediteur6.Val; }
+            set { _zusatzfeldSpediteur6.Val = value; }
+        }
+
+        public string ZusatzfeldSpediteur7
+        {
+            get { return _zusatzfeldSpediteur7.Val; }
+            set { _zusatzfeldSpediteur7.Val = value; }
+        }
+
+        public string ZusatzfeldSpediteur8
+        {
+            get { return _zusatzfeldSpediteur8.Val; }
+            set { _zusatzfeldSpediteur8.Val = value; }
+        }
+
+        public string ZusatzfeldSpediteur9
+        {
+            get { return _zusatzfeldSpediteur9.Val; }
+            set { _zusatzfeldSpediteur9.Val = value; }
+        }
+
+        public string ZusatzfeldSpediteur10
+        {
+            get { return _zusatzfeldSpediteur10.Val; }
+            set { _zusatzfeldSpediteur10.Val = value; }
+        }
+
+        /// <summary>
+        /// Die Namen der zehn Zusatzfelder der Produkte.
+        /// </summary>
+        public string ZusatzfeldProdukt1
+        {
+            get { return _zusatzfeldProdukt1.Val; }
+            set { _zusatzfeldProdukt1.Val = value; }
+        }
+
+        public string ZusatzfeldProdukt2
+        {
+            get { return _zusatzfeldProdukt2.Val; }
+            set { _zusatzfeldProdukt2.Val = value; }
+        }
+
+        public string ZusatzfeldProdukt3
+        {
+            get { return _zusatzfeldProdukt3.Val; }
+            set { _zusatzfeldProdukt3.Val = value; }
+        }
+
+        public string ZusatzfeldProdukt4
+        {
+            get { return _zusatzfeldProdukt4.Val; }
+            set { _zusatzfeldProdukt4.Val = value; }
+        }
+
+        public string ZusatzfeldProdukt5
+        {
+            get { return _zusatzfeldProdukt5.Val; }
+            set { _zusatzfeldProdukt5.Val = value; }
+        }
+
+        public string ZusatzfeldProdukt6
+        {
+            get { return _zusatzfeldProdukt6.Val; }
+            set { _zusatzfeldProdukt6.Val = value; }
+        }
+
+        public string ZusatzfeldProdukt7
+        {
+            get { return _zusatzfeldProdukt7.Val; }
+            set { _zusatzfeldProdukt7.Val = value; }
+        }
+
+        public string ZusatzfeldProdukt8
+        {
+            get { return _zusatzfeldProdukt8.Val; }
+            set { _zusatzfeldProdukt8.Val = value; }
+        }
+
+        public string ZusatzfeldProdukt9
+        {
+            get { return _zusatzfeldProdukt9.Val; }
+            set { _zusatzfeldProdukt9.Val = value; }
+        }
+
+        public string ZusatzfeldProdukt10
+        {
+            get { return _zusatzfeldProdukt10.Val; }
+            set { _zusatzfeldProdukt10.Val = value; }
+        }
+
+        /// <summary>
+        /// Die fünf Drucker, auf denen Kopien eines Dokuments gedruckt werden; leer heißt keiner.
+        /// </summary>
+        public string Drucker1
+        {
+            get { return _drucker1.Val; }
+            set { _drucker1.Val = value; }
+        }
+
+        public string Drucker2
+        {
+            get { return _drucker2.Val; }
+            set { _drucker2.Val = value; }
+        }
+
+        public string Drucker3
+        {
+            get { return _drucker3.Val; }
+            set { _drucker3.Val = value; }
+        }
+
+        public string Drucker4
+        {
+            get { return _drucker4.Val; }
+            set { _drucker4.Val = value; }
+        }
+
+        public string Drucker5
+        {
+            get { return _drucker5.Val; }
+            set { _drucker5.Val = value; }
+        }
+
+        /// <summary>
+        /// Die Namen der installierten Drucker.
+        /// </summary>
+        public List<string> GetAvailablePrinters()
+        {
+            return PrinterSettings.InstalledPrinters.Cast<string>().ToList();
         }
 
         /// <summary>

@@ -161,6 +161,7 @@ namespace WelleNex.FileUtility
         public static readonly Datei MandantenSettingsDatei = new Datei("mandanten.ini");
         public static readonly Datei LogDatei = new Datei("WelleNex.log");
         public static readonly Datei ColumnSettingsDatei = new Datei("columns.ini");
+        public static readonly Datei EmailAccountDatei = new Datei("account.xml");
 
         public static readonly Ordner DatabaseOrdner = new Ordner("database", true);
         public static readonly Datei DatabaseDatei = new Datei(Path.Combine("database", "main.mdb"), true);

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using KingBill.Einstellungen;
+using WelleNex.Einstellungen;
 
 namespace WelleNex.Settings
 {
@@ -9,6 +9,16 @@ namespace WelleNex.Settings
 	{
 		public bool NeustartFordern = false;
 		public string OldTheme;
+
+		/// <summary>
+		/// Die Seite gibt es einmal; die Einstellungen und der Einrichtungsassistent zeigen sie.
+		/// </summary>
+		static Themes()
+		{
+			Instance = new Themes();
+		}
+
+		public static Themes Instance { get; private set; }
 
 		/// <summary>
 		/// InitActive runs straight after InitializeComponent because it writes to the named
@@ -121,7 +131,7 @@ namespace WelleNex.Settings
 				Application.Current.Resources.Clear();
 				// The pack path must match the stored name, such as "BluePlain" with
 				// BluePlain.xaml. InitActive compares against these exact strings.
-				Application.Current.Resources.Source = new Uri("/KingBill2015;component/_Themes/BluePlain.xaml", UriKind.RelativeOrAbsolute);
+				Application.Current.Resources.Source = new Uri("/WelleNex2015;component/_Themes/BluePlain.xaml", UriKind.RelativeOrAbsolute);
 				InitActive();
 				return;
 			}
@@ -129,7 +139,7 @@ namespace WelleNex.Settings
 			{
 				Einstellungen.Settings.Instance.ThemeSelected = "PinkPlain";
 				Application.Current.Resources.Clear();
-				Application.Current.Resources.Source = new Uri("/KingBill2015;component/_Themes/PinkPlain.xaml", UriKind.RelativeOrAbsolute);
+				Application.Current.Resources.Source = new Uri("/WelleNex2015;component/_Themes/PinkPlain.xaml", UriKind.RelativeOrAbsolute);
 				InitActive();
 				return;
 			}
@@ -137,7 +147,7 @@ namespace WelleNex.Settings
 			{
 				Einstellungen.Settings.Instance.ThemeSelected = "OrangePlain";
 				Application.Current.Resources.Clear();
-				Application.Current.Resources.Source = new Uri("/KingBill2015;component/_Themes/OrangePlain.xaml", UriKind.RelativeOrAbsolute);
+				Application.Current.Resources.Source = new Uri("/WelleNex2015;component/_Themes/OrangePlain.xaml", UriKind.RelativeOrAbsolute);
 				InitActive();
 				return;
 			}
@@ -145,7 +155,7 @@ namespace WelleNex.Settings
 			{
 				Einstellungen.Settings.Instance.ThemeSelected = "GreenPlain";
 				Application.Current.Resources.Clear();
-				Application.Current.Resources.Source = new Uri("/KingBill2015;component/_Themes/GreenPlain.xaml", UriKind.RelativeOrAbsolute);
+				Application.Current.Resources.Source = new Uri("/WelleNex2015;component/_Themes/GreenPlain.xaml", UriKind.RelativeOrAbsolute);
 				InitActive();
 				return;
 			}
@@ -153,7 +163,7 @@ namespace WelleNex.Settings
 			{
 				Einstellungen.Settings.Instance.ThemeSelected = "BlackPlain";
 				Application.Current.Resources.Clear();
-				Application.Current.Resources.Source = new Uri("/KingBill2015;component/_Themes/BlackPlain.xaml", UriKind.RelativeOrAbsolute);
+				Application.Current.Resources.Source = new Uri("/WelleNex2015;component/_Themes/BlackPlain.xaml", UriKind.RelativeOrAbsolute);
 				InitActive();
 				return;
 			}
@@ -162,7 +172,7 @@ namespace WelleNex.Settings
 			{
 				Einstellungen.Settings.Instance.ThemeSelected = "Blue";
 				Application.Current.Resources.Clear();
-				Application.Current.Resources.Source = new Uri("/KingBill2015;component/_Themes/Blue.xaml", UriKind.RelativeOrAbsolute);
+				Application.Current.Resources.Source = new Uri("/WelleNex2015;component/_Themes/Blue.xaml", UriKind.RelativeOrAbsolute);
 				InitActive();
 				return;
 			}
@@ -170,7 +180,7 @@ namespace WelleNex.Settings
 			{
 				Einstellungen.Settings.Instance.ThemeSelected = "Pink";
 				Application.Current.Resources.Clear();
-				Application.Current.Resources.Source = new Uri("/KingBill2015;component/_Themes/Pink.xaml", UriKind.RelativeOrAbsolute);
+				Application.Current.Resources.Source = new Uri("/WelleNex2015;component/_Themes/Pink.xaml", UriKind.RelativeOrAbsolute);
 				InitActive();
 				return;
 			}
@@ -178,7 +188,7 @@ namespace WelleNex.Settings
 			{
 				Einstellungen.Settings.Instance.ThemeSelected = "Orange";
 				Application.Current.Resources.Clear();
-				Application.Current.Resources.Source = new Uri("/KingBill2015;component/_Themes/Orange.xaml", UriKind.RelativeOrAbsolute);
+				Application.Current.Resources.Source = new Uri("/WelleNex2015;component/_Themes/Orange.xaml", UriKind.RelativeOrAbsolute);
 				InitActive();
 				return;
 			}
@@ -186,7 +196,7 @@ namespace WelleNex.Settings
 			{
 				Einstellungen.Settings.Instance.ThemeSelected = "Green";
 				Application.Current.Resources.Clear();
-				Application.Current.Resources.Source = new Uri("/KingBill2015;component/_Themes/Green.xaml", UriKind.RelativeOrAbsolute);
+				Application.Current.Resources.Source = new Uri("/WelleNex2015;component/_Themes/Green.xaml", UriKind.RelativeOrAbsolute);
 				InitActive();
 				return;
 			}
@@ -194,7 +204,7 @@ namespace WelleNex.Settings
 			{
 				Einstellungen.Settings.Instance.ThemeSelected = "Black";
 				Application.Current.Resources.Clear();
-				Application.Current.Resources.Source = new Uri("/KingBill2015;component/_Themes/Black.xaml", UriKind.RelativeOrAbsolute);
+				Application.Current.Resources.Source = new Uri("/WelleNex2015;component/_Themes/Black.xaml", UriKind.RelativeOrAbsolute);
 				InitActive();
 				return;
 			}
@@ -213,12 +223,12 @@ namespace WelleNex.Settings
 			{
 				Einstellungen.Settings.Instance.ThemeSelected = "Blue";
 				Application.Current.Resources.Clear();
-				Application.Current.Resources.Source = new Uri("/KingBill2015;component/_Themes/Blue.xaml", UriKind.RelativeOrAbsolute);
+				Application.Current.Resources.Source = new Uri("/WelleNex2015;component/_Themes/Blue.xaml", UriKind.RelativeOrAbsolute);
 			}else
 			{
 				Einstellungen.Settings.Instance.ThemeSelected = "BluePlain";
 				Application.Current.Resources.Clear();
-				Application.Current.Resources.Source = new Uri("/KingBill2015;component/_Themes/BluePlain.xaml", UriKind.RelativeOrAbsolute);
+				Application.Current.Resources.Source = new Uri("/WelleNex2015;component/_Themes/BluePlain.xaml", UriKind.RelativeOrAbsolute);
 			}
 			InitActive();
 		}
@@ -229,12 +239,12 @@ namespace WelleNex.Settings
 			{
 				Einstellungen.Settings.Instance.ThemeSelected = "Pink";
 				Application.Current.Resources.Clear();
-				Application.Current.Resources.Source = new Uri("/KingBill2015;component/_Themes/Pink.xaml", UriKind.RelativeOrAbsolute);
+				Application.Current.Resources.Source = new Uri("/WelleNex2015;component/_Themes/Pink.xaml", UriKind.RelativeOrAbsolute);
 			}else
 			{
 				Einstellungen.Settings.Instance.ThemeSelected = "PinkPlain";
 				Application.Current.Resources.Clear();
-				Application.Current.Resources.Source = new Uri("/KingBill2015;component/_Themes/PinkPlain.xaml", UriKind.RelativeOrAbsolute);
+				Application.Current.Resources.Source = new Uri("/WelleNex2015;component/_Themes/PinkPlain.xaml", UriKind.RelativeOrAbsolute);
 			}
 			InitActive();
 		}
@@ -245,12 +255,12 @@ namespace WelleNex.Settings
 			{
 				Einstellungen.Settings.Instance.ThemeSelected = "Orange";
 				Application.Current.Resources.Clear();
-				Application.Current.Resources.Source = new Uri("/KingBill2015;component/_Themes/Orange.xaml", UriKind.RelativeOrAbsolute);
+				Application.Current.Resources.Source = new Uri("/WelleNex2015;component/_Themes/Orange.xaml", UriKind.RelativeOrAbsolute);
 			}else
 			{
 				Einstellungen.Settings.Instance.ThemeSelected = "OrangePlain";
 				Application.Current.Resources.Clear();
-				Application.Current.Resources.Source = new Uri("/KingBill2015;component/_Themes/OrangePlain.xaml", UriKind.RelativeOrAbsolute);
+				Application.Current.Resources.Source = new Uri("/WelleNex2015;component/_Themes/OrangePlain.xaml", UriKind.RelativeOrAbsolute);
 			}
 			InitActive();
 		}
@@ -261,12 +271,12 @@ namespace WelleNex.Settings
 			{
 				Einstellungen.Settings.Instance.ThemeSelected = "Green";
 				Application.Current.Resources.Clear();
-				Application.Current.Resources.Source = new Uri("/KingBill2015;component/_Themes/Green.xaml", UriKind.RelativeOrAbsolute);
+				Application.Current.Resources.Source = new Uri("/WelleNex2015;component/_Themes/Green.xaml", UriKind.RelativeOrAbsolute);
 			}else
 			{
 				Einstellungen.Settings.Instance.ThemeSelected = "GreenPlain";
 				Application.Current.Resources.Clear();
-				Application.Current.Resources.Source = new Uri("/KingBill2015;component/_Themes/GreenPlain.xaml", UriKind.RelativeOrAbsolute);
+				Application.Current.Resources.Source = new Uri("/WelleNex2015;component/_Themes/GreenPlain.xaml", UriKind.RelativeOrAbsolute);
 			}
 			InitActive();
 		}
@@ -281,13 +291,13 @@ namespace WelleNex.Settings
 			{
 				Einstellungen.Settings.Instance.ThemeSelected = "Black";
 				Application.Current.Resources.Clear();
-				Application.Current.Resources.Source = new Uri("/KingBill2015;component/_Themes/Black.xaml", UriKind.RelativeOrAbsolute);
+				Application.Current.Resources.Source = new Uri("/WelleNex2015;component/_Themes/Black.xaml", UriKind.RelativeOrAbsolute);
 				InitActive();
 				return;
 			}
 			Einstellungen.Settings.Instance.ThemeSelected = "BlackPlain";
 			Application.Current.Resources.Clear();
-			Application.Current.Resources.Source = new Uri("/KingBill2015;component/_Themes/BlackPlain.xaml", UriKind.RelativeOrAbsolute);
+			Application.Current.Resources.Source = new Uri("/WelleNex2015;component/_Themes/BlackPlain.xaml", UriKind.RelativeOrAbsolute);
 			InitActive();
 		}
 	}

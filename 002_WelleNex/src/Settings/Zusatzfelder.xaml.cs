@@ -1,14 +1,13 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
-using KingBill.Einstellungen;
-using KingBill.ServiceReference;
+using WelleNex.Einstellungen;
 using Binding = System.Windows.Data.Binding;
 using TextBox = System.Windows.Controls.TextBox;
 
 namespace WelleNex.Settings
 {
-    using Settings = KingBill.Einstellungen.Settings;
+    using Settings = WelleNex.Einstellungen.Settings;
 
     /// <summary>
     /// Interaction logic for Zusatzfelder.xaml

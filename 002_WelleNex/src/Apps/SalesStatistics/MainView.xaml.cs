@@ -13,7 +13,6 @@ using AURIS.CoreFramework.LogicalLayer.Common.Types.Query;
 using AuthenticationWS_wrapper;
 using WelleNex.Annotations;
 using WelleNex.Common;
-using WelleNex.Common.Email;
 using WelleNex.Einstellungen;
 using WelleNex.Extensions;
 using WelleNex.FileUtility;
@@ -514,7 +513,7 @@ namespace WelleNex.Apps.SalesStatistics
 
                     CreatePDF();
 
-                    if (EmailSettings.UseKbEmail)
+                    if (Email.EmailSettings.UseKbEmail)
                     {
                         SendMailView.Instance.GetData(_exportBase, ListLabelHandler.GetBetreffExport(_type));
                         SendMailView.Instance.ShowDialog();
