@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Windows;
+using System.Windows.Forms;
 using WelleNex.Common;
 using WelleNex.Einstellungen;
 using WelleNex.FileUtility;
@@ -397,7 +397,7 @@ namespace WelleNex.Backup
 
 				Pfad.Root = pfadZwischenSpeicher;
 
-				DeleteDirectory(Paths.BackupTempOrdner.AbsoluterPfad);
+				DeleteDirectory(Paths.BackupTempOrdner.GetPathWithAnotherRoot(Pfad.AppRoot));
 			}
 			catch (Exception e)
 			{
@@ -559,8 +559,12 @@ namespace WelleNex.Backup
 		{
 			try
 			{
-				// Throws if the temp folder is missing; the catch then reports failure.
-				DeleteDirectory(Paths.BackupTempOrdner.AbsoluterPfad);
+				// Starts from an empty temp folder, created anew, so the files below can be copied into it.
+				if (Paths.BackupTempOrdner.Exists())
+				{
+					DeleteDirectory(Paths.BackupTempOrdner.AbsoluterPfad);
+				}
+				Paths.BackupTempOrdner.Create();
 
 				var pathsToDatei = new List<string>
 				{

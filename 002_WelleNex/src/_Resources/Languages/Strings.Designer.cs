@@ -1614,5 +1614,53 @@ namespace WelleNex._Resources.Languages
                 return ResourceManager.GetString("ZAHLUNG_AM", resourceCulture);
             }
         }
+        
+        public static string BRIEFE_MITSICHERN {
+            get {
+                return ResourceManager.GetString("BRIEFE_MITSICHERN", resourceCulture);
+            }
+        }
+        
+        public static string DATENBANK_WURDE_OPTIMIERT {
+            get {
+                return ResourceManager.GetString("DATENBANK_WURDE_OPTIMIERT", resourceCulture);
+            }
+        }
+        
+        public static string DATENSICHERUNG {
+            get {
+                return ResourceManager.GetString("DATENSICHERUNG", resourceCulture);
+            }
+        }
+        
+        public static string KEINE_GUELTIGE_SICHERUNG {
+            get {
+                return ResourceManager.GetString("KEINE_GUELTIGE_SICHERUNG", resourceCulture);
+            }
+        }
+        
+        public static string SUPPORTPAKET_KONNTE_NICHT_ERSTELLT_WERDEN {
+            get {
+                return ResourceManager.GetString("SUPPORTPAKET_KONNTE_NICHT_ERSTELLT_WERDEN", resourceCulture);
+            }
+        }
+        
+        public static string SUPPORTPAKET_WURDE_AUF_DEM_DESKTOP_ERSTELLT {
+            get {
+                return ResourceManager.GetString("SUPPORTPAKET_WURDE_AUF_DEM_DESKTOP_ERSTELLT", resourceCulture);
+            }
+        }
+        
+        public static string WIEDERHERSTELLEN {
+            get {
+                return ResourceManager.GetString("WIEDERHERSTELLEN", resourceCulture);
+            }
+        }
+        
+        public static string WIEDERHERSTELLUNG_WAR_ERFOLGREICH {
+            get {
+                return ResourceManager.GetString("WIEDERHERSTELLUNG_WAR_ERFOLGREICH", resourceCulture);
+            }
+        }
     }
 }
