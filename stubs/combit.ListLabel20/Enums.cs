@@ -1,0 +1,69 @@
+// Stand-in for List & Label 20: the enumerations the program names.
+namespace combit.ListLabel20
+{
+    public enum LlFieldType
+    {
+        Text,
+        String,
+        Memo,
+        Markup,
+        RTF,
+        Container,
+        Script,
+        MultipleLineText,
+        Calculated,
+        Boolean,
+        Bool,
+        BoolRB,
+        Numeric,
+        Date
+    }
+
+    public enum LlExportTarget
+    {
+        Pdf,
+        Xlsx,
+        Excel,
+        Excel2007
+    }
+
+    public enum LlLanguage
+    {
+        Default,
+        German,
+        English
+    }
+
+    public enum LlDesignerAction
+    {
+        TableInsertNewField,
+        TableFormatLabel,
+        TableMergeAllRowHeads,
+        TableDeleteLabel,
+        TableCopyLabel,
+        TableInsertCol,
+        TableDelCol,
+        TableInsertRow,
+        TableDelRow,
+        ExprInsertParameter,
+        ExprInsertVariable
+    }
+
+    public enum LlOption
+    {
+        AllowDatafieldAllTables
+    }
+
+    public enum LlButtonState
+    {
+        Default,
+        Enabled,
+        Disabled,
+        Invisible
+    }
+
+    public enum LlZoomMode
+    {
+        WholePage
+    }
+}
