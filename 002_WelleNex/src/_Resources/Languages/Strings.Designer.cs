@@ -1614,5 +1614,35 @@ namespace WelleNex._Resources.Languages
                 return ResourceManager.GetString("ZAHLUNG_AM", resourceCulture);
             }
         }
+        
+        public static string EINKAUFSPREIS {
+            get {
+                return ResourceManager.GetString("EINKAUFSPREIS", resourceCulture);
+            }
+        }
+        
+        public static string ES_WURDEN_X_ARTIKEL_IMPORTIERT {
+            get {
+                return ResourceManager.GetString("ES_WURDEN_X_ARTIKEL_IMPORTIERT", resourceCulture);
+            }
+        }
+        
+        public static string FEHLER_BEIM_IMPORT {
+            get {
+                return ResourceManager.GetString("FEHLER_BEIM_IMPORT", resourceCulture);
+            }
+        }
+        
+        public static string KATEGORIE {
+            get {
+                return ResourceManager.GetString("KATEGORIE", resourceCulture);
+            }
+        }
+        
+        public static string LAGERBESTAND {
+            get {
+                return ResourceManager.GetString("LAGERBESTAND", resourceCulture);
+            }
+        }
     }
 }
