@@ -1,8 +1,8 @@
 // Stand-in for List & Label 20, with only the members the program calls. The DOM (Dom/) stores
 // templates in its own plain XML format. Print, Export and the preview write what the program
 // hands over (variables, fields and each record of the data source) as plain text: Print into
-// the preview file (<project>.LL, shown by the preview control) or, without a preview control,
-// into the printer's spool file; Export into the export file. Design opens nothing and keeps the
+// the preview file (<project>.LL, shown by the preview control), printing from the preview into
+// the printer's spool file, Export into the export file. Design opens nothing and keeps the
 // project file.
 using System;
 using System.Collections.Generic;
@@ -68,21 +68,18 @@ namespace combit.ListLabel20
         }
 
         /// <summary>
-        /// Prints the project with the current data: into the preview file shown by PreviewControl,
-        /// or, without a preview control, into the default printer's spool file.
+        /// Prints the project with the current data into the preview file (the project file with
+        /// the extension .LL) and shows it in PreviewControl, if one is set. The printer gets it
+        /// from the preview (ListLabelPreviewControl.PrintAllPages, PreviewFile.Print).
         /// </summary>
         public void Print()
         {
             string text = Render();
+            string previewFile = Path.ChangeExtension(AutoProjectFile, ".LL");
+            File.WriteAllText(previewFile, text);
             if (PreviewControl != null)
             {
-                string previewFile = Path.ChangeExtension(AutoProjectFile, ".LL");
-                File.WriteAllText(previewFile, text);
                 PreviewControl.ShowPreviewFile(previewFile);
-            }
-            else
-            {
-                Spool.Write(null, text, 1);
             }
         }
 
