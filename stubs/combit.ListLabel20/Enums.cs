@@ -30,8 +30,7 @@ namespace combit.ListLabel20
     public enum LlLanguage
     {
         Default,
-        German,
-        English
+        German
     }
 
     public enum LlDesignerAction
@@ -57,8 +56,6 @@ namespace combit.ListLabel20
     public enum LlButtonState
     {
         Default,
-        Enabled,
-        Disabled,
         Invisible
     }
 

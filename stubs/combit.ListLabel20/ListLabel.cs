@@ -172,16 +172,6 @@ namespace combit.ListLabel20
             _values[name] = Tuple.Create(value, fieldType);
         }
 
-        public bool Contains(string name)
-        {
-            return _values.ContainsKey(name);
-        }
-
-        public object this[string name]
-        {
-            get { return _values[name].Item1; }
-        }
-
         internal void WriteTo(TextWriter writer, CultureInfo culture)
         {
             foreach (string name in _names)
@@ -215,12 +205,6 @@ namespace combit.ListLabel20
         {
             _options[option] = value;
             return 0;
-        }
-
-        public int LlGetOption(LlOption option)
-        {
-            int value;
-            return _options.TryGetValue(option, out value) ? value : 0;
         }
     }
 
