@@ -1660,6 +1660,33 @@ namespace WelleNex._Resources.Languages
         public static string WIEDERHERSTELLUNG_WAR_ERFOLGREICH {
             get {
                 return ResourceManager.GetString("WIEDERHERSTELLUNG_WAR_ERFOLGREICH", resourceCulture);
+        public static string EINKAUFSPREIS {
+            get {
+                return ResourceManager.GetString("EINKAUFSPREIS", resourceCulture);
+            }
+        }
+        
+        public static string ES_WURDEN_X_ARTIKEL_IMPORTIERT {
+            get {
+                return ResourceManager.GetString("ES_WURDEN_X_ARTIKEL_IMPORTIERT", resourceCulture);
+            }
+        }
+        
+        public static string FEHLER_BEIM_IMPORT {
+            get {
+                return ResourceManager.GetString("FEHLER_BEIM_IMPORT", resourceCulture);
+            }
+        }
+        
+        public static string KATEGORIE {
+            get {
+                return ResourceManager.GetString("KATEGORIE", resourceCulture);
+            }
+        }
+        
+        public static string LAGERBESTAND {
+            get {
+                return ResourceManager.GetString("LAGERBESTAND", resourceCulture);
             }
         }
     }
