@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using WelleNex.Einstellungen;
 using WelleNex.FileUtility;
 
@@ -14,6 +15,14 @@ namespace WelleNex
         public static bool IsKbo3
         {
             get { return new IniReader(Paths.SettingsDatei.GetPathWithAnotherRoot(Pfad.AppRoot)).GetSetting("General", "Kbo3") == "1"; }
+        }
+
+        /// <summary>
+        /// Öffnet die Adresse im Standardbrowser.
+        /// </summary>
+        public static void OpenLink(string url)
+        {
+            Process.Start(url);
         }
     }
 }

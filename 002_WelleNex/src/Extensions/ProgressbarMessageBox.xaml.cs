@@ -1,5 +1,4 @@
 using WelleNex.Common;
-using KingBill.Einstellungen;
 using System.Collections.Generic;
 using System.Windows;
 

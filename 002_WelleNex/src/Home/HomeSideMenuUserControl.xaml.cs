@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using KingBill.ViewModel;
 using WelleNex;
 using System.Windows.Automation.Peers;
 
@@ -16,6 +15,14 @@ namespace WelleNex.Home
             // Builds the panel from its markup; without this call it shows nothing.
             InitializeComponent();
 
+        }
+
+        /// <summary>
+        /// Zeigt die Seite, die im Tag der Schaltfläche steht.
+        /// </summary>
+        private void ButtonSeite_Click(object sender, RoutedEventArgs e)
+        {
+            Start.Instance.SwitchContent((SwitchContentType)((Button)sender).Tag);
         }
     }
 }

@@ -1614,5 +1614,11 @@ namespace WelleNex._Resources.Languages
                 return ResourceManager.GetString("ZAHLUNG_AM", resourceCulture);
             }
         }
+        
+        public static string HAUPTMANDANT {
+            get {
+                return ResourceManager.GetString("HAUPTMANDANT", resourceCulture);
+            }
+        }
     }
 }
