@@ -1687,6 +1687,9 @@ namespace WelleNex._Resources.Languages
         public static string LAGERBESTAND {
             get {
                 return ResourceManager.GetString("LAGERBESTAND", resourceCulture);
+        public static string HAUPTMANDANT {
+            get {
+                return ResourceManager.GetString("HAUPTMANDANT", resourceCulture);
             }
         }
     }
