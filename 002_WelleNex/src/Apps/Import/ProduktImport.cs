@@ -39,10 +39,10 @@ namespace WelleNex.Apps.Import
 
                 if (string.IsNullOrWhiteSpace(product.CodeNr == null ? null : product.CodeNr.Value))
                 {
-                    if (Settings.Instance.NetworkInUse == "1")
-                        Settings.Instance.RefreshNummern();
-                    Settings.Instance.ArtikelnummerNn = new Hochzaehlen(Settings.Instance.ArtikelnummerNn).Increment();
-                    product.CodeNr = new NumberString(Settings.Instance.ArtikelnummerNn);
+                    if (Einstellungen.Settings.Instance.NetworkInUse == "1")
+                        Einstellungen.Settings.Instance.RefreshNummern();
+                    Einstellungen.Settings.Instance.ArtikelnummerNn = new Hochzaehlen(Einstellungen.Settings.Instance.ArtikelnummerNn).Increment();
+                    product.CodeNr = new NumberString(Einstellungen.Settings.Instance.ArtikelnummerNn);
                 }
 
                 DbModel.DAL.Product.UpdateInsertDelete(product);

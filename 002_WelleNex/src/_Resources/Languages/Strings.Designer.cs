@@ -1660,6 +1660,9 @@ namespace WelleNex._Resources.Languages
         public static string WIEDERHERSTELLUNG_WAR_ERFOLGREICH {
             get {
                 return ResourceManager.GetString("WIEDERHERSTELLUNG_WAR_ERFOLGREICH", resourceCulture);
+            }
+        }
+        
         public static string EINKAUFSPREIS {
             get {
                 return ResourceManager.GetString("EINKAUFSPREIS", resourceCulture);
@@ -1687,6 +1690,9 @@ namespace WelleNex._Resources.Languages
         public static string LAGERBESTAND {
             get {
                 return ResourceManager.GetString("LAGERBESTAND", resourceCulture);
+            }
+        }
+        
         public static string HAUPTMANDANT {
             get {
                 return ResourceManager.GetString("HAUPTMANDANT", resourceCulture);
