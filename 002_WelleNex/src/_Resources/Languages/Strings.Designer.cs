@@ -1614,5 +1614,35 @@ namespace WelleNex._Resources.Languages
                 return ResourceManager.GetString("ZAHLUNG_AM", resourceCulture);
             }
         }
+        
+        public static string DIE_TESTPHASE_IST_ABGELAUFEN {
+            get {
+                return ResourceManager.GetString("DIE_TESTPHASE_IST_ABGELAUFEN", resourceCulture);
+            }
+        }
+        
+        public static string FREISCHALTCODE {
+            get {
+                return ResourceManager.GetString("FREISCHALTCODE", resourceCulture);
+            }
+        }
+        
+        public static string INSTALLATIONSKENNUNG {
+            get {
+                return ResourceManager.GetString("INSTALLATIONSKENNUNG", resourceCulture);
+            }
+        }
+        
+        public static string MODULE_FREISCHALTEN {
+            get {
+                return ResourceManager.GetString("MODULE_FREISCHALTEN", resourceCulture);
+            }
+        }
+        
+        public static string TELEFONISCHE_AKTIVIERUNG {
+            get {
+                return ResourceManager.GetString("TELEFONISCHE_AKTIVIERUNG", resourceCulture);
+            }
+        }
     }
 }

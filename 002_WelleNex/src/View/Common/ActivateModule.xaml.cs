@@ -1,0 +1,35 @@
+using System.Windows;
+using WelleNex.Credentials;
+using WelleNex.Mirage;
+
+namespace WelleNex.View.Common
+{
+    /// <summary>
+    /// Freischaltung eines Zusatzpakets mit seiner Seriennummer beim Lizenzserver; lehnt er ab, zeigt die Fehleransicht seine Antwort.
+    /// </summary>
+    public partial class ActivateModule
+    {
+        private readonly MirageStart _owner;
+
+        public ActivateModule(MirageStart owner)
+        {
+            _owner = owner;
+            InitializeComponent();
+            ComboBoxZusatzpaket.ItemsSource = CredentialManager.Credential.Zusatzpakete;
+            ComboBoxZusatzpaket.SelectedIndex = 0;
+        }
+
+        private void ButtonAktivieren_Click(object sender, RoutedEventArgs e)
+        {
+            if (CredentialManager.Credential.AktiviereZusatzpaket((Zusatzpaket)ComboBoxZusatzpaket.SelectedItem, TextBoxSerienNummer.Text))
+                _owner.Close();
+            else
+                _owner.SwitchContent(MirageAnsicht.AktivierenError);
+        }
+
+        private void ButtonSchliessen_Click(object sender, RoutedEventArgs e)
+        {
+            _owner.Close();
+        }
+    }
+}
