@@ -44,7 +44,7 @@ namespace WelleNex.Tests
         {
             using (var db = new TestDatenbank())
             {
-                Settings.Instance.ArtikelnummerNn = "ART-0009";
+                Einstellungen.Settings.Instance.ArtikelnummerNn = "ART-0009";
                 var datei = Path.Combine(db.Wurzel, "artikel.csv");
                 File.WriteAllText(datei, "Name;StockTot\r\nBolzen;3\r\n");
 
@@ -52,7 +52,7 @@ namespace WelleNex.Tests
 
                 var artikel = DbModel.DAL.Product.Get().Single();
                 Assert.Equal("ART-0010", artikel.CodeNr.Value);
-                Assert.Equal("ART-0010", Settings.Instance.ArtikelnummerNn);
+                Assert.Equal("ART-0010", Einstellungen.Settings.Instance.ArtikelnummerNn);
             }
         }
     }
