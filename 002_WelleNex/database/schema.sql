@@ -133,7 +133,10 @@ CREATE TABLE ProductMovement (ID INTEGER PRIMARY KEY, ID_Product INTEGER, ID_Dok
 CREATE TABLE Payment (ID INTEGER PRIMARY KEY, ID_DokumentRechnung INTEGER, ID_KassenbuchEintrag INTEGER, Datum DATETIME,
     Betrag DECIMAL(24,6), Skonto DECIMAL(24,6), MahnspesenVerzugszinsen DECIMAL(24,6), Bemerkungen TEXT, Buchhaltungskonto TEXT);
 CREATE TABLE ProductPrice (ID INTEGER PRIMARY KEY, ID_Product INTEGER, ID_Customer INTEGER, ID_Distributor INTEGER, Preis DECIMAL(24,6));
-CREATE TABLE KassenbuchEintrag (ID INTEGER PRIMARY KEY, ID_KassenbuchKasse INTEGER, Datum DATETIME, Nummer INTEGER);
+CREATE TABLE KassenbuchEintrag (ID INTEGER PRIMARY KEY, ID_KassenbuchKasse INTEGER, Datum DATETIME, Nummer INTEGER,
+    Betrag DECIMAL(24,6), MwStProzent DECIMAL(24,6), Text TEXT);
+CREATE TABLE SkontoStufe (ID INTEGER PRIMARY KEY, ID_Customer INTEGER, ID_DokumentRechnung INTEGER, Stufe INTEGER,
+    Prozent DECIMAL(24,6), Tage INTEGER, Aktiv BOOLEAN);
 CREATE TABLE Provision (ID INTEGER PRIMARY KEY, ID_DokumentRechnung INTEGER, ID_DokumentRechnungPosition INTEGER, ID_Employee INTEGER,
     Prozent DECIMAL(24,6), Provisionsbetrag DECIMAL(24,6), Verrechnungsdatum DATETIME, ProvisionTyp INTEGER);
 CREATE TABLE Employee (ID INTEGER PRIMARY KEY, Nachname TEXT);

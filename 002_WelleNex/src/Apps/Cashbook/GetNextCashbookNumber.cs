@@ -1,8 +1,7 @@
-using WelleNex.Apps.CashBook;
 using WelleNex.DbModel;
 using WelleNex.DbModel.StaticLinklists;
 using WelleNex.DbModel.TableDescription;
-using KingBill.Kassabuch;
+using WelleNex.Kassabuch;
 using WelleNex._Resources.Languages;
 using System;
 using System.Linq;
@@ -86,7 +85,7 @@ namespace WelleNex.Apps.Cashbook {
             // new year or month.
             kassenbuchkasse.NaechsteNummerTimeStamp = DateTime.Now;
 
-            DAL.KassenbuchKasse.UpdateInsertDelete(kassenbuchkasse);
+            DbModel.DAL.KassenbuchKasse.UpdateInsertDelete(kassenbuchkasse);
         }
 
         private static void ResetKassenbuchNn(KassenbuchKasse kassenbuchkasse) {

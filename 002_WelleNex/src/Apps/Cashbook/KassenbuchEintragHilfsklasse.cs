@@ -16,5 +16,27 @@ namespace WelleNex.Apps.Cashbook
         public int Nummer { get; set; }
 
         public int IdKassenbuch { get; set; }
+
+        /// <summary>
+        /// Betrag brutto, zum Steuersatz MwStProzent.
+        /// </summary>
+        public decimal Betrag { get; set; }
+
+        public decimal MwStProzent { get; set; }
+
+        public string Text { get; set; }
+
+        /// <summary>
+        /// Index der Zahlung in den Payments der Rechnung, zu der der Eintrag gehört.
+        /// </summary>
+        public int PaymentListIndex { get; set; }
+
+        /// <summary>
+        /// Das Kassenbuch, das den Eintrag beim Speichern des Dokuments bucht.
+        /// </summary>
+        public Kassabuch.Kassenbuch Kassenbuch
+        {
+            get { return new Kassabuch.Kassenbuch(Kassenbuchkasse); }
+        }
     }
 }

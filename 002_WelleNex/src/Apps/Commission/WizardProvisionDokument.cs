@@ -1,5 +1,5 @@
 using System.Linq;
-using KingBill.InfoModel;
+using WelleNex.InfoModel;
 
 namespace WelleNex.Apps.Commission
 {
@@ -160,9 +160,6 @@ namespace WelleNex.Apps.Commission
 
         private void AddExecute(object o)
         {
-            // The base is the net total minus shipping, and for Deckungsbeitrag minus the summed
-            // purchase cost of all positions. For example, net 1000, shipping 50, purchase 600 and
-            // 10% gives 0.10 × 350 = 35.00. A margin below zero gives a negative amount.
             var provision = new WelleNex.DbModel.TableDescription.Provision
             {
                 ID_DokumentRechnung = _viewModel.NewDocument.ID,
@@ -170,17 +167,10 @@ namespace WelleNex.Apps.Commission
                 Prozent = SelectedProvisionInProzent,
                 ID_Employee = SelectedEmployee.ID,
                 Verrechnungsdatum = System.DateTime.Now,
-                Provisionsbetrag = SelectedProvisionInProzent / 100M *
-                                   (ProvisionDokumentTyp.Deckungsbeitrag == ProvisionDokumentTyp ? 
-                                   _viewModel.NewDocument.SummeNetto - _viewModel.NewDocument.VersandkostenNetto - _viewModel.NewDocument.Positionen.Sum(pos => pos.SummeEinkauf) :
-                                   _viewModel.NewDocument.SummeNetto - _viewModel.NewDocument.VersandkostenNetto),
+                Provisionsbetrag = ProvisionBerechnung.Provisionsbetrag(_viewModel.NewDocument, SelectedProvisionInProzent, ProvisionDokumentTyp),
                 ProvisionTyp = 0
             };
 
-            // Rounds to the culture's currency digits, with halves going away from zero. With 2
-            // digits, 5% of 123.45 = 6.1725 becomes 6.17, and 0.125 becomes 0.13.
-            provision.Provisionsbetrag = System.Math.Round(provision.Provisionsbetrag, CultureBindingHelper.CurrentCulture.NumberFormat.CurrencyDecimalDigits, System.MidpointRounding.AwayFromZero);
-            
             _addedProvisionen.Add(provision);
             WelleNex.DbModel.StaticTables.Provisionen.Collection.Add(provision);
 

@@ -16,6 +16,15 @@ namespace WelleNex.DbModel.TableDescription
         public int Nummer { get; set; }
 
         /// <summary>
+        /// Betrag brutto; eine Einnahme ist positiv.
+        /// </summary>
+        public decimal Betrag { get; set; }
+
+        public decimal MwStProzent { get; set; }
+
+        public string Text { get; set; }
+
+        /// <summary>
         /// Die Kasse des Eintrags.
         /// </summary>
         public KassenbuchKasse KassenbuchKasse

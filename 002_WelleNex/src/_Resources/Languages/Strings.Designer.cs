@@ -1614,5 +1614,17 @@ namespace WelleNex._Resources.Languages
                 return ResourceManager.GetString("ZAHLUNG_AM", resourceCulture);
             }
         }
+        
+        public static string ANZAHLUNG {
+            get {
+                return ResourceManager.GetString("ANZAHLUNG", resourceCulture);
+            }
+        }
+        
+        public static string SKONTO_ZEILE_X_Y_Z_W_V {
+            get {
+                return ResourceManager.GetString("SKONTO_ZEILE_X_Y_Z_W_V", resourceCulture);
+            }
+        }
     }
 }
