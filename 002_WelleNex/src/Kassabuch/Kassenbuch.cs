@@ -48,8 +48,10 @@ namespace WelleNex.Kassabuch
                 MwStProzent = eintrag.MwStProzent,
                 Text = eintrag.Text
             };
+            // Der Zwischenspeicher wird vor dem Einfügen geladen, damit der Eintrag nicht doppelt darin steht.
+            var eintraege = StaticTables.KassenbuchEintraege.Collection;
             int id = DbModel.DAL.KassenbuchEintrag.UpdateInsertDelete(kassenbuchEintrag);
-            StaticTables.KassenbuchEintraege.Collection.Add(kassenbuchEintrag);
+            eintraege.Add(kassenbuchEintrag);
             return id;
         }
     }
