@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using KingBill.Library;
 using WelleNex._Resources.Languages;
 
 namespace WelleNex.Wizard
