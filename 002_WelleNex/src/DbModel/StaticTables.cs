@@ -76,5 +76,6 @@ namespace WelleNex.DbModel
         public static readonly StaticTable<Provision> Provisionen = new StaticTable<Provision>("Provision");
         public static readonly StaticTable<List> Lists = new StaticTable<List>("List");
         public static readonly StaticTable<KassenbuchEintrag> KassenbuchEintraege = new StaticTable<KassenbuchEintrag>("KassenbuchEintrag");
+        public static readonly StaticTable<Employee> Employees = new StaticTable<Employee>("Employee");
     }
 }
