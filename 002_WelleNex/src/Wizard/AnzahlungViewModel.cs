@@ -5,9 +5,8 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using WelleNex.Apps.CashBook;
-using WelleNex.Apps.Dokument.Windows;
-using KingBill.Credentials;
+using WelleNex.Apps.Cashbook;
+using WelleNex.Credentials;
 using WelleNex.DbModel;
 using WelleNex.DbModel.TableDescription;
 using WelleNex._Resources.Languages;
@@ -99,6 +98,14 @@ namespace WelleNex.Wizard
                 NewPayment.Buchhaltungskonto = ErmittleBuchhaltungsKonto;
                 OnPropertyChanged( "BuchhaltungsKontoReiheHoehe" );
             }
+        }
+
+        /// <summary>
+        /// Die Kassen, auf die eine Zahlung gebucht werden kann.
+        /// </summary>
+        public IEnumerable<KassenbuchKasse> Kassen
+        {
+            get { return DbModel.DAL.KassenbuchKasse.Get(); }
         }
 
         /// <summary>
