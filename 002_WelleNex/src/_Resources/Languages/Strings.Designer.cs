@@ -1728,5 +1728,17 @@ namespace WelleNex._Resources.Languages
                 return ResourceManager.GetString("TELEFONISCHE_AKTIVIERUNG", resourceCulture);
             }
         }
+        
+        public static string ANZAHLUNG {
+            get {
+                return ResourceManager.GetString("ANZAHLUNG", resourceCulture);
+            }
+        }
+        
+        public static string SKONTO_ZEILE_X_Y_Z_W_V {
+            get {
+                return ResourceManager.GetString("SKONTO_ZEILE_X_Y_Z_W_V", resourceCulture);
+            }
+        }
     }
 }
