@@ -13,11 +13,12 @@ INSERT INTO Setting (Section, [Key], Val) VALUES ('Database', 'Version', '26'),
     ('Document', 'OfferSubject', 'AN-'), ('Document', 'StartOfferNr', '1000'),
     ('Document', 'Logo', 'True'), ('Document', 'GrossPrices', '0'), ('Document', 'Currency', 'EUR'),
     ('Document', 'ShowDueDate', 'True'), ('Document', 'DueDays', '14'),
-    ('Document', 'NetText', 'Netto'), ('Document', 'VatText', 'MwSt.'), ('Document', 'GrossText', 'Brutto');
+    ('Document', 'NetText', 'Netto'), ('Document', 'VatText', 'MwSt.'), ('Document', 'GrossText', 'Brutto'),
+    ('Document', 'Vat1', '19'), ('Document', 'Vat2', '7'), ('Rtf', 'FontSize', '10');
 
-CREATE TABLE Customer (ID INTEGER PRIMARY KEY, Nummer TEXT, Gruppe TEXT, IsPrivat BOOLEAN, Vorname TEXT, Nachname TEXT, Firma TEXT);
-CREATE TABLE Distributor (ID INTEGER PRIMARY KEY, Nummer TEXT, Name TEXT);
-CREATE TABLE Carrier (ID INTEGER PRIMARY KEY, Nummer TEXT);
+CREATE TABLE Customer (ID INTEGER PRIMARY KEY, Nummer TEXT, Gruppe TEXT, IsPrivat BOOLEAN, Vorname TEXT, Nachname TEXT, Firma TEXT, Status INTEGER);
+CREATE TABLE Distributor (ID INTEGER PRIMARY KEY, Nummer TEXT, Name TEXT, Status INTEGER);
+CREATE TABLE Carrier (ID INTEGER PRIMARY KEY, Nummer TEXT, Status INTEGER);
 CREATE TABLE Ansprechpartner (ID INTEGER PRIMARY KEY, ID_Carrier INTEGER);
 CREATE TABLE Product (ID INTEGER PRIMARY KEY, CodeNr TEXT, Name TEXT, Category TEXT, PurchasePrice DECIMAL(24,6),
     StockTot DECIMAL(24,6));

@@ -73,6 +73,7 @@ namespace WelleNex.DbModel
         public static readonly StaticTable<DokumentAngebot> Angebote = new StaticTable<DokumentAngebot>("DokumentAngebot");
         public static readonly StaticTable<Customer> Customers = new StaticTable<Customer>("Customer");
         public static readonly StaticTable<Distributor> Distributors = new StaticTable<Distributor>("Distributor");
+        public static readonly StaticTable<Carrier> Carriers = new StaticTable<Carrier>("Carrier");
         public static readonly StaticTable<Provision> Provisionen = new StaticTable<Provision>("Provision");
         public static readonly StaticTable<List> Lists = new StaticTable<List>("List");
         public static readonly StaticTable<KassenbuchEintrag> KassenbuchEintraege = new StaticTable<KassenbuchEintrag>("KassenbuchEintrag");

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -46,6 +47,10 @@ namespace WelleNex.Einstellungen
         private readonly Setting _nettotext = Db("Document", "NetText");
         private readonly Setting _mwstSummeText = Db("Document", "VatText");
         private readonly Setting _bruttotext = Db("Document", "GrossText");
+        private readonly Setting _fontSizeSetting = Db("Rtf", "FontSize");
+        private readonly Setting _dontShowRtfFontsWithFontFamily = Db("Rtf", "DontShowFontsWithFontFamily");
+        private readonly Setting _mwStSatz1 = Db("Document", "Vat1");
+        private readonly Setting _mwStSatz2 = Db("Document", "Vat2");
         private readonly Setting _networkInUse = new Setting("Network", "InUse", Setting.Source.IniFile, Setting.ValueType.String);
 
         private Settings()
@@ -335,6 +340,76 @@ namespace WelleNex.Einstellungen
             Db(abschnitt, "Frist").Val = schritt.Frist.ToString(CultureInfo.InvariantCulture);
             Db(abschnitt, "Mahnspesen").Val = schritt.Mahnspesen.ToString(CultureInfo.InvariantCulture);
             Db(abschnitt, "Verzugszinsen").Val = schritt.Verzugszinsen.ToString(CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// Liest den Mahnschritt der Mahnstufe level; was nie gespeichert wurde, ist leer oder 0.
+        /// </summary>
+        public Mahnschritt GetMahnSchrittByLevel(int level)
+        {
+            var abschnitt = "Mahnstufe" + level;
+            return new Mahnschritt
+            {
+                Level = level,
+                Bezeichnung = Db(abschnitt, "Bezeichnung").Val ?? "",
+                Vortext = Db(abschnitt, "Vortext").Val ?? "",
+                Bedingungen = Db(abschnitt, "Bedingungen").Val ?? "",
+                Frist = (int)Zahl(Db(abschnitt, "Frist").Val),
+                Mahnspesen = Zahl(Db(abschnitt, "Mahnspesen").Val),
+                Verzugszinsen = Zahl(Db(abschnitt, "Verzugszinsen").Val)
+            };
+        }
+
+        /// <summary>
+        /// Schriftgröße in Punkt, mit der formatierte Texte beginnen.
+        /// </summary>
+        public string FontSizeSetting
+        {
+            get { return _fontSizeSetting.Val; }
+            set { _fontSizeSetting.Val = value; }
+        }
+
+        /// <summary>
+        /// Die Schriftgrößen in Punkt, die die Formatleiste anbietet.
+        /// </summary>
+        public List<string> GetAvailableFontSizes()
+        {
+            return new List<string> { "8", "9", "10", "11", "12", "14", "16", "18", "20", "22", "24", "26", "28", "36", "48", "72" };
+        }
+
+        /// <summary>
+        /// Ob Schriftlisten die Schriftnamen ohne ihre eigene Schrift zeigen ("True").
+        /// </summary>
+        public bool DontShowRtfFontsWithFontFamily
+        {
+            get { return _dontShowRtfFontsWithFontFamily.Val == "True"; }
+            set { _dontShowRtfFontsWithFontFamily.Val = value.ToString(); }
+        }
+
+        public decimal MwStSatz1
+        {
+            get { return Zahl(_mwStSatz1.Val); }
+            set { _mwStSatz1.Val = value.ToString(CultureInfo.InvariantCulture); }
+        }
+
+        public decimal MwStSatz2
+        {
+            get { return Zahl(_mwStSatz2.Val); }
+            set { _mwStSatz2.Val = value.ToString(CultureInfo.InvariantCulture); }
+        }
+
+        /// <summary>
+        /// Die Mehrwertsteuersätze zur Auswahl: der volle, der ermäßigte und 0.
+        /// </summary>
+        public List<decimal> MwStSaetze
+        {
+            get { return new List<decimal> { MwStSatz1, MwStSatz2, 0m }; }
+        }
+
+        // Gespeicherte Zahlen stehen invariant in der Datenbank; leer ist 0
+        private static decimal Zahl(string wert)
+        {
+            return string.IsNullOrEmpty(wert) ? 0m : decimal.Parse(wert, CultureInfo.InvariantCulture);
         }
 
         private static Setting Db(string section, string key)

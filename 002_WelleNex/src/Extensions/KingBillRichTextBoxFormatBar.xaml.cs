@@ -1,4 +1,4 @@
-using KingBill.Einstellungen;
+using WelleNex.Einstellungen;
 using System;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
@@ -13,6 +13,8 @@ using System.ComponentModel;
 
 namespace WelleNex.Extensions
 {
+    using Settings = WelleNex.Einstellungen.Settings;
+
     public partial class KingBillRichTextBoxFormatBar : UserControl, IRichTextBoxFormatBar
     {
         #region Fields

@@ -23,6 +23,11 @@ namespace WelleNex.DbModel.TableDescription
         }
 
         /// <summary>
+        /// Ampelstatus: 0 grau, 1 grün, 2 rot, 3 gelb.
+        /// </summary>
+        public int Status { get; set; }
+
+        /// <summary>
         /// Beim ersten Zugriff aus der Tabelle geladen; ein neuer Spediteur hat noch keine.
         /// </summary>
         [DisplayName("Ansprechpartner")]

@@ -19,5 +19,10 @@ namespace WelleNex.DbModel.TableDescription
         }
 
         public string Name { get; set; }
+
+        /// <summary>
+        /// Ampelstatus: 0 grau, 1 grün, 2 rot, 3 gelb.
+        /// </summary>
+        public int Status { get; set; }
     }
 }

@@ -6,7 +6,7 @@ namespace WelleNex.Extensions.Converter
 
     using System;
     using System.Windows.Data;
-    using KingBill.Einstellungen;
+    using WelleNex.Einstellungen;
 
     #endregion
     #endregion

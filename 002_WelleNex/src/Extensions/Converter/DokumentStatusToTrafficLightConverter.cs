@@ -12,7 +12,7 @@ namespace WelleNex.Extensions.Converter
     using System.Windows.Media.Imaging;
     using WelleNex.DbModel;
     using WelleNex.DbModel.TableDescription;
-    using KingBill.Properties;
+    using WelleNex.Properties;
 
     #endregion
     #endregion

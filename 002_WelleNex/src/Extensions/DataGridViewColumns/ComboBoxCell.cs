@@ -1,9 +1,11 @@
-using KingBill.Einstellungen;
+using WelleNex.Einstellungen;
 using System;
 using System.Windows.Forms;
 
 namespace WelleNex.Extensions.DataGridViewColumns
 {
+    using Settings = WelleNex.Einstellungen.Settings;
+
    
     /// <summary>
     /// Text cell that edits through ComboBoxEditingControl. The value type defaults to string and

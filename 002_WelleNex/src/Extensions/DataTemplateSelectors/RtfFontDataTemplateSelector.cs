@@ -1,9 +1,11 @@
-using KingBill.Einstellungen;
+using WelleNex.Einstellungen;
 using System.Windows;
 using System.Windows.Controls;
 
 namespace WelleNex.Extensions.DataTemplateSelectors
 {
+    using Settings = WelleNex.Einstellungen.Settings;
+
 	public class RtfFontDataTemplateSelector : DataTemplateSelector
 	{
 	    public DataTemplate FontTemplate

@@ -106,7 +106,7 @@ namespace WelleNex.Settings.MitarbeiterZeiterfassung
                 return ((TaskView) Instance).SearchButton;
             }
 
-            protected override KingBillListView GetListView()
+            protected override WellenexListView GetListView()
             {
                 return ((TaskView) Instance).ListViewCustomer.ListViewCustomers;
             }

@@ -1,0 +1,38 @@
+using System.Windows.Controls;
+using Xceed.Wpf.Toolkit;
+
+namespace WelleNex.Extensions
+{
+    /// <summary>
+    /// Editor für formatierten Text: oben die Formatleiste, darunter das Textfeld. Text ist der
+    /// Inhalt als RTF, so wie er in den Einstellungen gespeichert wird.
+    /// </summary>
+    public class RichTextBox : UserControl
+    {
+        private readonly Xceed.Wpf.Toolkit.RichTextBox _textBox;
+
+        public RichTextBox()
+        {
+            _textBox = new Xceed.Wpf.Toolkit.RichTextBox
+            {
+                TextFormatter = new RtfFormatter(),
+                VerticalScrollBarVisibility = ScrollBarVisibility.Auto
+            };
+            var formatBar = new KingBillRichTextBoxFormatBar { Target = _textBox };
+            // Die Leiste zeigt immer die Formatierung der aktuellen Auswahl
+            _textBox.SelectionChanged += (sender, e) => formatBar.SetToolbar();
+
+            var panel = new DockPanel();
+            DockPanel.SetDock(formatBar, Dock.Top);
+            panel.Children.Add(formatBar);
+            panel.Children.Add(_textBox);
+            Content = panel;
+        }
+
+        public string Text
+        {
+            get { return _textBox.Text; }
+            set { _textBox.Text = value; }
+        }
+    }
+}
