@@ -1,4 +1,6 @@
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
 using Xceed.Wpf.Toolkit;
 
 namespace WelleNex.Extensions
@@ -19,6 +21,17 @@ namespace WelleNex.Extensions
                 VerticalScrollBarVisibility = ScrollBarVisibility.Auto
             };
             var formatBar = new KingBillRichTextBoxFormatBar { Target = _textBox };
+            // Die Knöpfe der Leiste binden ihr CommandTarget an Target, das beim Aufbau der Leiste
+            // noch leer war und keine Änderung meldet: sie lesen es hier neu
+            foreach (var knopf in new ButtonBase[] { formatBar.BoldButton, formatBar.ItalicButton, formatBar.UnderlineButton, formatBar.LeftButton,
+                                                     formatBar.CenterButton, formatBar.RightButton, formatBar.JustifyButton, formatBar.BulletsButton, formatBar.NumberingButton })
+            {
+                var bindung = BindingOperations.GetBindingExpression(knopf, ButtonBase.CommandTargetProperty);
+                if (bindung != null)
+                {
+                    bindung.UpdateTarget();
+                }
+            }
             // Die Leiste zeigt immer die Formatierung der aktuellen Auswahl
             _textBox.SelectionChanged += (sender, e) => formatBar.SetToolbar();
 
