@@ -1,6 +1,7 @@
 // Stand-in for the Xceed WPF toolkit: the up-down boxes (IntegerUpDown, DecimalUpDown) and the
 // DateTimePicker as plain text boxes. Text and Value follow each other (parsed and formatted with
-// CultureInfo), the arrow keys step the value, and ValueChanged reports each change.
+// CultureInfo, by default the current culture), the arrow keys step the value, and ValueChanged
+// reports each change.
 using System;
 using System.Globalization;
 using System.Windows;
@@ -18,7 +19,7 @@ namespace Xceed.Wpf.Toolkit
             typeof(RoutedPropertyChangedEventHandler<object>), typeof(UpDownBase<T>));
 
         public static readonly DependencyProperty CultureInfoProperty = DependencyProperty.Register("CultureInfo", typeof(CultureInfo), typeof(UpDownBase<T>),
-            new PropertyMetadata(CultureInfo.CurrentCulture));
+            new PropertyMetadata(null));
 
         // Verhindert, dass Text und Value sich gegenseitig endlos neu setzen
         private bool _abgleich;
@@ -29,9 +30,10 @@ namespace Xceed.Wpf.Toolkit
             set { SetValue(ValueProperty, value); }
         }
 
+        /// <summary>Die Kultur für Text und Wert; ohne Angabe die aktuelle des Programms.</summary>
         public CultureInfo CultureInfo
         {
-            get { return (CultureInfo)GetValue(CultureInfoProperty); }
+            get { return (CultureInfo)GetValue(CultureInfoProperty) ?? CultureInfo.CurrentCulture; }
             set { SetValue(CultureInfoProperty, value); }
         }
 

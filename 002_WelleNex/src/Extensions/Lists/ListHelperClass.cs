@@ -124,7 +124,8 @@ namespace WelleNex.Extensions.Lists
 
         private void Suche()
         {
-            _suchtext = GetSearchTextBox().Text;
+            var suchBox = GetSearchTextBox();
+            _suchtext = suchBox == null ? "" : suchBox.Text;
             if (_ansicht != null)
             {
                 _ansicht.Refresh();
