@@ -1614,5 +1614,83 @@ namespace WelleNex._Resources.Languages
                 return ResourceManager.GetString("ZAHLUNG_AM", resourceCulture);
             }
         }
+        
+        public static string BRIEFE_MITSICHERN {
+            get {
+                return ResourceManager.GetString("BRIEFE_MITSICHERN", resourceCulture);
+            }
+        }
+        
+        public static string DATENBANK_WURDE_OPTIMIERT {
+            get {
+                return ResourceManager.GetString("DATENBANK_WURDE_OPTIMIERT", resourceCulture);
+            }
+        }
+        
+        public static string DATENSICHERUNG {
+            get {
+                return ResourceManager.GetString("DATENSICHERUNG", resourceCulture);
+            }
+        }
+        
+        public static string KEINE_GUELTIGE_SICHERUNG {
+            get {
+                return ResourceManager.GetString("KEINE_GUELTIGE_SICHERUNG", resourceCulture);
+            }
+        }
+        
+        public static string SUPPORTPAKET_KONNTE_NICHT_ERSTELLT_WERDEN {
+            get {
+                return ResourceManager.GetString("SUPPORTPAKET_KONNTE_NICHT_ERSTELLT_WERDEN", resourceCulture);
+            }
+        }
+        
+        public static string SUPPORTPAKET_WURDE_AUF_DEM_DESKTOP_ERSTELLT {
+            get {
+                return ResourceManager.GetString("SUPPORTPAKET_WURDE_AUF_DEM_DESKTOP_ERSTELLT", resourceCulture);
+            }
+        }
+        
+        public static string WIEDERHERSTELLEN {
+            get {
+                return ResourceManager.GetString("WIEDERHERSTELLEN", resourceCulture);
+            }
+        }
+        
+        public static string WIEDERHERSTELLUNG_WAR_ERFOLGREICH {
+            get {
+                return ResourceManager.GetString("WIEDERHERSTELLUNG_WAR_ERFOLGREICH", resourceCulture);
+        public static string EINKAUFSPREIS {
+            get {
+                return ResourceManager.GetString("EINKAUFSPREIS", resourceCulture);
+            }
+        }
+        
+        public static string ES_WURDEN_X_ARTIKEL_IMPORTIERT {
+            get {
+                return ResourceManager.GetString("ES_WURDEN_X_ARTIKEL_IMPORTIERT", resourceCulture);
+            }
+        }
+        
+        public static string FEHLER_BEIM_IMPORT {
+            get {
+                return ResourceManager.GetString("FEHLER_BEIM_IMPORT", resourceCulture);
+            }
+        }
+        
+        public static string KATEGORIE {
+            get {
+                return ResourceManager.GetString("KATEGORIE", resourceCulture);
+            }
+        }
+        
+        public static string LAGERBESTAND {
+            get {
+                return ResourceManager.GetString("LAGERBESTAND", resourceCulture);
+        public static string HAUPTMANDANT {
+            get {
+                return ResourceManager.GetString("HAUPTMANDANT", resourceCulture);
+            }
+        }
     }
 }
