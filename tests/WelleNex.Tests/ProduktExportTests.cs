@@ -10,6 +10,8 @@ using TD = WelleNex.DbModel.TableDescription;
 
 namespace WelleNex.Tests
 {
+    using Settings = WelleNex.Einstellungen.Settings;
+
     public class ProduktExportTests
     {
         private static readonly CultureInfo Deutsch = new CultureInfo("de-DE");
