@@ -14,5 +14,16 @@ namespace WelleNex.Einstellungen
         {
             DirectoryCopy.Copy(quellOrdner, networkPath, true);
         }
+
+        /// <summary>
+        /// Schreibt in die settings.ini, ob die Datenbank im Netzwerk liegt und wo; Paths löst die
+        /// netzwerkabhängigen Pfade danach auf.
+        /// </summary>
+        public static void SpeichereNetzwerk(bool inUse, string networkPath)
+        {
+            var settings = new IniReader(Paths.SettingsDatei.AbsoluterPfad);
+            settings.AddSetting("Network", "InUse", inUse ? "1" : "0");
+            settings.AddSetting("Network", "Path", inUse ? networkPath : "");
+        }
     }
 }

@@ -13,6 +13,24 @@ namespace WelleNex.Einstellungen
         private static readonly Settings _instance = new Settings();
 
         private readonly Setting _standardvorlage = Db("Document", "Standardvorlage");
+        private readonly Setting _country = Db("Firma", "Land");
+        private readonly Setting _firma = Db("Firma", "Name");
+        private readonly Setting _firmenVorname = Db("Firma", "Vorname");
+        private readonly Setting _firmenNachname = Db("Firma", "Nachname");
+        private readonly Setting _firmenAdresse = Db("Firma", "Adresse");
+        private readonly Setting _firmenPlz = Db("Firma", "Plz");
+        private readonly Setting _firmenOrt = Db("Firma", "Ort");
+        private readonly Setting _firmenTelefon = Db("Firma", "Telefon");
+        private readonly Setting _firmenFax = Db("Firma", "Fax");
+        private readonly Setting _firmenEmail = Db("Firma", "Email");
+        private readonly Setting _firmenHomepage = Db("Firma", "Homepage");
+        private readonly Setting _firmenUidNummer = Db("Firma", "UidNummer");
+        private readonly Setting _firmenBank = Db("Firma", "Bank");
+        private readonly Setting _firmenKontoInhaber = Db("Firma", "KontoInhaber");
+        private readonly Setting _firmenKontoNummer = Db("Firma", "KontoNummer");
+        private readonly Setting _firmenBlz = Db("Firma", "Blz");
+        private readonly Setting _firmenIban = Db("Firma", "Iban");
+        private readonly Setting _firmenBic = Db("Firma", "Bic");
         private readonly Setting _artikelnummerNn = Db("Nummernkreis", "Artikelnummer");
         private readonly Setting _eingangsrechnungsnummerNn = Db("Nummernkreis", "Eingangsrechnungsnummer");
         private readonly Setting _kundennummerNn = Db("Nummernkreis", "Kundennummer");
@@ -64,6 +82,125 @@ namespace WelleNex.Einstellungen
         {
             get { return _standardvorlage.Val; }
             set { _standardvorlage.Val = value; }
+        }
+
+        /// <summary>
+        /// Das Land der Firma; leer, solange das Programm nicht eingerichtet ist.
+        /// </summary>
+        public string Country
+        {
+            get { return _country.Val; }
+            set { _country.Val = value; }
+        }
+
+        public string Firma
+        {
+            get { return _firma.Val; }
+            set { _firma.Val = value; }
+        }
+
+        public string FirmenVorname
+        {
+            get { return _firmenVorname.Val; }
+            set { _firmenVorname.Val = value; }
+        }
+
+        public string FirmenNachname
+        {
+            get { return _firmenNachname.Val; }
+            set { _firmenNachname.Val = value; }
+        }
+
+        public string FirmenAdresse
+        {
+            get { return _firmenAdresse.Val; }
+            set { _firmenAdresse.Val = value; }
+        }
+
+        public string FirmenPlz
+        {
+            get { return _firmenPlz.Val; }
+            set { _firmenPlz.Val = value; }
+        }
+
+        public string FirmenOrt
+        {
+            get { return _firmenOrt.Val; }
+            set { _firmenOrt.Val = value; }
+        }
+
+        public string FirmenTelefon
+        {
+            get { return _firmenTelefon.Val; }
+            set { _firmenTelefon.Val = value; }
+        }
+
+        public string FirmenFax
+        {
+            get { return _firmenFax.Val; }
+            set { _firmenFax.Val = value; }
+        }
+
+        public string FirmenEmail
+        {
+            get { return _firmenEmail.Val; }
+            set { _firmenEmail.Val = value; }
+        }
+
+        public string FirmenHomepage
+        {
+            get { return _firmenHomepage.Val; }
+            set { _firmenHomepage.Val = value; }
+        }
+
+        public string FirmenUidNummer
+        {
+            get { return _firmenUidNummer.Val; }
+            set { _firmenUidNummer.Val = value; }
+        }
+
+        public string FirmenBank
+        {
+            get { return _firmenBank.Val; }
+            set { _firmenBank.Val = value; }
+        }
+
+        public string FirmenKontoInhaber
+        {
+            get { return _firmenKontoInhaber.Val; }
+            set { _firmenKontoInhaber.Val = value; }
+        }
+
+        public string FirmenKontoNummer
+        {
+            get { return _firmenKontoNummer.Val; }
+            set { _firmenKontoNummer.Val = value; }
+        }
+
+        public string FirmenBlz
+        {
+            get { return _firmenBlz.Val; }
+            set { _firmenBlz.Val = value; }
+        }
+
+        public string FirmenIban
+        {
+            get { return _firmenIban.Val; }
+            set { _firmenIban.Val = value; }
+        }
+
+        public string FirmenBic
+        {
+            get { return _firmenBic.Val; }
+            set { _firmenBic.Val = value; }
+        }
+
+        /// <summary>
+        /// Das Land der Firma für den Druck; es ist das beim Einrichten gewählte Land.
+        /// </summary>
+        public string FirmenLand
+        {
+            get { return Country; }
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Controls;
-using AURIS.CoreFramework.LogicalLayer.Tracing;
 using WelleNex.Extensions;
 using WelleNex._Resources.Languages;
 using WelleNex.Settings.MeineFirma.Unterseiten;
@@ -50,6 +49,14 @@ namespace WelleNex.Settings.MeineFirma
         public static Start Instance { get; private set; }
 
         /// <summary>
+        /// Die gefundenen älteren Installationen mit dem Pfad ihrer Datenbank.
+        /// </summary>
+        public Dictionary<KbVersion, string> ExistingVersions
+        {
+            get { return _existingVersions; }
+        }
+
+        /// <summary>
         /// searches for existing versions of WelleNex to copy the database name
         /// </summary>
         private void InitMigration()
@@ -63,14 +70,14 @@ namespace WelleNex.Settings.MeineFirma
                 @"WelleNex GmbH\WelleNex 2008\database\main.mdb");
             if (File.Exists(tmp))
             {
-                _existingVersions.Add(KbVersion.Kb8, tmp);
+                _existingVersions.Add(KbVersion.Kb08, tmp);
             }
 
             tmp = Path.Combine(rootFolder,
                 @"WelleNex GmbH\WelleNex 2009\database\main.mdb");
             if (File.Exists(tmp))
             {
-                _existingVersions.Add(KbVersion.Kb9, tmp);
+                _existingVersions.Add(KbVersion.Kb09, tmp);
             }
 
             tmp = Path.Combine(rootFolder,
@@ -126,6 +133,7 @@ namespace WelleNex.Settings.MeineFirma
         /// </summary>
         public void SwitchContent(SwitchContentType view)
         {
+            ThemesSchritte.Visibility = System.Windows.Visibility.Collapsed;
             switch (view)
             {
                 case SwitchContentType.MigrationCheck:
@@ -136,6 +144,8 @@ namespace WelleNex.Settings.MeineFirma
                     break;
                 case SwitchContentType.Themes:
                     ContentControlCentral.Content = Themes.Instance;
+                    // Die Farbseite ist die der Einstellungen; ihre Schritte zeigt das Fenster selbst.
+                    ThemesSchritte.Visibility = System.Windows.Visibility.Visible;
                     Title = Strings.FARBAUSWAHL;
                     break;
                 case SwitchContentType.Willkommen:
@@ -172,6 +182,16 @@ namespace WelleNex.Settings.MeineFirma
 
    
         
+
+        private void ButtonThemesZurueck_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            SwitchContent(SwitchContentType.Templates);
+        }
+
+        private void ButtonThemesWeiter_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            SwitchContent(SwitchContentType.Netzwerk);
+        }
 
         /// <summary>
         /// The member order is not used by SwitchContent, which picks by name, so pages are free to

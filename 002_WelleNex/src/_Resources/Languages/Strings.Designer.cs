@@ -1614,5 +1614,119 @@ namespace WelleNex._Resources.Languages
                 return ResourceManager.GetString("ZAHLUNG_AM", resourceCulture);
             }
         }
+        
+        public static string ZURUECK {
+            get {
+                return ResourceManager.GetString("ZURUECK", resourceCulture);
+            }
+        }
+        
+        public static string WEITER {
+            get {
+                return ResourceManager.GetString("WEITER", resourceCulture);
+            }
+        }
+        
+        public static string FIRMA {
+            get {
+                return ResourceManager.GetString("FIRMA", resourceCulture);
+            }
+        }
+        
+        public static string VORNAME {
+            get {
+                return ResourceManager.GetString("VORNAME", resourceCulture);
+            }
+        }
+        
+        public static string ADRESSE {
+            get {
+                return ResourceManager.GetString("ADRESSE", resourceCulture);
+            }
+        }
+        
+        public static string TELEFON {
+            get {
+                return ResourceManager.GetString("TELEFON", resourceCulture);
+            }
+        }
+        
+        public static string FAX {
+            get {
+                return ResourceManager.GetString("FAX", resourceCulture);
+            }
+        }
+        
+        public static string EMAIL {
+            get {
+                return ResourceManager.GetString("EMAIL", resourceCulture);
+            }
+        }
+        
+        public static string HOMEPAGE {
+            get {
+                return ResourceManager.GetString("HOMEPAGE", resourceCulture);
+            }
+        }
+        
+        public static string UID_NUMMER {
+            get {
+                return ResourceManager.GetString("UID_NUMMER", resourceCulture);
+            }
+        }
+        
+        public static string BANK {
+            get {
+                return ResourceManager.GetString("BANK", resourceCulture);
+            }
+        }
+        
+        public static string KONTOINHABER {
+            get {
+                return ResourceManager.GetString("KONTOINHABER", resourceCulture);
+            }
+        }
+        
+        public static string KONTONUMMER {
+            get {
+                return ResourceManager.GetString("KONTONUMMER", resourceCulture);
+            }
+        }
+        
+        public static string BLZ {
+            get {
+                return ResourceManager.GetString("BLZ", resourceCulture);
+            }
+        }
+        
+        public static string IBAN {
+            get {
+                return ResourceManager.GetString("IBAN", resourceCulture);
+            }
+        }
+        
+        public static string BIC {
+            get {
+                return ResourceManager.GetString("BIC", resourceCulture);
+            }
+        }
+        
+        public static string WILLKOMMEN_TEXT {
+            get {
+                return ResourceManager.GetString("WILLKOMMEN_TEXT", resourceCulture);
+            }
+        }
+        
+        public static string DATEN_UEBERNEHMEN {
+            get {
+                return ResourceManager.GetString("DATEN_UEBERNEHMEN", resourceCulture);
+            }
+        }
+        
+        public static string ALTE_VERSIONEN_GEFUNDEN {
+            get {
+                return ResourceManager.GetString("ALTE_VERSIONEN_GEFUNDEN", resourceCulture);
+            }
+        }
     }
 }
