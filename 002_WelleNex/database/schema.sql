@@ -21,7 +21,12 @@ CREATE TABLE Carrier (ID INTEGER PRIMARY KEY, Nummer TEXT);
 CREATE TABLE Ansprechpartner (ID INTEGER PRIMARY KEY, ID_Carrier INTEGER);
 CREATE TABLE Product (ID INTEGER PRIMARY KEY, CodeNr TEXT, Name TEXT, Category TEXT, PurchasePrice DECIMAL(24,6),
     StockTot DECIMAL(24,6));
-CREATE TABLE Eingangsrechnung (ID INTEGER PRIMARY KEY, Buchungsnummer TEXT);
+CREATE TABLE Eingangsrechnung (ID INTEGER PRIMARY KEY, Buchungsnummer TEXT, Rechnungsnummer TEXT, Rechnungssteller TEXT,
+    Datum DATETIME, Betrag DECIMAL(24,6), ID_EingangsrechnungRechnungsart INTEGER, ID_Customer INTEGER, ID_Distributor INTEGER,
+    ID_Carrier INTEGER);
+CREATE TABLE EingangsrechnungRechnungsart (ID INTEGER PRIMARY KEY, Name TEXT, Geldverkehr INTEGER);
+CREATE TABLE EingangsrechnungZahlung (ID INTEGER PRIMARY KEY, ID_Eingangsrechnung INTEGER, Datum DATETIME, Konto TEXT,
+    Betrag DECIMAL(24,6));
 
 CREATE TABLE KassenbuchKasse (ID INTEGER PRIMARY KEY, Name TEXT, ResetStyle INTEGER, Anfangssaldo DECIMAL(24,6),
     NaechsteNummer INTEGER, NaechsteNummerTimeStamp DATETIME);

@@ -24,6 +24,7 @@ using WelleNex.DbModel.DAL;
 namespace WelleNex.DbModel.DBUpdate
 {
     using Settings = WelleNex.Einstellungen.Settings;
+    using ListLabel = combit.ListLabel20.ListLabel;
 
     public static class DatabaseUpdater
     {

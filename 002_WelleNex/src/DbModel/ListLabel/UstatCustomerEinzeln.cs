@@ -7,6 +7,7 @@ using WelleNex.DbModel.TableDescription;
 
 namespace WelleNex.DbModel.ListLabel
 {
+    using Customer = WelleNex.DbModel.TableDescription.Customer;
     class UstatCustomerEinzeln
     {
         /// <summary>

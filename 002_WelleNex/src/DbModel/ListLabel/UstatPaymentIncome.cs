@@ -6,6 +6,7 @@ using WelleNex.DbModel.TableDescription;
 
 namespace WelleNex.DbModel.ListLabel
 {
+    using Customer = WelleNex.DbModel.TableDescription.Customer;
     class UstatPaymentIncome
     {
         /// <summary>

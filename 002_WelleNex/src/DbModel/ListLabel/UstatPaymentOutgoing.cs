@@ -7,6 +7,9 @@ using WelleNex.DbModel.TableDescription;
 
 namespace WelleNex.DbModel.ListLabel
 {
+    using Customer = WelleNex.DbModel.TableDescription.Customer;
+    using Distributor = WelleNex.DbModel.TableDescription.Distributor;
+    using Carrier = WelleNex.DbModel.TableDescription.Carrier;
 /// <summary>
 /// Class UstatPaymentOutgoing.
 /// </summary>

@@ -8,6 +8,7 @@ using WelleNex.DbModel.TableDescription;
 
 namespace WelleNex.DbModel.ListLabel
 {
+    using Product = WelleNex.DbModel.TableDescription.Product;
     /// <summary>
     /// Class UstatProduct.
     /// </summary>

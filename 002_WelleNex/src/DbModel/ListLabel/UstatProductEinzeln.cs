@@ -7,6 +7,7 @@ using System.Linq;
 
 namespace WelleNex.DbModel.ListLabel
 {
+    using Product = WelleNex.DbModel.TableDescription.Product;
     class UstatProductEinzeln
     {
         private static string sqlstring = "SELECT Sum(DokumentRechnungPosition.Menge) AS Stueckzahl, Product.CodeNr AS ArtikelNummer, Product.Name AS ArtikelName, Product.Category AS ArtikelGruppe, DateValue(Datum) AS DatumRechnung, Product.PurchasePrice AS EinkaufsPreis, DokumentRechnungPosition.RabattProzent, DokumentRechnungPosition.MwStProzent, DokumentRechnungPosition.EinzelpreisNetto " +
