@@ -73,10 +73,14 @@ namespace System.Data.OleDb
         }
 
         // Fills a DataTable like OleDbDataAdapter.Fill; returns the number of rows.
+        // SQLite types an expression column (Sum(...), no declared type) by its first value, so
+        // a sum that is whole in the first row and fractional later would lose its fraction:
+        // such a column becomes Double when any of its values is fractional, as Jet's sum is.
         internal int FillTable(DataTable table)
         {
-            var columns = new DataColumn[FieldCount];
-            for (int i = 0; i < columns.Length; i++)
+            var types = new Type[FieldCount];
+            var names = new string[FieldCount];
+            for (int i = 0; i < types.Length; i++)
             {
                 string name = GetName(i);
                 if (string.IsNullOrEmpty(name))
@@ -85,43 +89,63 @@ namespace System.Data.OleDb
                 }
                 // second "ID" of a join becomes "ID1", as in ADO.NET
                 string unique = name;
-                for (int n = 1; IsUsed(columns, i, unique); n++)
+                for (int n = 1; IsUsed(names, i, unique); n++)
                 {
                     unique = name + n;
                 }
-                columns[i] = table.Columns.Contains(unique)
-                    ? table.Columns[unique]
-                    : table.Columns.Add(unique, FieldType(i));
+                names[i] = unique;
+                types[i] = FieldType(i);
             }
 
-            int count = 0;
+            var rows = new System.Collections.Generic.List<object[]>();
+            while (Read())
+            {
+                var values = new object[types.Length];
+                for (int i = 0; i < values.Length; i++)
+                {
+                    values[i] = GetValue(i);
+                    if (values[i] is double && (types[i] == typeof(long) || types[i] == typeof(int)) && DeclaredType(i).Length == 0)
+                    {
+                        types[i] = typeof(double);
+                    }
+                }
+                rows.Add(values);
+            }
+
+            var columns = new DataColumn[types.Length];
+            for (int i = 0; i < columns.Length; i++)
+            {
+                columns[i] = table.Columns.Contains(names[i])
+                    ? table.Columns[names[i]]
+                    : table.Columns.Add(names[i], types[i]);
+            }
+
             table.BeginLoadData();
             try
             {
-                while (Read())
+                foreach (object[] values in rows)
                 {
                     DataRow row = table.NewRow();
                     for (int i = 0; i < columns.Length; i++)
                     {
-                        row[columns[i]] = GetValue(i);
+                        row[columns[i]] = values[i];
                     }
                     table.Rows.Add(row);
                     row.AcceptChanges();
-                    count++;
                 }
             }
             finally
             {
                 table.EndLoadData();
             }
-            return count;
+            return rows.Count;
         }
 
-        private static bool IsUsed(DataColumn[] columns, int upTo, string name)
+        private static bool IsUsed(string[] names, int upTo, string name)
         {
             for (int i = 0; i < upTo; i++)
             {
-                if (string.Equals(columns[i].ColumnName, name, StringComparison.OrdinalIgnoreCase))
+                if (string.Equals(names[i], name, StringComparison.OrdinalIgnoreCase))
                 {
                     return true;
                 }
