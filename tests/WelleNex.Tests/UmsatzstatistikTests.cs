@@ -164,6 +164,10 @@ namespace WelleNex.Tests
                 manager = Manager(Monat, Monat.AddMonths(1));
                 Assert.Equal(new[] { 50m }, Spalte(manager.ZahlungenEingaenge, "Betrag"));
                 Assert.Equal(new[] { 2 }, manager.DokumenteAusgaenge.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["ID_Eingangsrechnung"])));
+
+                // Eine Zahlung ohne Datum: die Prognose bekommt keine Tabelle und meldet das.
+                Payment.UpdateInsertDelete(new TD.Payment { ID_DokumentRechnung = 1, Betrag = 5 });
+                Assert.Null(manager.GetRueckblickMonate("Eingang"));
             }
         }
     }

@@ -324,11 +324,21 @@ namespace WelleNex.Apps.SalesStatistics
 
         /// <summary>
         /// Die Monatssummen einer Art für den laufenden Monat (Zeile 0) und die zwölf Monate davor:
-        /// Spalte 0 der Betrag, Spalte 1 das Jahr, Spalte 2 der Monat. Null für eine unbekannte Art.
+        /// Spalte 0 der Betrag, Spalte 1 das Jahr, Spalte 2 der Monat. Null für eine unbekannte Art
+        /// und wenn die Buchungen nicht gelesen werden können, etwa weil einer ein Datum fehlt.
         /// </summary>
         public DataTable GetRueckblickMonate(string art)
         {
-            var buchungen = Buchungen(art);
+            List<Tuple<DateTime, decimal>> buchungen;
+            try
+            {
+                buchungen = Buchungen(art);
+            }
+            catch (Exception ex)
+            {
+                Logger.Error("Umsatzstatistik " + art + ": " + ex.Message);
+                return null;
+            }
             if (buchungen == null)
             {
                 return null;
@@ -418,8 +428,7 @@ namespace WelleNex.Apps.SalesStatistics
                     return null;
             }
             return DalBase.SQL_select_DataTable(sql, werte).Rows.Cast<DataRow>()
-                .Where(r => r["Datum"] != DBNull.Value)
-                .Select(r => Tuple.Create(Datum(r["Datum"]), Betrag(r["Betrag"]))).ToList();
+                .Select(r => Tuple.Create(Convert.ToDateTime(r["Datum"]), Betrag(r["Betrag"]))).ToList();
         }
 
         #endregion Prognose
