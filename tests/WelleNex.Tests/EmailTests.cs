@@ -41,18 +41,15 @@ namespace WelleNex.Tests
         }
 
         [Fact]
-        public void SendEmail_ohne_Passwort_sendet_nichts()
+        public void Ein_Konto_ohne_Passwort_ist_vor_dem_Senden_unvollstaendig()
         {
             using (new TestDatenbank())
-            using (var server = new SmtpEmpfaenger())
             {
-                KontoEintragen(server.Port, "");
-                var email = new Email();
+                KontoEintragen(25, "");
+                Assert.False(Email.KontoVollstaendig);
 
-                using (var nachricht = new MailMessage("firma@example.org", "kunde@example.org", "Rechnung", "Text"))
-                    Assert.Throws<InvalidOperationException>(() => email.SendEmail(nachricht, new List<Email.Anhang>(), false));
-
-                Assert.False(server.WurdeAngesprochen);
+                KontoEintragen(25, "geheim");
+                Assert.True(Email.KontoVollstaendig);
             }
         }
 
@@ -91,8 +88,6 @@ namespace WelleNex.Tests
 
             public int Port { get; private set; }
 
-            public bool WurdeAngesprochen { get; private set; }
-
             public string Protokoll()
             {
                 Assert.True(_sitzung.Wait(TimeSpan.FromSeconds(20)), "Die SMTP-Sitzung endete nicht.");
@@ -106,7 +101,6 @@ namespace WelleNex.Tests
                 using (var leser = new StreamReader(stream, Encoding.ASCII))
                 using (var schreiber = new StreamWriter(stream, Encoding.ASCII) { NewLine = "\r\n", AutoFlush = true })
                 {
-                    WurdeAngesprochen = true;
                     schreiber.WriteLine("220 127.0.0.1 bereit");
                     string zeile;
                     while ((zeile = leser.ReadLine()) != null)

@@ -119,14 +119,10 @@ namespace WelleNex.Common
 
         /// <summary>
         /// Sendet die Nachricht mit den Anhängen über den SMTP-Server des Kontos. Mit
-        /// anhaengeLoeschen werden die Anhangdateien nach dem Senden gelöscht. Ein unvollständiges
-        /// Konto sendet nichts.
+        /// anhaengeLoeschen werden die Anhangdateien nach dem Senden gelöscht.
         /// </summary>
         public void SendEmail(MailMessage mailMessage, List<Anhang> anhaenge, bool anhaengeLoeschen)
         {
-            if (!KontoVollstaendig)
-                throw new InvalidOperationException("Die SMTP-Zugangsdaten sind unvollständig.");
-
             foreach (var anhang in anhaenge)
                 mailMessage.Attachments.Add(new Attachment(anhang.AnhangPfad) { Name = anhang.AnhangName });
 

@@ -33,6 +33,12 @@ namespace WelleNex.Settings
                 Seite("Online", () => Online.Instance),
                 Seite("Urlaub", () => HolidayView.Instance),
                 Seite("Abwesenheiten", () => AbsenteeismView.Instance),
+                Seite("Nummernvergabe", () => FirmaNummernvergabe.Instance),
+                Seite("Mahnstufe 1", () => new Mahnungen("Mahnschritt1")),
+                Seite("Mahnstufe 2", () => new Mahnungen("Mahnschritt2")),
+                Seite("Mahnstufe 3", () => new Mahnungen("Mahnschritt3")),
+                Seite("Mahnstufe 4", () => new Mahnungen("Mahnschritt4")),
+                Seite("Tätigkeiten", () => TaskView.Instance),
             };
 
             ListBoxSeiten.ItemsSource = _seiten.Select(s => s.Key).ToList();
