@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Windows;
 using WelleNex.FileUtility;
 
 namespace WelleNex
@@ -11,6 +12,17 @@ namespace WelleNex
     /// </summary>
     public partial class App
     {
+        /// <summary>
+        /// StartInit führt in seinem Konstruktor den ganzen Start aus und zeigt am Ende das
+        /// Hauptfenster. Sich selbst zeigt es nie: es schließt sich am Ende, und ein WellenexWindow
+        /// versteckt sich dabei nur. Über StartupUri zeigte WPF das Fenster nach dem Konstruktor,
+        /// wenn seine Sichtbarkeit nicht gesetzt ist; hier wird es nur erzeugt.
+        /// </summary>
+        private void App_OnStartup(object sender, StartupEventArgs e)
+        {
+            new StartInit();
+        }
+
         /// <summary>
         /// Beendet das Programm sofort; der Aufrufer läuft danach nicht weiter.
         /// </summary>

@@ -1,4 +1,6 @@
 using System.Diagnostics;
+using System.Globalization;
+using System.Threading;
 using WelleNex.Einstellungen;
 using WelleNex.FileUtility;
 
@@ -9,6 +11,11 @@ namespace WelleNex
     /// </summary>
     public static class CommonCode
     {
+        /// <summary>
+        /// Läuft ab dem Beginn des Starts (StartInit).
+        /// </summary>
+        public static readonly Stopwatch StartStoppUhr = new Stopwatch();
+
         /// <summary>
         /// Die gehostete Ausgabe des Programms; sie steht in der settings.ini unter [General] Kbo3=1.
         /// </summary>
@@ -23,6 +30,17 @@ namespace WelleNex
         public static void OpenLink(string url)
         {
             Process.Start(url);
+        }
+
+        /// <summary>
+        /// Stellt die Kultur für Zahlen, Beträge und Daten um (CultureBindingHelper liest sie), auch
+        /// für die Threads, die danach entstehen.
+        /// </summary>
+        public static void SetCurrentCulture(string name)
+        {
+            var kultur = new CultureInfo(name);
+            Thread.CurrentThread.CurrentCulture = kultur;
+            CultureInfo.DefaultThreadCurrentCulture = kultur;
         }
     }
 }

@@ -32,6 +32,14 @@ namespace WelleNex
             Schreibe("ERROR", message);
         }
 
+        /// <summary>
+        /// Der Fehler mit Kategorie und der Stelle, an der er auftrat (Methode, Datei, Zeile).
+        /// </summary>
+        public static void Error(string message, string category, string member, string file, int line)
+        {
+            Schreibe("ERROR", String.Format("{0}{1} ({2}, {3}:{4})", String.IsNullOrEmpty(category) ? "" : "[" + category + "] ", message, member, file, line));
+        }
+
         private static void Schreibe(string stufe, string message)
         {
             try

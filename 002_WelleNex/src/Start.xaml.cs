@@ -2,7 +2,6 @@ namespace WelleNex
 {
     using System;
     using System.Collections.Generic;
-    using System.Windows;
 
     using WelleNex.Common.SplashScreen;
     using WelleNex.Extensions;
@@ -95,7 +94,7 @@ namespace WelleNex
 
         private static void Beenden()
         {
-            Application.Current.Shutdown();
+            App.Shutdown();
         }
     }
 }

@@ -23,9 +23,9 @@ namespace WelleNex
     using WelleNex.Extensions.ElementState;
     using WelleNex.FileUtility;
     using WelleNex.Mirage;
-    using WelleNex.Settings.MeineFirma;
 
     using MessageBox = System.Windows.MessageBox;
+    using Setting = WelleNex.Einstellungen.Setting;
     using System.Globalization;
 
     public partial class StartInit : WellenexWindow
@@ -129,7 +129,7 @@ namespace WelleNex
             if (!InitCountry())
             {
                 Splasher.CloseSplash();
-                Start.Instance.ShowDialog();
+                Settings.MeineFirma.Start.Instance.ShowDialog();
             }
         }
 
@@ -176,10 +176,10 @@ namespace WelleNex
             string theme = iniReader.GetSetting("Theme", "Name");
 
             if (theme != null)
-                Application.Current.Resources.Source = new Uri("/AldaVel;component/_Themes/" + theme + ".xaml", UriKind.RelativeOrAbsolute);
+                Application.Current.Resources.Source = new Uri("/WelleNex2015;component/_Themes/" + theme + ".xaml", UriKind.RelativeOrAbsolute);
             else
             {
-                var dict = new ResourceDictionary { Source = new Uri("/AldaVel;component/_Themes/Blue.xaml", UriKind.Relative) };
+                var dict = new ResourceDictionary { Source = new Uri("/WelleNex2015;component/_Themes/Blue.xaml", UriKind.Relative) };
                 Application.Current.Resources.MergedDictionaries.Add(dict);
             }
         }
@@ -401,7 +401,7 @@ namespace WelleNex
         {
             try
             {
-                string tempDir = Directory.GetCurrentDirectory();
+                string tempDir = Pfad.AppRoot;
 
                 string pathFile = tempDir + "\\combit.ListLabel20.dll";
                 if (File.Exists(pathFile))

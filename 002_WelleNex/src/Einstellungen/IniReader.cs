@@ -59,7 +59,14 @@ namespace WelleNex.Einstellungen
         public void AddSetting(string section, string key, string value)
         {
             Abschnitt(section)[key] = value;
+            SaveSettings();
+        }
 
+        /// <summary>
+        /// Schreibt alle Abschnitte in die Datei (legt ihren Ordner an, wenn nötig).
+        /// </summary>
+        public void SaveSettings()
+        {
             var text = new StringBuilder();
             foreach (var abschnitt in _abschnitte)
             {

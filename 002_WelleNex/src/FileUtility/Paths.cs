@@ -162,6 +162,8 @@ namespace WelleNex.FileUtility
         public static readonly Datei LogDatei = new Datei("WelleNex.log");
         public static readonly Datei ColumnSettingsDatei = new Datei("columns.ini");
         public static readonly Datei EmailAccountDatei = new Datei("account.xml");
+        public static readonly Datei StatsDatei = new Datei("stats.ini");
+        public static readonly Datei WelleNexUpdateDatei = new Datei("WelleNexUpdate.exe");
 
         public static readonly Ordner DatabaseOrdner = new Ordner("database", true);
         public static readonly Datei DatabaseDatei = new Datei(Path.Combine("database", "main.mdb"), true);

@@ -1,9 +1,7 @@
-using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;
-using System.Windows.Controls;
 using WelleNex.Annotations;
 using WelleNex.Mirage;
 using WelleNex.Settings;

@@ -1,7 +1,3 @@
-using System.Diagnostics;
-using System.Reflection;
-using System.Windows;
-
 namespace WelleNex.Settings
 {
     /// <summary>
@@ -31,8 +27,7 @@ namespace WelleNex.Settings
 
         private static void Neustart()
         {
-            Process.Start(Assembly.GetEntryAssembly().Location);
-            Application.Current.Shutdown();
+            App.Restart();
         }
     }
 }
