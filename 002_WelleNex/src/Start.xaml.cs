@@ -25,6 +25,8 @@ namespace WelleNex
         private static readonly Dictionary<SwitchContentType, Func<object>> Seiten = new Dictionary<SwitchContentType, Func<object>>
         {
             { SwitchContentType.Home, () => null },
+            { SwitchContentType.ProductsData, () => DataViews.ProductDataView.Instance },
+            { SwitchContentType.ProductsList, () => ListViews.Products.ListView.Instance },
         };
 
         /// <summary>

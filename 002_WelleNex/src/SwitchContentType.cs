@@ -16,6 +16,11 @@ namespace WelleNex
         /// </summary>
         Home,
 
-        ProductsData
+        ProductsData,
+
+        /// <summary>
+        /// Die Artikelliste mit ihrer Leiste.
+        /// </summary>
+        ProductsList
     }
 }

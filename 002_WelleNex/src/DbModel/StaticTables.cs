@@ -58,6 +58,7 @@ namespace WelleNex.DbModel
     public static class StaticTables
     {
         public static readonly StaticTable<Product> Products = new StaticTable<Product>("Product");
+        public static readonly StaticTable<ProductPrice> ProductPrices = new StaticTable<ProductPrice>("ProductPrice");
         public static readonly StaticTable<ProductMovement> ProductMovements = new StaticTable<ProductMovement>("ProductMovement");
         public static readonly StaticTable<ActionLog> Actionlog = new StaticTable<ActionLog>("ActionLog");
         public static readonly StaticTable<DatensatzInformation> DatensatzInformationen = new StaticTable<DatensatzInformation>("DatensatzInformation");

@@ -26,5 +26,10 @@ namespace WelleNex.DbModel.TableDescription
         {
             get { return StaticTables.Distributors.Collection.FirstOrDefault(lieferant => lieferant.ID == ID_Distributor); }
         }
+
+        public object Clone()
+        {
+            return MemberwiseClone();
+        }
     }
 }

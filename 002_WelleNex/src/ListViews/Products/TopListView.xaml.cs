@@ -1,17 +1,17 @@
 using WelleNex.Apps.Import;
 using WelleNex.Common;
-using KingBill.DataViews;
+using WelleNex.DataViews;
 using WelleNex.DbModel.TableDescription;
-using KingBill.Einstellungen;
+using WelleNex.Einstellungen;
 using WelleNex.Extensions.Lists;
-using KingBill.Services;
+using WelleNex.Services;
 using System;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
 
 using System.Globalization;
-using KingBill.Dokumente;
+using WelleNex.Dokumente;
 using System.IO;
 using System.Data;
 using WelleNex.FileUtility;
@@ -20,6 +20,8 @@ using System.Windows.Automation;
 
 namespace WelleNex.ListViews.Products
 {
+    using Settings = WelleNex.Einstellungen.Settings;
+
     /// <summary>
     /// Interaction logic for TopListView.xaml
     /// </summary>
@@ -181,7 +183,7 @@ namespace WelleNex.ListViews.Products
                 }
                 // Per-product files live in a folder named after the invariant-culture ID, and it
                 // is deleted recursively.
-                string pathUmsatz = System.IO.Path.Combine(Paths.ArtikelDateienOrdner.AbsoluterPfad, ListSelectedProduct.ID.ToString(CultureInfo.InvariantCulture));
+                string pathUmsatz = System.IO.Path.Combine(Paths.ArtikelOrdner.AbsoluterPfad, ListSelectedProduct.ID.ToString(CultureInfo.InvariantCulture));
                 if (System.IO.Directory.Exists(pathUmsatz))
                 {
                     System.IO.Directory.Delete(pathUmsatz, true);
