@@ -118,6 +118,8 @@ namespace WelleNex.DataViews
 
         private void ButtonKundenpreis_Click(object sender, RoutedEventArgs e)
         {
+            // Die Liste ändert sich nur, wenn keine Zeile mehr bearbeitet wird
+            DataGridPreise.CommitEdit(DataGridEditingUnit.Row, true);
             var kunde = ComboBoxKunden.SelectedItem as Customer;
             if (kunde != null)
             {
@@ -127,6 +129,8 @@ namespace WelleNex.DataViews
 
         private void ButtonLieferantenpreis_Click(object sender, RoutedEventArgs e)
         {
+            // Die Liste ändert sich nur, wenn keine Zeile mehr bearbeitet wird
+            DataGridPreise.CommitEdit(DataGridEditingUnit.Row, true);
             var lieferant = ComboBoxLieferanten.SelectedItem as Distributor;
             if (lieferant != null)
             {
@@ -136,6 +140,8 @@ namespace WelleNex.DataViews
 
         private void ButtonPreisEntfernen_Click(object sender, RoutedEventArgs e)
         {
+            // Die Liste ändert sich nur, wenn keine Zeile mehr bearbeitet wird
+            DataGridPreise.CommitEdit(DataGridEditingUnit.Row, true);
             var preis = DataGridPreise.SelectedItem as ProductPrice;
             if (preis != null)
             {
