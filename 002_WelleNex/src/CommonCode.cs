@@ -1,8 +1,6 @@
 using System.Diagnostics;
 using System.Globalization;
 using System.Threading;
-using WelleNex.Einstellungen;
-using WelleNex.FileUtility;
 
 namespace WelleNex
 {
@@ -17,11 +15,12 @@ namespace WelleNex
         public static readonly Stopwatch StartStoppUhr = new Stopwatch();
 
         /// <summary>
-        /// Die gehostete Ausgabe des Programms; sie steht in der settings.ini unter [General] Kbo3=1.
+        /// Die gehostete Ausgabe des Programms: eine Lizenz dieser Ausgabe, die der Lizenzserver
+        /// bestätigt; vor dem Laden der Lizenz keine.
         /// </summary>
         public static bool IsKbo3
         {
-            get { return new IniReader(Paths.SettingsDatei.GetPathWithAnotherRoot(Pfad.AppRoot)).GetSetting("General", "Kbo3") == "1"; }
+            get { return Credentials.CredentialManager.Credential != null && Credentials.CredentialManager.Credential.Kbo3; }
         }
 
         /// <summary>

@@ -40,22 +40,5 @@ namespace WelleNex.Tests
                 Assert.Equal(new[] { 100m, 7.5m }, gelesen.Select(p => p.StockTot));
             }
         }
-
-        [Fact]
-        public void Artikel_ohne_Nummer_bekommt_beim_Import_die_naechste_Artikelnummer()
-        {
-            using (var db = new TestDatenbank())
-            {
-                Einstellungen.Settings.Instance.ArtikelnummerNn = "ART-0009";
-                var datei = Path.Combine(db.Wurzel, "artikel.csv");
-                File.WriteAllText(datei, "Name;StockTot\r\nBolzen;3\r\n");
-
-                ProduktImport.Importiere(datei, Deutsch);
-
-                var artikel = DbModel.DAL.Product.Get().Single();
-                Assert.Equal("ART-0010", artikel.CodeNr.Value);
-                Assert.Equal("ART-0010", Einstellungen.Settings.Instance.ArtikelnummerNn);
-            }
-        }
     }
 }

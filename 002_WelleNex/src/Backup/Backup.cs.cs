@@ -178,8 +178,8 @@ namespace WelleNex.Backup
 			{
 				foreach (var mandant in StaticMandantenListe.GetAllMandanten(Paths.SettingsDatei.GetPathWithAnotherRoot(fromRoot), Paths.MandantenSettingsDatei.GetPathWithAnotherRoot(fromRoot)))
 				{
-					// Only Mandanten whose Netzwerk value is "1" are restored here.
-					if (mandant.Netzwerk != "1")
+					// Only Mandanten that work on a network path are restored here.
+					if (mandant.Netzwerk != Strings.JA)
 					{
 						continue;
 					}
@@ -360,9 +360,9 @@ namespace WelleNex.Backup
 
 				foreach (var mandant in StaticMandantenListe.Mandanten)
 				{
-					// Only Mandanten whose Netzwerk value is "Ja" are backed up from their network
+					// Only Mandanten that work on a network path are backed up from their network
 					// path.
-					if (mandant.Netzwerk != "Ja")
+					if (mandant.Netzwerk != Strings.JA)
 					{
 						continue;
 					}

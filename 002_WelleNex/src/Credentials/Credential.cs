@@ -71,7 +71,7 @@ namespace WelleNex.Credentials
                 DateTime start;
                 if (!DateTime.TryParseExact(_demoStart.Val, DatumsFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out start))
                     return 0;
-                return Math.Max(0, Testtage - (DateTime.Today - start).Days);
+                return Math.Max(0, Math.Min(Testtage, Testtage - (DateTime.Today - start).Days));
             }
         }
 
@@ -119,6 +119,14 @@ namespace WelleNex.Credentials
         public bool Premium
         {
             get { return Demo || (Lizenziert && _ausgabe.Val == "Premium"); }
+        }
+
+        /// <summary>
+        /// Die gehostete Ausgabe.
+        /// </summary>
+        public bool Kbo3
+        {
+            get { return Lizenziert && _ausgabe.Val == "Kbo3"; }
         }
 
         public Zusatzpaket KundenZusatzinfo { get; private set; }

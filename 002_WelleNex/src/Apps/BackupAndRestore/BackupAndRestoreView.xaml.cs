@@ -67,6 +67,9 @@ namespace WelleNex.Apps.BackupAndRestore
             var briefe = CheckBoxBriefe.IsChecked == true;
 
             // DoBackup meldet seine Fehler selbst; erfolgreich war sie, wenn die Zip-Datei da ist.
+            // Eine ältere Datei gleichen Namens (der Dialog hat das Überschreiben erfragt) darf
+            // keinen Erfolg vortäuschen.
+            File.Delete(ziel);
             Arbeite((o, args) => Backup.Backup.DoBackup(ziel, briefe),
                     args =>
                     {

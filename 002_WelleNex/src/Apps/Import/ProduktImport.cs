@@ -37,15 +37,7 @@ namespace WelleNex.Apps.Import
                     property.SetValue(product, Wert(text.Trim(), property.PropertyType, kultur), null);
                 }
 
-                if (string.IsNullOrWhiteSpace(product.CodeNr == null ? null : product.CodeNr.Value))
-                {
-                    if (Einstellungen.Settings.Instance.NetworkInUse == "1")
-                        Einstellungen.Settings.Instance.RefreshNummern();
-                    Einstellungen.Settings.Instance.ArtikelnummerNn = new Hochzaehlen(Einstellungen.Settings.Instance.ArtikelnummerNn).Increment();
-                    product.CodeNr = new NumberString(Einstellungen.Settings.Instance.ArtikelnummerNn);
-                }
-
-                DbModel.DAL.Product.UpdateInsertDelete(product);
+                DbModel.DAL.Product.UpdateInsertDeleteMitPreisen(product);
                 anzahl++;
             }
             StaticTables.Products.Refresh();

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Windows;
+using WelleNex.FileUtility;
 
 namespace WelleNex.Settings.MeineFirma.Unterseiten
 {
@@ -19,6 +20,12 @@ namespace WelleNex.Settings.MeineFirma.Unterseiten
         }
 
         public static Netzwerk Instance { get; private set; }
+
+        private void Netzwerk_Loaded(object sender, RoutedEventArgs e)
+        {
+            CheckBoxNetzwerk.IsChecked = Einstellungen.Settings.Instance.NetworkInUse == "1";
+            TextBoxPfad.Text = new Einstellungen.IniReader(Paths.SettingsDatei.AbsoluterPfad).GetSetting("Network", "Path");
+        }
 
         private void ButtonOrdner_Click(object sender, RoutedEventArgs e)
         {
