@@ -122,11 +122,13 @@ namespace WelleNex.Credentials
         }
 
         /// <summary>
-        /// Die gehostete Ausgabe.
+        /// Die gehostete Ausgabe; festgestellt, wenn die Lizenz geladen wird (CredentialManager.Init).
         /// </summary>
-        public bool Kbo3
+        public bool Kbo3 { get; private set; }
+
+        internal void LadeAusgabe()
         {
-            get { return Lizenziert && _ausgabe.Val == "Kbo3"; }
+            Kbo3 = Lizenziert && _ausgabe.Val == "Kbo3";
         }
 
         public Zusatzpaket KundenZusatzinfo { get; private set; }

@@ -13,6 +13,7 @@ namespace WelleNex.Credentials
         public static void Init()
         {
             Credential = new CredentialOffline();
+            Credential.LadeAusgabe();
             GuiRechte = new GuiRechte();
         }
     }
