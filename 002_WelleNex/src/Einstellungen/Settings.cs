@@ -117,6 +117,7 @@ namespace WelleNex.Einstellungen
         private readonly Setting _drucker4 = Db("DruckKopien", "Drucker4");
         private readonly Setting _drucker5 = Db("DruckKopien", "Drucker5");
         private readonly Setting _themeSelected = new Setting("Theme", "Name", Setting.Source.IniFile, Setting.ValueType.String);
+        private readonly Setting _zoomSalesStatistics = new Setting("Zoom", "SalesStatistics", Setting.Source.IniFile, Setting.ValueType.String);
 
         private Settings()
         {
@@ -871,6 +872,16 @@ namespace WelleNex.Einstellungen
         {
             get { return _dontShowRtfFontsWithFontFamily.Val == "True"; }
             set { _dontShowRtfFontsWithFontFamily.Val = value.ToString(); }
+        }
+
+        /// <summary>
+        /// Der Zoom der Vorschau der Umsatzstatistik, als Text in der aktuellen Kultur; steht in
+        /// der settings.ini des Arbeitsplatzes.
+        /// </summary>
+        public string ZoomSalesStatistics
+        {
+            get { return _zoomSalesStatistics.Val; }
+            set { _zoomSalesStatistics.Val = value; }
         }
 
         public decimal MwStSatz1

@@ -188,5 +188,6 @@ namespace WelleNex.FileUtility
         public static readonly Ordner BackupTempOrdner = new Ordner(Path.Combine("Temp", "Backup"));
         public static readonly Ordner KnBackupTempOrdner = new Ordner(Path.Combine("Temp", "KnBackup"));
         public static readonly Ordner RestoreTempOrdner = new Ordner(Path.Combine("Temp", "Restore"));
+        public static readonly Ordner PdfTempOrnder = new Ordner(Path.Combine("Temp", "Pdf"));
     }
 }

@@ -24,5 +24,14 @@ namespace WelleNex.Home
         {
             Start.Instance.SwitchContent((SwitchContentType)((Button)sender).Tag);
         }
+
+        /// <summary>
+        /// Zeigt das Fenster der Umsatzstatistik; Schließen versteckt es nur.
+        /// </summary>
+        private void ButtonUmsatzstatistik_Click(object sender, RoutedEventArgs e)
+        {
+            Apps.SalesStatistics.MainView.Instance.Show();
+            Apps.SalesStatistics.MainView.Instance.Activate();
+        }
     }
 }

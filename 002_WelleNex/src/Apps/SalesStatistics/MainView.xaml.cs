@@ -8,9 +8,6 @@ using System.Runtime.CompilerServices;
 using System.Runtime.Remoting.Contexts;
 using System.Windows;
 using System.Windows.Controls;
-using AccessControl;
-using AURIS.CoreFramework.LogicalLayer.Common.Types.Query;
-using AuthenticationWS_wrapper;
 using WelleNex.Annotations;
 using WelleNex.Common;
 using WelleNex.Einstellungen;
@@ -19,7 +16,6 @@ using WelleNex.FileUtility;
 using combit.ListLabel20;
 using WelleNex._Resources.Languages;
 using WelleNex.ExceptionHandler;
-using WelleNex.ListUtilities;
 using EmailApi;
 using System.Collections;
 using System.Windows.Threading;
@@ -27,6 +23,8 @@ using System.Windows.Forms;
 
 namespace WelleNex.Apps.SalesStatistics
 {
+    using Settings = WelleNex.Einstellungen.Settings;
+
     public partial class MainView : WellenexWindow, INotifyPropertyChanged
     {
         private bool _canPrint = true;
@@ -525,7 +523,7 @@ namespace WelleNex.Apps.SalesStatistics
                         // Sendmail using the MAPI service. The user will choose the recipient from the address book!
                         try
                         {
-                            sendMapi.SendMailPopup(Path.ChangeExtension(ListLabelHandler.GetBetreffExport(_type), ""), "");
+                            sendMapi.SendMailPopup(Path.ChangeExtension(ListLabelHandler.GetBetreffExport(_type), null), "");
                         }
                         catch
                         {
@@ -746,7 +744,7 @@ namespace WelleNex.Apps.SalesStatistics
                 row9["Spalte3"] = "";
             }
             row9["Spalte4"] = tmpCurrentYear.ToString("N2");
-            if ((decimal)prognoseUmsatzTable.Rows[1][0] > 0)
+            if (UmsatzstatistikManager.ProgHoJahrGetTotalUmsatz(DateTime.Now.AddYears(-1).Year) > 0)
             {
                 // Compares against the whole previous year, e.g. 182,500 against 146,000 gives
                 // 25%.
@@ -770,7 +768,7 @@ namespace WelleNex.Apps.SalesStatistics
                 row10["Spalte3"] = "";
             }
             row10["Spalte4"] = tmpCurrentYearEin.ToString("N2");
-            if ((decimal)prognoseAusgangsrechnungeneEingaengeTable.Rows[1][0] > 0)
+            if (UmsatzstatistikManager.ProgHoJahrGetTotalEingaenge(DateTime.Now.AddYears(-1).Year) > 0)
             {
                 row10["Spalte5"] = ((tmpCurrentYearEin / UmsatzstatistikManager.ProgHoJahrGetTotalEingaenge(DateTime.Now.AddYears(-1).Year) - 1) * 100).ToString("N0") + "%";
             }
@@ -792,7 +790,7 @@ namespace WelleNex.Apps.SalesStatistics
                 row11["Spalte3"] = "";
             }
             row11["Spalte4"] = tmpCurrentYearAus.ToString("N2");
-            if ((decimal)prognoseAusgaengeTable.Rows[1][0] > 0)
+            if (UmsatzstatistikManager.ProgHoJahrGetTotalAusgaenge(DateTime.Now.AddYears(-1).Year) > 0)
             {
                 row11["Spalte5"] = ((tmpCurrentYearAus / UmsatzstatistikManager.ProgHoJahrGetTotalAusgaenge(DateTime.Now.AddYears(-1).Year) - 1) * 100).ToString("N0") + "%";
             }
@@ -814,7 +812,7 @@ namespace WelleNex.Apps.SalesStatistics
                 row12["Spalte3"] = "";
             }
             row12["Spalte4"] = tmpCurrentYearGut.ToString("N2");
-            if ((decimal)prognoseGutschriftenTable.Rows[1][0] > 0)
+            if (UmsatzstatistikManager.ProgHoJahrGetTotalGutschriften(DateTime.Now.AddYears(-1).Year) > 0)
             {
                 row12["Spalte5"] = ((tmpCurrentYearGut / UmsatzstatistikManager.ProgHoJahrGetTotalGutschriften(DateTime.Now.AddYears(-1).Year) - 1) * 100).ToString("N0") + "%";
             }
