@@ -25,6 +25,13 @@ namespace WelleNex
         private static readonly Dictionary<SwitchContentType, Func<object>> Seiten = new Dictionary<SwitchContentType, Func<object>>
         {
             { SwitchContentType.Home, () => null },
+            { SwitchContentType.Offers, () => ListViews.Documents.OffersListView.Instance },
+            { SwitchContentType.OrderConfirmations, () => ListViews.Documents.OrderConfirmationsListView.Instance },
+            { SwitchContentType.Orders, () => ListViews.Documents.OrdersListView.Instance },
+            { SwitchContentType.Invoices, () => ListViews.Documents.InvoicesListView.Instance },
+            { SwitchContentType.DeliveryNotes, () => ListViews.Documents.DeliveryNotesListView.Instance },
+            { SwitchContentType.CreditNotes, () => ListViews.Documents.CreditNotesListView.Instance },
+            { SwitchContentType.DocumentWizard, () => Wizard.WizardPage.Aktuell },
         };
 
         /// <summary>

@@ -16,6 +16,13 @@ namespace WelleNex
         /// </summary>
         Home,
 
-        ProductsData
+        ProductsData,
+        Offers,
+        OrderConfirmations,
+        Orders,
+        Invoices,
+        DeliveryNotes,
+        CreditNotes,
+        DocumentWizard
     }
 }

@@ -70,6 +70,7 @@ namespace WelleNex.Einstellungen
         private readonly Setting _dontShowRtfFontsWithFontFamily = Db("Rtf", "DontShowFontsWithFontFamily");
         private readonly Setting _mwStSatz1 = Db("Document", "Vat1");
         private readonly Setting _mwStSatz2 = Db("Document", "Vat2");
+        private readonly Setting _kleinstunternehmer = Db("Firma", "Kleinstunternehmer");
         private readonly Setting _networkInUse = new Setting("Network", "InUse", Setting.Source.IniFile, Setting.ValueType.String);
         private readonly Setting _zusatzfeldKunde1 = Db("Zusatzfelder", "Kunde1");
         private readonly Setting _zusatzfeldKunde2 = Db("Zusatzfelder", "Kunde2");
@@ -872,6 +873,15 @@ namespace WelleNex.Einstellungen
         {
             get { return _dontShowRtfFontsWithFontFamily.Val == "True"; }
             set { _dontShowRtfFontsWithFontFamily.Val = value.ToString(); }
+        }
+
+        /// <summary>
+        /// "True" für Kleinstunternehmer: Dokumente ohne Mehrwertsteuer.
+        /// </summary>
+        public string Kleinstunternehmer
+        {
+            get { return _kleinstunternehmer.Val; }
+            set { _kleinstunternehmer.Val = value; }
         }
 
         /// <summary>

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using WelleNex.Apps.CashBook;
+using WelleNex.Apps.Cashbook;
 using WelleNex.Common;
 using WelleNex.Credentials;
 using WelleNex.DbModel;

@@ -5,70 +5,25 @@ using WelleNex._Resources.Languages;
 namespace WelleNex.Wizard
 {
     /// <summary>
-    /// Der Rabatt des Dokuments, als Betrag oder in Prozent der Positionssumme: bearbeitet eine
-    /// Kopie, Speichern übergibt sie dem Assistenten.
+    /// Der Rabatt des Dokuments, als Betrag (RabattNetto) oder in Prozent (RabattProzent) der
+    /// Positionssumme: bearbeitet eine Kopie, Speichern übergibt sie dem Assistenten.
     /// </summary>
-    public class RabattViewModel : ViewModelBase
+    public class RabattViewModel : BetragOderProzentViewModel
     {
-        private readonly BodyWizardViewModel _viewModel;
-        private Dokument _newDocument;
-        private bool _istBetrag;
-
         public RabattViewModel(BodyWizardViewModel wizardViewModel)
+            : base(wizardViewModel)
         {
-            _viewModel = wizardViewModel;
-
-            SaveCommand = new RelayCommand(Save);
-            BackCommand = new RelayCommand(Back);
             DeleteCommand = new RelayCommand(Delete);
 
             Init();
         }
 
-        public ICommand SaveCommand { get; private set; }
-        public ICommand BackCommand { get; private set; }
         public ICommand DeleteCommand { get; private set; }
-
-        public Dokument NewDocument
-        {
-            get { return _newDocument; }
-            set
-            {
-                if (Equals(value, _newDocument))
-                    return;
-
-                _newDocument = value;
-                OnPropertyChanged();
-            }
-        }
-
-        /// <summary>
-        /// Rabatt als Betrag (RabattNetto), sonst in Prozent (RabattProzent).
-        /// </summary>
-        public bool IstBetrag
-        {
-            get { return _istBetrag; }
-            set
-            {
-                if (value == _istBetrag)
-                    return;
-
-                _istBetrag = value;
-                OnPropertyChanged();
-                OnPropertyChanged("IstProzent");
-            }
-        }
-
-        public bool IstProzent
-        {
-            get { return !IstBetrag; }
-            set { IstBetrag = !value; }
-        }
 
         /// <summary>
         /// Es gilt nur die gewählte Art; die andere wird 0.
         /// </summary>
-        private void Save(object o)
+        protected override void Save(object o)
         {
             if (IstBetrag)
                 NewDocument.RabattProzent = 0;
@@ -88,11 +43,6 @@ namespace WelleNex.Wizard
             _viewModel.SetRabatt(NewDocument);
         }
 
-        private void Back(object o)
-        {
-            _viewModel.SwitchContent(BodyWizardViewContent.Letzte);
-        }
-
         protected override void InitDesigner()
         {
             NewDocument = new DokumentRechnung { RabattName = "Rabatt", RabattProzent = 3 };
@@ -100,7 +50,7 @@ namespace WelleNex.Wizard
 
         protected override void InitProduction()
         {
-            NewDocument = (Dokument) _viewModel.NewDocument.Clone();
+            base.InitProduction();
             // Ein Dokument mit Rabattbetrag öffnet in der Betragsart.
             IstBetrag = NewDocument.RabattNetto != 0;
         }

@@ -6,11 +6,10 @@ using WelleNex.Common;
 using WelleNex.DbModel;
 using WelleNex.DbModel.TableDescription;
 using WelleNex.ListViews.Documents;
-using KingBill.Library;
 using System.Windows.Forms.Integration;
 using WelleNex._Resources.Languages;
 using WelleNex.Wizard.eRechnung;
-using KingBill.Credentials;
+using WelleNex.Credentials;
 
 namespace WelleNex.Wizard
 {

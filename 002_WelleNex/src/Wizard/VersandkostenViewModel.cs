@@ -6,40 +6,19 @@ namespace WelleNex.Wizard
     /// <summary>
     /// Die Versandkosten des Dokuments: bearbeitet eine Kopie, Speichern übergibt sie dem Assistenten.
     /// </summary>
-    public class VersandkostenViewModel : ViewModelBase
+    public class VersandkostenViewModel : DokumentKopieViewModel
     {
-        private readonly BodyWizardViewModel _viewModel;
-        private Dokument _newDocument;
-
         public VersandkostenViewModel(BodyWizardViewModel wizardViewModel)
+            : base(wizardViewModel)
         {
-            _viewModel = wizardViewModel;
-
-            SaveCommand = new RelayCommand(Save);
-            BackCommand = new RelayCommand(Back);
             DeleteCommand = new RelayCommand(Delete);
 
             Init();
         }
 
-        public ICommand SaveCommand { get; private set; }
-        public ICommand BackCommand { get; private set; }
         public ICommand DeleteCommand { get; private set; }
 
-        public Dokument NewDocument
-        {
-            get { return _newDocument; }
-            set
-            {
-                if (Equals(value, _newDocument))
-                    return;
-
-                _newDocument = value;
-                OnPropertyChanged();
-            }
-        }
-
-        private void Save(object o)
+        protected override void Save(object o)
         {
             _viewModel.SetVersandkosten(NewDocument);
         }
@@ -54,19 +33,9 @@ namespace WelleNex.Wizard
             Save(null);
         }
 
-        private void Back(object o)
-        {
-            _viewModel.SwitchContent(BodyWizardViewContent.Letzte);
-        }
-
         protected override void InitDesigner()
         {
             NewDocument = new DokumentRechnung { VersandkostenName = "Versand", VersandkostenNetto = 5.9m, VersandkostenMwStProzent = 20 };
-        }
-
-        protected override void InitProduction()
-        {
-            NewDocument = (Dokument) _viewModel.NewDocument.Clone();
         }
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Windows.Input;
 using WelleNex.DbModel.TableDescription;
 
 namespace WelleNex.Wizard
@@ -9,24 +8,15 @@ namespace WelleNex.Wizard
     /// Bearbeitet Kopien; Speichern übergibt sie dem Assistenten, der die Wiederholung mit dem
     /// Dokument speichert.
     /// </summary>
-    public class WiederholungViewModel : ViewModelBase
+    public class WiederholungViewModel : DokumentKopieViewModel
     {
-        private readonly BodyWizardViewModel _viewModel;
-        private Dokument _newDocument;
         private DokumentRechnungWiederholung _wiederholung;
 
         public WiederholungViewModel(BodyWizardViewModel wizardViewModel)
+            : base(wizardViewModel)
         {
-            _viewModel = wizardViewModel;
-
-            SaveCommand = new RelayCommand(Save);
-            BackCommand = new RelayCommand(Back);
-
             Init();
         }
-
-        public ICommand SaveCommand { get; private set; }
-        public ICommand BackCommand { get; private set; }
 
         /// <summary>
         /// Die Einheiten, die DokumentRechnung.NextWiederholungDatum kennt.
@@ -34,19 +24,6 @@ namespace WelleNex.Wizard
         public IEnumerable<string> Zeiten
         {
             get { return new[] { "Monate", "Jahre" }; }
-        }
-
-        public Dokument NewDocument
-        {
-            get { return _newDocument; }
-            set
-            {
-                if (Equals(value, _newDocument))
-                    return;
-
-                _newDocument = value;
-                OnPropertyChanged();
-            }
         }
 
         public DokumentRechnungWiederholung Wiederholung
@@ -66,7 +43,7 @@ namespace WelleNex.Wizard
         /// Eine eingeschaltete Wiederholung ohne Datum beginnt mit dem Rechnungsdatum, ohne Einheit
         /// monatlich.
         /// </summary>
-        private void Save(object o)
+        protected override void Save(object o)
         {
             if (NewDocument.WiederholungStatus)
             {
@@ -81,11 +58,6 @@ namespace WelleNex.Wizard
             _viewModel.SetWiederholung(NewDocument, Wiederholung);
         }
 
-        private void Back(object o)
-        {
-            _viewModel.SwitchContent(BodyWizardViewContent.Letzte);
-        }
-
         protected override void InitDesigner()
         {
             NewDocument = new DokumentRechnung { WiederholungStatus = true };
@@ -94,7 +66,7 @@ namespace WelleNex.Wizard
 
         protected override void InitProduction()
         {
-            NewDocument = (Dokument) _viewModel.NewDocument.Clone();
+            base.InitProduction();
             var gespeichert = _viewModel.NewDocumentWiederholung;
             Wiederholung = new DokumentRechnungWiederholung
             {

@@ -29,6 +29,17 @@ namespace WelleNex.DbModel.TableDescription
 
         public string Firma { get; set; }
 
+        private int _zahlungsziel = -1;
+
+        /// <summary>
+        /// Tage bis zur Fälligkeit seiner Rechnungen; -1: es gilt die Vorgabe der Einstellungen.
+        /// </summary>
+        public int Zahlungsziel
+        {
+            get { return _zahlungsziel; }
+            set { _zahlungsziel = value; }
+        }
+
         /// <summary>
         /// Ampelstatus: 0 grau, 1 grün, 2 rot, 3 gelb.
         /// </summary>

@@ -471,6 +471,32 @@ namespace WelleNex.DbModel.TableDescription
 
         public abstract ObservableCollection<ActionLog> ActionLog { get; set; }
 
+        /// <summary>
+        /// Der Kunde des Dokuments (ID_Customer).
+        /// </summary>
+        public Customer Customer
+        {
+            get { return StaticTables.Customers.Collection.FirstOrDefault(kunde => kunde.ID == ID_Customer); }
+            set { ID_Customer = value == null ? 0 : value.ID; OnPropertyChanged("Customer"); }
+        }
+
+        /// <summary>
+        /// Der Lieferant einer Bestellung; er steht wie der Kunde in ID_Customer.
+        /// </summary>
+        public Distributor Distributor
+        {
+            get { return StaticTables.Distributors.Collection.FirstOrDefault(lieferant => lieferant.ID == ID_Customer); }
+            set { ID_Customer = value == null ? 0 : value.ID; OnPropertyChanged("Distributor"); }
+        }
+
+        /// <summary>
+        /// Ob die Positionen und Zahlungen noch im Hintergrund gespeichert werden.
+        /// </summary>
+        public bool IsSaving
+        {
+            get { return Common.BackgroundWorkerHandler.IsAnyWorkerActive; }
+        }
+
         public abstract string GetDefaultPath();
 
         public abstract void SetDefaultPath(string path);

@@ -28,5 +28,10 @@ namespace WelleNex.DbModel.TableDescription
         /// Der Lagerbestand.
         /// </summary>
         public decimal StockTot { get; set; }
+
+        /// <summary>
+        /// Ob Dokumente den Lagerbestand des Artikels buchen.
+        /// </summary>
+        public bool UseStock { get; set; }
     }
 }

@@ -1854,5 +1854,215 @@ namespace WelleNex._Resources.Languages
                 return ResourceManager.GetString("ALTE_VERSIONEN_GEFUNDEN", resourceCulture);
             }
         }
+        
+        public static string LOESCHEN {
+            get {
+                return ResourceManager.GetString("LOESCHEN", resourceCulture);
+            }
+        }
+        
+        public static string AKTUALISIEREN {
+            get {
+                return ResourceManager.GetString("AKTUALISIEREN", resourceCulture);
+            }
+        }
+        
+        public static string SUCHEN {
+            get {
+                return ResourceManager.GetString("SUCHEN", resourceCulture);
+            }
+        }
+        
+        public static string DATUM {
+            get {
+                return ResourceManager.GetString("DATUM", resourceCulture);
+            }
+        }
+        
+        public static string SPEICHERN {
+            get {
+                return ResourceManager.GetString("SPEICHERN", resourceCulture);
+            }
+        }
+        
+        public static string MENGE {
+            get {
+                return ResourceManager.GetString("MENGE", resourceCulture);
+            }
+        }
+        
+        public static string PROTOKOLL {
+            get {
+                return ResourceManager.GetString("PROTOKOLL", resourceCulture);
+            }
+        }
+        
+        public static string POSITIONEN_WERDEN_GESPEICHERT {
+            get {
+                return ResourceManager.GetString("POSITIONEN_WERDEN_GESPEICHERT", resourceCulture);
+            }
+        }
+        
+        public static string FAELLIGKEITSDATUM_ANZEIGEN {
+            get {
+                return ResourceManager.GetString("FAELLIGKEITSDATUM_ANZEIGEN", resourceCulture);
+            }
+        }
+        
+        public static string BETREFF {
+            get {
+                return ResourceManager.GetString("BETREFF", resourceCulture);
+            }
+        }
+        
+        public static string LEISTUNGSZEITRAUM {
+            get {
+                return ResourceManager.GetString("LEISTUNGSZEITRAUM", resourceCulture);
+            }
+        }
+        
+        public static string FAELLIGKEITSDATUM {
+            get {
+                return ResourceManager.GetString("FAELLIGKEITSDATUM", resourceCulture);
+            }
+        }
+        
+        public static string BEARBEITER {
+            get {
+                return ResourceManager.GetString("BEARBEITER", resourceCulture);
+            }
+        }
+        
+        public static string BRUTTO {
+            get {
+                return ResourceManager.GetString("BRUTTO", resourceCulture);
+            }
+        }
+        
+        public static string ZAHLUNGSBEDINGUNGEN {
+            get {
+                return ResourceManager.GetString("ZAHLUNGSBEDINGUNGEN", resourceCulture);
+            }
+        }
+        
+        public static string EXTRATEXT {
+            get {
+                return ResourceManager.GetString("EXTRATEXT", resourceCulture);
+            }
+        }
+        
+        public static string VORTEXT {
+            get {
+                return ResourceManager.GetString("VORTEXT", resourceCulture);
+            }
+        }
+        
+        public static string ALLGEMEIN {
+            get {
+                return ResourceManager.GetString("ALLGEMEIN", resourceCulture);
+            }
+        }
+        
+        public static string KUNDE {
+            get {
+                return ResourceManager.GetString("KUNDE", resourceCulture);
+            }
+        }
+        
+        public static string LIEFERANT {
+            get {
+                return ResourceManager.GetString("LIEFERANT", resourceCulture);
+            }
+        }
+        
+        public static string HILFE {
+            get {
+                return ResourceManager.GetString("HILFE", resourceCulture);
+            }
+        }
+        
+        public static string E_RECHNUNG {
+            get {
+                return ResourceManager.GetString("E_RECHNUNG", resourceCulture);
+            }
+        }
+        
+        public static string SPEICHERN_UND_SCHLIESSEN {
+            get {
+                return ResourceManager.GetString("SPEICHERN_UND_SCHLIESSEN", resourceCulture);
+            }
+        }
+        
+        public static string KONTAKTPERSON {
+            get {
+                return ResourceManager.GetString("KONTAKTPERSON", resourceCulture);
+            }
+        }
+        
+        public static string LAND {
+            get {
+                return ResourceManager.GetString("LAND", resourceCulture);
+            }
+        }
+        
+        public static string LIEFERADRESSE {
+            get {
+                return ResourceManager.GetString("LIEFERADRESSE", resourceCulture);
+            }
+        }
+        
+        public static string HINZUFUEGEN {
+            get {
+                return ResourceManager.GetString("HINZUFUEGEN", resourceCulture);
+            }
+        }
+        
+        public static string ENTFERNEN {
+            get {
+                return ResourceManager.GetString("ENTFERNEN", resourceCulture);
+            }
+        }
+        
+        public static string NACH_OBEN {
+            get {
+                return ResourceManager.GetString("NACH_OBEN", resourceCulture);
+            }
+        }
+        
+        public static string NACH_UNTEN {
+            get {
+                return ResourceManager.GetString("NACH_UNTEN", resourceCulture);
+            }
+        }
+        
+        public static string VERSANDKOSTEN {
+            get {
+                return ResourceManager.GetString("VERSANDKOSTEN", resourceCulture);
+            }
+        }
+        
+        public static string ZUSCHLAG {
+            get {
+                return ResourceManager.GetString("ZUSCHLAG", resourceCulture);
+            }
+        }
+        
+        public static string KAPITEL {
+            get {
+                return ResourceManager.GetString("KAPITEL", resourceCulture);
+            }
+        }
+        
+        public static string EINHEIT {
+            get {
+                return ResourceManager.GetString("EINHEIT", resourceCulture);
+            }
+        }
+        
+        public static string ALTERNATIVPOSITION {
+            get {
+                return ResourceManager.GetString("ALTERNATIVPOSITION", resourceCulture);
+            }
+        }
     }
 }
