@@ -165,5 +165,55 @@ namespace WelleNex.Tests
                 Assert.Equal(DateTime.Parse(erwartet, CultureInfo.InvariantCulture), rechnung.NextWiederholungDatum);
             }
         }
+
+        [Fact]
+        public void Lagerkontrolle_bucht_je_Lagerartikel_die_Aenderung_der_Menge()
+        {
+            using (new TestDatenbank())
+            {
+                var lager = new TD.Product { Name = "Schraube", UseStock = true };
+                var dienst = new TD.Product { Name = "Beratung" };
+                DAL.DalBase.UpdateInsertDelete("Product", lager);
+                DAL.DalBase.UpdateInsertDelete("Product", dienst);
+                StaticTables.Products.Refresh();
+                var alternative = Position(9, 1, 20, lager.ID);
+                alternative.IsAlternativposition = true;
+                var alt = new TD.DokumentPosition[] { Position(5, 1, 20, lager.ID) };
+                var neu = new TD.DokumentPosition[] { Position(2, 1, 20, lager.ID), Position(1, 1, 20, lager.ID), Position(4, 1, 20, dienst.ID), alternative };
+
+                // Die Rechnung gibt jetzt 3 statt 5 ab: 2 kommen zurück ins Lager.
+                var zurueck = Assert.Single(Wizard._wiLagerKontrolle.Lagerbewegungen(neu, alt, false));
+                Assert.Equal(lager.ID, zurueck.ID_Product);
+                Assert.True(zurueck.Incoming);
+                Assert.Equal(2m, zurueck.Quantity);
+
+                // Ein neues Dokument bucht alles: die Rechnung ab, die Gutschrift zu.
+                var ab = Assert.Single(Wizard._wiLagerKontrolle.Lagerbewegungen(neu, null, false));
+                Assert.False(ab.Incoming);
+                Assert.Equal(3m, ab.Quantity);
+                Assert.True(Assert.Single(Wizard._wiLagerKontrolle.Lagerbewegungen(neu, null, true)).Incoming);
+            }
+        }
+
+        [Fact]
+        public void E_Rechnung_enthaelt_Positionen_Steuer_je_Satz_und_Summen()
+        {
+            using (new TestDatenbank())
+            {
+                var alternative = Position(1, 999, 20);
+                alternative.IsAlternativposition = true;
+                var rechnung = Rechnung(Position(2, 50, 20), Position(1, 100, 10), alternative);
+                rechnung.RearrangePositionNumbers();
+
+                var xml = Wizard.eRechnung.ERechnungXml.Erstelle(rechnung, "L-77", "PO-1").Root;
+                System.Xml.Linq.XNamespace eb = xml.Name.Namespace;
+
+                Assert.Equal("RE-9", (string)xml.Element(eb + "InvoiceNumber"));
+                Assert.Equal("L-77", (string)xml.Element(eb + "Biller").Element(eb + "InvoiceRecipientsBillerID"));
+                Assert.Equal(2, xml.Descendants(eb + "ListLineItem").Count());
+                Assert.Equal(new[] { "10.00", "20.00" }, xml.Descendants(eb + "VATItem").Select(v => (string)v.Element(eb + "Amount")).OrderBy(a => a));
+                Assert.Equal("230.00", (string)xml.Element(eb + "TotalGrossAmount"));
+            }
+        }
     }
 }

@@ -15,6 +15,8 @@ using WelleNex._Resources.Languages;
 
 namespace WelleNex.Wizard
 {
+    using Settings = WelleNex.Einstellungen.Settings;
+
     public class BodyWizardViewModel : ViewModelBase
     {
         #region Felder

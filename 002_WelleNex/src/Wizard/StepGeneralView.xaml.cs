@@ -10,6 +10,8 @@ using System.ComponentModel;
 
 namespace WelleNex.Wizard
 {
+    using Settings = WelleNex.Einstellungen.Settings;
+
     /// <summary>
     /// Interaktionslogik für StepGeneralView.xaml
     /// </summary>
