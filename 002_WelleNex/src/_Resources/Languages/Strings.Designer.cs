@@ -2064,5 +2064,59 @@ namespace WelleNex._Resources.Languages
                 return ResourceManager.GetString("ALTERNATIVPOSITION", resourceCulture);
             }
         }
+        
+        public static string MAHNUNG_BITTE_RECHNUNG_WAEHLEN {
+            get {
+                return ResourceManager.GetString("MAHNUNG_BITTE_RECHNUNG_WAEHLEN", resourceCulture);
+            }
+        }
+        
+        public static string MAHNUNG_RECHNUNG_NICHT_UEBERFAELLIG {
+            get {
+                return ResourceManager.GetString("MAHNUNG_RECHNUNG_NICHT_UEBERFAELLIG", resourceCulture);
+            }
+        }
+        
+        public static string BETRAG {
+            get {
+                return ResourceManager.GetString("BETRAG", resourceCulture);
+            }
+        }
+        
+        public static string BEZAHLT {
+            get {
+                return ResourceManager.GetString("BEZAHLT", resourceCulture);
+            }
+        }
+        
+        public static string KOMMENTAR {
+            get {
+                return ResourceManager.GetString("KOMMENTAR", resourceCulture);
+            }
+        }
+        
+        public static string BUCHHALTUNGSKONTO {
+            get {
+                return ResourceManager.GetString("BUCHHALTUNGSKONTO", resourceCulture);
+            }
+        }
+        
+        public static string KASSE {
+            get {
+                return ResourceManager.GetString("KASSE", resourceCulture);
+            }
+        }
+        
+        public static string MITARBEITER {
+            get {
+                return ResourceManager.GetString("MITARBEITER", resourceCulture);
+            }
+        }
+        
+        public static string ABSTAND {
+            get {
+                return ResourceManager.GetString("ABSTAND", resourceCulture);
+            }
+        }
     }
 }
