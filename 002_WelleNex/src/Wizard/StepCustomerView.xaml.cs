@@ -53,13 +53,13 @@ namespace WelleNex.Wizard
             var lieferant = ListViewAuswahl.SelectedItem as Distributor;
             if (kunde != null)
             {
-                dokument.Customer = kunde;
+                dokument.ID_Customer = kunde.ID;
                 dokument.KundeNummer = kunde.Nummer.Value;
                 dokument.KundeName = kunde.IsPrivat ? (kunde.Vorname + " " + kunde.Nachname).Trim() : kunde.Firma;
             }
             else if (lieferant != null)
             {
-                dokument.Distributor = lieferant;
+                dokument.ID_Customer = lieferant.ID;
                 dokument.KundeNummer = lieferant.Nummer.Value;
                 dokument.KundeName = lieferant.Name;
             }

@@ -477,7 +477,6 @@ namespace WelleNex.DbModel.TableDescription
         public Customer Customer
         {
             get { return StaticTables.Customers.Collection.FirstOrDefault(kunde => kunde.ID == ID_Customer); }
-            set { ID_Customer = value == null ? 0 : value.ID; OnPropertyChanged("Customer"); }
         }
 
         /// <summary>
@@ -486,7 +485,6 @@ namespace WelleNex.DbModel.TableDescription
         public Distributor Distributor
         {
             get { return StaticTables.Distributors.Collection.FirstOrDefault(lieferant => lieferant.ID == ID_Customer); }
-            set { ID_Customer = value == null ? 0 : value.ID; OnPropertyChanged("Distributor"); }
         }
 
         /// <summary>
