@@ -27,6 +27,11 @@ namespace combit.ListLabel20
         Excel2007
     }
 
+    public enum LlExportOption
+    {
+        PdfPDFAMode
+    }
+
     public enum LlLanguage
     {
         Default,

@@ -2,8 +2,9 @@
 // templates in its own plain XML format. Print, Export and the preview write what the program
 // hands over (variables, fields and each record of the data source) as plain text: Print into
 // the preview file (<project>.LL, shown by the preview control), printing from the preview into
-// the printer's spool file, Export into the export file. Design opens nothing and keeps the
-// project file.
+// the printer's spool file, Export into the export file. With DefineFields handlers, a first call
+// defines the fields and each further call gives one record, until a handler sets IsLastRecord.
+// Design opens nothing and keeps the project file.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -95,6 +96,10 @@ namespace combit.ListLabel20
                 AutoProjectFile = configuration.ProjectFile;
             }
             string text = Render();
+            foreach (var option in configuration.ExportOptions)
+            {
+                text = "Export option: " + option.Key + " = " + option.Value + Environment.NewLine + text;
+            }
             string folder = Path.GetDirectoryName(Path.GetFullPath(configuration.ExportFile));
             Directory.CreateDirectory(folder);
             File.WriteAllText(configuration.ExportFile, text);
@@ -105,6 +110,10 @@ namespace combit.ListLabel20
         {
             CheckProjectFile();
             OnDefine();
+            if (DefineFields != null)
+            {
+                DefineFields(this, new DefineElementsEventArgs());
+            }
         }
 
         public void Dispose()
@@ -115,7 +124,27 @@ namespace combit.ListLabel20
         private void OnDefine()
         {
             DefineVariables?.Invoke(this, new DefineElementsEventArgs());
-            DefineFields?.Invoke(this, new DefineElementsEventArgs());
+        }
+
+        /// <summary>
+        /// The records of the DefineFields handlers: the first call defines the fields, each
+        /// further call gives one record, until a handler sets IsLastRecord.
+        /// </summary>
+        private void WriteFieldRecords(TextWriter writer)
+        {
+            DefineFields(this, new DefineElementsEventArgs());
+            writer.WriteLine();
+            writer.WriteLine("[Data: Fields]");
+            int record = 0;
+            DefineElementsEventArgs args;
+            do
+            {
+                args = new DefineElementsEventArgs();
+                DefineFields(this, args);
+                writer.WriteLine("Record " + ++record);
+                Fields.WriteTo(writer, Culture, "  ");
+            }
+            while (!args.IsLastRecord);
         }
 
         private void CheckProjectFile()
@@ -136,7 +165,11 @@ namespace combit.ListLabel20
             writer.WriteLine();
             writer.WriteLine("[Variables]");
             Variables.WriteTo(writer, Culture);
-            if (Fields.Count > 0)
+            if (DefineFields != null)
+            {
+                WriteFieldRecords(writer);
+            }
+            else if (Fields.Count > 0)
             {
                 writer.WriteLine();
                 writer.WriteLine("[Fields]");
@@ -172,11 +205,18 @@ namespace combit.ListLabel20
             _values[name] = Tuple.Create(value, fieldType);
         }
 
-        internal void WriteTo(TextWriter writer, CultureInfo culture)
+        /// <summary>Removes every name, as before a new print job.</summary>
+        public void Clear()
+        {
+            _names.Clear();
+            _values.Clear();
+        }
+
+        internal void WriteTo(TextWriter writer, CultureInfo culture, string indent = "")
         {
             foreach (string name in _names)
             {
-                writer.WriteLine(name + " = " + DataWriter.Format(_values[name].Item1, culture));
+                writer.WriteLine(indent + name + " = " + DataWriter.Format(_values[name].Item1, culture));
             }
         }
 
@@ -189,6 +229,8 @@ namespace combit.ListLabel20
     /// <summary>Arguments of the DefineVariables and DefineFields events.</summary>
     public class DefineElementsEventArgs : EventArgs
     {
+        /// <summary>Set by a DefineFields handler on the last record.</summary>
+        public bool IsLastRecord { get; set; }
     }
 
     public class DesignerWorkspace
@@ -222,6 +264,9 @@ namespace combit.ListLabel20
         public string ExportFile { get; }
 
         public string ProjectFile { get; }
+
+        /// <summary>Options of the export target, e.g. PDF/A for PDF.</summary>
+        public Dictionary<LlExportOption, string> ExportOptions { get; } = new Dictionary<LlExportOption, string>();
     }
 
     /// <summary>A preview file (.LL) written by Print, printed again to a printer.</summary>

@@ -2,7 +2,7 @@ using WelleNex.FileUtility;
 using System;
 using System.IO;
 using System.Net;
-using System.Windows;
+using MessageBox = System.Windows.Forms.MessageBox;
 using System.IO.Compression;
 
 namespace WelleNex.Common

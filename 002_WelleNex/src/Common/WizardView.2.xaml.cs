@@ -1,19 +1,13 @@
 using System.Windows;
 using System.Windows.Controls;
-using KingBill.Class;
-using KingBill.Kundenstamm;
 using System.ComponentModel;
 using System;
 using System.Windows.Media;
-using KingBill.Dashboard;
-using KingBill.Einstellungen;
-using KingBill.Theme;
-using KingBill.Artikelstamm;
-using KingBill.Dialoge;
-using KingBill.Html;
 
 namespace WelleNex.Common
 {
+    using Settings = WelleNex.Einstellungen.Settings;
+
     /// <summary>
     /// Interaction logic for WizardView.xaml
     /// </summary>

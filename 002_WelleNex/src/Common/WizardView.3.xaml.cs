@@ -5,22 +5,13 @@ using System.Data;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
-using combit.ListLabel20.WpfDesignerPro;
 using combit.ListLabel20;
 using WelleNex.Common;
 using WelleNex.DbModel;
 using System.Drawing.Printing;
 using System.Resources;
-using AURIS.CoreFramework.LogicalLayer;
-using KingBill.Einstellungen;
-using AURIS.CoreFramework.DataLayer;
 using Xceed.Wpf.Toolkit;
 using System.ComponentModel;
-using AURIS.CoreFramework.PresentationLayer;
-using AURIS.GenericExport.GaiWrapper.Enumerations;
-using KingBill.LogicalLayer.LogicalLayerEmail;
-using KingBill.LogicalLayer.LogicalLayerEmail.TemplateEngine;
-using combit.ListLabel20.DataProviders;
 
 #endregion
 

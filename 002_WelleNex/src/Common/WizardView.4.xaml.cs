@@ -1,15 +1,11 @@
 using System;
 using System.Windows;
 using combit.ListLabel20;
-using WelleNex.Common.FunctionCalls;
-using WelleNex.Common.GlobalConstants;
-using WelleNex.Common.Speech;
-using KingBill.Einstellungen;
-using KingBill.KorrespondenzProvider;
-using KingBill.ListLabel.StyleProvider;
 
 namespace WelleNex.Common
 {
+    using Settings = WelleNex.Einstellungen.Settings;
+
     /// <summary>
     /// Interaction logic for WizardView.xaml
     /// </summary>

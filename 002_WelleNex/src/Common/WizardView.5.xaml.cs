@@ -1,10 +1,6 @@
-using obmelin.KingBill5.Common;
 using combit.ListLabel20;
-using combit.ListLabel20.DataProviders;
 using EmailApi;
-using KingBill.BusinessRule;
 using WelleNex.Common;
-using WelleNex.Common.BusinessRule;
 using WelleNex.DbModel.DAL;
 using WelleNex.DbModel.TableDescription;
 using WelleNex.FileUtility;
@@ -186,7 +182,7 @@ namespace WelleNex.Common
             // reads the payment snapshot logged with it, so the template shows the payments as
             // they stood when the reminder was stored.
             var dt = _mahnung.ID == 0
-                         ? Payment.GetDataTable(string.Format("ID_DokumentRechnung = {0}", _mahnung.ID_DokumentRechnung))
+                         ? WelleNex.DbModel.DAL.Payment.GetDataTable(string.Format("ID_DokumentRechnung = {0}", _mahnung.ID_DokumentRechnung))
                          : PayReminderLogPayment.GetDataTable(string.Format("ID_PayReminderLog = {0}", _mahnung.ID));
 
             dt.TableName = "BisherigeZahlungen";
@@ -279,8 +275,8 @@ namespace WelleNex.Common
                 switch (ausgabe)
                 {
                     case WizardAusgabe.Drucken:
-                        // The button is chosen and disabled inside DoWork, which runs on a worker
-                        // thread and not the thread the controls belong to.
+                        // The button is chosen inside DoWork and disabled on the thread the
+                        // controls belong to.
                         knopf = ButtonDrucken;
                         break;
                     case WizardAusgabe.DruckKopien:
@@ -298,7 +294,7 @@ namespace WelleNex.Common
                 }
 
                 if (knopf != null)
-                    knopf.IsEnabled = false;
+                    Dispatcher.Invoke(() => knopf.IsEnabled = false);
 
                 // Polls every 250 ms until no other background work and no preview build is
                 // running, so the output never uses a half-built document.
@@ -354,7 +350,7 @@ namespace WelleNex.Common
                                 //Senden
                                 if (_newDocument != null)
                                 {
-                                    _newDocument.ActionLog.Add(ActionLog.CreateLog(_newDocument, null, ActionLog.ActionLogTask.Email));
+                                    _newDocument.ActionLog.Add(DbModel.TableDescription.ActionLog.CreateLog(_newDocument, null, DbModel.TableDescription.ActionLog.ActionLogTask.Email));
                                 }
 
                                 // The PDF is written to the mail temp folder and named after the
@@ -368,18 +364,17 @@ namespace WelleNex.Common
 
                                 _exportBase = Paths.MailTempOrnder.AbsoluterPfad + "\\" + GetBetreffExport() + ".pdf";
 
-                                // If the PDF fails, the method returns here, which skips the
-                                // temp-file delete and the flag/button reset at the end of the
-                                // handler.
+                                // If the PDF fails, nothing is sent; the flag/button reset at
+                                // the end of the handler still runs.
                                 if (!CreatePdf(false))
-                                    return;
+                                    break;
 
                                 // Uses either the program's own mail dialog or the default MAPI
                                 // mail client. If MAPI fails, it falls back to the program's own
                                 // dialog.
                                 if (Email.EmailSettings.UseKbEmail)
                                 {
-                                    SendMailView.Instance.GetData(GetEmail(), GetBetreffMail(), _exportBase, _betreffExport);
+                                    SendMailView.Instance.GetData(GetEmail(), GetBetreffMail(), _exportBase, Path.GetFileName(_exportBase));
                                     SendMailView.Instance.TextBoxMailCC.Text = string.Empty;
                                     SendMailView.Instance.ShowDialog();
                                 }
@@ -395,7 +390,7 @@ namespace WelleNex.Common
                                     catch
                                     {
                                         MessageBox.Show(_Resources.Languages.Strings.FEHLER_EMAILPROGRAMM_STARTEN);
-                                        SendMailView.Instance.GetData(GetEmail(), GetBetreffMail(), _exportBase, _betreffExport);
+                                        SendMailView.Instance.GetData(GetEmail(), GetBetreffMail(), _exportBase, Path.GetFileName(_exportBase));
                                         SendMailView.Instance.ShowDialog();
                                     }
                                 }

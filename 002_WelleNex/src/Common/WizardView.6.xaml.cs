@@ -12,7 +12,7 @@ namespace WelleNex.Common
     using System.Windows.Controls;
     using combit.ListLabel20;
     using WelleNex._Resources.Languages;
-    using KingBill.Einstellungen;
+    using WelleNex.Einstellungen;
     using WelleNex.FileUtility;
 
     #endregion
@@ -166,8 +166,7 @@ namespace WelleNex.Common
                     }
                 }
             }
-            // This counts the printers that passed the check. It does not count confirmed print
-            // jobs, because LlStgsysPrint always returns true.
+            // This counts the copies that were printed.
             return result;
         }
 
@@ -215,16 +214,16 @@ namespace WelleNex.Common
                 // printerNameFolgeseiten.
                 myPreviewFile.Print(printerName, printerNameFolgeseiten, 0, endPageIndex, pageCopies);
                 myPreviewFile.Dispose();
-                // If any earlier step throws, this line is skipped and the preview control is not
-                // put back.
                 _ll.PreviewControl = backupPreviewControl;
             }
             catch (Exception exception)
             {
                 MessageBox.Show(string.Format(Strings.AUF_DIE_DATEI_X_KONNTE_NICHT_ZUGEGRIFFEN_WERDEN, _ll.AutoProjectFile));
                 Logger.Error(exception.StackTrace);
+                // Puts the preview control back; the copy counts as not printed.
+                _ll.PreviewControl = ListLabelPreviewControl;
+                return false;
             }
-            // Reached both after success and after an exception.
             return true;
         }
     }

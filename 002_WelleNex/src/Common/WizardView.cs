@@ -4,12 +4,9 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using combit.ListLabel20;
-using combit.ListLabel20.DataProviders;
-using WelleNex.Configuration.Helper;
 using WelleNex.Dokumente;
 using System.ComponentModel;
 using WelleNex.Common;
-using WelleNex.Configuration;
 using System.Windows.Media.TextFormatting;
 using RichTextBox = System.Windows.Forms.RichTextBox;
 

@@ -2,14 +2,15 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using KingBill.Dokumente;
+using WelleNex.Dokumente;
 using ll = combit.ListLabel20;
 using WelleNex.DbModel.TableDescription;
-using KingBill.Credentials;
-using KingBill.Einstellungen;
+using WelleNex.Credentials;
 
 namespace WelleNex.Common
 {
+    using Settings = WelleNex.Einstellungen.Settings;
+
     /// <summary>
     /// Interaction logic for WizardView.xaml
     /// </summary>

@@ -11,5 +11,14 @@ namespace WelleNex.Dokumente
         {
             return Math.Round(wert, 2, MidpointRounding.AwayFromZero);
         }
+
+        /// <summary>
+        /// Ein Einzelpreis als Text: mindestens zwei, höchstens vier Nachkommastellen, etwa
+        /// 12,5 als "12,50" und 0,1255 als "0,1255".
+        /// </summary>
+        public static string Format(decimal wert)
+        {
+            return Math.Round(wert, 4, MidpointRounding.AwayFromZero).ToString("#,##0.00##");
+        }
     }
 }

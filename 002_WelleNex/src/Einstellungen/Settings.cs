@@ -66,6 +66,10 @@ namespace WelleNex.Einstellungen
         private readonly Setting _nettotext = Db("Document", "NetText");
         private readonly Setting _mwstSummeText = Db("Document", "VatText");
         private readonly Setting _bruttotext = Db("Document", "GrossText");
+        private readonly Setting _mwstProzentText = Db("Document", "VatPercentText");
+        private readonly Setting _extrafeld = Db("Document", "ExtraFieldTitle");
+        private readonly Setting _druckvorlageTableHeadColour = Db("Document", "TableHeadColour");
+        private readonly Setting _saveAsPdfA = Db("Document", "SaveAsPdfA");
         private readonly Setting _fontSizeSetting = Db("Rtf", "FontSize");
         private readonly Setting _dontShowRtfFontsWithFontFamily = Db("Rtf", "DontShowFontsWithFontFamily");
         private readonly Setting _mwStSatz1 = Db("Document", "Vat1");
@@ -117,6 +121,16 @@ namespace WelleNex.Einstellungen
         private readonly Setting _drucker3 = Db("DruckKopien", "Drucker3");
         private readonly Setting _drucker4 = Db("DruckKopien", "Drucker4");
         private readonly Setting _drucker5 = Db("DruckKopien", "Drucker5");
+        private readonly Setting _drucker1Folgeseiten = Db("DruckKopien", "Drucker1Folgeseiten");
+        private readonly Setting _drucker2Folgeseiten = Db("DruckKopien", "Drucker2Folgeseiten");
+        private readonly Setting _drucker3Folgeseiten = Db("DruckKopien", "Drucker3Folgeseiten");
+        private readonly Setting _drucker4Folgeseiten = Db("DruckKopien", "Drucker4Folgeseiten");
+        private readonly Setting _drucker5Folgeseiten = Db("DruckKopien", "Drucker5Folgeseiten");
+        private readonly Setting _drucker1Betreff = Db("DruckKopien", "Drucker1Betreff");
+        private readonly Setting _drucker2Betreff = Db("DruckKopien", "Drucker2Betreff");
+        private readonly Setting _drucker3Betreff = Db("DruckKopien", "Drucker3Betreff");
+        private readonly Setting _drucker4Betreff = Db("DruckKopien", "Drucker4Betreff");
+        private readonly Setting _drucker5Betreff = Db("DruckKopien", "Drucker5Betreff");
         private readonly Setting _themeSelected = new Setting("Theme", "Name", Setting.Source.IniFile, Setting.ValueType.String);
         private readonly Setting _zoomSalesStatistics = new Setting("Zoom", "SalesStatistics", Setting.Source.IniFile, Setting.ValueType.String);
 
@@ -480,6 +494,43 @@ namespace WelleNex.Einstellungen
         }
 
         /// <summary>
+        /// Der Text hinter dem Steuersatz, etwa "% MwSt."; mit mehreren Sätzen die Kopfzeile der
+        /// Aufteilung.
+        /// </summary>
+        public string MwstProzentText
+        {
+            get { return _mwstProzentText.Val; }
+            set { _mwstProzentText.Val = value; }
+        }
+
+        /// <summary>
+        /// Die Überschrift des Zusatztextes eines Dokuments.
+        /// </summary>
+        public string Extrafeld
+        {
+            get { return _extrafeld.Val; }
+            set { _extrafeld.Val = value; }
+        }
+
+        /// <summary>
+        /// Die Farbe der Kopfzeile der Positionstabelle (Farbname oder #RRGGBB); leer: schwarz.
+        /// </summary>
+        public string DruckvorlageTableHeadColour
+        {
+            get { return _druckvorlageTableHeadColour.Val; }
+            set { _druckvorlageTableHeadColour.Val = value; }
+        }
+
+        /// <summary>
+        /// PDFs der Dokumente als PDF/A speichern ("True").
+        /// </summary>
+        public bool SaveAsPDFA
+        {
+            get { return _saveAsPdfA.Val == "True"; }
+            set { _saveAsPdfA.Val = value.ToString(); }
+        }
+
+        /// <summary>
         /// "1", wenn die Installation im Netzwerk arbeitet (settings.ini).
         /// </summary>
         public string NetworkInUse
@@ -780,6 +831,72 @@ namespace WelleNex.Einstellungen
         {
             get { return _drucker5.Val; }
             set { _drucker5.Val = value; }
+        }
+
+        /// <summary>
+        /// Die Drucker für die Folgeseiten der Kopien; leer heißt: der Drucker der ersten Seite.
+        /// </summary>
+        public string Drucker1Folgeseiten
+        {
+            get { return _drucker1Folgeseiten.Val; }
+            set { _drucker1Folgeseiten.Val = value; }
+        }
+
+        public string Drucker2Folgeseiten
+        {
+            get { return _drucker2Folgeseiten.Val; }
+            set { _drucker2Folgeseiten.Val = value; }
+        }
+
+        public string Drucker3Folgeseiten
+        {
+            get { return _drucker3Folgeseiten.Val; }
+            set { _drucker3Folgeseiten.Val = value; }
+        }
+
+        public string Drucker4Folgeseiten
+        {
+            get { return _drucker4Folgeseiten.Val; }
+            set { _drucker4Folgeseiten.Val = value; }
+        }
+
+        public string Drucker5Folgeseiten
+        {
+            get { return _drucker5Folgeseiten.Val; }
+            set { _drucker5Folgeseiten.Val = value; }
+        }
+
+        /// <summary>
+        /// Der Vermerk, den die Kopie auf dem jeweiligen Drucker trägt (Druckvariable DruckKopie).
+        /// </summary>
+        public string Drucker1Betreff
+        {
+            get { return _drucker1Betreff.Val; }
+            set { _drucker1Betreff.Val = value; }
+        }
+
+        public string Drucker2Betreff
+        {
+            get { return _drucker2Betreff.Val; }
+            set { _drucker2Betreff.Val = value; }
+        }
+
+        public string Drucker3Betreff
+        {
+            get { return _drucker3Betreff.Val; }
+            set { _drucker3Betreff.Val = value; }
+        }
+
+        public string Drucker4Betreff
+        {
+            get { return _drucker4Betreff.Val; }
+            set { _drucker4Betreff.Val = value; }
+        }
+
+        public string Drucker5Betreff
+        {
+            get { return _drucker5Betreff.Val; }
+            set { _drucker5Betreff.Val = value; }
         }
 
         /// <summary>

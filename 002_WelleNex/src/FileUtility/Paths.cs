@@ -170,6 +170,7 @@ namespace WelleNex.FileUtility
         public static readonly Ordner ReportsInUseOrdner = new Ordner(Path.Combine("Reports", "InUse"));
         public static readonly Ordner ReportsOrdnerLokal = new Ordner(Path.Combine("Reports", "Lokal"));
         public static readonly Ordner ReportsOrdnerNetzwerk = new Ordner(Path.Combine("Reports", "Netzwerk"), true);
+        public static readonly Datei DetailCustomerListDatei = new Datei(Path.Combine("Reports", "Netzwerk", "Detail-Kunde.lst"), true);
         public static readonly Datei MainReportDatei = new Datei(Path.Combine("Reports", "Netzwerk", "Druckvorlage13.lst"), true);
 
         public static readonly Ordner ArtikelOrdner = new Ordner("Artikel", true);
@@ -189,5 +190,8 @@ namespace WelleNex.FileUtility
         public static readonly Ordner KnBackupTempOrdner = new Ordner(Path.Combine("Temp", "KnBackup"));
         public static readonly Ordner RestoreTempOrdner = new Ordner(Path.Combine("Temp", "Restore"));
         public static readonly Ordner PdfTempOrnder = new Ordner(Path.Combine("Temp", "Pdf"));
+        public static readonly Ordner MailTempOrnder = new Ordner(Path.Combine("Temp", "Mail"));
+        public static readonly Ordner ReportsTempOrdner = new Ordner(Path.Combine("Temp", "Reports"));
+        public static readonly Datei ReportsInUseMeinLogo = new Datei(Path.Combine("Reports", "InUse", "MeinLogo.jpg"));
     }
 }

@@ -26,5 +26,13 @@ namespace WelleNex.DbModel.DAL
         {
             return table.UpdateInsertDelete(zahlung);
         }
+
+        /// <summary>
+        /// Die Zeilen als Tabelle; where ohne das Wort WHERE
+        /// </summary>
+        public static System.Data.DataTable GetDataTable(string where)
+        {
+            return table.GetDataTable(where);
+        }
     }
 }

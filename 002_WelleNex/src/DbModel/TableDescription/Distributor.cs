@@ -20,6 +20,13 @@ namespace WelleNex.DbModel.TableDescription
 
         public string Name { get; set; }
 
+        public string Telefax { get; set; }
+
+        /// <summary>
+        /// Unsere Kundennummer beim Lieferanten.
+        /// </summary>
+        public string MeineKundennummer { get; set; }
+
         /// <summary>
         /// Ampelstatus: 0 grau, 1 grün, 2 rot, 3 gelb.
         /// </summary>

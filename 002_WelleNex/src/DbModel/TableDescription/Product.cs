@@ -33,5 +33,23 @@ namespace WelleNex.DbModel.TableDescription
         /// Ob Dokumente den Lagerbestand des Artikels buchen.
         /// </summary>
         public bool UseStock { get; set; }
+
+        public string BarCodeNr { get; set; }
+
+        /// <summary>
+        /// Der Kurzkommentar, gedruckt als Kommentar der Position.
+        /// </summary>
+        public string ShortComment { get; set; }
+
+        /// <summary>
+        /// Der Pfad des Artikelbildes.
+        /// </summary>
+        public string PhotoPath { get; set; }
+
+        public string Field1 { get; set; }
+        public string Field2 { get; set; }
+        public string Field3 { get; set; }
+        public string Field4 { get; set; }
+        public string Field5 { get; set; }
     }
 }
