@@ -1,0 +1,120 @@
+using System;
+using System.IO;
+using System.Linq;
+using WelleNex.Common;
+using WelleNex.FileUtility;
+using WelleNex.Mahnungen;
+using Xunit;
+using DAL = WelleNex.DbModel.DAL;
+using TD = WelleNex.DbModel.TableDescription;
+
+namespace WelleNex.Tests
+{
+    /// <summary>
+    /// Die Ausgabe der Dokumente ohne WPF: Druckvorlagen in Temp-Dateien, Betreff der Exporte und
+    /// die Mahnung zu einer überfälligen Rechnung.
+    /// </summary>
+    public class DokumentAusgabeTests
+    {
+        [Fact]
+        public void Druckvorlage_wird_aus_dem_Netzwerkordner_mit_ihren_Einstellungen_in_eine_Temp_Datei_kopiert()
+        {
+            using (new TestDatenbank())
+            {
+                Paths.ReportsOrdnerNetzwerk.Create();
+                var vorlage = Path.Combine(Paths.ReportsOrdnerNetzwerk.AbsoluterPfad, "Liste-Kunden.lst");
+                File.WriteAllText(vorlage, "Vorlage Kundenliste");
+                File.WriteAllText(Path.ChangeExtension(vorlage, ".lsp"), "Druckereinstellungen");
+
+                var pfad = ListLabelHandler.GetPrintFile("KundenListe");
+                try
+                {
+                    Assert.Equal(Path.GetFullPath(Path.GetTempPath()), Path.GetFullPath(Path.GetDirectoryName(pfad) + Path.DirectorySeparatorChar));
+                    Assert.Equal(".lst", Path.GetExtension(pfad));
+                    Assert.Equal("Vorlage Kundenliste", File.ReadAllText(pfad));
+                    Assert.Equal("Druckereinstellungen", File.ReadAllText(Path.ChangeExtension(pfad, ".lsp")));
+                    Assert.True(File.Exists(vorlage));
+                }
+                finally
+                {
+                    File.Delete(pfad);
+                    File.Delete(Path.ChangeExtension(pfad, ".lsp"));
+                }
+            }
+        }
+
+        [Fact]
+        public void Fehlt_die_Vorlage_im_Netzwerkordner_kommt_sie_aus_dem_lokalen_Ordner()
+        {
+            using (new TestDatenbank())
+            {
+                Paths.ReportsOrdnerNetzwerk.Create();
+                Paths.ReportsOrdnerLokal.Create();
+                File.WriteAllText(Path.Combine(Paths.ReportsOrdnerLokal.AbsoluterPfad, "Liste-Artikel.lst"), "Vorlage Artikelliste");
+
+                var pfad = ListLabelHandler.GetPrintFile("ArtikelListe");
+                try
+                {
+                    Assert.Equal("Vorlage Artikelliste", File.ReadAllText(Path.Combine(Paths.ReportsOrdnerNetzwerk.AbsoluterPfad, "Liste-Artikel.lst")));
+                    Assert.Equal("Vorlage Artikelliste", File.ReadAllText(pfad));
+                }
+                finally
+                {
+                    File.Delete(pfad);
+                }
+            }
+        }
+
+        [Fact]
+        public void Betreff_des_Exports_ist_der_Vorlagenname_bei_der_Statistik_mit_dem_Tagesdatum()
+        {
+            Assert.Equal(DateTime.Today.ToString("yyyy-MM-dd") + "_Umsatzstatistik-Kunden", ListLabelHandler.GetBetreffExport("Umsatzstatistik-Kunden"));
+            Assert.Equal("Liste-Kunden.lst", ListLabelHandler.GetBetreffExport("KundenListe"));
+            Assert.Equal("Detail-Artikel-Etikett.lbl", ListLabelHandler.GetBetreffExport("ArtikelDetailEtikett"));
+        }
+
+        [Fact]
+        public void Mahnung_zur_ueberfaelligen_Rechnung_traegt_die_Stufe_und_den_offenen_Betrag_ins_Mahnprotokoll()
+        {
+            using (new TestDatenbank())
+            {
+                var heute = new DateTime(2026, 3, 10);
+                var rechnung = new TD.DokumentRechnung
+                {
+                    ID = 42, Betreff = new TD.NumberString("RE-42"), KundeName = "Muster GmbH", KundeEmail = "buchhaltung@muster.example",
+                    SummeBrutto = 119m, OffeneBetrag = 69m, MahnStatus = 0,
+                    FaelligkeitsDatum = heute.AddDays(-10), NextMahnDatum = heute.AddDays(-9)
+                };
+                Assert.True(TD.Mahnung.IstUeberfaellig(rechnung, heute));
+
+                var schritt = new Mahnschritt { Level = 1, Bezeichnung = "1. Mahnung", Vortext = "Bitte zahlen Sie", Bedingungen = "sofort", Frist = 14, Mahnspesen = 5m, Verzugszinsen = 1.5m };
+                var mahnung = TD.Mahnung.ZurRechnung(rechnung, schritt, heute);
+                Assert.Equal("1. Mahnung RE-42", mahnung.Betreff);
+                Assert.Equal(69m, mahnung.Offen);
+                Assert.Equal(heute.AddDays(14), mahnung.FaelligkeitsDatum);
+                Assert.Equal("buchhaltung@muster.example", mahnung.KundeEmail);
+
+                DAL.PayReminderLog.UpdateInsertDelete(mahnung);
+                var zeile = DAL.PayReminderLog.Get().Single();
+                Assert.Equal(42, zeile.ID_DokumentRechnung);
+                Assert.Equal(1, zeile.Mahnstufe);
+                Assert.Equal(5m, zeile.Mahnspesen);
+                Assert.Equal(1.5m, zeile.Verzugszinsen);
+                Assert.Equal(heute, zeile.Datum);
+            }
+        }
+
+        [Fact]
+        public void Gemahnt_wird_nur_eine_offene_Rechnung_nach_ihrem_Mahndatum()
+        {
+            var heute = new DateTime(2026, 3, 10);
+            var nochNichtFaellig = new TD.DokumentRechnung { OffeneBetrag = 50m, FaelligkeitsDatum = heute.AddDays(3), NextMahnDatum = heute.AddDays(4) };
+            var bezahlt = new TD.DokumentRechnung { OffeneBetrag = 0m, FaelligkeitsDatum = heute.AddDays(-30), NextMahnDatum = heute.AddDays(-29) };
+            var ohneMahndatum = new TD.DokumentRechnung { OffeneBetrag = 50m, FaelligkeitsDatum = heute.AddDays(-1) };
+
+            Assert.False(TD.Mahnung.IstUeberfaellig(nochNichtFaellig, heute));
+            Assert.False(TD.Mahnung.IstUeberfaellig(bezahlt, heute));
+            Assert.True(TD.Mahnung.IstUeberfaellig(ohneMahndatum, heute));
+        }
+    }
+}
