@@ -288,6 +288,10 @@ namespace WelleNex.Wizard
             }
 
             NewDocument.Payments.Remove( payment );
+            // Bezahlt ist die Rechnung nur noch, wenn die übrigen Zahlungen nichts offen lassen.
+            IstBezahlt = false;
+            NewDocument.CalculateSummen();
+            IstBezahlt = NewDocument.OffeneBetrag == 0;
             Save( null );
         }
 

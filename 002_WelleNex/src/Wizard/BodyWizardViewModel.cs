@@ -953,6 +953,8 @@ namespace WelleNex.Wizard
                     rechnung.Payments[eintrag.PaymentListIndex].ID_KassenbuchEintrag = lastInsertedID;
                     rechnung.Payments[eintrag.PaymentListIndex].ID_DokumentRechnung = NewDocument.ID;
                 }
+                // Gebuchte Einträge sind erledigt; ein weiteres Speichern bucht sie nicht noch einmal.
+                rechnung.ListeKassenbuchEintraegeNochZuSpeichern.Clear();
             }
             return true;
         }
