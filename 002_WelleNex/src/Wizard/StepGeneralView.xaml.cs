@@ -110,7 +110,9 @@ namespace WelleNex.Wizard
             }
 
             DateTime? fd = _dataContext.NewDocument.FaelligkeitsDatum;
-            DateTime? dokDatum = _dataContext.NewDocument.Datum;
+            // Ein gesetztes Fälligkeitsdatum rückt um den Abstand zum Datum vor der Änderung mit; ein
+            // leeres wird unten vom neuen Datum aus gesetzt.
+            DateTime? dokDatum = fd == null ? _dataContext.NewDocument.Datum : e.OldValue as DateTime? ?? _dataContext.NewDocument.Datum;
 
             // Only an empty due date is filled in. Premium or demo users get the customer's
             // payment term when it is zero or more; otherwise the term comes from the settings. If
