@@ -116,6 +116,8 @@ namespace WelleNex.Wizard
         {
             Dokument.RearrangePositionNumbers();
             Dokument.CalculateSummen();
+            // Die Zeilensummen zeigt die Liste erst nach dem Neuzeichnen, und das geht nur ohne offene Bearbeitung.
+            DataGridPositionen.CommitEdit(DataGridEditingUnit.Row, true);
             DataGridPositionen.Items.Refresh();
             _viewModel.WizardView.Refresh(Dokument, true);
         }
