@@ -131,6 +131,7 @@ namespace WelleNex.Common
         /// Zeigt das Dokument in der Vorschau. Gebaut wird, wenn vorschauAufbauen gesetzt ist: ein
         /// BackgroundWorker wartet, bis die Hintergrund-Speicherungen fertig sind und lädt die
         /// Positionen; danach baut RunWorkerCompleted die Vorschau auf dem Thread der Ansicht.
+        /// Solange eine Ausgabe läuft, baut CheckAndSave die Vorschau.
         /// Kommt während des Baus ein neuer Auftrag, wird danach noch einmal gebaut.
         /// </summary>
         public void Refresh(Dokument dokument, bool vorschauAufbauen)
@@ -292,14 +293,16 @@ namespace WelleNex.Common
 
         /// <summary>
         /// Vor jeder Ausgabe wird das Dokument über den Assistenten gespeichert; sein View-Model ist
-        /// der DataContext, den die Seite des Assistenten weitergibt.
+        /// der DataContext, den die Seite des Assistenten weitergibt. Danach wird die Vorschau aus
+        /// dem gespeicherten Dokument gebaut, denn die Ausgabe nimmt ihre Daten.
         /// </summary>
         private bool CheckAndSave(bool ohne)
         {
             var vm = DataContext as BodyWizardViewModel;
-            if (vm == null || _newDocument == null)
+            if (vm == null || _newDocument == null || !vm.Save(ohne))
                 return false;
-            return vm.Save(ohne);
+            ErstellePreViewDokument(_type, _templateDatei);
+            return CanPrint;
         }
 
         /// <summary>
