@@ -84,7 +84,10 @@ namespace WelleNex.Wizard
             _ausgangsDokument.Positionen.Clear();
             foreach (var pos in NewDocument.Positionen)
             {
-                _ausgangsDokument.Positionen.Add(pos);
+                // Eine Kopie, damit spätere Mengenänderungen im Vergleich auffallen.
+                var kopie = NewDocument.NewPosition();
+                CopyBaseToChild.DoCopy(pos, kopie);
+                _ausgangsDokument.Positionen.Add(kopie);
             }
         }
 
