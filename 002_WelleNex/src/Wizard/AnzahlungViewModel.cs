@@ -287,6 +287,14 @@ namespace WelleNex.Wizard
                 }
             }
 
+            // Die noch zu buchenden Einträge späterer Zahlungen rücken mit ihrer Zahlung eine Stelle vor.
+            int stelle = NewDocument.Payments.IndexOf( payment );
+            if( NewDocument.ListeKassenbuchEintraegeNochZuSpeichern != null )
+            {
+                foreach( var eintrag in NewDocument.ListeKassenbuchEintraegeNochZuSpeichern.Where( x => x.PaymentListIndex > stelle ) )
+                    eintrag.PaymentListIndex--;
+            }
+
             NewDocument.Payments.Remove( payment );
             // Bezahlt ist die Rechnung nur noch, wenn die übrigen Zahlungen nichts offen lassen.
             IstBezahlt = false;
