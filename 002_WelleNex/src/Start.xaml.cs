@@ -26,6 +26,13 @@ namespace WelleNex
             { SwitchContentType.Home, () => null },
             { SwitchContentType.ProductsData, () => DataViews.ProductDataView.Instance },
             { SwitchContentType.ProductsList, () => ListViews.Products.ListView.Instance },
+            { SwitchContentType.Offers, () => ListViews.Documents.OffersListView.Instance },
+            { SwitchContentType.OrderConfirmations, () => ListViews.Documents.OrderConfirmationsListView.Instance },
+            { SwitchContentType.Orders, () => ListViews.Documents.OrdersListView.Instance },
+            { SwitchContentType.Invoices, () => ListViews.Documents.InvoicesListView.Instance },
+            { SwitchContentType.DeliveryNotes, () => ListViews.Documents.DeliveryNotesListView.Instance },
+            { SwitchContentType.CreditNotes, () => ListViews.Documents.CreditNotesListView.Instance },
+            { SwitchContentType.DocumentWizard, () => Wizard.WizardPage.Aktuell },
         };
 
         /// <summary>

@@ -21,6 +21,14 @@ namespace WelleNex
         /// <summary>
         /// Die Artikelliste mit ihrer Leiste.
         /// </summary>
-        ProductsList
+        ProductsList,
+
+        Offers,
+        OrderConfirmations,
+        Orders,
+        Invoices,
+        DeliveryNotes,
+        CreditNotes,
+        DocumentWizard
     }
 }

@@ -29,6 +29,7 @@ namespace WelleNex.Settings
                 Seite("Zusatzfelder Spediteure", () => ZusatzfelderSeite(EinstellungenNurEine.ZusatzfelderTypes.ZusatzfelderSpediteure)),
                 Seite("Zusatzfelder Produkte", () => ZusatzfelderSeite(EinstellungenNurEine.ZusatzfelderTypes.ZusatzfelderProdukte)),
                 Seite("Druckkopien", () => Druck.DruckKopien.Instance),
+                Seite("Druckvorlagen", () => Druck.Druckvorlagen.Instance),
                 Seite("E-Mail-Konto", () => EmailKonto.Instance),
                 Seite("Online", () => Online.Instance),
                 Seite("Urlaub", () => HolidayView.Instance),

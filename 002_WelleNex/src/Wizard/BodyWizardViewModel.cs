@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using WelleNex.Apps.CashBook;
+using WelleNex.Apps.Cashbook;
 using WelleNex.Common;
 using WelleNex.Credentials;
 using WelleNex.DbModel;
@@ -15,6 +15,8 @@ using WelleNex._Resources.Languages;
 
 namespace WelleNex.Wizard
 {
+    using Settings = WelleNex.Einstellungen.Settings;
+
     public class BodyWizardViewModel : ViewModelBase
     {
         #region Felder
@@ -82,7 +84,10 @@ namespace WelleNex.Wizard
             _ausgangsDokument.Positionen.Clear();
             foreach (var pos in NewDocument.Positionen)
             {
-                _ausgangsDokument.Positionen.Add(pos);
+                // Eine Kopie, damit spätere Mengenänderungen im Vergleich auffallen.
+                var kopie = NewDocument.NewPosition();
+                CopyBaseToChild.DoCopy(pos, kopie);
+                _ausgangsDokument.Positionen.Add(kopie);
             }
         }
 
@@ -951,6 +956,8 @@ namespace WelleNex.Wizard
                     rechnung.Payments[eintrag.PaymentListIndex].ID_KassenbuchEintrag = lastInsertedID;
                     rechnung.Payments[eintrag.PaymentListIndex].ID_DokumentRechnung = NewDocument.ID;
                 }
+                // Gebuchte Einträge sind erledigt; ein weiteres Speichern bucht sie nicht noch einmal.
+                rechnung.ListeKassenbuchEintraegeNochZuSpeichern.Clear();
             }
             return true;
         }

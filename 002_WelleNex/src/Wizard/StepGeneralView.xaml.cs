@@ -2,16 +2,16 @@ using WelleNex.Extensions.DropDowns;
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using WelleNex.DbConnection;
 using WelleNex.DbModel.TableDescription;
 using WelleNex._Resources.Languages;
-using WelleNex.DbConnection.TableDescription;
 using WelleNex.Einstellungen;
 using WelleNex.Credentials;
 using System.ComponentModel;
 
 namespace WelleNex.Wizard
 {
+    using Settings = WelleNex.Einstellungen.Settings;
+
     /// <summary>
     /// Interaktionslogik für StepGeneralView.xaml
     /// </summary>
@@ -110,7 +110,9 @@ namespace WelleNex.Wizard
             }
 
             DateTime? fd = _dataContext.NewDocument.FaelligkeitsDatum;
-            DateTime? dokDatum = _dataContext.NewDocument.Datum;
+            // Ein gesetztes Fälligkeitsdatum rückt um den Abstand zum Datum vor der Änderung mit; ein
+            // leeres wird unten vom neuen Datum aus gesetzt.
+            DateTime? dokDatum = fd == null ? _dataContext.NewDocument.Datum : e.OldValue as DateTime? ?? _dataContext.NewDocument.Datum;
 
             // Only an empty due date is filled in. Premium or demo users get the customer's
             // payment term when it is zero or more; otherwise the term comes from the settings. If

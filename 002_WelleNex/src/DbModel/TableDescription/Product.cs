@@ -56,6 +56,24 @@ namespace WelleNex.DbModel.TableDescription
         public decimal StockTot { get; set; }
 
         /// <summary>
+        /// Ob Dokumente den Lagerbestand des Artikels buchen.
+        /// </summary>
+        public bool UseStock { get; set; }
+
+        public string BarCodeNr { get; set; }
+
+        /// <summary>
+        /// Der Kurzkommentar, gedruckt als Kommentar der Position.
+        /// </summary>
+        public string ShortComment { get; set; }
+
+        public string Field1 { get; set; }
+        public string Field2 { get; set; }
+        public string Field3 { get; set; }
+        public string Field4 { get; set; }
+        public string Field5 { get; set; }
+
+        /// <summary>
         /// Die besonderen Preise des Artikels für Kunden und Lieferanten.
         /// </summary>
         [DisplayName("Productprices")]
