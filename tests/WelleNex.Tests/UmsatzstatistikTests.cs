@@ -5,6 +5,7 @@ using Mono.Data.Sqlite;
 using WelleNex.Apps.SalesStatistics;
 using WelleNex.DbModel.DAL;
 using WelleNex.FileUtility;
+using WelleNex.Wizard;
 using Xunit;
 using TD = WelleNex.DbModel.TableDescription;
 
@@ -74,7 +75,7 @@ namespace WelleNex.Tests
             var bohrer = Artikel("Bohrer");
 
             Zahlung(Rechnung(Vormonat.AddDays(4), muster, 1, schraube, 10, 2, 0), Vormonat.AddDays(5), 24);
-            Zahlung(Rechnung(Monat, beispiel, 3, bohrer, 1, 100.5m, 70), Monat, 50);
+            Zahlung(Rechnung(Monat, beispiel, (int) DokumentStatus.Teilbezahlt, bohrer, 1, 100.5m, 70), Monat, 50);
             Rechnung(Monat, muster, 2, bohrer, 5, 100, 0);
 
             // Eingangsrechnungen haben im Programm noch keine Eingabe: sie kommen direkt in die Datenbank.

@@ -2,11 +2,11 @@ namespace WelleNex.Wizard
 {
     /// <summary>
     /// Der Zahlungsstatus einer Rechnung (Dokument.Status); 1 ist bezahlt, wie
-    /// DokumentRechnung.IstRechnungBezahlt ihn prüft, offen ist 3.
+    /// DokumentRechnung.IstRechnungBezahlt ihn prüft; teilbezahlt bleibt offen (3), 2 ist storniert.
     /// </summary>
     public enum DokumentStatus
     {
         Bezahlt = 1,
-        Teilbezahlt = 2
+        Teilbezahlt = 3
     }
 }
