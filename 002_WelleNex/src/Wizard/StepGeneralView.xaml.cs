@@ -36,6 +36,7 @@ namespace WelleNex.Wizard
 
             if (_dataContext.NewDocument != null && _dataContext.NewDocument is DokumentRechnung)
             {
+                SkontoUserControl.SkontoAktiv = CredentialManager.Credential.Skonto.Aktiv;
                 SkontoUserControl.DokumentAenderungDurchfuehren(false);
                 SkontoUserControl.SubscribeToChanges(SkontoChanged);
                 // Computes the discount text once at start, with null arguments, before any change
