@@ -63,6 +63,9 @@ namespace WelleNex.Wizard
             base.InitProduction();
             IstBetrag = NewDocument.ZuschlagNetto != 0;
             IstAbzug = NewDocument.ZuschlagNetto < 0 || NewDocument.ZuschlagProzent < 0;
+            // Ohne eigenen Satz gilt für den Zuschlag der Standardsatz, wie für eine neue Position.
+            if (NewDocument.ZuschlagMwStProzent == 0)
+                NewDocument.ZuschlagMwStProzent = NewDocument.NotUseMwst ? 0 : Einstellungen.Settings.Instance.MwStSatz1;
         }
     }
 }

@@ -53,6 +53,9 @@ namespace WelleNex.Wizard
             base.InitProduction();
             // Ein Dokument mit Rabattbetrag öffnet in der Betragsart.
             IstBetrag = NewDocument.RabattNetto != 0;
+            // Ohne eigenen Satz gilt für den Rabatt der Standardsatz, wie für eine neue Position.
+            if (NewDocument.RabattMwStProzent == 0)
+                NewDocument.RabattMwStProzent = NewDocument.NotUseMwst ? 0 : Einstellungen.Settings.Instance.MwStSatz1;
         }
     }
 }
