@@ -759,6 +759,12 @@ namespace WelleNex.Wizard
                             else
                             {
                                 InvoicesListView.Instance.Helper.DoInsertUpdateDelete(rechnung, WelleNex.Extensions.Lists.ElementAction.Insert);
+                                // Provisionen, die vor dem ersten Speichern angelegt wurden, tragen noch die ID 0.
+                                foreach (var provision in DbModel.StaticTables.Provisionen.Collection.Where(p => p.ID_DokumentRechnung == 0))
+                                {
+                                    provision.ID_DokumentRechnung = rechnung.ID;
+                                    DbModel.DAL.Provision.UpdateInsertDelete(provision);
+                                }
                             }
                         }
                         // The target ID is read after the insert or update, so the copy log points
