@@ -1,7 +1,12 @@
 using System;
+using System.Collections.ObjectModel;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using combit.ListLabel20;
 using WelleNex.Common;
+using WelleNex.Credentials;
 using WelleNex.FileUtility;
 using WelleNex.Mahnungen;
 using Xunit;
@@ -11,11 +16,62 @@ using TD = WelleNex.DbModel.TableDescription;
 namespace WelleNex.Tests
 {
     /// <summary>
-    /// Die Ausgabe der Dokumente ohne WPF: Druckvorlagen in Temp-Dateien, Betreff der Exporte und
-    /// die Mahnung zu einer überfälligen Rechnung.
+    /// Die Ausgabe der Dokumente ohne WPF: die Druckdaten eines Dokuments, Druckvorlagen in
+    /// Temp-Dateien, Betreff der Exporte und die Mahnung zu einer überfälligen Rechnung.
     /// </summary>
     public class DokumentAusgabeTests
     {
+        [Fact]
+        public void Rechnung_mit_zwei_Steuersaetzen_Rabatt_und_Anzahlung_gibt_dem_Druck_ihre_Variablen_und_Positionen()
+        {
+            var kultur = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            var projekt = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".lst");
+            try
+            {
+                using (new TestDatenbank())
+                {
+                    CredentialManager.Init();
+                    var rechnung = new TD.DokumentRechnung { Betreff = new TD.NumberString("RE-7"), KundeName = "Muster GmbH", RabattName = "Treuerabatt", RabattProzent = 5, RabattMwStProzent = 20 };
+                    rechnung.Positionen.Add(new TD.DokumentRechnungPosition(true) { Artikelname = "Beratung", Menge = 2, EinzelpreisNetto = 50, MwStProzent = 20, RabattProzent = 10 });
+                    rechnung.Positionen.Add(new TD.DokumentRechnungPosition(true) { Artikelname = "Buch", Menge = 1, EinzelpreisNetto = 30, MwStProzent = 10 });
+                    rechnung.Payments = new ObservableCollection<TD.Payment> { new TD.Payment { Datum = new DateTime(2026, 3, 1), Bemerkungen = "Anzahlung", Betrag = 40 } };
+                    rechnung.RearrangePositionNumbers();
+                    rechnung.CalculateSummen();
+
+                    var ll = new ListLabel(CultureInfo.InvariantCulture) { AutoProjectFile = projekt };
+                    var druckdaten = new DokumentDruckdaten(ll, rechnung, "");
+                    druckdaten.ErstelleDokumentVariables(rechnung, "");
+                    ll.DefineFields += druckdaten.DefineDokumentFields;
+                    ll.Print();
+
+                    // Netto 90 (10 % Positionsrabatt) zu 20 % und 30 zu 10 %; 5 % Rabatt auf 120 zu 20 %
+                    var zeilen = File.ReadAllLines(Path.ChangeExtension(projekt, ".LL"));
+                    foreach (var zeile in new[]
+                    {
+                        "MwSt.VAT1 = 10", "MwSt.NettoSumme1 = 30", "MwSt.Wert1 = 3", "MwSt.Text1 = 10% MwSt. auf 30 = 3",
+                        "MwSt.VAT2 = 20", "MwSt.NettoSumme2 = 84", "MwSt.Wert2 = 16.8", "MwSt.Text2 = 20% MwSt. auf 84 = 16,8",
+                        "MwSt.Summe = 19.8", "NettoSumme = 114", "BruttoSumme = 133.8",
+                        "RabattText = Treuerabatt", "RabattWert = 6", "RabattKopfzeile = Rabatt",
+                        "AnzahlungText = 01.03.2026 Anzahlung", "AnzahlungWert = EUR 40,00", "AnzahlungOffen = 93.8"
+                    })
+                        Assert.Contains(zeile, zeilen);
+
+                    var felder = new[] { "Artikelname", "Menge", "MwSt", "Positionsnummer", "Rabatt", "Einzelpreis", "Summe" };
+                    Assert.Equal(new[]
+                    {
+                        "Record 1", "  Artikelname = Beratung", "  Menge = 2", "  MwSt = 20", "  Positionsnummer = 1", "  Rabatt = 10%", "  Einzelpreis = 50,00", "  Summe = 90",
+                        "Record 2", "  Artikelname = Buch", "  Menge = 1", "  MwSt = 10", "  Positionsnummer = 2", "  Rabatt = ", "  Einzelpreis = 30,00", "  Summe = 30"
+                    }, zeilen.SkipWhile(z => z != "[Data: Fields]").Where(z => z.StartsWith("Record") || felder.Any(f => z.StartsWith("  " + f + " = "))));
+                }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = kultur;
+                File.Delete(Path.ChangeExtension(projekt, ".LL"));
+            }
+        }
+
         [Fact]
         public void Druckvorlage_wird_aus_dem_Netzwerkordner_mit_ihren_Einstellungen_in_eine_Temp_Datei_kopiert()
         {

@@ -16,7 +16,6 @@ using WelleNex.ListViews.Documents;
 using WelleNex.Mahnungen;
 using WelleNex.Wizard;
 using WelleNex._Resources.Languages;
-using RichTextBox = System.Windows.Forms.RichTextBox;
 
 namespace WelleNex.Common
 {
@@ -38,15 +37,15 @@ namespace WelleNex.Common
         private const string TypSettings = "Settings";
 
         private readonly ListLabel _ll;
-        private readonly RichTextBox _rtb = new RichTextBox();
 
         private Dokument _newDocument;
+        private DokumentDruckdaten _druckdaten;
         private Mahnung _mahnung;
         private Mahnschritt _mahnungZuRechnung;
         private ObservableCollection<Payment> _payments;
         private DataSet _dataset = new DataSet();
 
-        // Der Zeiger auf den Datensatz, den DefineDokumentFields/DefineMahnungFields liefern
+        // Der Zeiger auf den Datensatz, den DefineMahnungFields liefert
         private int _rows;
         private bool _firstTime = true;
 
@@ -220,7 +219,8 @@ namespace WelleNex.Common
         /// </summary>
         private void MeldeDatenAn(string type)
         {
-            _ll.DefineFields -= DefineDokumentFields;
+            if (_druckdaten != null)
+                _ll.DefineFields -= _druckdaten.DefineDokumentFields;
             _ll.Variables.Clear();
             _ll.Fields.Clear();
             _ll.DataSource = null;
@@ -239,8 +239,9 @@ namespace WelleNex.Common
                     ErstelleSettingsDataTables();
                     break;
                 default:
-                    ErstelleDokumentVariables(_newDocument, _printCopySubject);
-                    _ll.DefineFields += DefineDokumentFields;
+                    _druckdaten = new DokumentDruckdaten(_ll, _newDocument, MeinLogoPath);
+                    _druckdaten.ErstelleDokumentVariables(_newDocument, _printCopySubject);
+                    _ll.DefineFields += _druckdaten.DefineDokumentFields;
                     break;
             }
         }

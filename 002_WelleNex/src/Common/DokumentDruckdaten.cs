@@ -1,30 +1,48 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Windows;
 using WelleNex.DbModel.TableDescription;
 using WelleNex._Resources.Languages;
 using System.Data.SqlClient;
-using System.Windows.Input;
 using System.Runtime.Serialization.Json;
-using System.Windows.Controls;
-using System.Windows.Media;
 using combit.ListLabel20;
 using WelleNex.Dokumente;
 using WelleNex.DbModel;
 using EmailApi;
 using WelleNex.Credentials;
 using WelleNex.Common;
-using WindowState = System.Windows.WindowState;
+using RichTextBox = System.Windows.Forms.RichTextBox;
 
 namespace WelleNex.Common
 {
     /// <summary>
-    /// Interaction logic for WizardView.xaml
+    /// Die Variablen und Positionsfelder, die die Vorschau des Assistenten (WizardView) für ein
+    /// Dokument an List &amp; Label gibt; ohne WPF-Typen, damit sie auch ohne Oberfläche laufen.
+    /// Je Vorschau ein neues Objekt: der Datensatzzeiger der Positionen beginnt bei der ersten.
     /// </summary>
-    public partial class WizardView
-    { 
-        private void ErstelleDokumentVariables(DbModel.TableDescription.Dokument newDocument, string subject)
+    public class DokumentDruckdaten
+    {
+        private readonly ListLabel _ll;
+        private readonly DbModel.TableDescription.Dokument _newDocument;
+        private readonly RichTextBox _rtb = new RichTextBox();
+
+        // Der Zeiger auf die Position, die DefineDokumentFields liefert
+        private int _rows;
+        private bool _firstTime = true;
+
+        public DokumentDruckdaten(ListLabel ll, DbModel.TableDescription.Dokument newDocument, string meinLogoPath)
+        {
+            _ll = ll;
+            _newDocument = newDocument;
+            MeinLogoPath = meinLogoPath;
+        }
+
+        /// <summary>
+        /// Das Logo, das als MeineFirma.MeinLogo gedruckt wird.
+        /// </summary>
+        public string MeinLogoPath { get; private set; }
+
+        public void ErstelleDokumentVariables(DbModel.TableDescription.Dokument newDocument, string subject)
         {
             var payments = "";
             var paymentsValue = "";
@@ -191,10 +209,9 @@ namespace WelleNex.Common
             //Spaltenfarbe Kopfzeile- über Druck-Variable
             if (!String.IsNullOrEmpty(Einstellungen.Settings.Instance.DruckvorlageTableHeadColour))
             {
-                // ConvertFromString takes any WPF colour string, such as a name or "#RRGGBB", and
-                // throws on text it cannot parse. The result is written as "R,G,B", for example
-                // "#FF8000" becomes "255,128,0".
-                _ll.Variables.Add("ColumnHeadColour", ((System.Windows.Media.Color)System.Windows.Media.ColorConverter.ConvertFromString(Einstellungen.Settings.Instance.DruckvorlageTableHeadColour)).R + "," + ((System.Windows.Media.Color)System.Windows.Media.ColorConverter.ConvertFromString(Einstellungen.Settings.Instance.DruckvorlageTableHeadColour)).G + "," + ((System.Windows.Media.Color)System.Windows.Media.ColorConverter.ConvertFromString(Einstellungen.Settings.Instance.DruckvorlageTableHeadColour)).B);
+                // FromHtml takes a colour name or "#RRGGBB" and throws on text it cannot parse. The
+                // result is written as "R,G,B", for example "#FF8000" becomes "255,128,0".
+                _ll.Variables.Add("ColumnHeadColour", System.Drawing.ColorTranslator.FromHtml(Einstellungen.Settings.Instance.DruckvorlageTableHeadColour).R + "," + System.Drawing.ColorTranslator.FromHtml(Einstellungen.Settings.Instance.DruckvorlageTableHeadColour).G + "," + System.Drawing.ColorTranslator.FromHtml(Einstellungen.Settings.Instance.DruckvorlageTableHeadColour).B);
             }
             else
             {
@@ -308,5 +325,142 @@ namespace WelleNex.Common
             _ll.Variables.Add("Kapitel.Nummer", nummer);
             _ll.Variables.Add("Kapitel.Name", name);
             _ll.Variables.Add("Kapitel.Summe", summe);}
+
+        public void DefineDokumentFields(object sender, DefineElementsEventArgs e)
+        {
+            _ll.Fields.Add("Mahnung.EingangsBetrag", "100,00", LlFieldType.Text);
+            _ll.Fields.Add("Mahnung.EingangsDatum", "20.11.2011", LlFieldType.Text);
+            _ll.Fields.Add("Mahnung.Kommentar", "", LlFieldType.Text);
+
+
+            #region new TableStructure
+
+            if (_newDocument.Positionen.Count > 0)
+            {
+                // Provisional flag only; it is replaced further down after _rows may have
+                // advanced. If _rows ever equals Count here, the indexing below throws
+                // ArgumentOutOfRangeException before that reassignment.
+                e.IsLastRecord = _newDocument.Positionen.Count == _rows;
+                try
+                {
+                    // Loading the description into the RichTextBox tests whether it is RTF whose
+                    // visible text is blank; such content is printed as an empty string instead of
+                    // bare RTF markup.
+                    _rtb.Rtf = _newDocument.Positionen[_rows].Beschreibung;
+                    _ll.Fields.Add("Artikelbeschreibung", string.IsNullOrWhiteSpace(_rtb.Text) ? string.Empty : _newDocument.Positionen[_rows].Beschreibung);
+
+                }
+                catch
+                {
+                    _ll.Fields.Add("Artikelbeschreibung", _newDocument.Positionen[_rows].Beschreibung);
+                }
+                _ll.Fields.Add("Artikelname", _newDocument.Positionen[_rows].IsAlternativposition ? "Optional: " + _newDocument.Positionen[_rows].Artikelname : _newDocument.Positionen[_rows].Artikelname);
+                // Prefers the linked product's CodeNr; without a product the stored Artikelnummer
+                // is used, and empty when that is null too.
+                _ll.Fields.Add("Artikelnummer", _newDocument.Positionen[_rows].Product != null ? _newDocument.Positionen[_rows].Product.CodeNr.ToString() : _newDocument.Positionen[_rows].Artikelnummer != null ? _newDocument.Positionen[_rows].Artikelnummer : string.Empty);
+                // Reverse priority of Artikelnummer: the stored number wins and the product code
+                // is only the fallback when it is null or empty.
+                _ll.Fields.Add("ArtikelnummerLieferant", string.IsNullOrEmpty(_newDocument.Positionen[_rows].Artikelnummer) ? _newDocument.Positionen[_rows].Product != null ? _newDocument.Positionen[_rows].Product.CodeNr.ToString() : "" : _newDocument.Positionen[_rows].Artikelnummer);
+                _ll.Fields.Add("Barcode", _newDocument.Positionen[_rows].Product != null ? _newDocument.Positionen[_rows].Product.BarCodeNr : "");
+                _ll.Fields.Add("Einheit", _newDocument.Positionen[_rows].Einheit ?? "");
+                _ll.Fields.Add("Kapitelname", _newDocument.Positionen[_rows].HauptGruppe ?? "");
+                _ll.Fields.Add("Kommentar", _newDocument.Positionen[_rows].Product != null ? _newDocument.Positionen[_rows].Product.ShortComment : "");
+                // Format "0.######" drops trailing zeros, e.g. 2.500 prints as "2.5" and 3 as "3".
+                _ll.Fields.Add("Menge", _newDocument.Positionen[_rows].Menge.ToString("0.######"));
+                // The tax rate is only printed per line when the document splits into more than
+                // one tax rate; with a single rate the column stays empty. This recalculates the
+                // whole document for every row.
+                _ll.Fields.Add("MwSt", WelleNex.Dokumente.DokumentRechner.Berechnung(_newDocument).Aufteilungen.Count > 1 ? _newDocument.Positionen[_rows].MwStProzent.ToString("0.##") : "");
+                _ll.Fields.Add("Positionsnummer", _newDocument.Positionen[_rows].PosNummer);
+                // A zero or negative discount prints empty; e.g. 12.5 prints as "12.5%". Discount
+                // carries the same value under an English name.
+                _ll.Fields.Add("Rabatt", _newDocument.Positionen[_rows].RabattProzent > 0 ? _newDocument.Positionen[_rows].RabattProzent.ToString("0.##") + "%" : "");
+                _ll.Fields.Add("Discount", _newDocument.Positionen[_rows].RabattProzent > 0 ? _newDocument.Positionen[_rows].RabattProzent.ToString("0.##") + "%" : "");
+                _ll.Fields.Add("Unterkapitel", _newDocument.Positionen[_rows].SubGruppe != null ? _newDocument.Positionen[_rows].SubGruppe : "");
+                _ll.Fields.Add("Zusatzfeld1", _newDocument.Positionen[_rows].Product != null ? _newDocument.Positionen[_rows].Product.Field1 : "");
+                _ll.Fields.Add("Zusatzfeld2", _newDocument.Positionen[_rows].Product != null ? _newDocument.Positionen[_rows].Product.Field2 : "");
+                _ll.Fields.Add("Zusatzfeld3", _newDocument.Positionen[_rows].Product != null ? _newDocument.Positionen[_rows].Product.Field3 : "");
+                _ll.Fields.Add("Zusatzfeld4", _newDocument.Positionen[_rows].Product != null ? _newDocument.Positionen[_rows].Product.Field4 : "");
+                _ll.Fields.Add("Zusatzfeld5", _newDocument.Positionen[_rows].Product != null ? _newDocument.Positionen[_rows].Product.Field5 : "");
+                _ll.Fields.Add("IsAlternativposition", _newDocument.Positionen[_rows].IsAlternativposition);
+
+
+                    
+                if (_newDocument.Positionen[_rows].Product != null)
+                {
+                    _ll.Fields.Add("Artikelbild", _newDocument.Positionen[_rows].Product.PhotoPath ?? "");
+                }
+                else
+                {
+                    _ll.Fields.Add("Artikelbild", "");
+                }
+
+                // Gross documents print gross unit prices and totals, others net; Summe is rounded
+                // half away from zero to two places, e.g. 10.005 becomes 10.01.
+                if (_newDocument.IsBrutto)
+                {
+                    // When EinzelpreisBrutto is null, neither Einzelpreis nor Price is added for
+                    // this row.
+                    if (_newDocument.Positionen[_rows].EinzelpreisBrutto != null)
+                        _ll.Fields.Add("Einzelpreis", WelleNex.Dokumente.Runde.Format((decimal)_newDocument.Positionen[_rows].EinzelpreisBrutto));
+                    if (_newDocument.Positionen[_rows].EinzelpreisBrutto != null)
+                        _ll.Fields.Add("Price", WelleNex.Dokumente.Runde.Format((decimal)_newDocument.Positionen[_rows].EinzelpreisBrutto));
+                    _ll.Fields.Add("Summe", Math.Round(_newDocument.Positionen[_rows].SummeBrutto, 2, MidpointRounding.AwayFromZero));
+                }
+                else
+                {
+                    _ll.Fields.Add("Einzelpreis", WelleNex.Dokumente.Runde.Format(_newDocument.Positionen[_rows].EinzelpreisNetto));
+                    _ll.Fields.Add("Price", WelleNex.Dokumente.Runde.Format(_newDocument.Positionen[_rows].EinzelpreisNetto));
+                    _ll.Fields.Add("Summe", Math.Round(_newDocument.Positionen[_rows].SummeNetto, 2, MidpointRounding.AwayFromZero));
+                }
+
+                // The first call only fills fields for row 0 without advancing, so row 0 is
+                // delivered twice (once to define fields, once as data); later calls move the
+                // cursor one step after filling the current row.
+                if (_firstTime)
+                {
+                    _firstTime = false;
+                }
+                else
+                {
+                    _rows++;
+                }
+                // Recomputed after the cursor moves, so the record just filled at the last index
+                // reports IsLastRecord as true once _rows reaches Count; the value set at the top
+                // is overwritten here.
+                e.IsLastRecord = _newDocument.Positionen.Count <= _rows;
+            }
+            else
+            {
+                _ll.Fields.Add("Kapitelname", "");
+                _ll.Fields.Add("Artikelbeschreibung", "kein Artikel gewählt", LlFieldType.RTF);
+                _ll.Fields.Add("Rabatt", "");
+                _ll.Fields.Add("Positionsnummer", "");
+                _ll.Fields.Add("Einzelpreis", "");
+                _ll.Fields.Add("Barcode", "");
+                _ll.Fields.Add("Artikelnummer", "");
+                _ll.Fields.Add("Kommentar", "");
+                _ll.Fields.Add("Artikelbild", "");
+                _ll.Fields.Add("Artikelname", "");
+                _ll.Fields.Add("Menge", "");
+                _ll.Fields.Add("Unterkapitel", "");
+                // Declared numeric so expressions summing Summe in the template still work on the
+                // placeholder record.
+                _ll.Fields.Add("Summe", "0", LlFieldType.Numeric);
+                _ll.Fields.Add("Einheit", "");
+                _ll.Fields.Add("MwSt", "");
+                _ll.Fields.Add("Zusatzfeld1", "");
+                _ll.Fields.Add("Zusatzfeld2", "");
+                _ll.Fields.Add("Zusatzfeld3", "");
+                _ll.Fields.Add("Zusatzfeld4", "");
+                _ll.Fields.Add("Zusatzfeld5", "");
+                _ll.Fields.Add("ArtikelnummerLieferant", "");
+                _ll.Fields.Add("IsAlternativposition", false);
+
+                e.IsLastRecord = true;
+            }
+
+            #endregion
+        }
     }
 }
