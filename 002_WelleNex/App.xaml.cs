@@ -24,10 +24,12 @@ namespace WelleNex
         }
 
         /// <summary>
-        /// Beendet das Programm sofort; der Aufrufer läuft danach nicht weiter.
+        /// Beendet das Programm sofort; der Aufrufer läuft danach nicht weiter. Die Temp-Kopien der
+        /// Druckvorlagen werden vorher gelöscht.
         /// </summary>
         public new static void Shutdown()
         {
+            Common.DruckVorlagenToTempHandler.CleanTemporaryPaths();
             Environment.Exit(0);
         }
 

@@ -16,12 +16,15 @@ INSERT INTO Setting (Section, [Key], Val) VALUES ('Database', 'Version', '26'),
     ('Document', 'NetText', 'Netto'), ('Document', 'VatText', 'MwSt.'), ('Document', 'GrossText', 'Brutto'),
     ('Document', 'Vat1', '19'), ('Document', 'Vat2', '7'), ('Rtf', 'FontSize', '10');
 
-CREATE TABLE Customer (ID INTEGER PRIMARY KEY, Nummer TEXT, Gruppe TEXT, IsPrivat BOOLEAN, Vorname TEXT, Nachname TEXT, Firma TEXT, Status INTEGER, Zahlungsziel INTEGER);
-CREATE TABLE Distributor (ID INTEGER PRIMARY KEY, Nummer TEXT, Name TEXT, Status INTEGER);
+CREATE TABLE Customer (ID INTEGER PRIMARY KEY, Nummer TEXT, Gruppe TEXT, IsPrivat BOOLEAN, Vorname TEXT, Nachname TEXT, Firma TEXT, Status INTEGER, Zahlungsziel INTEGER,
+    Telefax TEXT, TelefonMobil TEXT, TelefonPrivat TEXT, Homepage TEXT, Kommentar TEXT, SteuerNr TEXT, MeineLieferantenNummer TEXT,
+    Field1 TEXT, Field2 TEXT, Field3 TEXT, Field4 TEXT, Field5 TEXT, Field6 TEXT, Field7 TEXT, Field8 TEXT, Field9 TEXT, Field10 TEXT);
+CREATE TABLE Distributor (ID INTEGER PRIMARY KEY, Nummer TEXT, Name TEXT, Status INTEGER, Telefax TEXT, MeineKundennummer TEXT);
 CREATE TABLE Carrier (ID INTEGER PRIMARY KEY, Nummer TEXT, Status INTEGER);
 CREATE TABLE Ansprechpartner (ID INTEGER PRIMARY KEY, ID_Carrier INTEGER);
 CREATE TABLE Product (ID INTEGER PRIMARY KEY, CodeNr TEXT, Name TEXT, Category TEXT, PurchasePrice DECIMAL(24,6),
-    StockTot DECIMAL(24,6), UseStock BOOLEAN);
+    StockTot DECIMAL(24,6), UseStock BOOLEAN, BarCodeNr TEXT, ShortComment TEXT, Field1 TEXT, Field2 TEXT, Field3 TEXT, Field4 TEXT,
+    Field5 TEXT);
 CREATE TABLE Eingangsrechnung (ID INTEGER PRIMARY KEY, Buchungsnummer TEXT, Rechnungsnummer TEXT, Rechnungssteller TEXT,
     Datum DATETIME, Betrag DECIMAL(24,6), ID_EingangsrechnungRechnungsart INTEGER, ID_Customer INTEGER, ID_Distributor INTEGER,
     ID_Carrier INTEGER);

@@ -350,7 +350,12 @@ namespace WelleNex.Common
                                 //Senden
                                 if (_newDocument != null)
                                 {
-                                    _newDocument.ActionLog.Add(DbModel.TableDescription.ActionLog.CreateLog(_newDocument, null, DbModel.TableDescription.ActionLog.ActionLogTask.Email));
+                                    // Das Dokument ist schon gespeichert (CheckAndSave): der Eintrag
+                                    // wird gleich geschrieben, wie die Einträge beim Speichern
+                                    var emailLog = DbModel.TableDescription.ActionLog.CreateLog(_newDocument, null, DbModel.TableDescription.ActionLog.ActionLogTask.Email);
+                                    _newDocument.ActionLog.Add(emailLog);
+                                    DbModel.StaticTables.Actionlog.Collection.Add(emailLog);
+                                    DbModel.DAL.ActionLog.UpdateInsertDelete(emailLog);
                                 }
 
                                 // The PDF is written to the mail temp folder and named after the

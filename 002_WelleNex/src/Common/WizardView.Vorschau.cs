@@ -444,6 +444,13 @@ namespace WelleNex.Common
                 DbModel.DAL.PayReminderLog.UpdateInsertDelete(_mahnung);
                 rechnung.MahnStatus = _mahnung.Mahnstufe;
                 rechnung.NextMahnDatum = _mahnung.FaelligkeitsDatum;
+                // Der Assistent bearbeitet eine Kopie der Rechnung: sonst schriebe ihr nächstes
+                // Speichern die alte Mahnstufe zurück
+                if (_newDocument is DokumentRechnung && _newDocument.ID == rechnung.ID)
+                {
+                    _newDocument.MahnStatus = _mahnung.Mahnstufe;
+                    _newDocument.NextMahnDatum = _mahnung.FaelligkeitsDatum;
+                }
                 InvoicesListView.Instance.Helper.DoInsertUpdateDelete(rechnung, ElementAction.Update);
             }
 

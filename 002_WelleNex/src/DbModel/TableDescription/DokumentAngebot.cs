@@ -62,6 +62,8 @@ namespace WelleNex.DbModel.TableDescription
                 standardText = StandardText.GetDefaultStandardText(typeof(DokumentAngebot), StandardText.StandardTextType.EndText);
                 if (standardText != null)
                     Schlusstext = standardText.Value;
+
+                this.TemplateDatei = Settings.Instance.Standardvorlage;
            }
         }
 

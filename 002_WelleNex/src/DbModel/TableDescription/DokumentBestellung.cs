@@ -64,6 +64,8 @@ namespace WelleNex.DbModel.TableDescription
                 standardText = StandardText.GetDefaultStandardText(typeof(DokumentBestellung), StandardText.StandardTextType.EndText);
                 if (standardText != null)
                     Schlusstext = standardText.Value;
+
+                this.TemplateDatei = Settings.Instance.Standardvorlage;
            }
         }
 
