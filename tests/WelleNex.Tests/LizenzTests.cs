@@ -45,6 +45,11 @@ namespace WelleNex.Tests
                 Assert.False(credential.Premium);
                 Assert.DoesNotContain(credential.Zusatzpakete, p => p.Aktiv);
                 Assert.True(CredentialManager.GuiRechte.Kunden.KeinWrite);
+
+                // Ein Testbeginn in der Zukunft verlängert nichts
+                Demostart().Val = DateTime.Today.AddDays(5).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+                CredentialManager.Init();
+                Assert.Equal(0, CredentialManager.Credential.Demouebrig);
             }
         }
 

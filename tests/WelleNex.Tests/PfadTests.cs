@@ -39,32 +39,11 @@ namespace WelleNex.Tests
             {
                 var netz = Path.Combine(Pfad.Root, "netz");
                 Directory.CreateDirectory(Pfad.Root);
-                File.WriteAllText(Paths.SettingsDatei.AbsoluterPfad, "[Network]\nInUse=1\nPath=" + netz + "\n");
+                // So schreibt die Netzwerkseite des Einrichtungsassistenten die settings.ini
+                Netzwerk.SpeichereNetzwerk(true, netz);
 
                 Assert.Equal(Path.Combine(netz, "database", "main.mdb"), Paths.DatabaseDatei.AbsoluterPfad);
                 Assert.Equal(Path.Combine(Pfad.Root, "Reports", "InUse"), Paths.ReportsInUseOrdner.AbsoluterPfad);
-
-                File.WriteAllText(Paths.SettingsDatei.AbsoluterPfad, "[Network]\nInUse=0\nPath=" + netz + "\n");
-                Assert.Equal(Path.Combine(Pfad.Root, "database", "main.mdb"), Paths.DatabaseDatei.AbsoluterPfad);
-                Directory.Delete(Pfad.Root, true);
-            }
-            finally
-            {
-                Pfad.Root = alt;
-            }
-        }
-
-        [Fact]
-        public void Die_Netzwerkwahl_des_Einrichtungsassistenten_legt_die_Datenbank_auf_den_Netzwerkpfad()
-        {
-            var alt = Pfad.Root;
-            Pfad.Root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            try
-            {
-                var netz = Path.Combine(Pfad.Root, "netz");
-
-                Netzwerk.SpeichereNetzwerk(true, netz);
-                Assert.Equal(Path.Combine(netz, "database", "main.mdb"), Paths.DatabaseDatei.AbsoluterPfad);
 
                 Netzwerk.SpeichereNetzwerk(false, netz);
                 Assert.Equal(Path.Combine(Pfad.Root, "database", "main.mdb"), Paths.DatabaseDatei.AbsoluterPfad);

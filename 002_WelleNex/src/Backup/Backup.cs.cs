@@ -559,11 +559,10 @@ namespace WelleNex.Backup
 		{
 			try
 			{
-				// Starts from an empty temp folder, created anew, so the files below can be copied into it.
-				if (Paths.BackupTempOrdner.Exists())
-				{
-					DeleteDirectory(Paths.BackupTempOrdner.AbsoluterPfad);
-				}
+				// Starts from an empty temp folder: made first so the delete finds it, then made anew
+				// so the files below can be copied into it.
+				Paths.BackupTempOrdner.Create();
+				DeleteDirectory(Paths.BackupTempOrdner.AbsoluterPfad);
 				Paths.BackupTempOrdner.Create();
 
 				var pathsToDatei = new List<string>

@@ -62,16 +62,17 @@ namespace WelleNex.Credentials
         }
 
         /// <summary>
-        /// Die übrigen Tage der Testzeit, nie unter 0.
+        /// Die übrigen Tage der Testzeit, nie unter 0 und nie über 30.
         /// </summary>
         public int Demouebrig
         {
             get
             {
                 DateTime start;
-                if (!DateTime.TryParseExact(_demoStart.Val, DatumsFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out start))
+                // Ein Beginn in der Zukunft verlängert die Testzeit nicht: er gilt als abgelaufen.
+                if (!DateTime.TryParseExact(_demoStart.Val, DatumsFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out start) || start > DateTime.Today)
                     return 0;
-                return Math.Max(0, Math.Min(Testtage, Testtage - (DateTime.Today - start).Days));
+                return Math.Max(0, Testtage - (DateTime.Today - start).Days);
             }
         }
 

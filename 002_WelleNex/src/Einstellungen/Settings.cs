@@ -544,7 +544,7 @@ namespace WelleNex.Einstellungen
         /// </summary>
         public string ThemeSelected
         {
-            get { return _themeSelected.Val; }
+            get { return _themeSelected.Val ?? ""; }
             set { _themeSelected.Val = value; }
         }
 

@@ -123,7 +123,7 @@ namespace WelleNex.Settings
 		{
 			// The branches are checked in order and each one returns. A name that matches none of
 			// them changes nothing and does not call InitActive.
-			if(Einstellungen.Settings.Instance.ThemeSelected == "Blue" || string.IsNullOrEmpty(Einstellungen.Settings.Instance.ThemeSelected))
+			if(Einstellungen.Settings.Instance.ThemeSelected == "Blue" || Einstellungen.Settings.Instance.ThemeSelected == "")
 			{
 				Einstellungen.Settings.Instance.ThemeSelected = "BluePlain";
 				// Clear runs before the new Source is set, so resources from the previous theme
