@@ -31,15 +31,7 @@ namespace WelleNex.Tests
 
         public void Dispose()
         {
-            Pfad.Root = null;
-            foreach (var eintrag in Directory.GetFileSystemEntries(Pfad.AppRoot).Except(_vorher))
-            {
-                if (Directory.Exists(eintrag))
-                    Directory.Delete(eintrag, true);
-                else
-                    File.Delete(eintrag);
-            }
-            File.Delete(Paths.DatabaseDatei.GetPathWithAnotherRoot(Pfad.AppRoot));
+            TestDatenbank.RaeumeProgrammordnerAuf(_vorher);
             Directory.Delete(Path.Combine(Pfad.AppRoot, "Reports"), true);
             Directory.Delete(_alt, true);
         }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using WelleNex.FileUtility;
 using Xunit;
 
@@ -13,6 +14,23 @@ namespace WelleNex.Tests
     /// </summary>
     public sealed class TestDatenbank : IDisposable
     {
+        /// <summary>
+        /// Entfernt, was ein Test im Programmordner (Pfad.AppRoot) neben den Einträgen vorher
+        /// angelegt hat, und dessen Datenbank.
+        /// </summary>
+        public static void RaeumeProgrammordnerAuf(string[] vorher)
+        {
+            Pfad.Root = null;
+            foreach (var eintrag in Directory.GetFileSystemEntries(Pfad.AppRoot).Except(vorher))
+            {
+                if (Directory.Exists(eintrag))
+                    Directory.Delete(eintrag, true);
+                else
+                    File.Delete(eintrag);
+            }
+            File.Delete(Paths.DatabaseDatei.GetPathWithAnotherRoot(Pfad.AppRoot));
+        }
+
         private readonly string _alteWurzel = Pfad.Root;
 
         public TestDatenbank()
