@@ -5,7 +5,7 @@ using WelleNex.Mirage;
 namespace WelleNex.View.Common
 {
     /// <summary>
-    /// Freischaltung eines Zusatzpakets mit seiner Seriennummer beim Lizenzserver; lehnt er ab, zeigt die Fehleransicht seine Antwort.
+    /// Freischaltung eines Zusatzpakets mit seiner Seriennummer beim Lizenzserver; lehnt er ab, steht seine Antwort unter der Eingabe und die Ansicht bleibt offen.
     /// </summary>
     public partial class ActivateModule
     {
@@ -24,7 +24,7 @@ namespace WelleNex.View.Common
             if (CredentialManager.Credential.AktiviereZusatzpaket((Zusatzpaket)ComboBoxZusatzpaket.SelectedItem, TextBoxSerienNummer.Text))
                 _owner.Close();
             else
-                _owner.SwitchContent(MirageAnsicht.AktivierenError);
+                TextBlockAntwort.Text = CredentialManager.Credential.Error;
         }
 
         private void ButtonSchliessen_Click(object sender, RoutedEventArgs e)
