@@ -56,6 +56,26 @@ namespace WelleNex.Tests
         }
 
         [Fact]
+        public void Ein_leerer_Netzwerkordner_erhaelt_die_lokale_Datenbank_ein_belegter_wird_nur_verbunden()
+        {
+            using (var db = new TestDatenbank())
+            {
+                var netz = Path.Combine(db.Wurzel, "netz");
+                Directory.CreateDirectory(netz);
+
+                Netzwerk.SpeichereNetzwerk(true, netz);
+
+                Assert.Equal(Path.Combine(netz, "database", "main.mdb"), Paths.DatabaseDatei.AbsoluterPfad);
+                Assert.Equal(File.ReadAllBytes(Path.Combine(db.Wurzel, "database", "main.mdb")), File.ReadAllBytes(Paths.DatabaseDatei.AbsoluterPfad));
+
+                // Ein zweiter Arbeitsplatz verbindet sich mit der Datenbank, die dort schon liegt
+                File.WriteAllText(Paths.DatabaseDatei.AbsoluterPfad, "gemeinsam");
+                Netzwerk.SpeichereNetzwerk(true, netz);
+                Assert.Equal("gemeinsam", File.ReadAllText(Paths.DatabaseDatei.AbsoluterPfad));
+            }
+        }
+
+        [Fact]
         public void CopyFrom_kopiert_dasselbe_Element_aus_der_alten_Wurzel_auch_umbenannt()
         {
             var alteWurzel = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());

@@ -1,3 +1,5 @@
+using System.IO;
+using System.Linq;
 using WelleNex.FileUtility;
 
 namespace WelleNex.Einstellungen
@@ -17,10 +19,19 @@ namespace WelleNex.Einstellungen
 
         /// <summary>
         /// Schreibt in die settings.ini, ob die Datenbank im Netzwerk liegt und wo; Paths löst die
-        /// netzwerkabhängigen Pfade danach auf.
+        /// netzwerkabhängigen Pfade danach auf. Liegt auf dem Netzwerkpfad noch keine Datenbank,
+        /// werden vorher die netzwerkabhängigen Ordner der lokalen Installation dorthin kopiert.
         /// </summary>
         public static void SpeichereNetzwerk(bool inUse, string networkPath)
         {
+            if (inUse && !File.Exists(Paths.DatabaseDatei.GetPathWithAnotherRoot(networkPath)))
+            {
+                var netzwerkOrdner = typeof(Paths).GetFields().Select(f => f.GetValue(null)).OfType<Ordner>().Where(o => o.IsNetworkDependent());
+                foreach (var ordner in netzwerkOrdner.Where(o => Directory.Exists(o.GetPathWithAnotherRoot(Pfad.Root))))
+                {
+                    CopyToNetworkPath(ordner.GetPathWithAnotherRoot(networkPath), ordner.GetPathWithAnotherRoot(Pfad.Root));
+                }
+            }
             var settings = new IniReader(Paths.SettingsDatei.AbsoluterPfad);
             settings.AddSetting("Network", "InUse", inUse ? "1" : "0");
             settings.AddSetting("Network", "Path", inUse ? networkPath : "");
