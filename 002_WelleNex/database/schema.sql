@@ -14,7 +14,8 @@ INSERT INTO Setting (Section, [Key], Val) VALUES ('Database', 'Version', '26'),
     ('Document', 'Logo', 'True'), ('Document', 'GrossPrices', '0'), ('Document', 'Currency', 'EUR'),
     ('Document', 'ShowDueDate', 'True'), ('Document', 'DueDays', '14'),
     ('Document', 'NetText', 'Netto'), ('Document', 'VatText', 'MwSt.'), ('Document', 'GrossText', 'Brutto'),
-    ('Document', 'Vat1', '19'), ('Document', 'Vat2', '7'), ('Rtf', 'FontSize', '10');
+    ('Document', 'Vat1', '19'), ('Document', 'Vat2', '7'), ('Rtf', 'FontSize', '10'),
+    ('Document', 'Standardvorlage', 'Druckvorlage13.lst');
 
 CREATE TABLE Customer (ID INTEGER PRIMARY KEY, Nummer TEXT, Gruppe TEXT, IsPrivat BOOLEAN, Vorname TEXT, Nachname TEXT, Firma TEXT, Status INTEGER, Zahlungsziel INTEGER,
     Telefax TEXT, TelefonMobil TEXT, TelefonPrivat TEXT, Homepage TEXT, Kommentar TEXT, SteuerNr TEXT, MeineLieferantenNummer TEXT,

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows;
 using combit.ListLabel20;
 using WelleNex._Resources.Languages;
+using WelleNex.Common;
 using WelleNex.DbModel;
 using WelleNex.FileUtility;
 using WelleNex.Services;
@@ -39,7 +40,7 @@ namespace WelleNex.DataViews
         public void ErstelleArtikelListe(DataTable artikel, bool inventur)
         {
             _ll.Variables.Add("Inventur", inventur);
-            Drucke("Liste-Artikel.lst", artikel);
+            Drucke("Liste-Artikel.lst", "ArtikelListe", artikel);
         }
 
         /// <summary>
@@ -61,7 +62,7 @@ namespace WelleNex.DataViews
                 tabelle.Rows.Add(artikel == null ? "" : artikel.CodeNr.ToString(), artikel == null ? "" : artikel.Name,
                                  bewegung.Incoming, bewegung.Quantity, artikel == null ? 0m : artikel.StockTot);
             }
-            Drucke("Liste-Artikel-Lagerbewegungen.lst", tabelle);
+            Drucke("Liste-Artikel-Lagerbewegungen.lst", "ArtikelListeLagerbewegungen", tabelle);
         }
 
         /// <summary>
@@ -71,10 +72,10 @@ namespace WelleNex.DataViews
         {
             StaticTables.Products.Refresh();
             var artikel = StaticTables.Products.Collection.Where(p => p.StockTot <= 0).ToList();
-            Drucke("Liste-Artikel-Nachbestellen.lst", DataTableConverter.ConvertToDataTable(artikel, DataTableConverter.ConvertType.Print));
+            Drucke("Liste-Artikel-Nachbestellen.lst", "ArtikelListeNachbestellungen", DataTableConverter.ConvertToDataTable(artikel, DataTableConverter.ConvertType.Print));
         }
 
-        private void Drucke(string vorlage, DataTable daten)
+        private void Drucke(string vorlage, string liste, DataTable daten)
         {
             Title = Strings.ARTIKEL + " - " + Path.GetFileNameWithoutExtension(vorlage);
             try
@@ -83,7 +84,7 @@ namespace WelleNex.DataViews
                     Paths.ReportsOrdnerNetzwerk.Create();
                 _ll.Variables.Add("Datum", DateTime.Today);
                 _ll.DataSource = daten;
-                _ll.AutoProjectFile = Path.Combine(Paths.ReportsOrdnerNetzwerk.AbsoluterPfad, vorlage);
+                _ll.AutoProjectFile = ListLabelHandler.GetPrintFile(liste);
                 _ll.Print();
             }
             catch (Exception ex)

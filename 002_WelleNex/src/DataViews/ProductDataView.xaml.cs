@@ -76,7 +76,19 @@ namespace WelleNex.DataViews
             TextBoxLagerbestand.IsReadOnly = SelectedProduct != null;
             ComboBoxKunden.ItemsSource = StaticTables.Customers.Collection;
             ComboBoxLieferanten.ItemsSource = StaticTables.Distributors.Collection;
+            // Die Zusatzfelder tragen die Namen der Einstellungsseite Zusatzfelder Produkte
+            TextBlockZusatzfeld1.Text = Feldname(Einstellungen.Settings.Instance.ZusatzfeldProdukt1, 1);
+            TextBlockZusatzfeld2.Text = Feldname(Einstellungen.Settings.Instance.ZusatzfeldProdukt2, 2);
+            TextBlockZusatzfeld3.Text = Feldname(Einstellungen.Settings.Instance.ZusatzfeldProdukt3, 3);
+            TextBlockZusatzfeld4.Text = Feldname(Einstellungen.Settings.Instance.ZusatzfeldProdukt4, 4);
+            TextBlockZusatzfeld5.Text = Feldname(Einstellungen.Settings.Instance.ZusatzfeldProdukt5, 5);
             ZeigeFoto(_gewaehltesFoto ?? (NewProduct == null ? null : NewProduct.PhotoPath));
+        }
+
+        // Ein Zusatzfeld ohne Namen heißt nach seiner Nummer
+        private static string Feldname(string name, int nummer)
+        {
+            return string.IsNullOrEmpty(name) ? "Zusatzfeld " + nummer : name;
         }
 
         private void ZeigeFoto(string pfad)
@@ -136,6 +148,14 @@ namespace WelleNex.DataViews
             {
                 NewProduct.Productprices.Add(new ProductPrice { ID_Product = NewProduct.ID, ID_Distributor = lieferant.ID });
             }
+        }
+
+        private void ButtonAllgemeinerPreis_Click(object sender, RoutedEventArgs e)
+        {
+            // Die Liste ändert sich nur, wenn keine Zeile mehr bearbeitet wird
+            DataGridPreise.CommitEdit(DataGridEditingUnit.Row, true);
+            // Ohne Kunde und Lieferant gilt der Preis für jeden Kunden ohne eigenen Preis
+            NewProduct.Productprices.Add(new ProductPrice { ID_Product = NewProduct.ID });
         }
 
         private void ButtonPreisEntfernen_Click(object sender, RoutedEventArgs e)

@@ -74,7 +74,7 @@ namespace WelleNex.DbModel.TableDescription
         public string Field5 { get; set; }
 
         /// <summary>
-        /// Die besonderen Preise des Artikels für Kunden und Lieferanten.
+        /// Die besonderen Preise des Artikels für Kunden und Lieferanten und sein allgemeiner Preis (ohne beide).
         /// </summary>
         [DisplayName("Productprices")]
         public ObservableCollection<ProductPrice> Productprices
