@@ -542,6 +542,9 @@ namespace WelleNex.DbModel.TableDescription
         {
             Text.Dokument = GetType().Name;
             Text.ID_Dokument = ID;
+            // Eine Kopie (etwa die des Assistenten) legt ihre Texte ohne ID an; sie schreibt in die Zeile des Dokuments.
+            if (Text.ID == 0)
+                Text.ID = DalBase.SQL_select<DokumentText>("SELECT * FROM DokumentText WHERE Dokument = ? AND ID_Dokument = ?", Text.Dokument, ID).Select(t => t.ID).FirstOrDefault();
             DalBase.UpdateInsertDelete("DokumentText", Text);
         }
 
