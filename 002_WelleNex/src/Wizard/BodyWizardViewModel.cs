@@ -76,7 +76,9 @@ namespace WelleNex.Wizard
             // ContentHistory is null until a main step is chosen. Switching to General here
             // creates the list, and any later Letzte switch depends on it.
             SwitchContent(BodyWizardViewContent.General);
-            WizardView.Refresh(NewDocument, true);
+            // Erst nach dem Schnappschuss (er teilte sonst die geladenen Positionen): der Setter
+            // rechnet die Summen, wendet die Kleinstunternehmer-Regel an und aktualisiert die Ansicht.
+            NewDocument = newDocument;
         }
 
         void PositionenLogUebertrag()
