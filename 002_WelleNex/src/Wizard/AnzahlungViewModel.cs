@@ -27,7 +27,7 @@ namespace WelleNex.Wizard
             NewDocument = (DokumentRechnung) wizardViewModel.NewDocument.Clone();
             // The new payment is prefilled with the full open amount, which is why the invoice
             // starts out as paid.
-            NewPayment = new Payment {Betrag = NewDocument.OffeneBetrag};
+            NewPayment = new Payment {Betrag = NewDocument.OffeneBetrag, Datum = DateTime.Today};
 
             IstBezahlt = true;
 
