@@ -527,7 +527,13 @@ namespace WelleNex.DbModel.TableDescription
             catch { return betreff; }
         }
 
-
+        /// <summary>
+        /// Sammel- und Schlussrechnungen entstehen nur aus Dokumenten desselben Kunden.
+        /// </summary>
+        public static bool VonEinemKunden(IEnumerable<Dokument> dokumente)
+        {
+            return dokumente.Select(dokument => dokument.ID_Customer).Distinct().Count() <= 1;
+        }
 
         // Sammelrechnung
         public static DokumentRechnung CreateSammelrechnung(IEnumerable<DokumentLieferschein> liste)

@@ -1,10 +1,14 @@
+using System.Linq;
+using System.Windows;
 using WelleNex.DbModel;
 using WelleNex.DbModel.TableDescription;
+using WelleNex.Wizard;
+using WelleNex._Resources.Languages;
 
 namespace WelleNex.ListViews.Documents
 {
     /// <summary>
-    /// Die Liste der Lieferscheine.
+    /// Die Liste der Lieferscheine; angehakte Lieferscheine eines Kunden werden eine Sammelrechnung.
     /// </summary>
     public class DeliveryNotesListView : DokumentListView<DokumentLieferschein>
     {
@@ -13,6 +17,9 @@ namespace WelleNex.ListViews.Documents
         private DeliveryNotesListView()
             : base(StaticTables.Lieferscheine, DbModel.DAL.DokumentLieferschein.UpdateInsertDelete, () => new DokumentLieferschein(true), dokument => new DokumentLieferschein(dokument))
         {
+            AuswahlSpalte("FuerSammelrechnungAusgewaehlt");
+            ButtonSammelrechnung.Visibility = Visibility.Visible;
+            ButtonSammelrechnung.Click += (sender, e) => Sammelrechnung();
         }
 
         public static DeliveryNotesListView Instance
@@ -24,6 +31,23 @@ namespace WelleNex.ListViews.Documents
         {
             get { return Ausgewaehlt; }
             set { Ausgewaehlt = value; }
+        }
+
+        /// <summary>
+        /// Eine neue Sammelrechnung aus den angehakten Lieferscheinen, im Assistenten.
+        /// </summary>
+        private void Sammelrechnung()
+        {
+            var lieferscheine = StaticTables.Lieferscheine.Collection.Where(lieferschein => lieferschein.FuerSammelrechnungAusgewaehlt == true).ToList();
+            if (lieferscheine.Count == 0)
+                return;
+
+            if (!DokumentRechnung.VonEinemKunden(lieferscheine))
+            {
+                MeldeMehrereKunden(Strings.NEUE_SAMMELRECHNUNG);
+                return;
+            }
+            WizardPage.Zeige(new BodyWizardViewModel(DokumentRechnung.CreateSammelrechnung(lieferscheine)));
         }
     }
 }

@@ -1,5 +1,9 @@
+using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
 using System.Windows.Input;
 using WelleNex.DbModel;
 using WelleNex.DbModel.TableDescription;
@@ -11,10 +15,12 @@ namespace WelleNex.ListViews.Documents
 {
     /// <summary>
     /// Die Liste einer Dokumentart: Neu und Öffnen starten den Assistenten, Löschen entfernt das
-    /// gewählte Dokument.
+    /// gewählte Dokument, Übernehmen in macht aus ihm ein neues Dokument einer anderen Art.
     /// </summary>
     public abstract partial class DokumentListe : UserControl
     {
+        private static readonly Type[] Arten = { typeof(DokumentAngebot), typeof(DokumentAuftrag), typeof(DokumentRechnung), typeof(DokumentLieferschein), typeof(DokumentGutschrift), typeof(DokumentBestellung) };
+
         protected DokumentListe()
         {
             InitializeComponent();
@@ -44,6 +50,52 @@ namespace WelleNex.ListViews.Documents
         private void ButtonLoeschen_Click(object sender, RoutedEventArgs e)
         {
             Loeschen();
+        }
+
+        /// <summary>
+        /// Bietet die anderen Dokumentarten an; die gewählte übernimmt das gewählte Dokument als
+        /// neues Dokument in den Assistenten.
+        /// </summary>
+        private void ButtonUebernehmen_Click(object sender, RoutedEventArgs e)
+        {
+            var quelle = ListViewDokumente.SelectedItem as Dokument;
+            if (quelle == null)
+                return;
+
+            var menue = new ContextMenu { PlacementTarget = ButtonUebernehmen };
+            foreach (var art in Arten.Where(art => art != quelle.GetType()))
+            {
+                var ziel = art;
+                var eintrag = new MenuItem { Header = ((Dokument)Activator.CreateInstance(art)).Typ };
+                eintrag.Click += (o, args) => Uebernehmen(quelle, ziel);
+                menue.Items.Add(eintrag);
+            }
+            menue.IsOpen = true;
+        }
+
+        private static void Uebernehmen(Dokument quelle, Type art)
+        {
+            ActionLog protokoll;
+            var dokument = DokumentUebernahme.Uebernimm(quelle, art, out protokoll);
+            WizardPage.Zeige(new BodyWizardViewModel(dokument) { CopyActionLog = protokoll });
+        }
+
+        /// <summary>
+        /// Setzt vor die Spalten eine mit einem Auswahlkästchen, gebunden an die Eigenschaft.
+        /// </summary>
+        protected void AuswahlSpalte(string eigenschaft)
+        {
+            var kaestchen = new FrameworkElementFactory(typeof(CheckBox));
+            kaestchen.SetBinding(ToggleButton.IsCheckedProperty, new Binding(eigenschaft));
+            ((GridView)ListViewDokumente.View).Columns.Insert(0, new GridViewColumn { CellTemplate = new DataTemplate { VisualTree = kaestchen } });
+        }
+
+        /// <summary>
+        /// Die Meldung, wenn die angehakten Dokumente mehr als einem Kunden gehören.
+        /// </summary>
+        protected static void MeldeMehrereKunden(string titel)
+        {
+            MessageBox.Show(Strings.SIE_HABEN_MEHR_ALS_EINEN_KUNDEN_AUSGEWAEHLT + Environment.NewLine + Strings.SAMMEL_UND_SCHLUSSRECHNUNGEN_DUERFEN_NUR_USW, titel);
         }
     }
 

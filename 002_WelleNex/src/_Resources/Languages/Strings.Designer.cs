@@ -517,6 +517,36 @@ namespace WelleNex._Resources.Languages
             }
         }
         
+        public static string BESCHREIBUNG {
+            get {
+                return ResourceManager.GetString("BESCHREIBUNG", resourceCulture);
+            }
+        }
+        
+        public static string GESAMTKOSTEN {
+            get {
+                return ResourceManager.GetString("GESAMTKOSTEN", resourceCulture);
+            }
+        }
+        
+        public static string GESAMTKOSTEN_VERRECHNEN {
+            get {
+                return ResourceManager.GetString("GESAMTKOSTEN_VERRECHNEN", resourceCulture);
+            }
+        }
+        
+        public static string TEILRECHNUNGEN_ABZIEHEN {
+            get {
+                return ResourceManager.GetString("TEILRECHNUNGEN_ABZIEHEN", resourceCulture);
+            }
+        }
+        
+        public static string UEBERNEHMEN_IN {
+            get {
+                return ResourceManager.GetString("UEBERNEHMEN_IN", resourceCulture);
+            }
+        }
+        
         public static string NEUE_SCHLUSSRECHNUNG {
             get {
                 return ResourceManager.GetString("NEUE_SCHLUSSRECHNUNG", resourceCulture);
