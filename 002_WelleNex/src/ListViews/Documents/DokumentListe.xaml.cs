@@ -62,7 +62,7 @@ namespace WelleNex.ListViews.Documents
             if (quelle == null)
                 return;
 
-            var menue = new ContextMenu { PlacementTarget = ButtonUebernehmen };
+            var menue = new ContextMenu { PlacementTarget = ButtonUebernehmen, Placement = PlacementMode.Bottom };
             foreach (var art in Arten.Where(art => art != quelle.GetType()))
             {
                 var ziel = art;
@@ -81,12 +81,13 @@ namespace WelleNex.ListViews.Documents
         }
 
         /// <summary>
-        /// Setzt vor die Spalten eine mit einem Auswahlkästchen, gebunden an die Eigenschaft.
+        /// Setzt vor die Spalten eine mit einem Auswahlkästchen, gebunden an die Eigenschaft (null zeigt
+        /// es leer).
         /// </summary>
         protected void AuswahlSpalte(string eigenschaft)
         {
             var kaestchen = new FrameworkElementFactory(typeof(CheckBox));
-            kaestchen.SetBinding(ToggleButton.IsCheckedProperty, new Binding(eigenschaft));
+            kaestchen.SetBinding(ToggleButton.IsCheckedProperty, new Binding(eigenschaft) { TargetNullValue = false });
             ((GridView)ListViewDokumente.View).Columns.Insert(0, new GridViewColumn { CellTemplate = new DataTemplate { VisualTree = kaestchen } });
         }
 
