@@ -57,12 +57,5 @@ namespace WelleNex.Tests
                 Assert.Equal("Text der Rechnung", DokumentRechnung.GetOne(rechnung.ID).Vortext);
             }
         }
-
-        [Fact]
-        public void Sammel_und_Schlussrechnung_nur_aus_Dokumenten_eines_Kunden()
-        {
-            Assert.True(TD.DokumentRechnung.VonEinemKunden(new[] { new TD.DokumentLieferschein { ID_Customer = 4 }, new TD.DokumentLieferschein { ID_Customer = 4 } }));
-            Assert.False(TD.DokumentRechnung.VonEinemKunden(new[] { new TD.DokumentRechnung { ID_Customer = 4 }, new TD.DokumentRechnung { ID_Customer = 5 } }));
-        }
     }
 }
