@@ -57,5 +57,23 @@ namespace WelleNex.Tests
                 Assert.Equal("Text der Rechnung", DokumentRechnung.GetOne(rechnung.ID).Vortext);
             }
         }
+
+        [Fact]
+        public void Uebernommenes_Dokument_bucht_nicht_auf_die_Lagerbewegungen_der_Quelle()
+        {
+            using (new TestDatenbank())
+            {
+                var gutschrift = new TD.DokumentGutschrift { Betreff = new TD.NumberString("GS-1") };
+                DalBase.UpdateInsertDelete("DokumentGutschrift", gutschrift);
+                ProductMovement.UpdateInsertDelete(new TD.ProductMovement { ID_Product = 1, ID_DokumentGutschrift = gutschrift.ID, Incoming = true, Quantity = 2 });
+                WelleNex.DbModel.StaticTables.ProductMovements.Refresh();
+                Assert.Single(gutschrift.ProductMovements);
+
+                TD.ActionLog protokoll;
+                var rechnung = (TD.DokumentRechnung)TD.DokumentUebernahme.Uebernimm(gutschrift, typeof(TD.DokumentRechnung), out protokoll);
+
+                Assert.Empty(rechnung.ProductMovements);
+            }
+        }
     }
 }

@@ -20,6 +20,10 @@ namespace WelleNex.DbModel.TableDescription
             ziel.Betreff = ziel.CreateBetreff();
             // Der Status gehört der Quelle; eine neue Rechnung ist offen wie mit DokumentRechnung(true).
             ziel.Status = ziel is DokumentRechnung ? 3 : 0;
+            // Die Lagerbewegungen der Quelle bleiben ihre; das neue Dokument bucht eigene.
+            var bewegungen = art.GetProperty("ProductMovements");
+            if (bewegungen != null)
+                bewegungen.SetValue(ziel, new ObservableCollection<ProductMovement>());
             ziel.Positionen = new ObservableCollection<DokumentPosition>();
             foreach (var position in quelle.Positionen)
             {
