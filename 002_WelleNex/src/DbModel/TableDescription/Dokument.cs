@@ -544,7 +544,7 @@ namespace WelleNex.DbModel.TableDescription
             Text.ID_Dokument = ID;
             // Eine Kopie (etwa die des Assistenten) legt ihre Texte ohne ID an; sie schreibt in die Zeile des Dokuments.
             if (Text.ID == 0)
-                Text.ID = DalBase.SQL_select<DokumentText>("SELECT * FROM DokumentText WHERE Dokument = ? AND ID_Dokument = ?", Text.Dokument, ID).Select(t => t.ID).FirstOrDefault();
+                Text.ID = (GespeicherterText() ?? Text).ID;
             DalBase.UpdateInsertDelete("DokumentText", Text);
         }
 
@@ -564,9 +564,16 @@ namespace WelleNex.DbModel.TableDescription
         {
             get
             {
-                return _text ?? (_text = (ID > 0 ? DalBase.SQL_select<DokumentText>("SELECT * FROM DokumentText WHERE Dokument = ? AND ID_Dokument = ?", GetType().Name, ID).FirstOrDefault() : null)
-                                         ?? new DokumentText());
+                return _text ?? (_text = (ID > 0 ? GespeicherterText() : null) ?? new DokumentText());
             }
+        }
+
+        /// <summary>
+        /// Die gespeicherte Textzeile des Dokuments, oder null.
+        /// </summary>
+        private DokumentText GespeicherterText()
+        {
+            return DalBase.SQL_select<DokumentText>("SELECT * FROM DokumentText WHERE Dokument = ? AND ID_Dokument = ?", GetType().Name, ID).FirstOrDefault();
         }
 
         private ObservableCollection<DokumentPosition> LadePositionen()
