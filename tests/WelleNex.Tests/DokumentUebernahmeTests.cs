@@ -59,6 +59,24 @@ namespace WelleNex.Tests
         }
 
         [Fact]
+        public void Uebernahme_aus_einer_Bestellung_beginnt_ohne_Partei()
+        {
+            using (new TestDatenbank())
+            {
+                // Die Übernahme in eine Bestellung läuft unter Mono nicht (CollectionChangedEventManager).
+                var bestellung = new TD.DokumentBestellung { Betreff = new TD.NumberString("BE-1"), ID_Customer = 7, KundeNummer = "L-7", KundeName = "Lieferant AG", KundeOrt = "Graz" };
+                TD.ActionLog protokoll;
+
+                var rechnung = TD.DokumentUebernahme.Uebernimm(bestellung, typeof(TD.DokumentRechnung), out protokoll);
+
+                Assert.Equal(0, rechnung.ID_Customer);
+                Assert.Equal("", rechnung.KundeNummer);
+                Assert.Equal("", rechnung.KundeName);
+                Assert.Equal("", rechnung.KundeOrt);
+            }
+        }
+
+        [Fact]
         public void Uebernommenes_Dokument_bucht_nicht_auf_die_Lagerbewegungen_der_Quelle()
         {
             using (new TestDatenbank())

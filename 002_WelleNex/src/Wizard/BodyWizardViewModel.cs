@@ -66,6 +66,8 @@ namespace WelleNex.Wizard
             // compares stock quantities against this snapshot, and the stock dialog receives it as
             // the before-state.
             _ausgangsDokument = (Dokument) newDocument.Clone();
+            // Eigene Positionen: keine für ein nie gespeichertes Dokument, sonst die gespeicherten.
+            _ausgangsDokument.Positionen = null;
             Init();
 
             // InitSteps must run before SwitchContent, because the General case assigns

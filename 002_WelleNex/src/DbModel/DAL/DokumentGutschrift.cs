@@ -193,7 +193,7 @@ namespace WelleNex.DbModel.DAL
                                     relatedItem.StockTot -= productMovementLocalCopy.Quantity;
                                 }
 
-                                DAL.Product.UpdateInsertDelete(relatedItem);
+                                DAL.Product.UpdateInsertDelete(relatedItem, true);
                             }
                         }
 

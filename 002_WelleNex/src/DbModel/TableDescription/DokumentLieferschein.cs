@@ -97,7 +97,7 @@ namespace WelleNex.DbModel.TableDescription
                 // Goes through the setter, so the change handler is attached when the collection
                 // is first loaded.
                 if (this.ActionLogs == null)
-                    this.ActionLog = new ObservableCollection<ActionLog>(StaticTables.Actionlog.Collection.Where(status => status.Source_ID_DokumentGutschrift == ID));
+                    this.ActionLog = new ObservableCollection<ActionLog>(StaticTables.Actionlog.Collection.Where(status => status.Source_ID_DokumentLieferschein == ID));
                 return this.ActionLogs;
             }
             set

@@ -20,6 +20,14 @@ namespace WelleNex.DbModel.TableDescription
             ziel.Betreff = ziel.CreateBetreff();
             // Der Status gehört der Quelle; eine neue Rechnung ist offen wie mit DokumentRechnung(true).
             ziel.Status = ziel is DokumentRechnung ? 3 : 0;
+            // Eine Bestellung hält ihren Lieferanten in ID_Customer, die anderen Arten ihren Kunden:
+            // wechselt die Partei, beginnt das Dokument ohne sie und bekommt sie im Schritt Kunde.
+            if ((quelle is DokumentBestellung) != (ziel is DokumentBestellung))
+            {
+                ziel.ID_Customer = 0;
+                ziel.KundeNummer = ziel.KundeAnrede = ziel.KundeTitel = ziel.KundeName = ziel.KundeAdresse = ziel.KundePLZ = ziel.KundeOrt =
+                    ziel.KundeLand = ziel.KundeEmail = ziel.KundeTelefon = ziel.KontaktPerson = ziel.UID = "";
+            }
             // Die Lagerbewegungen der Quelle bleiben ihre; das neue Dokument bucht eigene.
             var bewegungen = art.GetProperty("ProductMovements");
             if (bewegungen != null)

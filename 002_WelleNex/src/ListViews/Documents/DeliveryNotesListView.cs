@@ -47,7 +47,12 @@ namespace WelleNex.ListViews.Documents
                 MeldeMehrereKunden(Strings.NEUE_SAMMELRECHNUNG);
                 return;
             }
-            WizardPage.Zeige(new BodyWizardViewModel(DokumentRechnung.CreateSammelrechnung(lieferscheine)));
+            // Die Lieferscheine haben die Ware schon abgebucht: die Übernahme aus einem Lieferschein
+            // hält die Lagerkontrolle der Rechnung an.
+            WizardPage.Zeige(new BodyWizardViewModel(DokumentRechnung.CreateSammelrechnung(lieferscheine))
+            {
+                CopyActionLog = ActionLog.CreateLog(lieferscheine[0], null, ActionLog.ActionLogTask.Uebernahme)
+            });
         }
     }
 }
