@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Windows.Forms;
 using Mono.Data.Sqlite;
 using WelleNex.FileUtility;
 using Xunit;
@@ -76,6 +77,45 @@ namespace WelleNex.Tests
             Directory.CreateDirectory(leer);
             ZipFile.CreateFromDirectory(leer, Path.Combine(_ziel, "leer.zip"));
             Assert.Null(Sicherung.RestorePreperation(Path.Combine(_ziel, "leer.zip")));
+        }
+
+        [Fact]
+        public void Wiederherstellen_bringt_Mitarbeiterbilder_und_die_Netzwerkdaten_des_Mandanten_zurueck()
+        {
+            Installation();
+            var netz = Path.Combine(_ziel, "netz");
+            Directory.CreateDirectory(netz);
+            File.WriteAllText(Path.Combine(netz, "daten.txt"), "alt");
+            var mandant = Path.Combine(Paths.MandantenOrdner.AbsoluterPfad, "1");
+            Directory.CreateDirectory(mandant);
+            File.WriteAllText(Path.Combine(mandant, "settings.ini"), "[Network]\nInUse=1\nPath=" + netz + "\n");
+            Paths.MitarbeiterBilderOrdner.Create();
+            var bild = Path.Combine(Paths.MitarbeiterBilderOrdner.AbsoluterPfad, "chef.jpg");
+            File.WriteAllText(bild, "Bild");
+            var zip = Path.Combine(_ziel, Sicherung.BackupFileName);
+            Sicherung.DoBackup(zip, false);
+            File.Delete(bild);
+            File.WriteAllText(Path.Combine(netz, "daten.txt"), "neu");
+
+            Sicherung.Restore(Sicherung.RestorePreperation(zip));
+
+            Assert.True(File.Exists(bild));
+            Assert.Equal("alt", File.ReadAllText(Path.Combine(netz, "daten.txt")));
+        }
+
+        [Fact]
+        public void Misslungene_Sicherung_stellt_die_Wurzel_wieder_her()
+        {
+            Installation();
+            var wurzel = Path.Combine(_ziel, "mandant");
+            Pfad.Root = wurzel;
+            // Schließt die Fehlermeldung der Sicherung.
+            using (var zu = new Timer { Interval = 200, Enabled = true })
+            {
+                zu.Tick += (o, e) => Application.OpenForms.Cast<Form>().ToList().ForEach(f => f.Close());
+                Sicherung.DoBackup(Path.Combine(_ziel, "fehlt", Sicherung.BackupFileName), false);
+            }
+            Assert.Equal(wurzel, Pfad.Root);
         }
 
         [Fact]

@@ -172,7 +172,7 @@ namespace WelleNex.Backup
 
 			/// <summary>
 			/// Copies each networked Mandant's "network"+internal-name folder from the archive to
-			/// the network path named in the extracted Mandant settings.
+			/// the network path named in the Mandant's own extracted settings.ini.
 			/// </summary>
 			private void DoCopyOfTypeMandanten(string fromRoot)
 			{
@@ -185,7 +185,7 @@ namespace WelleNex.Backup
 					}
 					var mandantenInternerName = Mandant.ConvertMandantenNummerToInternerName(mandant.Nummer);
 
-					var iniReader = new IniReader(Paths.MandantenSettingsDatei.GetPathWithAnotherRoot(fromRoot));
+					var iniReader = new IniReader(Paths.SettingsDatei.GetPathWithAnotherRoot(Path.Combine(Paths.MandantenOrdner.GetPathWithAnotherRoot(fromRoot), mandant.Nummer)));
 
 					var networkPath = iniReader.GetSetting("Network", "Path");
 
@@ -254,7 +254,8 @@ namespace WelleNex.Backup
 		    Paths.MandantenOrdner,
 		    Paths.NewsletterOrdner,
 		    Paths.ArtikelOrdner,
-		    Paths.TeamworkOrdner
+		    Paths.TeamworkOrdner,
+		    Paths.MitarbeiterBilderOrdner
 		};
 
 		private static readonly Ordner[] folders = new[]
