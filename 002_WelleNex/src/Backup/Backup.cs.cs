@@ -348,13 +348,13 @@ namespace WelleNex.Backup
 		/// </summary>
 		private static void KbBackup(string kbTarget)
 		{
+			var pfadZwischenSpeicher = Pfad.Root;
 			try
 			{
 				CopyKingBillFoldersAndFilesToBackupTempOrdner(folders, files, Paths.BackupTempOrdner, Pfad.AppRoot);
 
 				var targetFolder = kbTarget;
 
-				var pfadZwischenSpeicher = Pfad.Root;
 				// Mandant paths must resolve against the application root while the network
 				// folders are collected.
 				Pfad.Root = Pfad.AppRoot;
@@ -402,6 +402,7 @@ namespace WelleNex.Backup
 			}
 			catch (Exception e)
 			{
+				Pfad.Root = pfadZwischenSpeicher;
 				MessageBox.Show(Strings.KONNTE_BACKUP_NICHT_ERSTELLEN_WINDOWS_FEHLERMELDUNG + e.Message);
 				Logger.Error(e.StackTrace);
 			}
