@@ -168,6 +168,10 @@ namespace WelleNex.Backup
 			private void DoCopyOfTypeDruckvorlagen(string fromRoot)
 			{
 				DirectoryCopy.Copy(Paths.ReportsOrdnerNetzwerk.GetPathWithAnotherRoot(fromRoot), Paths.ReportsOrdnerNetzwerk.AbsoluterPfad, true);
+				if (Directory.Exists(Paths.ReportsOrdnerLokal.GetPathWithAnotherRoot(fromRoot)))
+				{
+					DirectoryCopy.Copy(Paths.ReportsOrdnerLokal.GetPathWithAnotherRoot(fromRoot), Paths.ReportsOrdnerLokal.AbsoluterPfad, true);
+				}
 			}
 
 			/// <summary>
@@ -506,7 +510,7 @@ namespace WelleNex.Backup
 						{
 							continue;
 						}
-						list.Add(new BackupAndRestoreInstructionEntry((mandant.Netzwerk == Strings.JA) ? LocationType.Lokal : LocationType.Netzwerk, mandant.Name));
+						list.Add(new BackupAndRestoreInstructionEntry((mandant.Netzwerk == Strings.JA) ? LocationType.Netzwerk : LocationType.Lokal, mandant.Name));
 					}
 				}
 				return list;
