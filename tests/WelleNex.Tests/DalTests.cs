@@ -33,6 +33,36 @@ namespace WelleNex.Tests
         }
 
         [Fact]
+        public void Gespeicherter_Protokolleintrag_wird_geloescht()
+        {
+            using (new TestDatenbank())
+            {
+                var eintrag = new TD.ActionLog { Source_ID_DokumentRechnung = 3 };
+                ActionLog.UpdateInsertDelete(eintrag);
+
+                ActionLog.Delete(eintrag);
+
+                Assert.Null(ActionLog.GetOne(eintrag.ID));
+            }
+        }
+
+        [Fact]
+        public void Spediteur_wird_mit_seinen_Ansprechpartnern_geloescht()
+        {
+            using (new TestDatenbank())
+            {
+                var spediteur = new TD.Carrier { Nummer = new TD.NumberString("SP-1") };
+                DalBase.UpdateInsertDelete("Carrier", spediteur);
+                Ansprechpartner.UpdateInsertDelete(new TD.Ansprechpartner { ID_Carrier = spediteur.ID });
+
+                Carrier.Delete(spediteur);
+
+                Assert.Null(Carrier.GetOne(spediteur.ID));
+                Assert.Empty(Ansprechpartner.Get());
+            }
+        }
+
+        [Fact]
         public void Werte_kommen_mit_ihrem_Typ_zurueck_und_Null_bleibt_leer()
         {
             using (new TestDatenbank())

@@ -77,8 +77,8 @@ namespace WelleNex.DbModel.DAL
                 return 0;
             }
 
-            // Quit if trying to add existing entry
-            if (actionLog.ID > 0)
+            // Quit if trying to add existing entry; a stored entry marked for deletion goes on
+            if (actionLog.ID > 0 && !actionLog._DELETE)
             {
                 return actionLog.ID;
             }

@@ -113,6 +113,8 @@ namespace WelleNex.DbModel.DAL
             foreach (var position in carrier.Ansprechpartner.Where(position => position != null))
             {
                 position.ID_Carrier = carrier.ID;
+                // Mit dem Spediteur werden auch seine Ansprechpartner gelöscht
+                position._DELETE |= carrier._DELETE;
                 Ansprechpartner.UpdateInsertDelete(position);
             }
 
