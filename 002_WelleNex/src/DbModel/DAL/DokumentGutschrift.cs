@@ -122,17 +122,20 @@ namespace WelleNex.DbModel.DAL
             {
                 try
                 {
-                    // Polling plus Activate is not atomic. Two workers can both see no active
-                    // worker and both go on. The End call in RunWorkerCompleted balances Activate,
-                    // including after an exception, because the catch keeps DoWork from throwing.
-                    while (BackgroundWorkerHandler.IsAnyWorkerActive)
+                    // The lock makes polling plus Activate one step, so only one worker at a time
+                    // sees no active worker and goes on. The End call in RunWorkerCompleted
+                    // balances Activate, including after an exception, because the catch keeps
+                    // DoWork from throwing.
+                    lock (typeof(BackgroundWorkerHandler))
                     {
-                        Thread.Sleep(250);
+                        while (BackgroundWorkerHandler.IsAnyWorkerActive)
+                        {
+                            Thread.Sleep(250);
+                        }
+                        BackgroundWorkerHandler.Activate();
                     }
-                    BackgroundWorkerHandler.Activate();
 
-                    // Null entries are skipped here. The delete loop further down does not skip
-                    // them.
+                    // Null entries are skipped here and in the delete loop further down.
                     foreach (var position in gutschrift.Positionen.Where(position => position != null))
                     {
                         ((TableDescription.DokumentGutschriftPosition)position).SetIdDokumentGutschrift(result);
@@ -143,6 +146,7 @@ namespace WelleNex.DbModel.DAL
                 catch (Exception ex)
                 {
                     Logger.Warning("BGW-TC - " + "DAL." + "DokumentGutschrift " + gutschrift.Betreff + "Fehler: " + ex);
+                    ExceptionHandler.Handler.HandleException(ex);
                 }
             };
             bgwSavePositionen.RunWorkerCompleted += delegate(object sender, RunWorkerCompletedEventArgs args)
@@ -161,11 +165,14 @@ namespace WelleNex.DbModel.DAL
             {
                 try
                 {
-                    while (BackgroundWorkerHandler.IsAnyWorkerActive)
+                    lock (typeof(BackgroundWorkerHandler))
                     {
-                        Thread.Sleep(250);
+                        while (BackgroundWorkerHandler.IsAnyWorkerActive)
+                        {
+                            Thread.Sleep(250);
+                        }
+                        BackgroundWorkerHandler.Activate();
                     }
-                    BackgroundWorkerHandler.Activate();
 
                     // Every movement gets the document ID, but stock is only adjusted for
                     // movements not yet stored (ID <= 0). Resaving does not book the quantity
@@ -207,10 +214,10 @@ namespace WelleNex.DbModel.DAL
                         }
                     }
 
-                    // Only log entries whose Source_ID_DokumentAngebot matches this document's ID
+                    // Only log entries whose Source_ID_DokumentGutschrift matches this document's ID
                     // are written. Entries marked _DELETE are removed from the cache; all others
                     // are added if missing.
-                    foreach (var dokActionLog in gutschrift.ActionLog.Where(dokActionLog => dokActionLog != null && dokActionLog.Source_ID_DokumentAngebot == gutschrift.ID))
+                    foreach (var dokActionLog in gutschrift.ActionLog.Where(dokActionLog => dokActionLog != null && dokActionLog.Source_ID_DokumentGutschrift == gutschrift.ID))
                     {
                         DAL.ActionLog.UpdateInsertDelete(dokActionLog);
                         var logentryLocalCopy = dokActionLog;
@@ -263,7 +270,7 @@ namespace WelleNex.DbModel.DAL
 
                     if (delete)
                     {
-                        foreach (var position in gutschrift.Positionen)
+                        foreach (var position in gutschrift.Positionen.Where(position => position != null))
                         {
                             position._DELETE = true;
                             DAL.DokumentGutschriftPosition.UpdateInsertDelete((TableDescription.DokumentGutschriftPosition)position);
@@ -289,7 +296,7 @@ namespace WelleNex.DbModel.DAL
                 catch (Exception ex)
                 {
                     Logger.Warning("BGW-TC - " + "DAL." + "DokumentGutschrift " + gutschrift.Betreff + "Fehler: " + ex);
-                    // Unlike the positions worker, this one also passes the error to the global
+                    // Like the positions worker, this one also passes the error to the global
                     // handler.
                     ExceptionHandler.Handler.HandleException(ex);
                 }

@@ -126,14 +126,17 @@ namespace WelleNex.DbModel.DAL
             {
                 try
                 {
-                    // Workers wait for each other by polling every 250 ms. The check and Activate
-                    // are separate calls, so two workers can both pass the check. End runs in
+                    // Workers wait for each other by polling every 250 ms. The lock makes the check
+                    // and Activate one step, so only one worker passes the check. End runs in
                     // RunWorkerCompleted, so the count is released even when DoWork failed.
-                    while (BackgroundWorkerHandler.IsAnyWorkerActive)
+                    lock (typeof(BackgroundWorkerHandler))
                     {
-                        Thread.Sleep(250);
+                        while (BackgroundWorkerHandler.IsAnyWorkerActive)
+                        {
+                            Thread.Sleep(250);
+                        }
+                        BackgroundWorkerHandler.Activate();
                     }
-                    BackgroundWorkerHandler.Activate();
 
                     foreach (var position in lieferschein.Positionen.Where(position => position != null))
                     {
@@ -145,6 +148,7 @@ namespace WelleNex.DbModel.DAL
                 catch (Exception ex)
                 {
                     Logger.Warning("BGW-TC - " + "DAL." + "DokumentLieferschein " + lieferschein.Betreff + "Fehler: " + ex);
+                    ExceptionHandler.Handler.HandleException(ex);
                 }
             };
             bgwSavePositionen.RunWorkerCompleted += delegate(object sender, RunWorkerCompletedEventArgs args)
@@ -163,11 +167,14 @@ namespace WelleNex.DbModel.DAL
             {
                 try
                 {
-                    while (BackgroundWorkerHandler.IsAnyWorkerActive)
+                    lock (typeof(BackgroundWorkerHandler))
                     {
-                        Thread.Sleep(250);
+                        while (BackgroundWorkerHandler.IsAnyWorkerActive)
+                        {
+                            Thread.Sleep(250);
+                        }
+                        BackgroundWorkerHandler.Activate();
                     }
-                    BackgroundWorkerHandler.Activate();
 
                     // Only new movements (ID <= 0) are saved here, and only they change stock and
                     // the cache. Stored movements still get the document ID, but that change is
@@ -194,24 +201,28 @@ namespace WelleNex.DbModel.DAL
                                     relatedItem.StockTot -= productMovementLocalCopy.Quantity;
                                 }
 
-                                // Unlike the credit note path, this passes true as a second
-                                // argument to the product save.
+                                // As in the credit note path, true as the second argument lets
+                                // the product save write the stock.
                                 DAL.Product.UpdateInsertDelete(relatedItem, true);
                             }
 
                             DAL.ProductMovement.UpdateInsertDelete(movement);
 
-                            if (!StaticTables.ProductMovements.Collection.Contains(productMovementLocalCopy))
+                            // Like the other caches below, through the UI dispatcher
+                            Application.Current.Dispatcher.Invoke((Action)(() =>
                             {
-                                StaticTables.ProductMovements.Collection.Add(productMovementLocalCopy);
-                            }
+                                if (!StaticTables.ProductMovements.Collection.Contains(productMovementLocalCopy))
+                                {
+                                    StaticTables.ProductMovements.Collection.Add(productMovementLocalCopy);
+                                }
+                            }));
                         }
 
                     }
 
-                    // Only entries tied to this document through Source_ID_DokumentAngebot are
+                    // Only entries tied to this document through Source_ID_DokumentLieferschein are
                     // saved and mirrored in the cache.
-                    foreach (var dokActionLog in lieferschein.ActionLog.Where(dokActionLog => dokActionLog != null && dokActionLog.Source_ID_DokumentAngebot == lieferschein.ID))
+                    foreach (var dokActionLog in lieferschein.ActionLog.Where(dokActionLog => dokActionLog != null && dokActionLog.Source_ID_DokumentLieferschein == lieferschein.ID))
                     {
                         DAL.ActionLog.UpdateInsertDelete(dokActionLog);
                         var logentryLocalCopy = dokActionLog;
@@ -270,9 +281,9 @@ namespace WelleNex.DbModel.DAL
 
                     if (delete)
                     {
-                        // When deleting, every position is marked. A null entry in the list would
-                        // throw here and end the worker in the catch.
-                        foreach (var position in lieferschein.Positionen)
+                        // When deleting, every position is marked. Null entries are skipped, as in
+                        // the positions worker.
+                        foreach (var position in lieferschein.Positionen.Where(position => position != null))
                         {
                             position._DELETE = true;
                             DAL.DokumentLieferscheinPosition.UpdateInsertDelete((TableDescription.DokumentLieferscheinPosition)position);

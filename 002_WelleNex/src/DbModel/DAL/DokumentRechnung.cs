@@ -122,10 +122,13 @@ namespace WelleNex.DbModel.DAL
             {
                 try
                 {
-                    while (BackgroundWorkerHandler.IsAnyWorkerActive)
-                        Thread.Sleep(250);
+                    lock (typeof(BackgroundWorkerHandler))
+                    {
+                        while (BackgroundWorkerHandler.IsAnyWorkerActive)
+                            Thread.Sleep(250);
 
-                    BackgroundWorkerHandler.Activate();
+                        BackgroundWorkerHandler.Activate();
+                    }
 
                     // Positions can only be stored once the invoice row has an id, which is why
                     // they are written after the main save and given id here.
@@ -138,6 +141,7 @@ namespace WelleNex.DbModel.DAL
                 catch (Exception ex)
                 {
                     Logger.Warning("BGW-TC - DAL.DokumentRechnung " + rechnung.Betreff + "Fehler: " + ex);
+                    ExceptionHandler.Handler.HandleException(ex);
                 }
 
             };
@@ -159,10 +163,13 @@ namespace WelleNex.DbModel.DAL
             {
                 try
                 {
-                    while (BackgroundWorkerHandler.IsAnyWorkerActive)
-                        Thread.Sleep(250);
+                    lock (typeof(BackgroundWorkerHandler))
+                    {
+                        while (BackgroundWorkerHandler.IsAnyWorkerActive)
+                            Thread.Sleep(250);
 
-                    BackgroundWorkerHandler.Activate();
+                        BackgroundWorkerHandler.Activate();
+                    }
 
                     foreach (var movement in rechnung.ProductMovements)
                     {
@@ -199,9 +206,9 @@ namespace WelleNex.DbModel.DAL
                             StaticTables.Payments.Collection.Add(p);
                     }
 
-                    // Only log entries whose Source_ID_DokumentAngebot equals this invoice's id
+                    // Only log entries whose Source_ID_DokumentRechnung equals this invoice's id
                     // are saved; others in the list are left untouched.
-                    foreach (var dokActionLog in rechnung.ActionLog.Where(dokActionLog => dokActionLog != null && dokActionLog.Source_ID_DokumentAngebot == rechnung.ID))
+                    foreach (var dokActionLog in rechnung.ActionLog.Where(dokActionLog => dokActionLog != null && dokActionLog.Source_ID_DokumentRechnung == rechnung.ID))
                     {
                         ActionLog.UpdateInsertDelete(dokActionLog);
                         var a = dokActionLog;
@@ -237,7 +244,7 @@ namespace WelleNex.DbModel.DAL
                     if (bIsDelete)
                     {
                         // Deleting an invoice also deletes all its current positions and payments.
-                        foreach (var oDokumentAuftragPosition in rechnung.Positionen)
+                        foreach (var oDokumentAuftragPosition in rechnung.Positionen.Where(position => position != null))
                         {
                             oDokumentAuftragPosition._DELETE = true;
                             DokumentRechnungPosition.UpdateInsertDelete((WelleNex.DbModel.TableDescription.DokumentRechnungPosition)oDokumentAuftragPosition);
@@ -276,7 +283,7 @@ namespace WelleNex.DbModel.DAL
                 catch (Exception e)
                 {
                     Logger.Warning("BGW-TC - DAL.DokumentRechnung " + rechnung.Betreff + "Fehler: " + e);
-                    // Unlike the position worker, failures here are also passed to the global
+                    // As in the position worker, failures here are also passed to the global
                     // exception handler, not only logged.
                     ExceptionHandler.Handler.HandleException(e);
                 }

@@ -161,10 +161,13 @@ namespace WelleNex.DbModel.DAL
                 {
                     // Polls every 250 ms until no other worker is active, then claims the handler;
                     // workers in this file therefore run one at a time.
-                    while (BackgroundWorkerHandler.IsAnyWorkerActive)
-                        Thread.Sleep(250);
+                    lock (typeof(BackgroundWorkerHandler))
+                    {
+                        while (BackgroundWorkerHandler.IsAnyWorkerActive)
+                            Thread.Sleep(250);
 
-                    BackgroundWorkerHandler.Activate();
+                        BackgroundWorkerHandler.Activate();
+                    }
 
 
                     foreach (DokumentPosition position in auftrag.Positionen.Where(position => position != null))
@@ -178,9 +181,9 @@ namespace WelleNex.DbModel.DAL
                 }
                 catch (Exception e)
                 {
-                    // Errors here are only logged, unlike worker3 which also passes them to the
-                    // exception handler.
+                    // Errors here are logged and, like in worker3, passed to the exception handler.
                     Logger.Warning("BGW-TC - DAL.DokumentAuftrag " + auftrag.Betreff + "Fehler: " + e);
+                    ExceptionHandler.Handler.HandleException(e);
                 }
             };
 
@@ -202,14 +205,17 @@ namespace WelleNex.DbModel.DAL
             {
                 try
                 {
-                    while (BackgroundWorkerHandler.IsAnyWorkerActive)
-                        Thread.Sleep(250);
+                    lock (typeof(BackgroundWorkerHandler))
+                    {
+                        while (BackgroundWorkerHandler.IsAnyWorkerActive)
+                            Thread.Sleep(250);
 
-                    BackgroundWorkerHandler.Activate();
+                        BackgroundWorkerHandler.Activate();
+                    }
 
-                    // Only log entries whose Source_ID_DokumentAngebot equals this order's ID are
+                    // Only log entries whose Source_ID_DokumentAuftrag equals this order's ID are
                     // saved; the shared collection is updated to match each entry's _DELETE flag.
-                    foreach (var m in auftrag.ActionLog.Where(dokActionLog => dokActionLog != null && dokActionLog.Source_ID_DokumentAngebot == auftrag.ID))
+                    foreach (var m in auftrag.ActionLog.Where(dokActionLog => dokActionLog != null && dokActionLog.Source_ID_DokumentAuftrag == auftrag.ID))
                     {
                         ActionLog.UpdateInsertDelete(m);
 
@@ -256,7 +262,7 @@ namespace WelleNex.DbModel.DAL
                     {
                         // Removing the order flags every current item too, because the order row
                         // itself is only marked, not removed.
-                        foreach (var position in auftrag.Positionen)
+                        foreach (var position in auftrag.Positionen.Where(position => position != null))
                         {
                             position._DELETE = true;
                             DokumentAuftragPosition.UpdateInsertDelete((TableDescription.DokumentAuftragPosition)position); // Marked for deletion

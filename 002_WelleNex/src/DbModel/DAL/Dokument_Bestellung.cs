@@ -192,9 +192,9 @@ namespace WelleNex.DbModel.DAL
                             StaticTables.ProductMovements.Collection.Add(movement);
                     }
 
-                    // Only action logs whose Source_ID_DokumentAngebot equals this purchase
+                    // Only action logs whose Source_ID_DokumentBestellung equals this purchase
                     // order's ID are saved and synced.
-                    foreach (var m in bestellung.ActionLog.Where(dokActionLog => dokActionLog != null && dokActionLog.Source_ID_DokumentAngebot == bestellung.ID))
+                    foreach (var m in bestellung.ActionLog.Where(dokActionLog => dokActionLog != null && dokActionLog.Source_ID_DokumentBestellung == bestellung.ID))
                     {
                         ActionLog.UpdateInsertDelete(m);
 
@@ -232,7 +232,7 @@ namespace WelleNex.DbModel.DAL
                     // we need to mark the database positions for deletion, as this entry wont get deleted on our backup (only marked) 
                     if (isDelete)
                     {
-                        foreach (var position in bestellung.Positionen)
+                        foreach (var position in bestellung.Positionen.Where(position => position != null))
                         {
                             position._DELETE = true;
                             DokumentBestellungPosition.UpdateInsertDelete((TableDescription.DokumentBestellungPosition)position); // Marked for deletion
