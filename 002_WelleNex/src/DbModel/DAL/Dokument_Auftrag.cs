@@ -272,6 +272,10 @@ namespace WelleNex.DbModel.DAL
                     // Reloads the stored order; any stored item whose ID is absent from the
                     // in-memory list was removed by the user and is flagged here.
                     var database = First(auftrag.ID);
+                    // A deleted order has no stored row left to compare against
+                    if (database == null)
+                        return;
+
                     foreach (var altePosition in database.Positionen.Where(
                         altePosition => auftrag.Positionen.All(neuePosition => neuePosition.ID != altePosition.ID)))
                     {

@@ -241,6 +241,9 @@ namespace WelleNex.DbModel.DAL
 
                     // Stored items no longer in the in-memory list are flagged for deletion.
                     var database = First(bestellung.ID);
+                    // A deleted purchase order has no stored row left to compare against
+                    if (database == null)
+                        return;
 
                     foreach (var altePosition in database.Positionen.Where(
                                altePosition => bestellung.Positionen.All(neuePosition => neuePosition.ID != altePosition.ID))
