@@ -192,9 +192,9 @@ namespace WelleNex.DbModel.DAL
                             StaticTables.ProductMovements.Collection.Add(movement);
                     }
 
-                    // Only action logs whose Source_ID_DokumentAngebot equals this purchase
+                    // Only action logs whose Source_ID_DokumentBestellung equals this purchase
                     // order's ID are saved and synced.
-                    foreach (var m in bestellung.ActionLog.Where(dokActionLog => dokActionLog != null && dokActionLog.Source_ID_DokumentAngebot == bestellung.ID))
+                    foreach (var m in bestellung.ActionLog.Where(dokActionLog => dokActionLog != null && dokActionLog.Source_ID_DokumentBestellung == bestellung.ID))
                     {
                         ActionLog.UpdateInsertDelete(m);
 
@@ -232,7 +232,7 @@ namespace WelleNex.DbModel.DAL
                     // we need to mark the database positions for deletion, as this entry wont get deleted on our backup (only marked) 
                     if (isDelete)
                     {
-                        foreach (var position in bestellung.Positionen)
+                        foreach (var position in bestellung.Positionen.Where(position => position != null))
                         {
                             position._DELETE = true;
                             DokumentBestellungPosition.UpdateInsertDelete((TableDescription.DokumentBestellungPosition)position); // Marked for deletion
@@ -241,6 +241,9 @@ namespace WelleNex.DbModel.DAL
 
                     // Stored items no longer in the in-memory list are flagged for deletion.
                     var database = First(bestellung.ID);
+                    // A deleted purchase order has no stored row left to compare against
+                    if (database == null)
+                        return;
 
                     foreach (var altePosition in database.Positionen.Where(
                                altePosition => bestellung.Positionen.All(neuePosition => neuePosition.ID != altePosition.ID))
