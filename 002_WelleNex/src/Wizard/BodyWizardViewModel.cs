@@ -957,12 +957,15 @@ namespace WelleNex.Wizard
             if (rechnung != null && rechnung.ListeKassenbuchEintraegeNochZuSpeichern != null)
             {
                 int lastInsertedID = -1;
+                int letzteZahlung = -1;
                 foreach (KassenbuchEintragHilfsklasse eintrag in rechnung.ListeKassenbuchEintraegeNochZuSpeichern)
                 {
                     int newID = eintrag.Kassenbuch.BucheZahlung(eintrag, true); //eigentlicher Speichervorgang
-                    // Only the first booking's ID is kept, and every payment in the loop gets that
-                    // one. For example, bookings that return 17 and then 18 give both payments 17.
-                    lastInsertedID = (lastInsertedID == -1) ? newID : lastInsertedID;
+                    // Each payment keeps the ID of its own first booking; its further entries (one
+                    // per VAT rate) follow it directly. For example, two payments booked as 17 and
+                    // then 18 get 17 and 18.
+                    lastInsertedID = (eintrag.PaymentListIndex != letzteZahlung) ? newID : lastInsertedID;
+                    letzteZahlung = eintrag.PaymentListIndex;
                     rechnung.Payments[eintrag.PaymentListIndex].ID_KassenbuchEintrag = lastInsertedID;
                     rechnung.Payments[eintrag.PaymentListIndex].ID_DokumentRechnung = NewDocument.ID;
                 }
