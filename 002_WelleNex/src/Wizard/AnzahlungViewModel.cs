@@ -237,9 +237,10 @@ namespace WelleNex.Wizard
                 else
                 {
                     MessageBox.Show( Strings.KASSENBUCH_BUCHUNG_KONNTE_NICHT_DURCHGEFUEHRT_WERDEN_AUFGRUND_MWST );
-                    // The payment has already been added to the list, but Save is skipped, so the
-                    // wizard does not take it over. The status falls back to paid only if nothing
-                    // is open any more.
+                    // The payment is taken out of the list again (the list can be the wizard's own),
+                    // so neither a later save nor a second Add passes it on. The status falls back
+                    // to paid only if nothing is open any more.
+                    NewDocument.Payments.Remove( NewPayment );
                     IstBezahlt = NewDocument.OffeneBetrag == 0;
                     return; // Verhindert Speicherung der Zahlung 
                 }
