@@ -42,11 +42,11 @@ namespace WelleNex.Wizard
                 // Computes the discount text once at start, with null arguments, before any change
                 // event arrives.
                 SkontoChanged(null, null);
+                // Recomputes the discount text whenever the invoice's gross total changes.
+                // PropertyChangedEventManager holds the handler weakly, so the document does not keep
+                // this view alive.
+                PropertyChangedEventManager.AddHandler(_dataContext.NewDocument, new EventHandler<PropertyChangedEventArgs>(SkontoChanged), "SummeBrutto");
             }
-            // Recomputes the discount text whenever the gross total changes.
-            // PropertyChangedEventManager holds the handler weakly, so the document does not keep
-            // this view alive.
-            PropertyChangedEventManager.AddHandler(_dataContext.NewDocument, new EventHandler<PropertyChangedEventArgs>(SkontoChanged), "SummeBrutto");
 
         }
         private void SkontoChanged(object sender, PropertyChangedEventArgs args)
