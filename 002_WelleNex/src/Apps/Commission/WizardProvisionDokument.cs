@@ -178,13 +178,19 @@ namespace WelleNex.Apps.Commission
         }
 
         /// <summary>
-        /// Only entries added in this step are taken out of the shared collection before leaving.
+        /// Entries added in this step are taken out of the shared collection before leaving, and
+        /// stored entries removed in this step are put back.
         /// </summary>
         public void Revert(object o)
         {
             foreach (var provision in _addedProvisionen)
             { 
                 WelleNex.DbModel.StaticTables.Provisionen.Collection.Remove(provision);
+            }
+            // Nur gespeicherte (ID > 0); in diesem Schritt hinzugefügte und wieder entfernte bleiben weg.
+            foreach (var provision in DeleteList.Where(p => p.ID > 0))
+            {
+                WelleNex.DbModel.StaticTables.Provisionen.Collection.Add(provision);
             }
 
             _viewModel.SwitchContent(Wizard.BodyWizardViewContent.Letzte);
