@@ -51,6 +51,7 @@ namespace WelleNex.Tests
                     {
                         "MwSt.VAT1 = 10", "MwSt.NettoSumme1 = 30", "MwSt.Wert1 = 3", "MwSt.Text1 = 10% MwSt. auf 30 = 3",
                         "MwSt.VAT2 = 20", "MwSt.NettoSumme2 = 84", "MwSt.Wert2 = 16.8", "MwSt.Text2 = 20% MwSt. auf 84 = 16,8",
+                        "MwSt.VAT0 = 0", "MwSt.VAT3 = 0", "MwSt.Text3 = ",
                         "MwSt.Summe = 19.8", "NettoSumme = 114", "BruttoSumme = 133.8",
                         "RabattText = Treuerabatt", "RabattWert = 6", "RabattKopfzeile = Rabatt",
                         "AnzahlungText = 01.03.2026 Anzahlung", "AnzahlungWert = EUR 40,00", "AnzahlungOffen = 93.8"
@@ -68,6 +69,33 @@ namespace WelleNex.Tests
             finally
             {
                 Thread.CurrentThread.CurrentCulture = kultur;
+                File.Delete(Path.ChangeExtension(projekt, ".LL"));
+            }
+        }
+
+        [Fact]
+        public void Rechnung_in_Franken_nennt_ihre_Zahlungen_in_Franken_und_der_Mahnung_deren_Summe()
+        {
+            var projekt = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".lst");
+            try
+            {
+                using (new TestDatenbank())
+                {
+                    CredentialManager.Init();
+                    var rechnung = new TD.DokumentRechnung { Betreff = new TD.NumberString("RE-8"), CurCode = "CHF" };
+                    rechnung.Payments = new ObservableCollection<TD.Payment> { new TD.Payment { Datum = new DateTime(2026, 3, 1), Betrag = 40 } };
+
+                    var ll = new ListLabel(CultureInfo.InvariantCulture) { AutoProjectFile = projekt };
+                    new DokumentDruckdaten(ll, rechnung, "").ErstelleDokumentVariables(rechnung, "");
+                    ll.Print();
+
+                    var zeilen = File.ReadAllLines(Path.ChangeExtension(projekt, ".LL"));
+                    Assert.Contains("AnzahlungWert = CHF " + 40m.ToString("N"), zeilen);
+                    Assert.Contains("Mahnung.SummeEingaenge = 40", zeilen);
+                }
+            }
+            finally
+            {
                 File.Delete(Path.ChangeExtension(projekt, ".LL"));
             }
         }
@@ -127,6 +155,7 @@ namespace WelleNex.Tests
             Assert.Equal(DateTime.Today.ToString("yyyy-MM-dd") + "_Umsatzstatistik-Kunden", ListLabelHandler.GetBetreffExport("Umsatzstatistik-Kunden"));
             Assert.Equal("Liste-Kunden.lst", ListLabelHandler.GetBetreffExport("KundenListe"));
             Assert.Equal("Detail-Artikel-Etikett.lbl", ListLabelHandler.GetBetreffExport("ArtikelDetailEtikett"));
+            Assert.Equal("Liste-Artikel-Lagerbewegungen.lst", ListLabelHandler.GetBetreffExport("ArtikelDetailLagerbewegungen"));
         }
 
         [Fact]

@@ -92,39 +92,33 @@ namespace WelleNex.Common
             var summen = DokumentRechner.Berechnung(newDocument);
             for (int i = 0; i <= 3; i++)
             {
-                // Runs only when there are at least two VAT rates. The inner foreach advances i
-                // itself, so after it finishes the outer loop stops; with two rates, slots 1 and 2
-                // get values, and slots 0 and 3 are never filled here.
-                if (i <= summen.Aufteilungen.Count && summen.Aufteilungen.Count > 1)
+                // Runs only when there are at least two VAT rates: slot i (1 to 3) gets the i-th
+                // rate, so the first rate lands in slot 1; slot 0 and the slots past the last
+                // rate are zeroed below, and the layout has no slot for a fourth rate.
+                if (i >= 1 && i <= summen.Aufteilungen.Count && summen.Aufteilungen.Count > 1)
                 {
-                    foreach (var item in summen.Aufteilungen)
+                    var item = summen.Aufteilungen[i - 1];
+                    _ll.Variables.Add("MwSt.Wert" + i, item.MwStBetragGerundet);
+                    _ll.Variables.Add("MwSt.NettoSumme" + i, item.NettoBetragGerundet);
+                    _ll.Variables.Add("MwSt.VAT" + i, item.MwStSatz);
+                    // A net amount of zero writes an empty line, so the designer shows no VAT
+                    // sentence for that rate, for example for a small business exempt from
+                    // VAT.
+                    if (item.NettoBetragGerundet != 0)
                     {
-                        // Increment before use, so the first rate lands in slot 1, not 0. With
-                        // three rates the inner loop writes slots 1 to 3 and leaves i at 3, which
-                        // ends the outer loop after its i++.
-                        i++;
-
-                        _ll.Variables.Add("MwSt.Wert" + i, item.MwStBetragGerundet);
-                        _ll.Variables.Add("MwSt.NettoSumme" + i, item.NettoBetragGerundet);
-                        _ll.Variables.Add("MwSt.VAT" + i, item.MwStSatz);
-                        // A net amount of zero writes an empty line, so the designer shows no VAT
-                        // sentence for that rate, for example for a small business exempt from
-                        // VAT.
-                        if (item.NettoBetragGerundet != 0)
-                        {
-                            _ll.Variables.Add("MwSt.Text" + i, item.MwStSatz + "% " + Strings.VAT + " auf " + item.NettoBetragGerundet + " = " + item.MwStBetragGerundet);
-                        }
-                        //Kleinstunternehmer
-                        else
-                        {
-                            _ll.Variables.Add("MwSt.Text" + i, "");
-                        }
+                        _ll.Variables.Add("MwSt.Text" + i, item.MwStSatz + "% " + Strings.VAT + " auf " + item.NettoBetragGerundet + " = " + item.MwStBetragGerundet);
+                    }
+                    //Kleinstunternehmer
+                    else
+                    {
+                        _ll.Variables.Add("MwSt.Text" + i, "");
                     }
                 }
                 else
                 {
-                    // With zero or one rate every slot 0 to 3 is zeroed here, so the layout always
-                    // finds the MwSt.Wert/NettoSumme/VAT/Text variables and shows no breakdown.
+                    // With zero or one rate every slot 0 to 3 is zeroed here, and with two or more
+                    // slot 0 and the unused slots, so the layout always finds the
+                    // MwSt.Wert/NettoSumme/VAT/Text variables.
                     _ll.Variables.Add("MwSt.Wert" + i, 0);
                     _ll.Variables.Add("MwSt.NettoSumme" + i, 0);
                     _ll.Variables.Add("MwSt.VAT" + i, 0);
@@ -261,9 +255,9 @@ namespace WelleNex.Common
                     _ll.Variables.Add("Mahnung.OffenerBetrag", newDocument.OffeneBetrag);
                     _ll.Variables.Add("Mahnung.Rechnungsbetrag", newDocument.SummeBrutto);
                     _ll.Variables.Add("Mahnung.Rechnungsdatum", newDocument.Datum);
-                    // Received payments are not included here; this stays 0 even when the invoice
-                    // has payments.
-                    _ll.Variables.Add("Mahnung.SummeEingaenge", 0);
+                    // The received payments of the invoice, summed.
+                    var eingaenge = ((DokumentRechnung)newDocument).Payments;
+                    _ll.Variables.Add("Mahnung.SummeEingaenge", eingaenge != null ? eingaenge.Sum(p => p.Betrag) : 0);
                     _ll.Variables.Add("Mahnung.Verzugszinsen", mahnInfo.Verzugszinsen);
                 }
             }
@@ -278,10 +272,10 @@ namespace WelleNex.Common
                         // Datum.Value throws when a payment has no date. Each payment adds one
                         // line, so the text column and the value column line up row by row.
                         payments += item.Datum.Value.ToString("dd.MM.yyyy") + " " + item.Bemerkungen + "\n";
-                        // Always uses the configured currency, not the document's CurCode. "N"
+                        // The document's currency, as in Waehrung, else the configured one. "N"
                         // formats with group separators and two decimals in the current culture,
                         // for example 1234.5 becomes "1,234.50" in English.
-                        paymentsValue += Einstellungen.Settings.Instance.Waehrung + " " + item.Betrag.ToString("N") + "\n";
+                        paymentsValue += (newDocument.CurCode ?? Einstellungen.Settings.Instance.Waehrung) + " " + item.Betrag.ToString("N") + "\n";
                     }
                     _ll.Variables.Add("AnzahlungText", payments, combit.ListLabel20.LlFieldType.String);
                     _ll.Variables.Add("AnzahlungWert", paymentsValue, combit.ListLabel20.LlFieldType.String);

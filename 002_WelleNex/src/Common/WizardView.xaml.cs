@@ -119,7 +119,9 @@ namespace WelleNex.Common
                     _ll.Variables.Add("Mahnung.OffenerBetrag", _newDocument.OffeneBetrag.ToString(CultureBindingHelper.CurrentCulture));
                     _ll.Variables.Add("Mahnung.Rechnungsbetrag", _newDocument.SummeBrutto.ToString(CultureBindingHelper.CurrentCulture));
                     _ll.Variables.Add("Mahnung.Rechnungsdatum", _newDocument.Datum.ToString());
-                    _ll.Variables.Add("Mahnung.SummeEingaenge", summeZahlungen.ToString(CultureBindingHelper.CurrentCulture));
+                    // The received payments of the invoice, summed.
+                    var eingaenge = ((DokumentRechnung)_newDocument).Payments;
+                    _ll.Variables.Add("Mahnung.SummeEingaenge", (eingaenge != null ? eingaenge.Sum(p => p.Betrag) : 0).ToString(CultureBindingHelper.CurrentCulture));
                     _ll.Variables.Add("Mahnung.Verzugszinsen", _mahnungZuRechnung.Verzugszinsen.ToString(CultureBindingHelper.CurrentCulture));
                 }
                 else
@@ -152,26 +154,24 @@ namespace WelleNex.Common
             // MwSt Verteilung
             for(int i = 0; i <= 3; i++)
             {
-                // The per-rate MwSt variables are filled only when more than one VAT rate occurs.
-                // With a single rate they stay empty, and that rate is printed through MwSt.Text
-                // further down instead.
-                if(i <= summen.Aufteilungen.Count && summen.Aufteilungen.Count > 1)
+                // The per-rate MwSt variables are filled only when more than one VAT rate occurs:
+                // slot i (1 to 3) gets the i-th rate; slot 0 and the slots past the last rate stay
+                // empty. With a single rate they all stay empty, and that rate is printed through
+                // MwSt.Text further down instead.
+                if(i >= 1 && i <= summen.Aufteilungen.Count && summen.Aufteilungen.Count > 1)
                 {
-                    foreach(var aufteilung in summen.Aufteilungen)
-                    {
-                        i++;
-                        _ll.Variables.Add("MwSt.NettoSumme" + i, !_newDocument.ZeigeSumme ? "" : aufteilung.NettoBetragGerundet.ToString("0.00"));
-                        _ll.Variables.Add("MwSt.Wert" + i, !_newDocument.ZeigeSumme ? "" : aufteilung.MwStBetragGerundet.ToString("0.00"));
+                    var aufteilung = summen.Aufteilungen[i - 1];
+                    _ll.Variables.Add("MwSt.NettoSumme" + i, !_newDocument.ZeigeSumme ? "" : aufteilung.NettoBetragGerundet.ToString("0.00"));
+                    _ll.Variables.Add("MwSt.Wert" + i, !_newDocument.ZeigeSumme ? "" : aufteilung.MwStBetragGerundet.ToString("0.00"));
 
-                        // A rate with a rounded net amount of 0 gets no explanatory text line.
-                        if (aufteilung.NettoBetragGerundet != 0)
-                            _ll.Variables.Add("MwSt.Text" + i, !_newDocument.ZeigeSumme ? "" :
-                                aufteilung.MwStSatz.ToString("0.##") + "% " +
-                                _Resources.Languages.Strings.VAT + " auf " + aufteilung.NettoBetragGerundet + " = " + aufteilung.MwStBetragGerundet.ToString("0.00")
-                                );
-                        else
-                            _ll.Variables.Add("MwSt.Text" + i, "");
-                    }
+                    // A rate with a rounded net amount of 0 gets no explanatory text line.
+                    if (aufteilung.NettoBetragGerundet != 0)
+                        _ll.Variables.Add("MwSt.Text" + i, !_newDocument.ZeigeSumme ? "" :
+                            aufteilung.MwStSatz.ToString("0.##") + "% " +
+                            _Resources.Languages.Strings.VAT + " auf " + aufteilung.NettoBetragGerundet + " = " + aufteilung.MwStBetragGerundet.ToString("0.00")
+                            );
+                    else
+                        _ll.Variables.Add("MwSt.Text" + i, "");
                 }
                 else
                 {
@@ -204,16 +204,12 @@ namespace WelleNex.Common
             {
                 // The subject is split at single spaces, and the last word is taken as the
                 // document number. "Rechnung Nr 42" gives BetreffNummer "42" and BetreffText
-                // "RechnungNr ". The remaining words are joined without spaces, and any word equal
-                // to the last one is dropped as well.
+                // "Rechnung Nr ": the words before the last, joined with spaces.
                 string[] nummer = _newDocument.Betreff.Value.Split(' ');
                 // A subject without a space has no separate number, so both parts are left empty.
                 if (nummer.Length > 1)
                 {
-                    string text = "";
-                    foreach (string s in nummer)
-                        if (s != nummer.Last())
-                            text += s;
+                    string text = string.Join(" ", nummer, 0, nummer.Length - 1);
 
                     _ll.Variables.Add("BetreffText", text + " ", fieldType: ll.LlFieldType.Markup); //Buchungsbeleg Text
                     _ll.Variables.Add("BetreffNummer", nummer.Last(), fieldType: ll.LlFieldType.Markup); //Buchungsbeleg Dokumentnummer
@@ -292,10 +288,11 @@ namespace WelleNex.Common
                     foreach (var payment in _payments)
                     {
                         // Every payment must carry a date. Date and remark go into one text line,
-                        // and the amount goes into the same line of AnzahlungWert.
+                        // and the amount, in the document's currency as in Waehrung, goes into the
+                        // same line of AnzahlungWert.
                         paymentDate += payment.Datum.Value.ToString("dd.MM.yyyy") + " " + payment.Bemerkungen + "\n";
                         payments +=
-                            Settings.Instance.Waehrung + " " + payment.Betrag.ToString("N") + "\n";
+                            (_newDocument.CurCode ?? Settings.Instance.Waehrung) + " " + payment.Betrag.ToString("N") + "\n";
                         // The running total is what AnzahlungSummeEingaenge receives.
                         summeZahlungen += payment.Betrag;
                     }
