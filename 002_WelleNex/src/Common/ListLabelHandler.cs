@@ -52,11 +52,11 @@ namespace WelleNex.Common
                 case "ArtikelDetailEtikett":
                     _betreff = Path.GetFileName("Detail-Artikel-Etikett.lbl");
                     break;
-                case "ArtikelDetailLagerbewegugnen":
+                case "ArtikelDetailLagerbewegungen":
                     _betreff = Path.GetFileName("Liste-Artikel-Lagerbewegungen.lst");
                     break;
                 case "ArtikelListeNachbestellungen":
-                    _betreff = Path.GetFileName("Liste-Artikel-Lagerbewegungen.lst");
+                    _betreff = Path.GetFileName("Liste-Artikel-Nachbestellen.lst");
                     break;
                 case "Kassenbuch":
                     _betreff = Path.GetFileName("KassenbuchMonat.lst");
@@ -108,15 +108,16 @@ namespace WelleNex.Common
                 {
                     try
                     {
-                        WebClient _client = new WebClient();
-                        _client.DownloadFile(Path.Combine("http://vorlagen.example/upload/handbuch/weitere-downloads", ReportFileNameZip), Path.Combine(Paths.ReportsTempOrdner.AbsoluterPfad, ReportFileNameZip));
-                        ZipFile.ExtractToDirectory(Path.Combine(Paths.ReportsTempOrdner.AbsoluterPfad, ReportFileNameZip), Paths.ReportsOrdnerLokal.AbsoluterPfad);
-                        File.Delete(Path.Combine(Paths.ReportsTempOrdner.AbsoluterPfad, ReportFileNameZip));
-                        if (Einstellungen.Settings.Instance.NetworkInUse == "1")
+                        using (WebClient _client = new WebClient())
                         {
-                            File.Copy(Path.Combine(Paths.ReportsOrdnerLokal.AbsoluterPfad, ReportFileName), Path.Combine(Paths.ReportsOrdnerNetzwerk.AbsoluterPfad, ReportFileName));
+                            _client.DownloadFile(Path.Combine("http://vorlagen.example/upload/handbuch/weitere-downloads", ReportFileNameZip), Path.Combine(Paths.ReportsTempOrdner.AbsoluterPfad, ReportFileNameZip));
+                            ZipFile.ExtractToDirectory(Path.Combine(Paths.ReportsTempOrdner.AbsoluterPfad, ReportFileNameZip), Paths.ReportsOrdnerLokal.AbsoluterPfad);
+                            File.Delete(Path.Combine(Paths.ReportsTempOrdner.AbsoluterPfad, ReportFileNameZip));
+                            if (Einstellungen.Settings.Instance.NetworkInUse == "1")
+                            {
+                                File.Copy(Path.Combine(Paths.ReportsOrdnerLokal.AbsoluterPfad, ReportFileName), Path.Combine(Paths.ReportsOrdnerNetzwerk.AbsoluterPfad, ReportFileName));
+                            }
                         }
-                        _client.Dispose();
                     }
                     catch (IOException e)
                     {
