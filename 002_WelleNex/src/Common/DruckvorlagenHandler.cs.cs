@@ -68,22 +68,24 @@ namespace WelleNex.Common
 
 			// Load LSP if existing
 			string cSourcePath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(sourcePath),
-			                                                      System.IO.Path.ChangeExtension(sourcePath, ".lsp"));
+			                                                      System.IO.Path.GetFileName(System.IO.Path.ChangeExtension(sourcePath, ".lsp")));
 
 			if (File.Exists(cSourcePath))
 			{
-				// These companion copies aren't added to Paths, so CleanTemporaryPaths does not
-				// delete them.
+				// The companion copies are recorded in Paths too, so CleanTemporaryPaths deletes
+				// them.
 				File.Copy(cSourcePath, System.IO.Path.ChangeExtension(TemporaryPath, ".lsp"));
+				Paths.Add(System.IO.Path.ChangeExtension(TemporaryPath, ".lsp"));
 			}
 
 			//Load LBP if existing
 			cSourcePath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(sourcePath),
-											   System.IO.Path.ChangeExtension(sourcePath, ".lbp"));
+											   System.IO.Path.GetFileName(System.IO.Path.ChangeExtension(sourcePath, ".lbp")));
 
 			if (File.Exists(cSourcePath))
 			{
 				File.Copy(cSourcePath, System.IO.Path.ChangeExtension(TemporaryPath, ".lbp"));
+				Paths.Add(System.IO.Path.ChangeExtension(TemporaryPath, ".lbp"));
 			}
 		}
 
