@@ -209,11 +209,12 @@ namespace WelleNex.Common
                 ErstellePreViewDokument(_type, _templateDatei);
                 // The stored file has the project file's name with the extension .LL.
                 string sFilename = Path.ChangeExtension(_ll.AutoProjectFile, ".LL");
-                PreviewFile myPreviewFile = new PreviewFile(sFilename, false);
-                // Pages 0 to endPageIndex go to printerName, and follow-up pages go to
-                // printerNameFolgeseiten.
-                myPreviewFile.Print(printerName, printerNameFolgeseiten, 0, endPageIndex, pageCopies);
-                myPreviewFile.Dispose();
+                using (PreviewFile myPreviewFile = new PreviewFile(sFilename, false))
+                {
+                    // Pages 0 to endPageIndex go to printerName, and follow-up pages go to
+                    // printerNameFolgeseiten.
+                    myPreviewFile.Print(printerName, printerNameFolgeseiten, 0, endPageIndex, pageCopies);
+                }
                 _ll.PreviewControl = backupPreviewControl;
             }
             catch (Exception exception)
