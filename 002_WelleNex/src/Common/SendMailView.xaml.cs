@@ -82,6 +82,8 @@ namespace WelleNex.Common
         {
             _email.HoleAlleSignaturen();
             SignaturComboBox.SelectedIndex = 0;
+            // No recipient is known here, so the one of an earlier use must not stay.
+            TextBoxMailTo.Text = "";
             TextBoxMailSubject.Text = betreffExport;
             TextBoxMailMessage.Text = Environment.NewLine + Environment.NewLine +
                                       SiebKriterienString(VmEmail.Signatur);
@@ -122,8 +124,8 @@ namespace WelleNex.Common
                 // The offset 9 is the length of "###DATUM+", so the remainder starts at the day
                 // count, e.g. "###DATUM+14###" leaves "14###" and then "14".
                 string strTage = datumPlus.Remove(0, datumPlus.IndexOf("###DATUM+", StringComparison.Ordinal) + 9);
-                // Throws if the word has no closing "###" after the count; nothing here catches
-                // that, so such a signature fails the whole call.
+                // A word without a closing "###" after the count is no placeholder and stays as it is.
+                if (strTage.IndexOf("###", StringComparison.Ordinal) < 0) continue;
                 strTage = strTage.Remove(strTage.IndexOf("###", StringComparison.Ordinal));
                 string formatDatumPlus = "###DATUM+" + strTage + "###";
                 if (!kriterienListe.Contains(formatDatumPlus))
@@ -134,6 +136,7 @@ namespace WelleNex.Common
             foreach (string datumMinus in datumMinusWortListe)
             {
                 string strTage = datumMinus.Remove(0, datumMinus.IndexOf("###DATUM-", StringComparison.Ordinal) + 9);
+                if (strTage.IndexOf("###", StringComparison.Ordinal) < 0) continue;
                 strTage = strTage.Remove(strTage.IndexOf("###", StringComparison.Ordinal));
                 string formatDatumMinus = "###DATUM-" + strTage + "###";
                 if (!kriterienListe.Contains(formatDatumMinus))
@@ -195,12 +198,11 @@ namespace WelleNex.Common
                     if (EmailNurAnMichCheckBox.IsChecked == false)
                     {
                         // With more than one address separated by ';', each part is added on its
-                        // own; an empty part, e.g. after a trailing ';', is not null and will
-                        // still be passed to Add.
+                        // own; an empty part, e.g. after a trailing ';', is skipped.
                         if (TextBoxMailTo.Text.Split(';').ToList().Count > 1)
                         {
                             foreach (var i in TextBoxMailTo.Text.Split(';').ToList())
-                                if (i != null) mailMessage.To.Add(i);
+                                if (!string.IsNullOrWhiteSpace(i)) mailMessage.To.Add(i);
                         }
                         else
                             mailMessage.To.Add(TextBoxMailTo.Text);
@@ -209,7 +211,7 @@ namespace WelleNex.Common
                             if (TextBoxMailCC.Text.Split(';').ToList().Count > 1)
                             {
                                 foreach (var i in TextBoxMailCC.Text.Split(';').ToList())
-                                    if (i != null) mailMessage.CC.Add(i);
+                                    if (!string.IsNullOrWhiteSpace(i)) mailMessage.CC.Add(i);
                             }
                             else
                             {
@@ -221,7 +223,7 @@ namespace WelleNex.Common
                             if (TextBoxMailBCC.Text.Split(';').ToList().Count > 1)
                             {
                                 foreach (var i in TextBoxMailBCC.Text.Split(';').ToList())
-                                    if (i != null) mailMessage.Bcc.Add(i);
+                                    if (!string.IsNullOrWhiteSpace(i)) mailMessage.Bcc.Add(i);
                             }
                             else
                             {
@@ -255,9 +257,11 @@ namespace WelleNex.Common
                 }
                 catch (Exception e)
                 {
-                    // Any failure while building or sending keeps the dialog open and only logs
-                    // the stack trace; the user sees no message here.
+                    // Any failure while building or sending is logged and shown to the user; the
+                    // message releases its attachment files and the dialog ends with false.
                     Logger.Error(e.StackTrace);
+                    mailMessage.Dispose();
+                    MessageBox.Show(e.Message);
                     DialogResult = false;
                 }
             }
@@ -301,14 +305,16 @@ namespace WelleNex.Common
             }
             var anhaengeInListeNichtVorhanden = new List<string>();
             // Missing files are collected first and removed afterwards, because removing during
-            // this loop would shift the indices.
+            // this loop would shift the indices. They are removed by path, as two attachments
+            // may share a name.
             for (int i = 0; i <= anhangList.Count - 1; i++)
             {
                 if (!File.Exists(anhangList[i].AnhangPfad))
                     anhaengeInListeNichtVorhanden.Add(anhangList[i].AnhangName);
             }
-            foreach (string s in anhaengeInListeNichtVorhanden)
-                AnhangAusListeEntfernen(s);
+            anhangList.RemoveAll(x => !File.Exists(x.AnhangPfad));
+            TextBoxMailAnhaenge.Text = AnhangStringList;
+            ResizeTextBox(16);
             // Missing attachments are dropped from the list before returning false, so a second
             // Send goes through without them.
             if (anhaengeInListeNichtVorhanden.Count != 0)

@@ -1,5 +1,6 @@
 namespace WelleNex.Extensions
 {
+    using System;
     using System.ComponentModel;
     using System.Windows;
 
@@ -36,8 +37,10 @@ namespace WelleNex.Extensions
 
         public void ShowWindow()
         {
+            // ShowDialog kehrt erst zurück, wenn das Fenster versteckt ist; Activate läuft daher
+            // über den Dispatcher, sobald das Fenster gezeigt ist.
+            this.Dispatcher.BeginInvoke(new Action(() => this.Activate()));
             this.ShowDialog();
-            this.Activate();
         }
 
         #endregion
