@@ -135,9 +135,9 @@ namespace WelleNex.Extensions.Converter
                     img = Resources.bullet_ball_glass_grey;
                     break;
             }
-            // The stream is not rewound to position 0 after saving before it is given to
-            // BitmapImage.
+            // The stream is rewound to position 0 after saving, so BitmapImage reads the PNG.
             img.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+            ms.Position = 0;
             var bi = new BitmapImage();
             bi.BeginInit();
             bi.StreamSource = ms;

@@ -63,6 +63,7 @@ namespace WelleNex.Extensions.Converter
                         break;
                 }
                 img.Save(ms, ImageFormat.Png);
+                ms.Position = 0;
                 BitmapImage bi = new BitmapImage();
                 bi.BeginInit();
                 bi.StreamSource = ms;

@@ -20,8 +20,10 @@ namespace WelleNex.Extensions.Converter
                 if (value is Icon == true)
                 {
                     var temp = value as Icon;
-                    var bitmap = temp.ToBitmap();
-                    result = ToBitmapImage(bitmap);
+                    using (var bitmap = temp.ToBitmap())
+                    {
+                        result = ToBitmapImage(bitmap);
+                    }
                     return result;
                 }
                 else if (value is Bitmap == true)
