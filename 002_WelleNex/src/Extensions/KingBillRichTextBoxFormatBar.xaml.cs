@@ -186,10 +186,10 @@ namespace WelleNex.Extensions
             {
                 if (FontSizeCombo.SelectedItem == null) return;
 
-                // Converts the chosen point size to WPF pixels, truncated to short. For example,
-                // 12 gives 12*96/72 = 16. The value is applied as a string, and the text selection
-                // converts it.
-                string fontSize = (Convert.ToInt16(Convert.ToDouble(FontSizeCombo.SelectedItem.ToString()) * 96 / 72)).ToString(CultureInfo.InvariantCulture);
+                // Converts the chosen point size to WPF pixels, unrounded. For example, 12 gives
+                // 12*96/72 = 16 and 11 gives 14.67. The value is applied as a string, and the text
+                // selection converts it.
+                string fontSize = (Convert.ToDouble(FontSizeCombo.SelectedItem.ToString()) * 96 / 72).ToString(CultureInfo.InvariantCulture);
                 Target.Selection.ApplyPropertyValue(TextBlock.FontSizeProperty, fontSize);
 
 
@@ -327,9 +327,11 @@ namespace WelleNex.Extensions
                 }
                 else
                 {
-                    // The reverse of the pixel scaling, truncated to short. For example, 16 pixels
-                    // gives 16/96*72 = 12.
-                    var fontsize = (Convert.ToInt16(Convert.ToDouble(fontSizeTmp.ToString()) / 96 * 72)).ToString(CultureInfo.InvariantCulture);
+                    // The reverse of the pixel scaling, rounded only to two decimals against the
+                    // noise of the division. For example, 16 pixels gives 16/96*72 = 12. A size not
+                    // in the list, such as 10.5, selects no item, so the selection handler applies
+                    // nothing and the text keeps its size.
+                    var fontsize = Math.Round(Convert.ToDouble(fontSizeTmp.ToString()) / 96 * 72, 2).ToString(CultureInfo.InvariantCulture);
                     try
                     {
                         FontSizeCombo.SelectedValue = fontsize;

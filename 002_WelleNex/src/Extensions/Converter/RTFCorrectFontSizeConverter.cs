@@ -11,11 +11,10 @@ namespace WelleNex.Extensions.Converter
 
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Scales points to WPF pixels (96 per inch, 72 points per inch). The value is
-            // truncated to short before the multiply, so "10.5" becomes 10, then 10*96/72 = 13
-            // with integer division. Parsing uses the current culture and throws on null or
-            // non-numeric text.
-            var result = ((short)Double.Parse((string)value) * 96 / 72).ToString(CultureInfo.InvariantCulture);
+            // Scales points to WPF pixels (96 per inch, 72 points per inch), unrounded like the
+            // format bar, so "10.5" becomes 14. Parsing uses the current culture and throws on
+            // null or non-numeric text.
+            var result = (Double.Parse((string)value) * 96 / 72).ToString(CultureInfo.InvariantCulture);
             return result;
         }
 
