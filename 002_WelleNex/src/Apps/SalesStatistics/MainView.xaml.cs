@@ -240,16 +240,17 @@ namespace WelleNex.Apps.SalesStatistics
 
         /// <summary>
         /// Exports the project in AutoProjectFile with the current data to _exportTarget and
-        /// _exportBase. Only LL_General_Exception is caught here; any other exception reaches the
-        /// caller.
+        /// _exportBase. Only LL_General_Exception is caught here, shown and returned as false, so
+        /// the caller stops; any other exception reaches the caller.
         /// </summary>
-        private void CreatePDF()
+        private bool CreatePDF()
         {
             try
             {
                 ExportConfiguration config;
                 config = new ExportConfiguration(_exportTarget, _exportBase, _ll.AutoProjectFile);
                 _ll.Export(config);
+                return true;
             }
             catch (LL_General_Exception exception)
             {
@@ -257,6 +258,7 @@ namespace WelleNex.Apps.SalesStatistics
 
                 System.Windows.MessageBox.Show(
                     Strings.BEIM_SPEICHERN_DER_DATEI_IST_EIN_BERECHTIGUNSFEHLER_AUFGETRETEN_ETC_AUF_X + _exportBase);
+                return false;
             }
         }
 
@@ -415,7 +417,10 @@ namespace WelleNex.Apps.SalesStatistics
                     {
                         _exportBase = Paths.PdfTempOrnder.AbsoluterPfad + "\\" + Path.ChangeExtension(ListLabelHandler.GetBetreffExport(_type), ".pdf");
 
-                        CreatePDF();
+                        if (!CreatePDF())
+                        {
+                            return;
+                        }
 
                         // File.Move throws if the destination exists, so an existing file is
                         // deleted first. If it cannot be deleted, the export stops with a message.
@@ -509,7 +514,10 @@ namespace WelleNex.Apps.SalesStatistics
                     }
                     _exportBase = Paths.MailTempOrnder.AbsoluterPfad + "\\" + Path.ChangeExtension(ListLabelHandler.GetBetreffExport(_type), ".pdf");
 
-                    CreatePDF();
+                    if (!CreatePDF())
+                    {
+                        return;
+                    }
 
                     if (Email.EmailSettings.UseKbEmail)
                     {
