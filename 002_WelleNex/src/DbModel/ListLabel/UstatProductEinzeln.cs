@@ -57,7 +57,7 @@ namespace WelleNex.DbModel.ListLabel
                 }
 
             }
-            else if (returnList.Count() == 0 || type != DruckJobStatistik.EinzelnerArtikel)
+            if (returnList.Count() == 0 || type != DruckJobStatistik.EinzelnerArtikel)
             {
                 //Message empty
                 returnList.Add(new UstatProductEinzeln() { Stueckzahl = 0, ArtikelName = "keine Daten vorhanden", UmsatzNetto = 0, UmsatzBrutto = 0, ArtikelNummer = "", DatumRechnung = DateTime.Today });

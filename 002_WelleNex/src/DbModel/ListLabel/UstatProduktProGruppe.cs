@@ -57,7 +57,7 @@ namespace WelleNex.DbModel.ListLabel
                         }).ToList();
                 }
             }
-            else if (returnList.Count() == 0 || type != DruckJobStatistik.ArtikelProGruppe)
+            if (returnList.Count() == 0 || type != DruckJobStatistik.ArtikelProGruppe)
             {
                 //message empty
                 returnList.Add(new UstatProduktProGruppe() { Stueckzahl = 0, ArtikelName = "keine Artikel gefunden", UmsatzNetto = 0, UmsatzBrutto = 0, ArtikelNummer = "", DatumRechnung = DateTime.Today });
