@@ -60,6 +60,26 @@ namespace WelleNex.Tests
         }
 
         [Fact]
+        public void Uebernimmt_einen_Mandanten_mit_Datenbank_im_Netzwerk()
+        {
+            AlteInstallation(_alt, Path.Combine(_alt, "Reports", "InUse"));
+            Datenbank(Path.Combine(_alt, "database", "main.mdb"), "K-1007");
+            File.WriteAllText(Path.Combine(_alt, "mandanten.ini"), "[General]\nCounter=0\n[Mandant0]\nName=Filiale\nNummer=1\n");
+            var mandant = Path.Combine(_alt, "Mandanten", "1");
+            var netz = Path.Combine(_alt, "Netz");
+            AlteInstallation(mandant, Path.Combine(mandant, "Reports", "InUse"));
+            File.WriteAllText(Path.Combine(mandant, "settings.ini"), "[Network]\nInUse=1\nPath=" + netz + "\n");
+            Datenbank(Path.Combine(netz, "database", "main.mdb"), "F-0009");
+
+            var erfolg = DatabaseUpdater.MigrationDatabaseUpdate(_alt, Path.Combine(_alt, "database", "main.mdb"), (p, m) => { }, new BackgroundWorker(), KbVersion.Kb14);
+
+            Assert.True(erfolg);
+            var datei = Paths.DatabaseDatei.GetPathWithAnotherRoot(netz);
+            Assert.Equal("26", Sql(datei, "SELECT Val FROM Setting WHERE Section = 'Database' AND [Key] = 'Version'"));
+            Assert.Equal("2", Sql(datei, "SELECT COUNT(*) FROM Customer"));
+        }
+
+        [Fact]
         public void Uebernimmt_eine_Installation_von_2013()
         {
             AlteInstallation(_alt, Path.Combine(_alt, "Reports", "Netzwerk"));

@@ -484,6 +484,9 @@ namespace WelleNex.DbModel.DBUpdate
                     Paths.ReportsInUseOrdner.Create();
                 }
             }
+            // A client company in network mode starts without an in-use folder, which the main
+            // template is moved into and the template passes below read.
+            Paths.ReportsInUseOrdner.Create();
 
             var kingbillFolder = Pfad.AppRoot;
             // With a network database or a client company folder, templates go to a separate local
@@ -920,9 +923,9 @@ namespace WelleNex.DbModel.DBUpdate
                                     string dbpath = Path.Combine(dircetory, Paths.DatabaseOrdner.Name, Paths.DatabaseDatei.Name);
 
                                     Pfad.Root = Path.Combine(mandantBasePath, mandant.Nummer); //root changen, des brauchma im migration copy
-                                    // Resolved after Pfad.Root changed, so this reads the database
-                                    // under the new client company folder, not the shared one.
-                                    var dbVersion = GetDbVersion(Paths.DatabaseDatei.AbsoluterPfad);
+                                    // The version is read from the shared database at dbpath,
+                                    // the one updated below.
+                                    var dbVersion = GetDbVersion(dbpath);
 
                                     CopyFiles(mandantendbpath, true, reportProgress, null, before2014, before2015);//wir kopieren alles in den eigenen mandantenordner
 
@@ -930,7 +933,7 @@ namespace WelleNex.DbModel.DBUpdate
                                     // it is still version 12 or older. Another machine that
                                     // already migrated it is not migrated again.
                                     if (dbVersion <= 12) //when we update the db we also have to update the folders
-                                        UpdateDatabase(dbpath, dbpath, reportProgress, (int)((i) / mandanten * 100), (int)(((i + 1) / mandanten) * 100), replaceDatabase: true, before2011: before2011, before2013: before2014);
+                                        UpdateDatabase(dbpath, dbpath, reportProgress, (int)((i) / mandanten * 100), (int)(((i + 1) / mandanten) * 100), replaceDatabase: true, before2011: before2011, before2013: true);
                                 }
                                 // i counts only migrated client companies, while dbUpdateCount
                                 // walks all slots including empty ones.
@@ -1210,9 +1213,10 @@ namespace WelleNex.DbModel.DBUpdate
                 using (var connection = new OleDbConnection(sqlnewTempPath))
                 {
                     connection.Open();
-                    // The source connection is opened only when the paths differ. When they match
-                    // it stays closed, and statements sent to it fail and are logged as warnings.
-                    if (newPath != oldPath)
+                    // The source connection is opened only when the source differs from the target,
+                    // which includes the temp copy of an in-place update. When they match it stays
+                    // closed, and statements sent to it fail and are logged as warnings.
+                    if (newPath != temppath)
                     {
                         connectionFrom.Open();
                     }
