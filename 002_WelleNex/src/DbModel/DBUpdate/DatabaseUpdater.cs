@@ -119,7 +119,7 @@ namespace WelleNex.DbModel.DBUpdate
             listCommands.Add("alter table Products alter column SalesPriceMax decimal(24,6)");
             listCommands.Add("alter table Products alter column Discount decimal(24,6)");
             listCommands.Add("alter table Products alter column VAT decimal(24,6)");
-            listCommands.Add("alter table Products alter column StockTot decimal(24,6)");
+            listCommands.Add("alter table Products alter column StockMin decimal(24,6)");
             listCommands.Add("alter table Products alter column StockTot decimal(24,6)");
             listCommands.Add("alter table Products alter column StockMax decimal(24,6)");
             listCommands.Add("Alter Table Products add column Field1 text(255), Field2 text(255), Field3 text(255), Field4 text(255), Field5 text(255)");
@@ -237,20 +237,19 @@ namespace WelleNex.DbModel.DBUpdate
                     using (StreamReader sr = new StreamReader(employeePath, appEncoding))
                     {
                         string line;
-                        try
+                        // Each line becomes one Employees row, with '|' characters removed and
+                        // whitespace trimmed. A failing insert skips only its own line.
+                        while ((line = sr.ReadLine()) != null)
                         {
-                            // Each line becomes one Employees row, with '|' characters removed and
-                            // whitespace trimmed. The first failing insert ends the loop for the
-                            // rest of the file, and rows already inserted stay in place.
-                            while ((line = sr.ReadLine()) != null)
+                            try
                             {
                                 cmd.CommandText = employeeQueryTemplate;
                                 cmd.Parameters.Clear();
                                 cmd.Parameters.AddWithValue("@Nachname", line.Replace("|", "").Trim());
                                 cmd.ExecuteNonQuery();
                             }
+                            catch { }
                         }
-                        catch { }
                         sr.Close();
                     }
                 }
@@ -261,12 +260,12 @@ namespace WelleNex.DbModel.DBUpdate
                         using (StreamReader sr = new StreamReader(f.Value, appEncoding))
                         {
                             string line;
-                            try
+                            // Each line of a mapped .set file becomes one Lists row whose
+                            // Section is the key from fileMap. As with employees, a failing
+                            // insert skips only its own line.
+                            while ((line = sr.ReadLine()) != null)
                             {
-                                // Each line of a mapped .set file becomes one Lists row whose
-                                // Section is the key from fileMap. As with employees, an exception
-                                // stops reading that file only.
-                                while ((line = sr.ReadLine()) != null)
+                                try
                                 {
                                     cmd.CommandText = listQueryTemplate;
                                     cmd.Parameters.Clear();
@@ -274,8 +273,8 @@ namespace WelleNex.DbModel.DBUpdate
                                     cmd.Parameters.AddWithValue("@Val", line.Replace("|", "").Trim());
                                     cmd.ExecuteNonQuery();
                                 }
+                                catch { }
                             }
-                            catch { }
                             sr.Close();
                         }
                     }
@@ -581,7 +580,8 @@ namespace WelleNex.DbModel.DBUpdate
                     // matches both checks is patched twice.
                     if (Path.GetExtension(file.Name) == ".lst")
                     {
-                        var proj = new ProjectList(new ListLabel() { LicensingInfo = "YOUR_LICENSING_INFO" });
+                        var ll = new ListLabel() { LicensingInfo = "YOUR_LICENSING_INFO" };
+                        var proj = new ProjectList(ll);
                         try
                         {
                             proj.Open(file.FullName, LlDomFileMode.Open, LlDomAccessMode.ReadWrite, true);
@@ -590,21 +590,21 @@ namespace WelleNex.DbModel.DBUpdate
                                 var sub = proj.Objects[i];
                                 if (sub is ObjectReportContainer)
                                 {
-                                    foreach (SubItemTable sitem in ((ObjectReportContainer)sub).SubItems)
+                                    foreach (var sitem in ((ObjectReportContainer)sub).SubItems)
                                     {
-                                        if (sitem.TableId == "Positionen")
+                                        if (sitem is SubItemTable && ((SubItemTable)sitem).TableId == "Positionen")
                                         {
-                                            GenerateLLSkonto(sitem);
+                                            GenerateLLSkonto((SubItemTable)sitem);
                                         }
                                     }
 
                                     if (((ObjectReportContainer)sub).Name == "Artikelliste")
                                     {
-                                        // Assumes the first subitem of Artikelliste is a table.
-                                        // Any other type makes the cast throw, and the catch below
-                                        // skips the whole file unsaved.
-                                        var sitem = ((SubItemTable)((ObjectReportContainer)sub).SubItems[0]);
-                                        GenerateLLSkonto(sitem);
+                                        // Only a table as the first subitem of Artikelliste gets
+                                        // the discount line; a chart or crosstab is left as it is.
+                                        var sitem = ((ObjectReportContainer)sub).SubItems[0] as SubItemTable;
+                                        if (sitem != null)
+                                            GenerateLLSkonto(sitem);
                                     }
 
                                 }
@@ -621,6 +621,12 @@ namespace WelleNex.DbModel.DBUpdate
                         catch (Exception e)
                         {
                             Logger.Error("Skonto konnte in den Druckvorlagen nicht migriert werden: " + e.StackTrace);
+                        }
+                        finally
+                        {
+                            // Releases the file and the engine also when patching threw.
+                            proj.Dispose();
+                            ll.Dispose();
                         }
                     }
                 }
@@ -883,7 +889,7 @@ namespace WelleNex.DbModel.DBUpdate
                             //Mandantenname muss wegen alter Mddbladren nothwendigerweise gesetzt sein.
                             if (mandant != null && !String.IsNullOrEmpty(mandant.Name))
                             {
-                                reportProgress((int)(dbUpdateCount / mandanten), String.Concat("Vorbeireitung der Migration von Mandant Nr. ", i + 1, " von ", numberMandatns, " ..."));
+                                reportProgress((int)(i / mandanten * 100), String.Concat("Vorbeireitung der Migration von Mandant Nr. ", i + 1, " von ", numberMandatns, " ..."));
 
 
                                 string mandantendbpath = Path.Combine(prevRoot, mandant.Nummer);
