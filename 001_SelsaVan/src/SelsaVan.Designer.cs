@@ -345,7 +345,7 @@ namespace SelsaVan
       // 
       // progressBarOverall
       // 
-      this.progressBarOverall.Location = new Point(116, 305);
+      this.progressBarOverall.Location = new Point(116, 263);
       this.progressBarOverall.Name = "progressBarOverall";
       this.progressBarOverall.Size = new Size(399, 23);
       this.progressBarOverall.TabIndex = 313;
@@ -353,7 +353,7 @@ namespace SelsaVan
       // 
       // progressBarDetails
       // 
-      this.progressBarDetails.Location = new Point(116, 263);
+      this.progressBarDetails.Location = new Point(116, 305);
       this.progressBarDetails.Name = "progressBarDetails";
       this.progressBarDetails.Size = new Size(399, 23);
       this.progressBarDetails.TabIndex = 312;

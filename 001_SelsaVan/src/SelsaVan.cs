@@ -284,44 +284,49 @@ namespace SelsaVan
 
     private void btnOpen_Click(object sender, EventArgs e)
     {
-      var folderBrowser = new FolderBrowserDialog();
-      folderBrowser.ShowDialog();
-      if (!Directory.Exists(folderBrowser.SelectedPath))
-        return;
-
-      var directory = Path.Combine(folderBrowser.SelectedPath, "database\\main.mdb");
-      if (File.Exists(directory))
+      using (var folderBrowser = new FolderBrowserDialog())
       {
-        // A folder picked by hand is migrated as KbVersion.AndererMandant, replacing any radio
-        // button choice.
-        _selectedVersion = new KeyValuePair<KbVersion, string>(KbVersion.AndererMandant, directory);
-        txtAndere.Text = directory;
-        return;
-      }
+        folderBrowser.ShowDialog();
+        if (!Directory.Exists(folderBrowser.SelectedPath))
+          return;
 
-      // This resets to the "no selection" value so a failed pick cannot migrate a stale path.
-      _selectedVersion = new KeyValuePair<KbVersion, string>((KbVersion)(-1), null);
-      txtAndere.Text = Strings.DATENBANK_NICHT_GEFUNDEN;
-      btnMigrate.Visible = false;
+        var directory = Path.Combine(folderBrowser.SelectedPath, "database\\main.mdb");
+        if (File.Exists(directory))
+        {
+          // A folder picked by hand is migrated as KbVersion.AndererMandant, replacing any radio
+          // button choice.
+          _selectedVersion = new KeyValuePair<KbVersion, string>(KbVersion.AndererMandant, directory);
+          txtAndere.Text = directory;
+          return;
+        }
+
+        // This resets to the "no selection" value so a failed pick cannot migrate a stale path.
+        _selectedVersion = new KeyValuePair<KbVersion, string>((KbVersion)(-1), null);
+        txtAndere.Text = Strings.DATENBANK_NICHT_GEFUNDEN;
+        btnMigrate.Visible = false;
+      }
     }
 
     private void btnMandantTo_Click(object sender, EventArgs e)
     {
-      var folderBrowser = new FolderBrowserDialog();
-      folderBrowser.ShowDialog();
-      if (!Directory.Exists(folderBrowser.SelectedPath))
-        return;
-
-      var directory = Path.Combine(folderBrowser.SelectedPath, "database\\main.mdb");
-      if (File.Exists(directory))
+      using (var folderBrowser = new FolderBrowserDialog())
       {
-        txtMandantSelectedTo.Text = directory;
-        btnMigrate.Visible = true;
-        return;
-      }
+        folderBrowser.ShowDialog();
+        if (!Directory.Exists(folderBrowser.SelectedPath))
+          return;
 
-      txtMandantSelectedTo.Text = Strings.DATENBANK_NICHT_GEFUNDEN;
-      btnMigrate.Visible = false;
+        var directory = Path.Combine(folderBrowser.SelectedPath, "database\\main.mdb");
+        if (File.Exists(directory))
+        {
+          txtMandantSelectedTo.Text = directory;
+          // Migrating needs a source as well; without one the button stays hidden.
+          btnMigrate.Visible = _selectedVersion.Value != null;
+          return;
+        }
+
+        txtMandantSelectedTo.Text = Strings.DATENBANK_NICHT_GEFUNDEN;
+        btnMigrate.Visible = false;
+      }
     }
 
     private void btnAbbrechen_Click(object sender, EventArgs e)
@@ -389,9 +394,10 @@ namespace SelsaVan
     {
       _progress.DetailsProgress = progressInPercent;
       _progress.Message = message;
-      // The percentage argument stays 0 because the handler reads both bars from the
-      // MigrationProgress in UserState.
-      _fileCopyWorker.ReportProgress(0, _progress);
+      // The percentage argument stays 0 because the handler reads the details from the
+      // MigrationProgress in UserState. It is a copy, so a later report cannot overwrite it
+      // before the UI thread has shown it.
+      _fileCopyWorker.ReportProgress(0, new MigrationProgress { DetailsProgress = progressInPercent, Message = message });
     }
 
     private void fileCopyWorker_DoWork(object sender, DoWorkEventArgs e)
@@ -450,19 +456,19 @@ namespace SelsaVan
       var progress = (MigrationProgress)e.UserState;
       progressBarDetails.Value = progress.DetailsProgress;
 
-      // UserState is the same _progress object the worker reuses, so the OverallProgress written
-      // back here chooses the branch for the next report. The first phase maps details 0–100 onto
-      // overall 0–10, so 50 gives 5. Once details hit 100, overall becomes 10 and every later
-      // report maps onto 10–100, so 50 gives 55.
-      if (progress.OverallProgress < 10)
+      // UserState is a copy of the reported values. The OverallProgress is kept in _progress,
+      // written only here, and chooses the branch for the next report. The first phase maps
+      // details 0–100 onto overall 0–10, so 50 gives 5. Once details hit 100, overall becomes 10
+      // and every later report maps onto 10–100, so 50 gives 55.
+      if (_progress.OverallProgress < 10)
       {
-        progress.OverallProgress = (int)(10.0 * progress.DetailsProgress / 100.0);
-        progressBarOverall.Value = progress.OverallProgress;
+        _progress.OverallProgress = (int)(10.0 * progress.DetailsProgress / 100.0);
+        progressBarOverall.Value = _progress.OverallProgress;
       }
       else
       {
-        progress.OverallProgress = (int)(90.0 * progress.DetailsProgress / 100.0) + 10;
-        progressBarOverall.Value = progress.OverallProgress;
+        _progress.OverallProgress = (int)(90.0 * progress.DetailsProgress / 100.0) + 10;
+        progressBarOverall.Value = _progress.OverallProgress;
       }
 
       lblProgressbar.Text = progress.Message;
