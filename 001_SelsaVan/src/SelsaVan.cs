@@ -284,49 +284,45 @@ namespace SelsaVan
 
     private void btnOpen_Click(object sender, EventArgs e)
     {
-      using (var folderBrowser = new FolderBrowserDialog())
+      using var folderBrowser = new FolderBrowserDialog();
+      folderBrowser.ShowDialog();
+      if (!Directory.Exists(folderBrowser.SelectedPath))
+        return;
+
+      var directory = Path.Combine(folderBrowser.SelectedPath, "database\\main.mdb");
+      if (File.Exists(directory))
       {
-        folderBrowser.ShowDialog();
-        if (!Directory.Exists(folderBrowser.SelectedPath))
-          return;
-
-        var directory = Path.Combine(folderBrowser.SelectedPath, "database\\main.mdb");
-        if (File.Exists(directory))
-        {
-          // A folder picked by hand is migrated as KbVersion.AndererMandant, replacing any radio
-          // button choice.
-          _selectedVersion = new KeyValuePair<KbVersion, string>(KbVersion.AndererMandant, directory);
-          txtAndere.Text = directory;
-          return;
-        }
-
-        // This resets to the "no selection" value so a failed pick cannot migrate a stale path.
-        _selectedVersion = new KeyValuePair<KbVersion, string>((KbVersion)(-1), null);
-        txtAndere.Text = Strings.DATENBANK_NICHT_GEFUNDEN;
-        btnMigrate.Visible = false;
+        // A folder picked by hand is migrated as KbVersion.AndererMandant, replacing any radio
+        // button choice.
+        _selectedVersion = new KeyValuePair<KbVersion, string>(KbVersion.AndererMandant, directory);
+        txtAndere.Text = directory;
+        return;
       }
+
+      // This resets to the "no selection" value so a failed pick cannot migrate a stale path.
+      _selectedVersion = new KeyValuePair<KbVersion, string>((KbVersion)(-1), null);
+      txtAndere.Text = Strings.DATENBANK_NICHT_GEFUNDEN;
+      btnMigrate.Visible = false;
     }
 
     private void btnMandantTo_Click(object sender, EventArgs e)
     {
-      using (var folderBrowser = new FolderBrowserDialog())
+      using var folderBrowser = new FolderBrowserDialog();
+      folderBrowser.ShowDialog();
+      if (!Directory.Exists(folderBrowser.SelectedPath))
+        return;
+
+      var directory = Path.Combine(folderBrowser.SelectedPath, "database\\main.mdb");
+      if (File.Exists(directory))
       {
-        folderBrowser.ShowDialog();
-        if (!Directory.Exists(folderBrowser.SelectedPath))
-          return;
-
-        var directory = Path.Combine(folderBrowser.SelectedPath, "database\\main.mdb");
-        if (File.Exists(directory))
-        {
-          txtMandantSelectedTo.Text = directory;
-          // Migrating needs a source as well; without one the button stays hidden.
-          btnMigrate.Visible = _selectedVersion.Value != null;
-          return;
-        }
-
-        txtMandantSelectedTo.Text = Strings.DATENBANK_NICHT_GEFUNDEN;
-        btnMigrate.Visible = false;
+        txtMandantSelectedTo.Text = directory;
+        // Migrating needs a source as well; without one the button stays hidden.
+        btnMigrate.Visible = _selectedVersion.Value != null;
+        return;
       }
+
+      txtMandantSelectedTo.Text = Strings.DATENBANK_NICHT_GEFUNDEN;
+      btnMigrate.Visible = false;
     }
 
     private void btnAbbrechen_Click(object sender, EventArgs e)
