@@ -445,7 +445,7 @@ namespace WelleNex
                         var workers = new WorkerDescription(
                             delegate(object sender, DoWorkEventArgs args)
                                 {
-                                    WebDownloader.Download("http://update.wellenex.example/aldavel/LL20Good.zip", rootPath + "\\" + "LL20Good.zip", delegate(int progress)
+                                    WebDownloader.Download("https://update.wellenex.example/aldavel/LL20Good.zip", rootPath + "\\" + "LL20Good.zip", delegate(int progress)
                                     {
                                         ((BackgroundWorker)sender).ReportProgress(progress);
                                     });

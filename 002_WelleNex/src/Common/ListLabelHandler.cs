@@ -110,7 +110,7 @@ namespace WelleNex.Common
                     {
                         using (WebClient _client = new WebClient())
                         {
-                            _client.DownloadFile(Path.Combine("http://vorlagen.example/upload/handbuch/weitere-downloads", ReportFileNameZip), Path.Combine(Paths.ReportsTempOrdner.AbsoluterPfad, ReportFileNameZip));
+                            _client.DownloadFile(Path.Combine("https://vorlagen.example/upload/handbuch/weitere-downloads", ReportFileNameZip), Path.Combine(Paths.ReportsTempOrdner.AbsoluterPfad, ReportFileNameZip));
                             ZipFile.ExtractToDirectory(Path.Combine(Paths.ReportsTempOrdner.AbsoluterPfad, ReportFileNameZip), Paths.ReportsOrdnerLokal.AbsoluterPfad);
                             File.Delete(Path.Combine(Paths.ReportsTempOrdner.AbsoluterPfad, ReportFileNameZip));
                             if (Einstellungen.Settings.Instance.NetworkInUse == "1")
