@@ -39,11 +39,7 @@ namespace WelleNex.Tests
         [Fact]
         public void Uebernimmt_eine_Installation_von_2014_mit_Mandant()
         {
-            AlteInstallation(_alt, Path.Combine(_alt, "Reports", "InUse"));
-            Datenbank(Path.Combine(_alt, "database", "main.mdb"), "K-1007");
-            File.WriteAllText(Path.Combine(_alt, "mandanten.ini"), "[General]\nCounter=0\n[Mandant0]\nName=Filiale\nNummer=1\n");
-            var mandant = Path.Combine(_alt, "Mandanten", "1");
-            AlteInstallation(mandant, Path.Combine(mandant, "Reports", "InUse"));
+            var mandant = AlteInstallationMitMandant();
             Datenbank(Path.Combine(mandant, "database", "main.mdb"), "F-0009");
             var fortschritt = 0;
 
@@ -62,12 +58,8 @@ namespace WelleNex.Tests
         [Fact]
         public void Uebernimmt_einen_Mandanten_mit_Datenbank_im_Netzwerk()
         {
-            AlteInstallation(_alt, Path.Combine(_alt, "Reports", "InUse"));
-            Datenbank(Path.Combine(_alt, "database", "main.mdb"), "K-1007");
-            File.WriteAllText(Path.Combine(_alt, "mandanten.ini"), "[General]\nCounter=0\n[Mandant0]\nName=Filiale\nNummer=1\n");
-            var mandant = Path.Combine(_alt, "Mandanten", "1");
+            var mandant = AlteInstallationMitMandant();
             var netz = Path.Combine(_alt, "Netz");
-            AlteInstallation(mandant, Path.Combine(mandant, "Reports", "InUse"));
             File.WriteAllText(Path.Combine(mandant, "settings.ini"), "[Network]\nInUse=1\nPath=" + netz + "\n");
             Datenbank(Path.Combine(netz, "database", "main.mdb"), "F-0009");
 
@@ -105,6 +97,17 @@ namespace WelleNex.Tests
             Assert.Equal("26", Sql(datei, "SELECT Val FROM Setting WHERE Section = 'Database' AND [Key] = 'Version'"));
             Assert.Equal("K-1", Sql(datei, "SELECT Nummer FROM Customer"));
             Assert.False(DatabaseUpdater.StartupDatabaseUpdate(Path.Combine(_alt, "fehlt.mdb"), 20));
+        }
+
+        /// <summary>Eine alte Installation von 2014 mit dem Mandanten 1; gibt dessen Ordner zurück.</summary>
+        private string AlteInstallationMitMandant()
+        {
+            AlteInstallation(_alt, Path.Combine(_alt, "Reports", "InUse"));
+            Datenbank(Path.Combine(_alt, "database", "main.mdb"), "K-1007");
+            File.WriteAllText(Path.Combine(_alt, "mandanten.ini"), "[General]\nCounter=0\n[Mandant0]\nName=Filiale\nNummer=1\n");
+            var mandant = Path.Combine(_alt, "Mandanten", "1");
+            AlteInstallation(mandant, Path.Combine(mandant, "Reports", "InUse"));
+            return mandant;
         }
 
         /// <summary>
