@@ -1,318 +1,485 @@
 using System;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Data;
+using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
-using WelleNex.Dokumente;
-using ll = combit.ListLabel20;
+using combit.ListLabel20;
+using EmailApi;
 using WelleNex.DbModel.TableDescription;
-using WelleNex.Credentials;
+using WelleNex.Extensions.Lists;
+using WelleNex.FileUtility;
+using WelleNex.ListViews.Documents;
+using WelleNex.Mahnungen;
+using WelleNex.Wizard;
+using WelleNex._Resources.Languages;
 
 namespace WelleNex.Common
 {
     using Settings = WelleNex.Einstellungen.Settings;
 
     /// <summary>
-    /// Interaction logic for WizardView.xaml
+    /// Die Vorschau des Dokuments im Assistenten und ihre Ausgaben (Drucken, Kopien, PDF, Excel,
+    /// E-Mail, Designer) sowie der Druck einer Mahnung zur gewählten Rechnung. Die Vorschau baut
+    /// List &amp; Label aus der Druckvorlage des Dokuments (Reports\InUse); gedruckt wird eine
+    /// Kopie der Vorlage im Temp-Ordner, der Designer bearbeitet die Vorlage selbst.
     /// </summary>
-    public partial class WizardView : UserControl
+    public partial class WizardView : UserControl, INotifyPropertyChanged
     {
-        /// <summary>
-        /// Registers every print variable for the current document with List &amp; Label. Every
-        /// branch below adds the same variable names, with empty strings or 0 as placeholders, so
-        /// the template finds each name defined whatever the document type.
-        /// </summary>
-        private void DefineDokumentVariables(object sender, ll.DefineElementsEventArgs e)
+        #region Felder
+
+        // Die Arten der Vorschau, nach denen ErstellePreViewDokument Variablen und Felder anmeldet
+        private const string TypDokument = "Dokument";
+        private const string TypMahnung = "Mahnung";
+        private const string TypSettings = "Settings";
+
+        private readonly ListLabel _ll;
+
+        private Dokument _newDocument;
+        private DokumentDruckdaten _druckdaten;
+        private Mahnung _mahnung;
+        private Mahnschritt _mahnungZuRechnung;
+        private ObservableCollection<Payment> _payments;
+        private DataSet _dataset = new DataSet();
+
+        // Der Zeiger auf den Datensatz, den DefineMahnungFields liefert
+        private int _rows;
+        private bool _firstTime = true;
+
+        private string _printCopySubject = "";
+        private bool _istBgwArbeitet;
+        private bool _isCopyMode;
+        private bool _refreshAusstehend;
+
+        private string _type = TypDokument;
+        private string _templateDatei = "";
+
+        private LlExportTarget _exportTarget;
+        private string _exportBase;
+        private string _betreffExport;
+
+        private bool _canPrint;
+        private string _canPrintText = "";
+        private bool _printBzwExportModusAktiv;
+
+        #endregion
+
+        public WizardView()
         {
-            //Adding Variables
-            decimal summeZahlungen = 0;
-            string paymentDate = "";
-            string payments = "";
-            int chapter = 0;
+            InitializeComponent();
 
-            _ll.Variables.Add("DokumentTyp.Angebot", _newDocument is DokumentAngebot);
-            _ll.Variables.Add("DokumentTyp.Auftrag", _newDocument is DokumentAuftrag);
-            _ll.Variables.Add("DokumentTyp.Bestellung", _newDocument is DokumentBestellung);
-            _ll.Variables.Add("DokumentTyp.Gutschrift",_newDocument is DokumentGutschrift);
-            _ll.Variables.Add("DokumentTyp.Lieferschein", _newDocument is DokumentLieferschein);
-            // Reminder, collective and final invoice flags are always false here. Those types are
-            // not detected by this method.
-            _ll.Variables.Add("DokumentTyp.Mahnung", false);
-            _ll.Variables.Add("DokumentTyp.Rechnung", _newDocument is DokumentRechnung);
-            _ll.Variables.Add("DokumentTyp.Sammelrechnung", false);
-            _ll.Variables.Add("DokumentTyp.Schlussrechnung", false);
+            _ll = new ListLabel(CultureBindingHelper.CurrentCulture) { PreviewControl = ListLabelPreviewControl, AutoShowSelectFile = false, AutoShowPrintOptions = false, LicensingInfo = "kQJKEQ", NewDataBindingMode = false };
+            _ll.Language = LlLanguage.German;
 
-            string paymentsSubtype = "";
-            string subtypeAmounts = "";
-            string subtypeNumbers = "";
-            var chapters = DokumentRechner.BerechnungUeberGruppen(_newDocument);
-            foreach(var subtype in chapters)
+            // VorschauEinschraenken braucht das Vorschau-Steuerelement aus InitializeComponent
+            VorschauEinschraenken();
+            DesignerEinschraenken();
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        #region Eigenschaften
+
+        /// <summary>
+        /// Die Vorschau steht: erst dann wird gedruckt oder exportiert.
+        /// </summary>
+        public bool CanPrint
+        {
+            get { return _canPrint; }
+            set
             {
-                //not output empty chapters
-                if(!string.IsNullOrEmpty(subtype.Key))
-                {
-                    chapter++;
-                    paymentsSubtype += subtype.Key + "\n";
-                    subtypeNumbers += chapter + "\n";
-                    // The chapter total follows the document's gross or net mode, matching how its
-                    // positions are priced.
-                    decimal subAmount = _newDocument.IsBrutto ? subtype.Value.SummeBrutto : subtype.Value.SummeNetto;
-                    // Nummer, Name and Summe are newline-joined in the same order, so line n of
-                    // each belongs to the same chapter. Two chapters totalling 1234.5 and 10 give
-                    // "1\n2\n" and "# 1,234.50 §\n# 10.00 §\n", with "N" following the current
-                    // culture.
-                    subtypeAmounts += "# " + subAmount.ToString("N") + " §\n";
-                }
-            }
-
-            _ll.Variables.Add("Kapitel.Nummer", subtypeNumbers);
-            _ll.Variables.Add("Kapitel.Name", paymentsSubtype);
-            _ll.Variables.Add("Kapitel.Summe", subtypeAmounts);
-
-            _ll.Variables.Add("Kunde.Adresse", _newDocument.KundeAdresse, fieldType: ll.LlFieldType.Markup);
-            _ll.Variables.Add("Kunde.Anrede", _newDocument.KundeAnrede, fieldType: ll.LlFieldType.Markup);
-            _ll.Variables.Add("Kunde.Email", _newDocument.KundeEmail);
-            // Fax falls back from customer to distributor, then to empty.
-            _ll.Variables.Add("Kunde.Fax", _newDocument.Customer != null ? _newDocument.Customer.Telefax : _newDocument.Distributor != null ? _newDocument.Distributor.Telefax : "");
-            _ll.Variables.Add("Kunde.Firma", _newDocument.KundeName);
-            _ll.Variables.Add("Kunde.Gruppe", _newDocument.Customer != null ? _newDocument.Customer.Gruppe : "");
-            _ll.Variables.Add("Kunde.Homepage", _newDocument.Customer != null ? _newDocument.Customer.Homepage : "");
-            _ll.Variables.Add("Kunde.Kommentar", _newDocument.Customer != null ? _newDocument.Customer.Kommentar : "");
-            _ll.Variables.Add("Kunde.Kontaktperson", _newDocument.KontaktPerson);
-            _ll.Variables.Add("Kunde.Land", _newDocument.KundeLand);
-            // A blank delivery address is passed as an empty string, so the template can test it
-            // for emptiness.
-            _ll.Variables.Add("Kunde.Lieferadresse", string.IsNullOrWhiteSpace(_newDocument.LieferAdresse) ? string.Empty : _newDocument.LieferAdresse);
-            _ll.Variables.Add("Kunde.Mobil", _newDocument.Customer != null ? _newDocument.Customer.TelefonMobil : "");
-            // An explicitly stored customer number wins. Otherwise the linked customer's number is
-            // used, or empty if there is none.
-            _ll.Variables.Add("Kunde.Nummer", string.IsNullOrEmpty(_newDocument.KundeNummer) ? 
-                (_newDocument.Customer != null ? _newDocument.Customer.Nummer.ToString() : "") : _newDocument.KundeNummer);
-            _ll.Variables.Add("Kunde.Ort", _newDocument.KundeOrt);
-            _ll.Variables.Add("Kunde.Plz", _newDocument.KundePLZ);
-            _ll.Variables.Add("Kunde.Steuernummer", _newDocument.Customer != null ? _newDocument.Customer.SteuerNr : "");
-            _ll.Variables.Add("Kunde.Telefon", _newDocument.KundeTelefon);
-            _ll.Variables.Add("Kunde.TelefonPrivat", _newDocument.Customer != null ? _newDocument.Customer.TelefonPrivat : "");
-            _ll.Variables.Add("Kunde.Titel", _newDocument.KundeTitel ?? "");
-            _ll.Variables.Add("Kunde.UID", _newDocument.UID);
-            _ll.Variables.Add("Kunde.Zusatzfeld1", _newDocument.Customer != null ? _newDocument.Customer.Field1 : "");
-            _ll.Variables.Add("Kunde.Zusatzfeld2", _newDocument.Customer != null ? _newDocument.Customer.Field2 : "");
-            _ll.Variables.Add("Kunde.Zusatzfeld3", _newDocument.Customer != null ? _newDocument.Customer.Field3 : "");
-            _ll.Variables.Add("Kunde.Zusatzfeld4", _newDocument.Customer != null ? _newDocument.Customer.Field4 : "");
-            _ll.Variables.Add("Kunde.Zusatzfeld5", _newDocument.Customer != null ? _newDocument.Customer.Field5 : "");
-            _ll.Variables.Add("Kunde.Zusatzfeld6", _newDocument.Customer != null ? _newDocument.Customer.Field6 : "");
-            _ll.Variables.Add("Kunde.Zusatzfeld7", _newDocument.Customer != null ? _newDocument.Customer.Field7 : "");
-            _ll.Variables.Add("Kunde.Zusatzfeld8", _newDocument.Customer != null ? _newDocument.Customer.Field8 : "");
-            _ll.Variables.Add("Kunde.Zusatzfeld9", _newDocument.Customer != null ? _newDocument.Customer.Field9 : "");
-            _ll.Variables.Add("Kunde.Zusatzfeld10", _newDocument.Customer != null ? _newDocument.Customer.Field10 : "");
-            if(_newDocument is DokumentRechnung)
-            {
-                // The dunning step is looked up by the invoice's MahnStatus. If no step is found,
-                // the fields are left empty, except the invoice date.
-                _mahnungZuRechnung = Settings.Instance.GetMahnSchrittByLevel(_newDocument.MahnStatus);
-                if (_mahnungZuRechnung != null)
-                {
-                    _ll.Variables.Add("Mahnung.Betreff", _mahnungZuRechnung.Bezeichnung);
-                    _ll.Variables.Add("Mahnung.Mahnspesen", _mahnungZuRechnung.Mahnspesen.ToString(CultureBindingHelper.CurrentCulture));
-                    // Open claim = open amount + dunning fees + default interest, e.g. 100.00 +
-                    // 5.00 + 1.20 = 106.20.
-                    _ll.Variables.Add("Mahnung.OffeneForderung", (_newDocument.OffeneBetrag + _mahnungZuRechnung.Mahnspesen + _mahnungZuRechnung.Verzugszinsen).ToString(CultureBindingHelper.CurrentCulture)); //OffeneForderung = OffenerBetrag + Mahnspesen + Verzugszinsen
-                    _ll.Variables.Add("Mahnung.OffenerBetrag", _newDocument.OffeneBetrag.ToString(CultureBindingHelper.CurrentCulture));
-                    _ll.Variables.Add("Mahnung.Rechnungsbetrag", _newDocument.SummeBrutto.ToString(CultureBindingHelper.CurrentCulture));
-                    _ll.Variables.Add("Mahnung.Rechnungsdatum", _newDocument.Datum.ToString());
-                    // The received payments of the invoice, summed.
-                    var eingaenge = ((DokumentRechnung)_newDocument).Payments;
-                    _ll.Variables.Add("Mahnung.SummeEingaenge", (eingaenge != null ? eingaenge.Sum(p => p.Betrag) : 0).ToString(CultureBindingHelper.CurrentCulture));
-                    _ll.Variables.Add("Mahnung.Verzugszinsen", _mahnungZuRechnung.Verzugszinsen.ToString(CultureBindingHelper.CurrentCulture));
-                }
-                else
-                {
-                    _ll.Variables.Add("Mahnung.Betreff", "");
-                    _ll.Variables.Add("Mahnung.Mahnspesen", "");
-                    _ll.Variables.Add("Mahnung.OffeneForderung", "");
-                    _ll.Variables.Add("Mahnung.OffenerBetrag", "");
-                    _ll.Variables.Add("Mahnung.Rechnungsbetrag", "");
-                    // The invoice date is set in every branch, even without a dunning step.
-                    _ll.Variables.Add("Mahnung.Rechnungsdatum", _newDocument.Datum.ToString());
-                    _ll.Variables.Add("Mahnung.SummeEingaenge", "");
-                    _ll.Variables.Add("Mahnung.Verzugszinsen", "");
-                }
-            }
-            else
-            {
-                _ll.Variables.Add("Mahnung.Betreff", "");
-                _ll.Variables.Add("Mahnung.Mahnspesen", "");
-                _ll.Variables.Add("Mahnung.OffeneForderung", "");
-                _ll.Variables.Add("Mahnung.OffenerBetrag", "");
-                _ll.Variables.Add("Mahnung.Rechnungsbetrag", "");
-                _ll.Variables.Add("Mahnung.Rechnungsdatum", _newDocument.Datum.ToString());
-                _ll.Variables.Add("Mahnung.SummeEingaenge", "");
-                _ll.Variables.Add("Mahnung.Verzugszinsen", "");
-            }
-            //Dokumentsummen berechnen
-            var summen = DokumentRechner.Berechnung(_newDocument);
-
-            // MwSt Verteilung
-            for(int i = 0; i <= 3; i++)
-            {
-                // The per-rate MwSt variables are filled only when more than one VAT rate occurs:
-                // slot i (1 to 3) gets the i-th rate; slot 0 and the slots past the last rate stay
-                // empty. With a single rate they all stay empty, and that rate is printed through
-                // MwSt.Text further down instead.
-                if(i >= 1 && i <= summen.Aufteilungen.Count && summen.Aufteilungen.Count > 1)
-                {
-                    var aufteilung = summen.Aufteilungen[i - 1];
-                    _ll.Variables.Add("MwSt.NettoSumme" + i, !_newDocument.ZeigeSumme ? "" : aufteilung.NettoBetragGerundet.ToString("0.00"));
-                    _ll.Variables.Add("MwSt.Wert" + i, !_newDocument.ZeigeSumme ? "" : aufteilung.MwStBetragGerundet.ToString("0.00"));
-
-                    // A rate with a rounded net amount of 0 gets no explanatory text line.
-                    if (aufteilung.NettoBetragGerundet != 0)
-                        _ll.Variables.Add("MwSt.Text" + i, !_newDocument.ZeigeSumme ? "" :
-                            aufteilung.MwStSatz.ToString("0.##") + "% " +
-                            _Resources.Languages.Strings.VAT + " auf " + aufteilung.NettoBetragGerundet + " = " + aufteilung.MwStBetragGerundet.ToString("0.00")
-                            );
-                    else
-                        _ll.Variables.Add("MwSt.Text" + i, "");
-                }
-                else
-                {
-                    _ll.Variables.Add("MwSt.NettoSumme" + i, "");
-                    _ll.Variables.Add("MwSt.Wert" + i, "");
-                    _ll.Variables.Add("MwSt.Text" + i, "");
-                }
-            }
-            if (summen.Aufteilungen.Count > 1)
-            {
-                // With several rates, the header and sum labels come from the settings texts.
-                _ll.Variables.Add("MwSt.Kopfzeile", !_newDocument.ZeigeSumme ? "" : Settings.Instance.MwstProzentText);
-                _ll.Variables.Add("MwSt.Text", !_newDocument.ZeigeSumme ? "" : Settings.Instance.MwstSummeText);
-            }
-            else
-            {
-                _ll.Variables.Add("MwSt.Kopfzeile", "");
-                // With one rate, the text is that rate followed by the percent label, e.g. "20" +
-                // MwstProzentText.
-                _ll.Variables.Add("MwSt.Text", !_newDocument.ZeigeSumme ? "" : summen.MwStList.FirstOrDefault().ToString("0.##") + Settings.Instance.MwstProzentText);
-            }
-
-            // ZeigeSumme false blanks all amount fields, so the template can hide totals.
-            _ll.Variables.Add("MwSt.Summe", !_newDocument.ZeigeSumme ? "" : summen.SummeMwst.ToString("0.00"));
-            _ll.Variables.Add("AbschlagText", _newDocument.ZuschlagName ?? "");
-            _ll.Variables.Add("AbschlagWert", summen.SummeZuschlag != 0 ? summen.SummeZuschlag.ToString("N") : "");
-            _ll.Variables.Add("AnzahlungOffen", _newDocument.OffeneBetrag.ToString("N"));
-            _ll.Variables.Add("Bearbeiter", _newDocument.Bearbeiter ?? "", fieldType: ll.LlFieldType.Markup);
-            _ll.Variables.Add("Betreff", _newDocument.Betreff.Value , fieldType: ll.LlFieldType.Markup);
-            {
-                // The subject is split at single spaces, and the last word is taken as the
-                // document number. "Rechnung Nr 42" gives BetreffNummer "42" and BetreffText
-                // "Rechnung Nr ": the words before the last, joined with spaces.
-                string[] nummer = _newDocument.Betreff.Value.Split(' ');
-                // A subject without a space has no separate number, so both parts are left empty.
-                if (nummer.Length > 1)
-                {
-                    string text = string.Join(" ", nummer, 0, nummer.Length - 1);
-
-                    _ll.Variables.Add("BetreffText", text + " ", fieldType: ll.LlFieldType.Markup); //Buchungsbeleg Text
-                    _ll.Variables.Add("BetreffNummer", nummer.Last(), fieldType: ll.LlFieldType.Markup); //Buchungsbeleg Dokumentnummer
-                }
-                else
-                {
-                    _ll.Variables.Add("BetreffNummer","", fieldType: ll.LlFieldType.Markup);
-                    _ll.Variables.Add("BetreffText","", fieldType: ll.LlFieldType.Markup);
-                }
-            }
-
-            _ll.Variables.Add("BruttoSumme", _newDocument.ZeigeSumme ? _newDocument.SummeBrutto.ToString("N") : "");
-            _ll.Variables.Add("BruttoText", _newDocument.ZeigeSumme ? Settings.Instance.Bruttotext : "", fieldType: ll.LlFieldType.Markup);
-            // If the document has no date, today's date is printed.
-            _ll.Variables.Add("Datum", _newDocument.Datum.HasValue ? _newDocument.Datum.Value.ToString("dd.MM.yyyy") : DateTime.Today.ToString("dd.MM.yyyy"));
-            _ll.Variables.Add("DokumentNummer", "", fieldType: ll.LlFieldType.Markup);
-            _ll.Variables.Add("DokumentTyp", "", fieldType: ll.LlFieldType.Markup);
-            _ll.Variables.Add("DruckKopie", _printCopySubject, fieldType: ll.LlFieldType.Markup);
-            // Texts typed as Script are evaluated by the template engine and not printed
-            // literally.
-            _ll.Variables.Add("ExtraText", _newDocument.ExtraText, fieldType: ll.LlFieldType.Script);
-            _ll.Variables.Add("ExtraTextTitel", Settings.Instance.Extrafeld, fieldType: ll.LlFieldType.Markup);
-            // When ZeigeFaelligkeit is true, FaelligkeitsDatum must have a value, because .Value
-            // is read without a check.
-            _ll.Variables.Add("FaelligkeitsDatum", _newDocument.ZeigeFaelligkeit ? _newDocument.FaelligkeitsDatum.Value.ToString("dd.MM.yyyy") : "");
-            _ll.Variables.Add("ZeigeFaelligkeit", _newDocument.ZeigeFaelligkeit);
-            _ll.Variables.Add("IstKleinstunternehmer", Settings.Instance.Kleinstunternehmer, fieldType: ll.LlFieldType.Bool);
-            _ll.Variables.Add("KundennummerLieferant", _newDocument.Distributor != null ? _newDocument.Distributor.MeineKundennummer : "", fieldType: ll.LlFieldType.Markup);
-            _ll.Variables.Add("Leistungszeitraum", _newDocument.Leistungszeitraum, fieldType: ll.LlFieldType.Markup);
-            _ll.Variables.Add("NettoSumme", _newDocument.ZeigeSumme ? _newDocument.SummeNetto.ToString("N") : "");
-                
-            _ll.Variables.Add("NettoText", _newDocument.ZeigeSumme ? Settings.Instance.Nettotext : "", fieldType: ll.LlFieldType.Markup);
-
-            //Rabatt
-            {
-                int rabattCount = 0;
-                foreach(var pos in _newDocument.Positionen)
-                     if(pos.SummeRabatt > 0)
-                     {
-                         _ll.Variables.Add("RabattKopfzeile", _Resources.Languages.Strings.RABATT);
-                         rabattCount++;
-                     }
-                if(rabattCount == 0)
-                    _ll.Variables.Add("RabattKopfzeile", "");
-            }
-            _ll.Variables.Add("RabattText", _newDocument.RabattName ?? "", fieldType: ll.LlFieldType.Markup);
-            _ll.Variables.Add("RabattWert", summen.SummeRabatt > 0 ? summen.SummeRabatt.ToString("N") : "");
-            _ll.Variables.Add("Referenz", string.IsNullOrEmpty(_newDocument.ReferenzText) ? "" : _newDocument.ReferenzText);
-            _ll.Variables.Add("Schlusstext", _newDocument.Schlusstext, fieldType: ll.LlFieldType.Script);
-            // The discount-for-early-payment text is printed only while the option is active for
-            // the current credential.
-            _ll.Variables.Add("Skonto", CredentialManager.Credential.Skonto.Aktiv ? _newDocument.SkontoText : "");
-            _ll.Variables.Add("UseSkonto", CredentialManager.Credential.Skonto.Aktiv);
-
-            _ll.Variables.Add("VersandkostenText", _newDocument.VersandkostenName);
-            _ll.Variables.Add("VersandkostenWert", summen.SummeVersandkosten > 0 ? summen.SummeVersandkosten.ToString("N") : "");
-            
-            
-            _ll.Variables.Add("Vortext", _newDocument.Vortext, fieldType: ll.LlFieldType.Script);
-            // The document currency wins, and the default currency from the settings is the
-            // fallback.
-            _ll.Variables.Add("Waehrung", _newDocument.CurCode ?? Settings.Instance.Waehrung);
-            _ll.Variables.Add("Zahlungsbedingungen", _newDocument.ZahlungsBedingungen, fieldType: ll.LlFieldType.Script);
-            _ll.Variables.Add("ZeigeLogo", _newDocument.ZeigeLogo);
-            _ll.Variables.Add("ZeigeSumme", _newDocument.ZeigeSumme);
-            _ll.Variables.Add("ZusatzVorlage", _newDocument.Template ?? "", fieldType: ll.LlFieldType.Markup);
-            _ll.Variables.Add("Username", Environment.UserName);
-
-
-            //Anzahlung
-            _payments = _newDocument is DokumentRechnung ? ((DokumentRechnung)_newDocument).Payments : null;
-            if (_payments != null)
-            {
-                if (_payments.Any())
-                {
-                    foreach (var payment in _payments)
-                    {
-                        // Every payment must carry a date. Date and remark go into one text line,
-                        // and the amount, in the document's currency as in Waehrung, goes into the
-                        // same line of AnzahlungWert.
-                        paymentDate += payment.Datum.Value.ToString("dd.MM.yyyy") + " " + payment.Bemerkungen + "\n";
-                        payments +=
-                            (_newDocument.CurCode ?? Settings.Instance.Waehrung) + " " + payment.Betrag.ToString("N") + "\n";
-                        // The running total is what AnzahlungSummeEingaenge receives.
-                        summeZahlungen += payment.Betrag;
-                    }
-                    _ll.Variables.Add("AnzahlungText", paymentDate, fieldType: ll.LlFieldType.Markup);
-                    _ll.Variables.Add("AnzahlungWert", payments, fieldType: ll.LlFieldType.Markup);
-                    _ll.Variables.Add("AnzahlungSummeEingaenge", summeZahlungen);
-                }
-                else
-                {
-                    _ll.Variables.Add("AnzahlungText", "");
-                    _ll.Variables.Add("AnzahlungWert", "");
-                    _ll.Variables.Add("AnzahlungSummeEingaenge", 0);
-                }
-            }
-            else
-            {
-                _ll.Variables.Add("AnzahlungText", "");
-                _ll.Variables.Add("AnzahlungWert", "");
-                _ll.Variables.Add("AnzahlungSummeEingaenge", 0);
+                _canPrint = value;
+                OnPropertyChanged("CanPrint");
             }
         }
+
+        /// <summary>
+        /// Warum keine Vorschau da ist.
+        /// </summary>
+        public string CanPrintText
+        {
+            get { return _canPrintText; }
+            set
+            {
+                _canPrintText = value;
+                OnPropertyChanged("CanPrintText");
+            }
+        }
+
+        /// <summary>
+        /// Eine Ausgabe läuft: die Knöpfe ruhen und die Vorschau wird solange nicht neu gebaut.
+        /// </summary>
+        public bool PrintBzwExportModusAktiv
+        {
+            get { return _printBzwExportModusAktiv; }
+            set
+            {
+                _printBzwExportModusAktiv = value;
+                OnPropertyChanged("PrintBzwExportModusAktiv");
+            }
+        }
+
+        #endregion
+
+        #region Vorschau
+
+        /// <summary>
+        /// Zeigt das Dokument in der Vorschau. Gebaut wird, wenn vorschauAufbauen gesetzt ist: ein
+        /// BackgroundWorker wartet, bis die Hintergrund-Speicherungen fertig sind und lädt die
+        /// Positionen; danach baut RunWorkerCompleted die Vorschau auf dem Thread der Ansicht.
+        /// Solange eine Ausgabe läuft, baut CheckAndSave die Vorschau.
+        /// Kommt während des Baus ein neuer Auftrag, wird danach noch einmal gebaut.
+        /// </summary>
+        public void Refresh(Dokument dokument, bool vorschauAufbauen)
+        {
+            if (dokument == null)
+                return;
+
+            _newDocument = dokument;
+            _mahnung = null;
+            _type = TypDokument;
+            _templateDatei = dokument.TemplateDatei ?? "";
+
+            if (!vorschauAufbauen || PrintBzwExportModusAktiv)
+                return;
+
+            if (_istBgwArbeitet)
+            {
+                _refreshAusstehend = true;
+                return;
+            }
+
+            _istBgwArbeitet = true;
+            var bgw = new BackgroundWorker();
+            bgw.DoWork += (sender, args) =>
+            {
+                while (BackgroundWorkerHandler.IsAnyWorkerActive)
+                {
+                    Thread.Sleep(250);
+                }
+                // Lädt die Positionen beim ersten Zugriff aus der Datenbank
+                args.Result = ((Dokument)args.Argument).Positionen.Count;
+            };
+            bgw.RunWorkerCompleted += (sender, args) =>
+            {
+                _istBgwArbeitet = false;
+                if (args.Error != null)
+                {
+                    Logger.Error(args.Error.ToString());
+                    CanPrintText = Strings.DIE_VORSCHAU_KANN_NICHT_DARGESTELLT_WERDEN;
+                    CanPrint = false;
+                }
+                else if (_type == TypDokument)
+                {
+                    ErstellePreViewDokument(_type, _templateDatei);
+                }
+
+                if (_refreshAusstehend)
+                {
+                    _refreshAusstehend = false;
+                    Refresh(_newDocument, true);
+                }
+            };
+            bgw.RunWorkerAsync(dokument);
+        }
+
+        /// <summary>
+        /// Baut die Vorschau neu: meldet die eine Variablen- und Feldgruppe der Art an (Dokument,
+        /// Mahnung oder die Beispieldaten der Einstellungen), kopiert die Vorlage in eine
+        /// Temp-Datei und druckt sie in die Vorschau. Ohne Vorlagenname wird eine leere Vorlage
+        /// gedruckt (der Excel-Export gibt so nur die Daten aus).
+        /// </summary>
+        private void ErstellePreViewDokument(string type, string templateDatei)
+        {
+            try
+            {
+                MeldeDatenAn(type);
+
+                _ll.AutoProjectFile = string.IsNullOrEmpty(templateDatei)
+                    ? Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".lst")
+                    : new DruckVorlagenToTempHandler(VorlagenPfad(templateDatei)).TemporaryPath;
+                _ll.Print();
+
+                CanPrint = true;
+            }
+            catch (ListLabelException exception)
+            {
+                Logger.Error(exception.ToString());
+                CanPrintText = Strings.DIE_VORSCHAU_KANN_NICHT_DARGESTELLT_WERDEN;
+                CanPrint = false;
+            }
+        }
+
+        /// <summary>
+        /// Meldet die Variablen und Felder der Art an; die der vorigen Vorschau fallen weg, der
+        /// Datensatzzeiger beginnt von vorn.
+        /// </summary>
+        private void MeldeDatenAn(string type)
+        {
+            if (_druckdaten != null)
+                _ll.DefineFields -= _druckdaten.DefineDokumentFields;
+            _ll.Variables.Clear();
+            _ll.Fields.Clear();
+            _ll.DataSource = null;
+            _dataset = new DataSet();
+            _rows = 0;
+            _firstTime = true;
+
+            switch (type)
+            {
+                case TypMahnung:
+                    ErstelleMahnungVariables();
+                    ErstelleMahnungDataTables();
+                    break;
+                case TypSettings:
+                    ErstelleSettingsVariables();
+                    ErstelleSettingsDataTables();
+                    break;
+                default:
+                    _druckdaten = new DokumentDruckdaten(_ll, _newDocument, MeinLogoPath);
+                    _druckdaten.ErstelleDokumentVariables(_newDocument, _printCopySubject);
+                    _ll.DefineFields += _druckdaten.DefineDokumentFields;
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Die Vorlage im verwendeten Reports-Ordner.
+        /// </summary>
+        private static string VorlagenPfad(string templateDatei)
+        {
+            return Path.Combine(Paths.ReportsInUseOrdner.AbsoluterPfad, templateDatei);
+        }
+
+        /// <summary>
+        /// Druckt die Vorschau auf den Standarddrucker.
+        /// </summary>
+        private void PrintPreviewControl(bool showPrintDialog)
+        {
+            ListLabelPreviewControl.PrintAllPages(showPrintDialog);
+        }
+
+        /// <summary>
+        /// Blendet die Knöpfe der Vorschau aus, die die Ansicht selbst hat.
+        /// </summary>
+        private void VorschauEinschraenken()
+        {
+            ListLabelPreviewControl.ToolbarButtons.Exit = LlButtonState.Invisible;
+            ListLabelPreviewControl.ToolbarButtons.NextFile = LlButtonState.Invisible;
+            ListLabelPreviewControl.ToolbarButtons.PreviousFile = LlButtonState.Invisible;
+            ListLabelPreviewControl.ToolbarButtons.PrintAllPages = LlButtonState.Invisible;
+            ListLabelPreviewControl.ToolbarButtons.PrintCurrentPage = LlButtonState.Invisible;
+            ListLabelPreviewControl.ToolbarButtons.PrintToFax = LlButtonState.Invisible;
+            ListLabelPreviewControl.ToolbarButtons.SaveAs = LlButtonState.Invisible;
+            ListLabelPreviewControl.ToolbarButtons.SendTo = LlButtonState.Invisible;
+            ListLabelPreviewControl.ToolbarButtons.SlideshowMode = LlButtonState.Invisible;
+        }
+
+        /// <summary>
+        /// Im Designer bleiben die Tabellen der Vorlagen, wie sie sind.
+        /// </summary>
+        private void DesignerEinschraenken()
+        {
+            _ll.DesignerWorkspace.ProhibitedActions.Add(LlDesignerAction.TableInsertCol);
+            _ll.DesignerWorkspace.ProhibitedActions.Add(LlDesignerAction.TableDelCol);
+            _ll.Core.LlSetOption(LlOption.AllowDatafieldAllTables, 0);
+        }
+
+        #endregion
+
+        #region Ausgaben
+
+        /// <summary>
+        /// Vor jeder Ausgabe wird das Dokument über den Assistenten gespeichert; sein View-Model ist
+        /// der DataContext, den die Seite des Assistenten weitergibt. Danach wird die Vorschau aus
+        /// dem gespeicherten Dokument gebaut, denn die Ausgabe nimmt ihre Daten.
+        /// </summary>
+        private bool CheckAndSave(bool ohne)
+        {
+            var vm = DataContext as BodyWizardViewModel;
+            if (vm == null || _newDocument == null || !vm.Save(ohne))
+                return false;
+            ErstellePreViewDokument(_type, _templateDatei);
+            return CanPrint;
+        }
+
+        /// <summary>
+        /// Schreibt die Vorschau als PDF nach _exportBase, mit pdfA als PDF/A.
+        /// </summary>
+        private bool CreatePdf(bool pdfA)
+        {
+            try
+            {
+                var config = new ExportConfiguration(_exportTarget, _exportBase, _ll.AutoProjectFile);
+                if (pdfA)
+                    config.ExportOptions.Add(LlExportOption.PdfPDFAMode, "1");
+                _ll.Export(config);
+                return true;
+            }
+            catch (ListLabelException exception)
+            {
+                Logger.Error(exception.ToString());
+                MessageBox.Show(Strings.BEIM_SPEICHERN_DER_DATEI_IST_EIN_BERECHTIGUNSFEHLER_AUFGETRETEN_ETC_AUF_X + _exportBase);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Öffnet die Vorlage im Designer, mit den Daten der aktuellen Vorschau; danach wird die
+        /// Vorschau mit der geänderten Vorlage neu gebaut.
+        /// </summary>
+        private void StartDesigner()
+        {
+            try
+            {
+                MeldeDatenAn(_type);
+                _ll.AutoProjectFile = VorlagenPfad(_templateDatei);
+                _ll.Design();
+            }
+            catch (ListLabelException exception)
+            {
+                Logger.Error(exception.ToString());
+                MessageBox.Show(exception.Message);
+            }
+            ErstellePreViewDokument(_type, _templateDatei);
+        }
+
+        /// <summary>
+        /// Öffnet eine Vorlage des Reports-Ordners mit den Beispieldaten der Einstellungen im
+        /// Designer (Seite Druckvorlagen der Einstellungen).
+        /// </summary>
+        public void VorlageBearbeiten(string templateDatei)
+        {
+            _type = TypSettings;
+            _templateDatei = templateDatei;
+            _mahnung = null;
+            StartDesigner();
+        }
+
+        /// <summary>
+        /// Der Betreff als Dateiname: Zeichen, die in Dateinamen nicht stehen dürfen, werden zu "_".
+        /// </summary>
+        private string GetBetreffExport()
+        {
+            return Path.GetInvalidFileNameChars().Aggregate(GetBetreffMail(), (betreff, zeichen) => betreff.Replace(zeichen, '_'));
+        }
+
+        /// <summary>
+        /// Der Betreff der Mail: der Betreff der Mahnung oder des Dokuments.
+        /// </summary>
+        private string GetBetreffMail()
+        {
+            if (_mahnung != null)
+                return _mahnung.Betreff ?? "";
+            return _newDocument != null && _newDocument.Betreff != null ? _newDocument.Betreff.Value ?? "" : "";
+        }
+
+        /// <summary>
+        /// Die E-Mail-Adresse des Kunden.
+        /// </summary>
+        private string GetEmail()
+        {
+            if (_mahnung != null)
+                return _mahnung.KundeEmail ?? "";
+            return _newDocument != null ? _newDocument.KundeEmail ?? "" : "";
+        }
+
+        private void SetMailRecipient(MAPI mapi)
+        {
+            if (!string.IsNullOrEmpty(GetEmail()))
+                mapi.AddRecipientTo(GetEmail());
+        }
+
+        /// <summary>
+        /// Der zuletzt gewählte Ordner für Dateien der Dokumentart.
+        /// </summary>
+        private string GetDefaultPath()
+        {
+            return _newDocument != null ? _newDocument.GetDefaultPath() : "";
+        }
+
+        private void SetDefaultPath(string path)
+        {
+            if (_newDocument != null)
+                _newDocument.SetDefaultPath(path);
+        }
+
+        #endregion
+
+        #region Mahnung
+
+        /// <summary>
+        /// Druckt zur gewählten Rechnung der Rechnungsliste die Mahnung ihrer nächsten Mahnstufe,
+        /// wenn sie überfällig und offen ist, trägt die Mahnung ins Mahnprotokoll (PayReminderLog)
+        /// ein und setzt an der Rechnung Mahnstufe und nächstes Mahndatum. Danach zeigt die Vorschau
+        /// wieder das Dokument.
+        /// </summary>
+        private void MahnungDrucken()
+        {
+            var rechnung = InvoicesListView.Instance.SelectedRechnung;
+            if (rechnung == null)
+            {
+                MessageBox.Show(Strings.MAHNUNG_BITTE_RECHNUNG_WAEHLEN);
+                return;
+            }
+            if (!Mahnung.IstUeberfaellig(rechnung, DateTime.Today))
+            {
+                MessageBox.Show(Strings.MAHNUNG_RECHNUNG_NICHT_UEBERFAELLIG);
+                return;
+            }
+
+            var schritt = Settings.Instance.GetMahnSchrittByLevel(rechnung.MahnStatus + 1);
+            _mahnung = Mahnung.ZurRechnung(rechnung, schritt, DateTime.Today);
+            _type = TypMahnung;
+            _templateDatei = rechnung.TemplateDatei ?? "";
+
+            ErstellePreViewDokument(_type, _templateDatei);
+            if (CanPrint)
+            {
+                PrintPreviewControl(true);
+
+                DbModel.DAL.PayReminderLog.UpdateInsertDelete(_mahnung);
+                rechnung.MahnStatus = _mahnung.Mahnstufe;
+                rechnung.NextMahnDatum = _mahnung.FaelligkeitsDatum;
+                // Der Assistent bearbeitet eine Kopie der Rechnung: sonst schriebe ihr nächstes
+                // Speichern die alte Mahnstufe zurück
+                if (_newDocument is DokumentRechnung && _newDocument.ID == rechnung.ID)
+                {
+                    _newDocument.MahnStatus = _mahnung.Mahnstufe;
+                    _newDocument.NextMahnDatum = _mahnung.FaelligkeitsDatum;
+                }
+                InvoicesListView.Instance.Helper.DoInsertUpdateDelete(rechnung, ElementAction.Update);
+            }
+
+            _mahnung = null;
+            if (_newDocument != null)
+                Refresh(_newDocument, true);
+        }
+
+        #endregion
+
+        #region Events
+
+        private void ButtonPDFSpeichern_Click(object sender, RoutedEventArgs e)
+        {
+            ExportAusfuehren(WizardAusgabe.Pdf);
+        }
+
+        private void ButtonMahnung_Click(object sender, RoutedEventArgs e)
+        {
+            MahnungDrucken();
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            var handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        #endregion
     }
 }

@@ -5,7 +5,7 @@ using WelleNex._Resources.Languages;
 namespace WelleNex.Wizard
 {
     /// <summary>
-    /// Interaction logic for ucwiederholung.xaml
+    /// Interaction logic for UcWiederholung.xaml
     /// </summary>
     public partial class UcWiederholung
     {
