@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.CompilerServices;
 using WelleNex.FileUtility;
 
 namespace WelleNex
@@ -35,7 +36,7 @@ namespace WelleNex
         /// <summary>
         /// Der Fehler mit Kategorie und der Stelle, an der er auftrat (Methode, Datei, Zeile).
         /// </summary>
-        public static void Error(string message, string category, string member, string file, int line)
+        public static void Error(string message, string category, [CallerMemberName] string member = "", [CallerFilePath] string file = "", [CallerLineNumber] int line = 0)
         {
             Schreibe("ERROR", String.Format("{0}{1} ({2}, {3}:{4})", String.IsNullOrEmpty(category) ? "" : "[" + category + "] ", message, member, file, line));
         }

@@ -358,7 +358,7 @@ namespace WelleNex
             }
             catch (Exception err)
             {
-                Logger.Error(err.StackTrace, "", "LoadStatics", "c:\\Users\\Max Muster\\Desktop\\WelleNex 2015\\StartInit.xaml.cs", 342);
+                Logger.Error(err.StackTrace, "");
             }
 
             MessageListener.Instance.ReceiveMessage("Alle Einstellungen werden geladen", 34);
@@ -392,7 +392,7 @@ namespace WelleNex
             }
             catch (Exception err)
             {
-                Logger.Error(err.StackTrace, "", "Check4Updates", "c:\\Users\\Max Muster\\Desktop\\WelleNex 2015\\StartInit.xaml.cs", 423);
+                Logger.Error(err.StackTrace, "");
                 MessageBox.Show(_Resources.Languages.Strings.KONNTE_UPDATER_NICHT_STARTEN_UEBERPRUEFEN_ETC_AUF_X + Pfad.AppRoot);
             }
         }
