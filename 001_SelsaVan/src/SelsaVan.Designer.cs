@@ -23,14 +23,14 @@ namespace SelsaVan
       this.lblMandantAnleitung = new Label();
       this.lblAuswahl = new Label();
       this.lblHeader = new Label();
-      this.label1 = new Label();
+      this.lblAuswahlTitel = new Label();
       this.pnlDesigner = new Panel();
-      this.label3 = new Label();
+      this.lblHinweis = new Label();
       this.lblSchlusstext = new Label();
-      this.label2 = new Label();
+      this.lblTitel = new Label();
       this.panelTop = new Panel();
       this.panelAuswahl = new Panel();
-      this.groupBox1 = new GroupBox();
+      this.grpVersionen = new GroupBox();
       this.radKB14 = new RadioButton();
       this.radKB4 = new RadioButton();
       this.radKB09 = new RadioButton();
@@ -39,7 +39,7 @@ namespace SelsaVan
       this.radKB08 = new RadioButton();
       this.radKB10 = new RadioButton();
       this.radKB11 = new RadioButton();
-      this.label4 = new Label();
+      this.lblSchritt1 = new Label();
       this.panelCheck = new Panel();
       this.lblProgressGlobal = new Label();
       this.lblProgressbar = new Label();
@@ -48,7 +48,7 @@ namespace SelsaVan
       this.btnMigrate = new Button();
       this.btnAbbrechen = new Button();
       this.txtSelected = new TextBox();
-      this.label5 = new Label();
+      this.lblSchritt2 = new Label();
       this.panelMandanten = new Panel();
       this.btnMandantTo = new Button();
       this.txtMandantSelectedTo = new TextBox();
@@ -58,7 +58,7 @@ namespace SelsaVan
       this.pnlDesigner.SuspendLayout();
       this.panelTop.SuspendLayout();
       this.panelAuswahl.SuspendLayout();
-      this.groupBox1.SuspendLayout();
+      this.grpVersionen.SuspendLayout();
       this.panelCheck.SuspendLayout();
       this.panelMandanten.SuspendLayout();
       this.SuspendLayout();
@@ -98,21 +98,21 @@ namespace SelsaVan
       this.lblHeader.Text = "Überprüfen";
       this.lblHeader.Visible = false;
       // 
-      // label1
+      // lblAuswahlTitel
       // 
-      this.label1.AutoSize = true;
-      this.label1.BackColor = Color.Transparent;
-      this.label1.Font = new Font("Microsoft Sans Serif", 20.25F);
-      this.label1.ForeColor = Color.FromArgb(240, 240, 240);
-      this.label1.Location = new Point(116, 22);
-      this.label1.Name = "label1";
-      this.label1.Size = new Size(117, 31);
-      this.label1.TabIndex = 49;
-      this.label1.Text = "Auswahl";
+      this.lblAuswahlTitel.AutoSize = true;
+      this.lblAuswahlTitel.BackColor = Color.Transparent;
+      this.lblAuswahlTitel.Font = new Font("Microsoft Sans Serif", 20.25F);
+      this.lblAuswahlTitel.ForeColor = Color.FromArgb(240, 240, 240);
+      this.lblAuswahlTitel.Location = new Point(116, 22);
+      this.lblAuswahlTitel.Name = "lblAuswahlTitel";
+      this.lblAuswahlTitel.Size = new Size(117, 31);
+      this.lblAuswahlTitel.TabIndex = 49;
+      this.lblAuswahlTitel.Text = "Auswahl";
       // 
       // pnlDesigner
       // 
-      this.pnlDesigner.Controls.Add(this.label3);
+      this.pnlDesigner.Controls.Add(this.lblHinweis);
       this.pnlDesigner.Controls.Add(this.lblSchlusstext);
       this.pnlDesigner.Location = new Point(520, 49);
       this.pnlDesigner.Name = "pnlDesigner";
@@ -120,17 +120,17 @@ namespace SelsaVan
       this.pnlDesigner.TabIndex = 44;
       this.pnlDesigner.Visible = false;
       // 
-      // label3
+      // lblHinweis
       // 
-      this.label3.AutoSize = true;
-      this.label3.BackColor = Color.Transparent;
-      this.label3.Font = new Font("Microsoft Sans Serif", 20.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-      this.label3.ForeColor = Color.FromArgb(240, 240, 240);
-      this.label3.Location = new Point(25, 16);
-      this.label3.Name = "label3";
-      this.label3.Size = new Size(238, 31);
-      this.label3.TabIndex = 32;
-      this.label3.Text = "Wichtiger Hinweis:";
+      this.lblHinweis.AutoSize = true;
+      this.lblHinweis.BackColor = Color.Transparent;
+      this.lblHinweis.Font = new Font("Microsoft Sans Serif", 20.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+      this.lblHinweis.ForeColor = Color.FromArgb(240, 240, 240);
+      this.lblHinweis.Location = new Point(25, 16);
+      this.lblHinweis.Name = "lblHinweis";
+      this.lblHinweis.Size = new Size(238, 31);
+      this.lblHinweis.TabIndex = 32;
+      this.lblHinweis.Text = "Wichtiger Hinweis:";
       // 
       // lblSchlusstext
       // 
@@ -144,23 +144,23 @@ namespace SelsaVan
       this.lblSchlusstext.TabIndex = 31;
       this.lblSchlusstext.Text = resources.GetString("lblSchlusstext.Text");
       // 
-      // label2
+      // lblTitel
       // 
-      this.label2.AutoSize = true;
-      this.label2.BackColor = Color.Transparent;
-      this.label2.Font = new Font("Microsoft Sans Serif", 20.25F);
-      this.label2.ForeColor = Color.FromArgb(240, 240, 240);
-      this.label2.Location = new Point(12, 20);
-      this.label2.Name = "label2";
-      this.label2.Size = new Size(717, 31);
-      this.label2.TabIndex = 50;
-      this.label2.Text = "Datenübernahme aus Vorgängerversionen in WelleNex 2015";
+      this.lblTitel.AutoSize = true;
+      this.lblTitel.BackColor = Color.Transparent;
+      this.lblTitel.Font = new Font("Microsoft Sans Serif", 20.25F);
+      this.lblTitel.ForeColor = Color.FromArgb(240, 240, 240);
+      this.lblTitel.Location = new Point(12, 20);
+      this.lblTitel.Name = "lblTitel";
+      this.lblTitel.Size = new Size(717, 31);
+      this.lblTitel.TabIndex = 50;
+      this.lblTitel.Text = "Datenübernahme aus Vorgängerversionen in WelleNex 2015";
       // 
       // panelTop
       // 
       this.panelTop.BackColor = Color.FromArgb(65, 131, 193);
       this.panelTop.Controls.Add(this.pnlDesigner);
-      this.panelTop.Controls.Add(this.label2);
+      this.panelTop.Controls.Add(this.lblTitel);
       this.panelTop.Dock = DockStyle.Top;
       this.panelTop.Location = new Point(0, 0);
       this.panelTop.Name = "panelTop";
@@ -170,9 +170,9 @@ namespace SelsaVan
       // panelAuswahl
       // 
       this.panelAuswahl.BackColor = Color.FromArgb(65, 131, 193);
-      this.panelAuswahl.Controls.Add(this.groupBox1);
-      this.panelAuswahl.Controls.Add(this.label4);
-      this.panelAuswahl.Controls.Add(this.label1);
+      this.panelAuswahl.Controls.Add(this.grpVersionen);
+      this.panelAuswahl.Controls.Add(this.lblSchritt1);
+      this.panelAuswahl.Controls.Add(this.lblAuswahlTitel);
       this.panelAuswahl.Controls.Add(this.lblAuswahl);
       this.panelAuswahl.Dock = DockStyle.Left;
       this.panelAuswahl.Location = new Point(0, 72);
@@ -180,21 +180,21 @@ namespace SelsaVan
       this.panelAuswahl.Size = new Size(300, 448);
       this.panelAuswahl.TabIndex = 38;
       // 
-      // groupBox1
+      // grpVersionen
       // 
-      this.groupBox1.Controls.Add(this.radKB14);
-      this.groupBox1.Controls.Add(this.radKB4);
-      this.groupBox1.Controls.Add(this.radKB09);
-      this.groupBox1.Controls.Add(this.radKB13);
-      this.groupBox1.Controls.Add(this.radKB12);
-      this.groupBox1.Controls.Add(this.radKB08);
-      this.groupBox1.Controls.Add(this.radKB10);
-      this.groupBox1.Controls.Add(this.radKB11);
-      this.groupBox1.Location = new Point(116, 107);
-      this.groupBox1.Name = "groupBox1";
-      this.groupBox1.Size = new Size(151, 208);
-      this.groupBox1.TabIndex = 317;
-      this.groupBox1.TabStop = false;
+      this.grpVersionen.Controls.Add(this.radKB14);
+      this.grpVersionen.Controls.Add(this.radKB4);
+      this.grpVersionen.Controls.Add(this.radKB09);
+      this.grpVersionen.Controls.Add(this.radKB13);
+      this.grpVersionen.Controls.Add(this.radKB12);
+      this.grpVersionen.Controls.Add(this.radKB08);
+      this.grpVersionen.Controls.Add(this.radKB10);
+      this.grpVersionen.Controls.Add(this.radKB11);
+      this.grpVersionen.Location = new Point(116, 107);
+      this.grpVersionen.Name = "grpVersionen";
+      this.grpVersionen.Size = new Size(151, 208);
+      this.grpVersionen.TabIndex = 317;
+      this.grpVersionen.TabStop = false;
       // 
       // radKB14
       // 
@@ -292,17 +292,17 @@ namespace SelsaVan
       this.radKB11.UseVisualStyleBackColor = true;
       this.radKB11.CheckedChanged += new System.EventHandler(this.radKB11_CheckedChanged);
       // 
-      // label4
+      // lblSchritt1
       // 
-      this.label4.AutoSize = true;
-      this.label4.BackColor = Color.Transparent;
-      this.label4.Font = new Font("Microsoft Sans Serif", 72F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-      this.label4.ForeColor = Color.FromArgb(240, 240, 240);
-      this.label4.Location = new Point(12, 4);
-      this.label4.Name = "label4";
-      this.label4.Size = new Size(98, 108);
-      this.label4.TabIndex = 58;
-      this.label4.Text = "1";
+      this.lblSchritt1.AutoSize = true;
+      this.lblSchritt1.BackColor = Color.Transparent;
+      this.lblSchritt1.Font = new Font("Microsoft Sans Serif", 72F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+      this.lblSchritt1.ForeColor = Color.FromArgb(240, 240, 240);
+      this.lblSchritt1.Location = new Point(12, 4);
+      this.lblSchritt1.Name = "lblSchritt1";
+      this.lblSchritt1.Size = new Size(98, 108);
+      this.lblSchritt1.TabIndex = 58;
+      this.lblSchritt1.Text = "1";
       // 
       // panelCheck
       // 
@@ -313,7 +313,7 @@ namespace SelsaVan
       this.panelCheck.Controls.Add(this.btnMigrate);
       this.panelCheck.Controls.Add(this.btnAbbrechen);
       this.panelCheck.Controls.Add(this.txtSelected);
-      this.panelCheck.Controls.Add(this.label5);
+      this.panelCheck.Controls.Add(this.lblSchritt2);
       this.panelCheck.Controls.Add(this.lblHeader);
       this.panelCheck.Controls.Add(this.panelMandanten);
       this.panelCheck.Controls.Add(this.btnMigrateOld);
@@ -397,18 +397,18 @@ namespace SelsaVan
       this.txtSelected.Text = "Pfad ...";
       this.txtSelected.Visible = false;
       // 
-      // label5
+      // lblSchritt2
       // 
-      this.label5.AutoSize = true;
-      this.label5.BackColor = Color.Transparent;
-      this.label5.Font = new Font("Microsoft Sans Serif", 72F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-      this.label5.ForeColor = Color.FromArgb(240, 240, 240);
-      this.label5.Location = new Point(6, 4);
-      this.label5.Name = "label5";
-      this.label5.Size = new Size(98, 108);
-      this.label5.TabIndex = 59;
-      this.label5.Text = "2";
-      this.label5.Visible = false;
+      this.lblSchritt2.AutoSize = true;
+      this.lblSchritt2.BackColor = Color.Transparent;
+      this.lblSchritt2.Font = new Font("Microsoft Sans Serif", 72F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+      this.lblSchritt2.ForeColor = Color.FromArgb(240, 240, 240);
+      this.lblSchritt2.Location = new Point(6, 4);
+      this.lblSchritt2.Name = "lblSchritt2";
+      this.lblSchritt2.Size = new Size(98, 108);
+      this.lblSchritt2.TabIndex = 59;
+      this.lblSchritt2.Text = "2";
+      this.lblSchritt2.Visible = false;
       // 
       // panelMandanten
       // 
@@ -505,8 +505,8 @@ namespace SelsaVan
       this.panelTop.PerformLayout();
       this.panelAuswahl.ResumeLayout(false);
       this.panelAuswahl.PerformLayout();
-      this.groupBox1.ResumeLayout(false);
-      this.groupBox1.PerformLayout();
+      this.grpVersionen.ResumeLayout(false);
+      this.grpVersionen.PerformLayout();
       this.panelCheck.ResumeLayout(false);
       this.panelCheck.PerformLayout();
       this.panelMandanten.ResumeLayout(false);
@@ -517,16 +517,16 @@ namespace SelsaVan
     private Label lblAuswahl;
     private Label lblMandantAnleitung;
     private Label lblHeader;
-    private Label label1;
+    private Label lblAuswahlTitel;
     private Panel pnlDesigner;
-    private Label label3;
+    private Label lblHinweis;
     private Label lblSchlusstext;
-    private Label label2;
+    private Label lblTitel;
     private Panel panelTop;
     private Panel panelAuswahl;
     private Panel panelCheck;
-    private Label label4;
-    private Label label5;
+    private Label lblSchritt1;
+    private Label lblSchritt2;
     private Panel panelMandanten;
     private TextBox txtSelected;
     private TextBox txtMandantSelectedTo;
@@ -540,7 +540,7 @@ namespace SelsaVan
     private RadioButton radKB10;
     private RadioButton radKB08;
     private RadioButton radKB13;
-    private GroupBox groupBox1;
+    private GroupBox grpVersionen;
     private RadioButton radKB09;
     private RadioButton radKB4;
     private Label lblProgressbar;

@@ -159,8 +159,8 @@ namespace SelsaVan
 
     private void RefreshUi()
     {
-      groupBox1.Visible = true;
-      label5.Visible = false;
+      grpVersionen.Visible = true;
+      lblSchritt2.Visible = false;
       lblHeader.Visible = false;
       // The Kb4 button stays enabled when either the Kb3 or the Kb4 database was found, matching
       // GetSelectedVersion.
@@ -241,7 +241,7 @@ namespace SelsaVan
     {
       txtSelected.Visible = true;
       lblHeader.Visible = true;
-      label5.Visible = true;
+      lblSchritt2.Visible = true;
       btnMigrate.Visible = false;
       btnMigrateOld.Visible = false;
       _selectedVersion = GetSelectedVersion();
@@ -289,13 +289,13 @@ namespace SelsaVan
       if (!Directory.Exists(folderBrowser.SelectedPath))
         return;
 
-      var directory = Path.Combine(folderBrowser.SelectedPath, "database\\main.mdb");
-      if (File.Exists(directory))
+      var databasePath = Path.Combine(folderBrowser.SelectedPath, "database\\main.mdb");
+      if (File.Exists(databasePath))
       {
         // A folder picked by hand is migrated as KbVersion.AndererMandant, replacing any radio
         // button choice.
-        _selectedVersion = new KeyValuePair<KbVersion, string>(KbVersion.AndererMandant, directory);
-        txtAndere.Text = directory;
+        _selectedVersion = new KeyValuePair<KbVersion, string>(KbVersion.AndererMandant, databasePath);
+        txtAndere.Text = databasePath;
         return;
       }
 
@@ -312,10 +312,10 @@ namespace SelsaVan
       if (!Directory.Exists(folderBrowser.SelectedPath))
         return;
 
-      var directory = Path.Combine(folderBrowser.SelectedPath, "database\\main.mdb");
-      if (File.Exists(directory))
+      var databasePath = Path.Combine(folderBrowser.SelectedPath, "database\\main.mdb");
+      if (File.Exists(databasePath))
       {
-        txtMandantSelectedTo.Text = directory;
+        txtMandantSelectedTo.Text = databasePath;
         // Migrating needs a source as well; without one the button stays hidden.
         btnMigrate.Visible = _selectedVersion.Value != null;
         return;
