@@ -27,7 +27,7 @@ namespace WelleNex.Common
         private readonly RichTextBox _rtb = new RichTextBox();
 
         // Der Zeiger auf die Position, die DefineDokumentFields liefert
-        private int _rows;
+        private int _rowIndex;
         private bool _firstTime = true;
 
         public DokumentDruckdaten(ListLabel ll, DbModel.TableDescription.Dokument newDocument, string meinLogoPath)
@@ -44,10 +44,10 @@ namespace WelleNex.Common
 
         public void ErstelleDokumentVariables(DbModel.TableDescription.Dokument newDocument, string subject)
         {
-            var payments = "";
-            var paymentsValue = "";
+            var paymentTexts = "";
+            var paymentValues = "";
 
-            int seitenNummer = 0;
+            int kapitelNummer = 0;
             _ll.Variables.Add("DokumentTyp.Angebot", newDocument is DokumentAngebot);
             _ll.Variables.Add("DokumentTyp.Auftrag", newDocument is DokumentAuftrag);
             _ll.Variables.Add("DokumentTyp.Bestellung", newDocument is DokumentBestellung);
@@ -182,7 +182,7 @@ namespace WelleNex.Common
             _ll.Variables.Add("IsBrutto", newDocument.IsBrutto);
             // Counts positions that have a discount. The header is only set when at least one has
             // one; otherwise it stays empty so the layout can hide the discount column.
-            int i2 = 0;
+            int rabattPositionen = 0;
             //Übergibt die Information ob eine Spalte in der Positionsliste über DetailGetRowCount ausgenullt wird
             foreach (var item in newDocument.Positionen)
             {
@@ -191,10 +191,10 @@ namespace WelleNex.Common
                     // Can be added once per discounted position; every call sets the same text, so
                     // repeats make no difference.
                     _ll.Variables.Add("RabattKopfzeile", Strings.RABATT);
-                    i2++;
+                    rabattPositionen++;
                 }
             }
-            if (i2 == 0)
+            if (rabattPositionen == 0)
             {
                 _ll.Variables.Add("RabattKopfzeile", "");
             }
@@ -262,23 +262,23 @@ namespace WelleNex.Common
                 }
             }
             //Anzahlungen
-            var payments1 = (newDocument is DokumentRechnung) ? ((DokumentRechnung)newDocument).Payments : null;
-            if (payments1 != null)
+            var paymentList = (newDocument is DokumentRechnung) ? ((DokumentRechnung)newDocument).Payments : null;
+            if (paymentList != null)
             {
-                if (payments1.Any())
+                if (paymentList.Any())
                 {
-                    foreach (var item in payments1)
+                    foreach (var item in paymentList)
                     {
                         // Datum.Value throws when a payment has no date. Each payment adds one
                         // line, so the text column and the value column line up row by row.
-                        payments += item.Datum.Value.ToString("dd.MM.yyyy") + " " + item.Bemerkungen + "\n";
+                        paymentTexts += item.Datum.Value.ToString("dd.MM.yyyy") + " " + item.Bemerkungen + "\n";
                         // The document's currency, as in Waehrung, else the configured one. "N"
                         // formats with group separators and two decimals in the current culture,
                         // for example 1234.5 becomes "1,234.50" in English.
-                        paymentsValue += (newDocument.CurCode ?? Einstellungen.Settings.Instance.Waehrung) + " " + item.Betrag.ToString("N") + "\n";
+                        paymentValues += (newDocument.CurCode ?? Einstellungen.Settings.Instance.Waehrung) + " " + item.Betrag.ToString("N") + "\n";
                     }
-                    _ll.Variables.Add("AnzahlungText", payments, combit.ListLabel20.LlFieldType.String);
-                    _ll.Variables.Add("AnzahlungWert", paymentsValue, combit.ListLabel20.LlFieldType.String);
+                    _ll.Variables.Add("AnzahlungText", paymentTexts, combit.ListLabel20.LlFieldType.String);
+                    _ll.Variables.Add("AnzahlungWert", paymentValues, combit.ListLabel20.LlFieldType.String);
                 }
                 else
                 {
@@ -303,16 +303,16 @@ namespace WelleNex.Common
             {
                 if (!String.IsNullOrEmpty(kapitel.Key))
                 {
-                    seitenNummer = seitenNummer + 1;
+                    kapitelNummer = kapitelNummer + 1;
                     name = name + kapitel.Key + "\n";
-                    nummer = nummer + seitenNummer + "\n";
+                    nummer = nummer + kapitelNummer + "\n";
 
                     // The subtotal is gross or net to match the document's IsBrutto mode, so the
                     // chapter sums agree with how the positions are shown.
                     decimal betrag = newDocument.IsBrutto ? kapitel.Value.SummeBrutto : kapitel.Value.SummeNetto;
                     // The amount is wrapped between the "# " and " §" markers; the layout depends
                     // on these exact characters to find it.
-                    summe = summe + "# " + (betrag).ToString("N") + " §" + "\n";
+                    summe = summe + "# " + betrag.ToString("N") + " §" + "\n";
                 }
             }
 
@@ -331,58 +331,58 @@ namespace WelleNex.Common
 
             if (_newDocument.Positionen.Count > 0)
             {
-                // Provisional flag only; it is replaced further down after _rows may have
-                // advanced. If _rows ever equals Count here, the indexing below throws
+                // Provisional flag only; it is replaced further down after _rowIndex may have
+                // advanced. If _rowIndex ever equals Count here, the indexing below throws
                 // ArgumentOutOfRangeException before that reassignment.
-                e.IsLastRecord = _newDocument.Positionen.Count == _rows;
+                e.IsLastRecord = _newDocument.Positionen.Count == _rowIndex;
                 try
                 {
                     // Loading the description into the RichTextBox tests whether it is RTF whose
                     // visible text is blank; such content is printed as an empty string instead of
                     // bare RTF markup.
-                    _rtb.Rtf = _newDocument.Positionen[_rows].Beschreibung;
-                    _ll.Fields.Add("Artikelbeschreibung", string.IsNullOrWhiteSpace(_rtb.Text) ? string.Empty : _newDocument.Positionen[_rows].Beschreibung);
+                    _rtb.Rtf = _newDocument.Positionen[_rowIndex].Beschreibung;
+                    _ll.Fields.Add("Artikelbeschreibung", string.IsNullOrWhiteSpace(_rtb.Text) ? string.Empty : _newDocument.Positionen[_rowIndex].Beschreibung);
 
                 }
                 catch
                 {
-                    _ll.Fields.Add("Artikelbeschreibung", _newDocument.Positionen[_rows].Beschreibung);
+                    _ll.Fields.Add("Artikelbeschreibung", _newDocument.Positionen[_rowIndex].Beschreibung);
                 }
-                _ll.Fields.Add("Artikelname", _newDocument.Positionen[_rows].IsAlternativposition ? "Optional: " + _newDocument.Positionen[_rows].Artikelname : _newDocument.Positionen[_rows].Artikelname);
+                _ll.Fields.Add("Artikelname", _newDocument.Positionen[_rowIndex].IsAlternativposition ? "Optional: " + _newDocument.Positionen[_rowIndex].Artikelname : _newDocument.Positionen[_rowIndex].Artikelname);
                 // Prefers the linked product's CodeNr; without a product the stored Artikelnummer
                 // is used, and empty when that is null too.
-                _ll.Fields.Add("Artikelnummer", _newDocument.Positionen[_rows].Product != null ? _newDocument.Positionen[_rows].Product.CodeNr.ToString() : _newDocument.Positionen[_rows].Artikelnummer != null ? _newDocument.Positionen[_rows].Artikelnummer : string.Empty);
+                _ll.Fields.Add("Artikelnummer", _newDocument.Positionen[_rowIndex].Product != null ? _newDocument.Positionen[_rowIndex].Product.CodeNr.ToString() : _newDocument.Positionen[_rowIndex].Artikelnummer != null ? _newDocument.Positionen[_rowIndex].Artikelnummer : string.Empty);
                 // Reverse priority of Artikelnummer: the stored number wins and the product code
                 // is only the fallback when it is null or empty.
-                _ll.Fields.Add("ArtikelnummerLieferant", string.IsNullOrEmpty(_newDocument.Positionen[_rows].Artikelnummer) ? _newDocument.Positionen[_rows].Product != null ? _newDocument.Positionen[_rows].Product.CodeNr.ToString() : "" : _newDocument.Positionen[_rows].Artikelnummer);
-                _ll.Fields.Add("Barcode", _newDocument.Positionen[_rows].Product != null ? _newDocument.Positionen[_rows].Product.BarCodeNr : "");
-                _ll.Fields.Add("Einheit", _newDocument.Positionen[_rows].Einheit ?? "");
-                _ll.Fields.Add("Kapitelname", _newDocument.Positionen[_rows].HauptGruppe ?? "");
-                _ll.Fields.Add("Kommentar", _newDocument.Positionen[_rows].Product != null ? _newDocument.Positionen[_rows].Product.ShortComment : "");
+                _ll.Fields.Add("ArtikelnummerLieferant", string.IsNullOrEmpty(_newDocument.Positionen[_rowIndex].Artikelnummer) ? _newDocument.Positionen[_rowIndex].Product != null ? _newDocument.Positionen[_rowIndex].Product.CodeNr.ToString() : "" : _newDocument.Positionen[_rowIndex].Artikelnummer);
+                _ll.Fields.Add("Barcode", _newDocument.Positionen[_rowIndex].Product != null ? _newDocument.Positionen[_rowIndex].Product.BarCodeNr : "");
+                _ll.Fields.Add("Einheit", _newDocument.Positionen[_rowIndex].Einheit ?? "");
+                _ll.Fields.Add("Kapitelname", _newDocument.Positionen[_rowIndex].HauptGruppe ?? "");
+                _ll.Fields.Add("Kommentar", _newDocument.Positionen[_rowIndex].Product != null ? _newDocument.Positionen[_rowIndex].Product.ShortComment : "");
                 // Format "0.######" drops trailing zeros, e.g. 2.500 prints as "2.5" and 3 as "3".
-                _ll.Fields.Add("Menge", _newDocument.Positionen[_rows].Menge.ToString("0.######"));
+                _ll.Fields.Add("Menge", _newDocument.Positionen[_rowIndex].Menge.ToString("0.######"));
                 // The tax rate is only printed per line when the document splits into more than
                 // one tax rate; with a single rate the column stays empty. This recalculates the
                 // whole document for every row.
-                _ll.Fields.Add("MwSt", WelleNex.Dokumente.DokumentRechner.Berechnung(_newDocument).Aufteilungen.Count > 1 ? _newDocument.Positionen[_rows].MwStProzent.ToString("0.##") : "");
-                _ll.Fields.Add("Positionsnummer", _newDocument.Positionen[_rows].PosNummer);
+                _ll.Fields.Add("MwSt", WelleNex.Dokumente.DokumentRechner.Berechnung(_newDocument).Aufteilungen.Count > 1 ? _newDocument.Positionen[_rowIndex].MwStProzent.ToString("0.##") : "");
+                _ll.Fields.Add("Positionsnummer", _newDocument.Positionen[_rowIndex].PosNummer);
                 // A zero or negative discount prints empty; e.g. 12.5 prints as "12.5%". Discount
                 // carries the same value under an English name.
-                _ll.Fields.Add("Rabatt", _newDocument.Positionen[_rows].RabattProzent > 0 ? _newDocument.Positionen[_rows].RabattProzent.ToString("0.##") + "%" : "");
-                _ll.Fields.Add("Discount", _newDocument.Positionen[_rows].RabattProzent > 0 ? _newDocument.Positionen[_rows].RabattProzent.ToString("0.##") + "%" : "");
-                _ll.Fields.Add("Unterkapitel", _newDocument.Positionen[_rows].SubGruppe != null ? _newDocument.Positionen[_rows].SubGruppe : "");
-                _ll.Fields.Add("Zusatzfeld1", _newDocument.Positionen[_rows].Product != null ? _newDocument.Positionen[_rows].Product.Field1 : "");
-                _ll.Fields.Add("Zusatzfeld2", _newDocument.Positionen[_rows].Product != null ? _newDocument.Positionen[_rows].Product.Field2 : "");
-                _ll.Fields.Add("Zusatzfeld3", _newDocument.Positionen[_rows].Product != null ? _newDocument.Positionen[_rows].Product.Field3 : "");
-                _ll.Fields.Add("Zusatzfeld4", _newDocument.Positionen[_rows].Product != null ? _newDocument.Positionen[_rows].Product.Field4 : "");
-                _ll.Fields.Add("Zusatzfeld5", _newDocument.Positionen[_rows].Product != null ? _newDocument.Positionen[_rows].Product.Field5 : "");
-                _ll.Fields.Add("IsAlternativposition", _newDocument.Positionen[_rows].IsAlternativposition);
+                _ll.Fields.Add("Rabatt", _newDocument.Positionen[_rowIndex].RabattProzent > 0 ? _newDocument.Positionen[_rowIndex].RabattProzent.ToString("0.##") + "%" : "");
+                _ll.Fields.Add("Discount", _newDocument.Positionen[_rowIndex].RabattProzent > 0 ? _newDocument.Positionen[_rowIndex].RabattProzent.ToString("0.##") + "%" : "");
+                _ll.Fields.Add("Unterkapitel", _newDocument.Positionen[_rowIndex].SubGruppe != null ? _newDocument.Positionen[_rowIndex].SubGruppe : "");
+                _ll.Fields.Add("Zusatzfeld1", _newDocument.Positionen[_rowIndex].Product != null ? _newDocument.Positionen[_rowIndex].Product.Field1 : "");
+                _ll.Fields.Add("Zusatzfeld2", _newDocument.Positionen[_rowIndex].Product != null ? _newDocument.Positionen[_rowIndex].Product.Field2 : "");
+                _ll.Fields.Add("Zusatzfeld3", _newDocument.Positionen[_rowIndex].Product != null ? _newDocument.Positionen[_rowIndex].Product.Field3 : "");
+                _ll.Fields.Add("Zusatzfeld4", _newDocument.Positionen[_rowIndex].Product != null ? _newDocument.Positionen[_rowIndex].Product.Field4 : "");
+                _ll.Fields.Add("Zusatzfeld5", _newDocument.Positionen[_rowIndex].Product != null ? _newDocument.Positionen[_rowIndex].Product.Field5 : "");
+                _ll.Fields.Add("IsAlternativposition", _newDocument.Positionen[_rowIndex].IsAlternativposition);
 
 
                     
-                if (_newDocument.Positionen[_rows].Product != null)
+                if (_newDocument.Positionen[_rowIndex].Product != null)
                 {
-                    _ll.Fields.Add("Artikelbild", _newDocument.Positionen[_rows].Product.PhotoPath ?? "");
+                    _ll.Fields.Add("Artikelbild", _newDocument.Positionen[_rowIndex].Product.PhotoPath ?? "");
                 }
                 else
                 {
@@ -395,17 +395,17 @@ namespace WelleNex.Common
                 {
                     // When EinzelpreisBrutto is null, neither Einzelpreis nor Price is added for
                     // this row.
-                    if (_newDocument.Positionen[_rows].EinzelpreisBrutto != null)
-                        _ll.Fields.Add("Einzelpreis", WelleNex.Dokumente.Runde.Format((decimal)_newDocument.Positionen[_rows].EinzelpreisBrutto));
-                    if (_newDocument.Positionen[_rows].EinzelpreisBrutto != null)
-                        _ll.Fields.Add("Price", WelleNex.Dokumente.Runde.Format((decimal)_newDocument.Positionen[_rows].EinzelpreisBrutto));
-                    _ll.Fields.Add("Summe", Math.Round(_newDocument.Positionen[_rows].SummeBrutto, 2, MidpointRounding.AwayFromZero));
+                    if (_newDocument.Positionen[_rowIndex].EinzelpreisBrutto != null)
+                        _ll.Fields.Add("Einzelpreis", WelleNex.Dokumente.Runde.Format((decimal)_newDocument.Positionen[_rowIndex].EinzelpreisBrutto));
+                    if (_newDocument.Positionen[_rowIndex].EinzelpreisBrutto != null)
+                        _ll.Fields.Add("Price", WelleNex.Dokumente.Runde.Format((decimal)_newDocument.Positionen[_rowIndex].EinzelpreisBrutto));
+                    _ll.Fields.Add("Summe", Math.Round(_newDocument.Positionen[_rowIndex].SummeBrutto, 2, MidpointRounding.AwayFromZero));
                 }
                 else
                 {
-                    _ll.Fields.Add("Einzelpreis", WelleNex.Dokumente.Runde.Format(_newDocument.Positionen[_rows].EinzelpreisNetto));
-                    _ll.Fields.Add("Price", WelleNex.Dokumente.Runde.Format(_newDocument.Positionen[_rows].EinzelpreisNetto));
-                    _ll.Fields.Add("Summe", Math.Round(_newDocument.Positionen[_rows].SummeNetto, 2, MidpointRounding.AwayFromZero));
+                    _ll.Fields.Add("Einzelpreis", WelleNex.Dokumente.Runde.Format(_newDocument.Positionen[_rowIndex].EinzelpreisNetto));
+                    _ll.Fields.Add("Price", WelleNex.Dokumente.Runde.Format(_newDocument.Positionen[_rowIndex].EinzelpreisNetto));
+                    _ll.Fields.Add("Summe", Math.Round(_newDocument.Positionen[_rowIndex].SummeNetto, 2, MidpointRounding.AwayFromZero));
                 }
 
                 // The first call only fills fields for row 0 without advancing, so row 0 is
@@ -417,12 +417,12 @@ namespace WelleNex.Common
                 }
                 else
                 {
-                    _rows++;
+                    _rowIndex++;
                 }
                 // Recomputed after the cursor moves, so the record just filled at the last index
-                // reports IsLastRecord as true once _rows reaches Count; the value set at the top
+                // reports IsLastRecord as true once _rowIndex reaches Count; the value set at the top
                 // is overwritten here.
-                e.IsLastRecord = _newDocument.Positionen.Count <= _rows;
+                e.IsLastRecord = _newDocument.Positionen.Count <= _rowIndex;
             }
             else
             {

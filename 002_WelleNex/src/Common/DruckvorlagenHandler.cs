@@ -67,24 +67,24 @@ namespace WelleNex.Common
 
 
 			// Load LSP if existing
-			string cSourcePath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(sourcePath),
+			string companionPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(sourcePath),
 			                                                      System.IO.Path.GetFileName(System.IO.Path.ChangeExtension(sourcePath, ".lsp")));
 
-			if (File.Exists(cSourcePath))
+			if (File.Exists(companionPath))
 			{
 				// The companion copies are recorded in Paths too, so CleanTemporaryPaths deletes
 				// them.
-				File.Copy(cSourcePath, System.IO.Path.ChangeExtension(TemporaryPath, ".lsp"));
+				File.Copy(companionPath, System.IO.Path.ChangeExtension(TemporaryPath, ".lsp"));
 				Paths.Add(System.IO.Path.ChangeExtension(TemporaryPath, ".lsp"));
 			}
 
 			//Load LBP if existing
-			cSourcePath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(sourcePath),
+			companionPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(sourcePath),
 											   System.IO.Path.GetFileName(System.IO.Path.ChangeExtension(sourcePath, ".lbp")));
 
-			if (File.Exists(cSourcePath))
+			if (File.Exists(companionPath))
 			{
-				File.Copy(cSourcePath, System.IO.Path.ChangeExtension(TemporaryPath, ".lbp"));
+				File.Copy(companionPath, System.IO.Path.ChangeExtension(TemporaryPath, ".lbp"));
 				Paths.Add(System.IO.Path.ChangeExtension(TemporaryPath, ".lbp"));
 			}
 		}

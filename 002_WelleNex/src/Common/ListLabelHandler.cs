@@ -12,84 +12,84 @@ namespace WelleNex.Common
         static string _returningPath;
         static string _reportPath;
 
-        private const string _umsatztstatistikArtikelVorlage = "Umsatzstatistik-Artikel16.lst";
+        private const string _umsatzstatistikArtikelVorlage = "Umsatzstatistik-Artikel16.lst";
         private const string _umsatzstatistikKundenVorlage = "Umsatzstatistik-Kunden16.lst";
         private const string _umsatzstatistikZahlungenVorlage = "Umsatzstatistik-Zahlungen16.lst";
 
         /// <summary>
         /// Gibt den passenden Betreff für eine EMail beim PrintToMail zurück
         /// </summary>
-        /// <param name="_type">Stringbeschreibung des zu druckenden Typs</param>
-        public static string GetBetreffExport(string _type)
+        /// <param name="type">Stringbeschreibung des zu druckenden Typs</param>
+        public static string GetBetreffExport(string type)
         {
-            string _betreff = "";
-            switch (_type)
+            string betreff = "";
+            switch (type)
             {
                 case "KundenListe":
-                    _betreff = Path.GetFileName("Liste-Kunden.lst");
+                    betreff = Path.GetFileName("Liste-Kunden.lst");
                     break;
                 case "KundenDetailBlatt":
-                    _betreff = Path.GetFileName("Detail-Kunde.lst");
+                    betreff = Path.GetFileName("Detail-Kunde.lst");
                     break;
                 case "LieferantenListe":
-                    _betreff = Path.GetFileName("Liste-Lieferanten.lst");
+                    betreff = Path.GetFileName("Liste-Lieferanten.lst");
                     break;
                 case "LieferantenDetail":
-                    _betreff = Path.GetFileName("Detail-Lieferant.lst");
+                    betreff = Path.GetFileName("Detail-Lieferant.lst");
                     break;
                 case "SpediteureListe":
-                    _betreff = Path.GetFileName("Liste-Spediteure.lst");
+                    betreff = Path.GetFileName("Liste-Spediteure.lst");
                     break;
                 case "ArtikelListe":
-                    _betreff = Path.GetFileName("Liste-Artikel.lst");
+                    betreff = Path.GetFileName("Liste-Artikel.lst");
                     break;
                 case "ArtikelListeLagerbewegungen":
-                    _betreff = Path.GetFileName("Liste-Artikel-Lagerbewegungen.lst");
+                    betreff = Path.GetFileName("Liste-Artikel-Lagerbewegungen.lst");
                     break;
                 case "ArtikelDetailBlatt":
-                    _betreff = Path.GetFileName("Detail-Artikel.lst");
+                    betreff = Path.GetFileName("Detail-Artikel.lst");
                     break;
                 case "ArtikelDetailEtikett":
-                    _betreff = Path.GetFileName("Detail-Artikel-Etikett.lbl");
+                    betreff = Path.GetFileName("Detail-Artikel-Etikett.lbl");
                     break;
                 case "ArtikelDetailLagerbewegungen":
-                    _betreff = Path.GetFileName("Liste-Artikel-Lagerbewegungen.lst");
+                    betreff = Path.GetFileName("Liste-Artikel-Lagerbewegungen.lst");
                     break;
                 case "ArtikelListeNachbestellungen":
-                    _betreff = Path.GetFileName("Liste-Artikel-Nachbestellen.lst");
+                    betreff = Path.GetFileName("Liste-Artikel-Nachbestellen.lst");
                     break;
                 case "Kassenbuch":
-                    _betreff = Path.GetFileName("KassenbuchMonat.lst");
+                    betreff = Path.GetFileName("KassenbuchMonat.lst");
                     break;
                 case "KassenbuchBeleg":
-                    _betreff = Path.GetFileName("KassenbuchBeleg.lbl");
+                    betreff = Path.GetFileName("KassenbuchBeleg.lbl");
                     break;
                 case "Eingangsrechnungen":
-                    _betreff = Path.GetFileName("Ausgaben.lsr");
+                    betreff = Path.GetFileName("Ausgaben.lsr");
                     break;
                 case "Provisionen-Liste":
-                    _betreff = Path.GetFileName("Provisionen-Liste.lst");
+                    betreff = Path.GetFileName("Provisionen-Liste.lst");
                     break;
                 case "Umsatzstatistik-Artikel":
-                    _betreff = string.Format("{0:yyyy-MM-dd}", DateTime.Today) + "_" + Path.GetFileNameWithoutExtension("Umsatzstatistik-Artikel.lst");
+                    betreff = string.Format("{0:yyyy-MM-dd}", DateTime.Today) + "_" + Path.GetFileNameWithoutExtension("Umsatzstatistik-Artikel.lst");
                     break;
                 case "Umsatzstatistik-Dokumente":
-                    _betreff = string.Format("{0:yyyy-MM-dd}", DateTime.Today) + "_" + Path.GetFileNameWithoutExtension("Umsatzstatistik-Dokumente.lst");
+                    betreff = string.Format("{0:yyyy-MM-dd}", DateTime.Today) + "_" + Path.GetFileNameWithoutExtension("Umsatzstatistik-Dokumente.lst");
                     break;
                 case "Umsatzstatistik-Kunden":
-                    _betreff = string.Format("{0:yyyy-MM-dd}", DateTime.Today) + "_" + Path.GetFileNameWithoutExtension("Umsatzstatistik-Kunden.lst");
+                    betreff = string.Format("{0:yyyy-MM-dd}", DateTime.Today) + "_" + Path.GetFileNameWithoutExtension("Umsatzstatistik-Kunden.lst");
                     break;
                 case "Umsatzstatistik-Prognose":
-                    _betreff = string.Format("{0:yyyy-MM-dd}", DateTime.Today) + "_" + Path.GetFileNameWithoutExtension("Umsatzstatistik-Prognose.lst");
+                    betreff = string.Format("{0:yyyy-MM-dd}", DateTime.Today) + "_" + Path.GetFileNameWithoutExtension("Umsatzstatistik-Prognose.lst");
                     break;
                 case "Umsatzstatistik-Zahlungen":
-                    _betreff = string.Format("{0:yyyy-MM-dd}", DateTime.Today) + "_" + Path.GetFileNameWithoutExtension("Umsatzstatistik-Zahlungen.lst");
+                    betreff = string.Format("{0:yyyy-MM-dd}", DateTime.Today) + "_" + Path.GetFileNameWithoutExtension("Umsatzstatistik-Zahlungen.lst");
                     break;
                 default:
                     MessageBox.Show("Kein PrintJob vorhanden");
                     break;
             }
-            return _betreff;
+            return betreff;
         }
 
         /// <summary>
@@ -108,9 +108,9 @@ namespace WelleNex.Common
                 {
                     try
                     {
-                        using (WebClient _client = new WebClient())
+                        using (WebClient client = new WebClient())
                         {
-                            _client.DownloadFile(Path.Combine("https://vorlagen.example/upload/handbuch/weitere-downloads", ReportFileNameZip), Path.Combine(Paths.ReportsTempOrdner.AbsoluterPfad, ReportFileNameZip));
+                            client.DownloadFile(Path.Combine("https://vorlagen.example/upload/handbuch/weitere-downloads", ReportFileNameZip), Path.Combine(Paths.ReportsTempOrdner.AbsoluterPfad, ReportFileNameZip));
                             ZipFile.ExtractToDirectory(Path.Combine(Paths.ReportsTempOrdner.AbsoluterPfad, ReportFileNameZip), Paths.ReportsOrdnerLokal.AbsoluterPfad);
                             File.Delete(Path.Combine(Paths.ReportsTempOrdner.AbsoluterPfad, ReportFileNameZip));
                             if (Einstellungen.Settings.Instance.NetworkInUse == "1")
@@ -141,9 +141,9 @@ namespace WelleNex.Common
         }
 
         //Methode gibt den Dateipfad zu dem Listen oder Etikettenauftrag zurück
-        public static string GetPrintFile(string _type)
+        public static string GetPrintFile(string type)
         {
-            switch (_type)
+            switch (type)
             {
                 case "KundenListe":
                     MissingFileHandler("Liste-Kunden.lst");
@@ -167,8 +167,8 @@ namespace WelleNex.Common
                     break;
                 case "SpediteureListe":
                     MissingFileHandler("Liste-Spediteure.lst");
-                    var spedteureHandler = new DruckVorlagenToTempHandler(System.IO.Path.Combine(Paths.ReportsOrdnerNetzwerk.AbsoluterPfad, "Liste-Spediteure.lst"));
-                    _returningPath = spedteureHandler.TemporaryPath;
+                    var spediteureHandler = new DruckVorlagenToTempHandler(System.IO.Path.Combine(Paths.ReportsOrdnerNetzwerk.AbsoluterPfad, "Liste-Spediteure.lst"));
+                    _returningPath = spediteureHandler.TemporaryPath;
                     break;
                 case "ArtikelListe":
                     MissingFileHandler("Liste-Artikel.lst");
@@ -253,10 +253,10 @@ namespace WelleNex.Common
         }
 
         //Methode gibt den Dateipfad zu dem Listen oder Etikettenauftrag zurück
-        public static string GetDesignFile(string _type)
+        public static string GetDesignFile(string type)
         {
 
-            switch (_type)
+            switch (type)
             {
                 case "KundenListe":
                     _returningPath = System.IO.Path.Combine(Paths.ReportsOrdnerNetzwerk.AbsoluterPfad, "Liste-Kunden.lst");
@@ -326,22 +326,22 @@ namespace WelleNex.Common
         }
 
         //Methode gibt den Dateipfad zu dem Listen oder Etikettenauftrag zurück
-        public static string GetPrintFile(DruckJobStatistik _type)
+        public static string GetPrintFile(DruckJobStatistik type)
         {
-            switch (_type)
+            switch (type)
             {
                 //Umsatzstatistik-Artikel
                 case DruckJobStatistik.BesteArtikel:
-                    _reportPath = _umsatztstatistikArtikelVorlage;
+                    _reportPath = _umsatzstatistikArtikelVorlage;
                     break;
                 case DruckJobStatistik.EinzelnerArtikel:
-                    _reportPath = _umsatztstatistikArtikelVorlage;
+                    _reportPath = _umsatzstatistikArtikelVorlage;
                     break;
                 case DruckJobStatistik.ArtikelgruppeSummiert:
-                    _reportPath = _umsatztstatistikArtikelVorlage;
+                    _reportPath = _umsatzstatistikArtikelVorlage;
                     break;
                 case DruckJobStatistik.ArtikelProGruppe:
-                    _reportPath = _umsatztstatistikArtikelVorlage;
+                    _reportPath = _umsatzstatistikArtikelVorlage;
                     break;
                 //Umsatzstatistik-Kunden
                 case DruckJobStatistik.BesteKunde:
@@ -376,22 +376,22 @@ namespace WelleNex.Common
         }
 
         //Methode gibt den Dateipfad zu dem Listen oder Etikettenauftrag zurück
-        public static string GetDesignFile(DruckJobStatistik _type)
+        public static string GetDesignFile(DruckJobStatistik type)
         {
-            switch (_type)
+            switch (type)
             {
                 //Umsatzstatistik-Artikel
                 case DruckJobStatistik.BesteArtikel:
-                    _returningPath = System.IO.Path.Combine(Paths.ReportsOrdnerNetzwerk.AbsoluterPfad, _umsatztstatistikArtikelVorlage);
+                    _returningPath = System.IO.Path.Combine(Paths.ReportsOrdnerNetzwerk.AbsoluterPfad, _umsatzstatistikArtikelVorlage);
                     break;
                 case DruckJobStatistik.EinzelnerArtikel:
-                    _returningPath = System.IO.Path.Combine(Paths.ReportsOrdnerNetzwerk.AbsoluterPfad, _umsatztstatistikArtikelVorlage);
+                    _returningPath = System.IO.Path.Combine(Paths.ReportsOrdnerNetzwerk.AbsoluterPfad, _umsatzstatistikArtikelVorlage);
                     break;
                 case DruckJobStatistik.ArtikelgruppeSummiert:
-                    _returningPath = System.IO.Path.Combine(Paths.ReportsOrdnerNetzwerk.AbsoluterPfad, _umsatztstatistikArtikelVorlage);
+                    _returningPath = System.IO.Path.Combine(Paths.ReportsOrdnerNetzwerk.AbsoluterPfad, _umsatzstatistikArtikelVorlage);
                     break;
                 case DruckJobStatistik.ArtikelProGruppe:
-                    _returningPath = System.IO.Path.Combine(Paths.ReportsOrdnerNetzwerk.AbsoluterPfad, _umsatztstatistikArtikelVorlage);
+                    _returningPath = System.IO.Path.Combine(Paths.ReportsOrdnerNetzwerk.AbsoluterPfad, _umsatzstatistikArtikelVorlage);
                     break;
                 //Umsatzstatistik-Kunden
                 case DruckJobStatistik.BesteKunde:

@@ -107,11 +107,11 @@ namespace WelleNex.Common
         {
             var kriterienListe = new List<string>();
             // zuerst einfaches datum ersetzen
-            var kriterienWitespaceArray = signatur.Split(new[] {'.', '?', '!', ' ', ';', ':', ',', '_', '/'},
+            var signaturWoerter = signatur.Split(new[] {'.', '?', '!', ' ', ';', ':', ',', '_', '/'},
                 StringSplitOptions.RemoveEmptyEntries);
-            IEnumerable<string> datumWortListe = from word in kriterienWitespaceArray where word.Contains("###DATUM###") select word;
-            IEnumerable<string> datumPlusWortListe = from word in kriterienWitespaceArray where word.Contains("###DATUM+") select word;
-            IEnumerable<string> datumMinusWortListe = from word in kriterienWitespaceArray where word.Contains("###DATUM-") select word;
+            IEnumerable<string> datumWortListe = from word in signaturWoerter where word.Contains("###DATUM###") select word;
+            IEnumerable<string> datumPlusWortListe = from word in signaturWoerter where word.Contains("###DATUM+") select word;
+            IEnumerable<string> datumMinusWortListe = from word in signaturWoerter where word.Contains("###DATUM-") select word;
             // Tokens are split on punctuation and spaces, so "###DATUM+3###" survives as one word
             // only because '#', '+', '-' and digits are not separators; this is what lets the
             // number be read out of the word.
@@ -201,8 +201,8 @@ namespace WelleNex.Common
                         // own; an empty part, e.g. after a trailing ';', is skipped.
                         if (TextBoxMailTo.Text.Split(';').ToList().Count > 1)
                         {
-                            foreach (var i in TextBoxMailTo.Text.Split(';').ToList())
-                                if (!string.IsNullOrWhiteSpace(i)) mailMessage.To.Add(i);
+                            foreach (var adresse in TextBoxMailTo.Text.Split(';').ToList())
+                                if (!string.IsNullOrWhiteSpace(adresse)) mailMessage.To.Add(adresse);
                         }
                         else
                             mailMessage.To.Add(TextBoxMailTo.Text);
@@ -210,8 +210,8 @@ namespace WelleNex.Common
                         {
                             if (TextBoxMailCC.Text.Split(';').ToList().Count > 1)
                             {
-                                foreach (var i in TextBoxMailCC.Text.Split(';').ToList())
-                                    if (!string.IsNullOrWhiteSpace(i)) mailMessage.CC.Add(i);
+                                foreach (var adresse in TextBoxMailCC.Text.Split(';').ToList())
+                                    if (!string.IsNullOrWhiteSpace(adresse)) mailMessage.CC.Add(adresse);
                             }
                             else
                             {
@@ -222,8 +222,8 @@ namespace WelleNex.Common
                         {
                             if (TextBoxMailBCC.Text.Split(';').ToList().Count > 1)
                             {
-                                foreach (var i in TextBoxMailBCC.Text.Split(';').ToList())
-                                    if (!string.IsNullOrWhiteSpace(i)) mailMessage.Bcc.Add(i);
+                                foreach (var adresse in TextBoxMailBCC.Text.Split(';').ToList())
+                                    if (!string.IsNullOrWhiteSpace(adresse)) mailMessage.Bcc.Add(adresse);
                             }
                             else
                             {
@@ -337,8 +337,8 @@ namespace WelleNex.Common
             var anhang = new Email.Anhang(name, pfad);
             // Duplicates are detected by path only; two files with the same name from different
             // folders are both kept.
-            bool isexsisting = anhangList.Exists(x => x.AnhangPfad == anhang.AnhangPfad);
-            if (isexsisting)
+            bool isexisting = anhangList.Exists(x => x.AnhangPfad == anhang.AnhangPfad);
+            if (isexisting)
             {
                 return;
             }

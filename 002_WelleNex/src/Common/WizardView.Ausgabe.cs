@@ -119,11 +119,11 @@ namespace WelleNex.Common
             // Splits the subject on single spaces. For example, "Mahnung 2023-17" gives
             // BetreffText "Mahnung " (with its trailing space) and BetreffNummer "2023-17". With
             // three or more words, only the first and last are used.
-            var kapitel = _mahnung.Betreff.Split(' ');
-            if (kapitel.Length > 1)
+            var betreffWoerter = _mahnung.Betreff.Split(' ');
+            if (betreffWoerter.Length > 1)
             {
-                _ll.Variables.Add("BetreffText", kapitel.First() + " ", LlFieldType.Memo);
-                _ll.Variables.Add("BetreffNummer", kapitel.Last(), LlFieldType.Memo);
+                _ll.Variables.Add("BetreffText", betreffWoerter.First() + " ", LlFieldType.Memo);
+                _ll.Variables.Add("BetreffNummer", betreffWoerter.Last(), LlFieldType.Memo);
             }
             else
             {
@@ -190,34 +190,35 @@ namespace WelleNex.Common
             if (dt.Rows.Count > 0)
             {
                 // Reports the last record when the row cursor already equals the row count, before
-                // the current row is read; line 193 then sets the final value once the cursor has
-                // been advanced.
-                e.IsLastRecord = dt.Rows.Count == _rows;
+                // the current row is read; the assignment at the end then sets the final value once
+                // the cursor has been advanced.
+                e.IsLastRecord = dt.Rows.Count == _rowIndex;
 
                 // Sum(Betrag) is cast to decimal, which needs a numeric Betrag column. It is only
                 // computed when rows exist, because Compute on an empty table gives DBNull and the
                 // cast would throw.
-                _ll.Variables.Add("Mahnung.SummeEingaenge", (((decimal)dt.Compute("Sum(Betrag)", ""))).ToString("0.00"));
-                // Uses _rows as the cursor for this call. Each call adds one payment row, and this
-                // only works while _rows stays below the row count.
-                _ll.Fields.Add("Mahnung.EingangsDatum", ((DateTime)dt.Rows[_rows]["Datum"]).ToString("d", CultureBindingHelper.CurrentCulture));
-                _ll.Fields.Add("Mahnung.EingangsBetrag", ((decimal)dt.Rows[_rows]["Betrag"]).ToString("N", CultureBindingHelper.CurrentCulture));
+                _ll.Variables.Add("Mahnung.SummeEingaenge", ((decimal)dt.Compute("Sum(Betrag)", "")).ToString("0.00"));
+                // Uses _rowIndex as the cursor for this call. Each call adds one payment row, and
+                // this only works while _rowIndex stays below the row count.
+                _ll.Fields.Add("Mahnung.EingangsDatum", ((DateTime)dt.Rows[_rowIndex]["Datum"]).ToString("d", CultureBindingHelper.CurrentCulture));
+                _ll.Fields.Add("Mahnung.EingangsBetrag", ((decimal)dt.Rows[_rowIndex]["Betrag"]).ToString("N", CultureBindingHelper.CurrentCulture));
                 _ll.Fields.Add("Mahnung.Kommentar", "");
                 // The first call leaves the cursor where it is and every later call moves it
                 // forward by one. So with three payments the cursor goes 0, 0, 1, 2 across the
-                // calls, and line 193 reports the last record once _rows reaches the count.
+                // calls, and the assignment below reports the last record once _rowIndex reaches
+                // the count.
                 if (_firstTime)
                     _firstTime = false;
                 else
-                    _rows += 1;
+                    _rowIndex += 1;
 
-                e.IsLastRecord = dt.Rows.Count <= _rows;
+                e.IsLastRecord = dt.Rows.Count <= _rowIndex;
             }
             else
             {
                 // With no payments, one empty record is supplied and the data source is marked
                 // finished at once. This key is spelled "Eingangsbetrag" and differs in case from
-                // "EingangsBetrag" at line 186.
+                // "EingangsBetrag" above.
                 _ll.Fields.Add("Mahnung.Eingangsbetrag", "");
                 _ll.Fields.Add("Mahnung.EingangsDatum", "");
                 _ll.Fields.Add("Mahnung.Kommentar", "");
@@ -431,8 +432,8 @@ namespace WelleNex.Common
                                 if (!string.IsNullOrEmpty(_exportBase))
                                 {
                                     SetDefaultPath(new FileInfo(_exportBase).DirectoryName);
-                                    ExportConfiguration _excelExportConfig = new ExportConfiguration(_exportTarget, _exportBase, _ll.AutoProjectFile);
-                                    _ll.Export(_excelExportConfig);
+                                    ExportConfiguration excelExportConfig = new ExportConfiguration(_exportTarget, _exportBase, _ll.AutoProjectFile);
+                                    _ll.Export(excelExportConfig);
                                 }
 
                                 break;

@@ -25,8 +25,8 @@ namespace WelleNex.Common
         {
             //Adding Variables
             decimal summeZahlungen = 0;
-            string paymentDate = "";
-            string payments = "";
+            string paymentTexts = "";
+            string paymentValues = "";
             int chapter = 0;
 
             _ll.Variables.Add("DokumentTyp.Angebot", _newDocument is DokumentAngebot);
@@ -41,32 +41,32 @@ namespace WelleNex.Common
             _ll.Variables.Add("DokumentTyp.Sammelrechnung", false);
             _ll.Variables.Add("DokumentTyp.Schlussrechnung", false);
 
-            string paymentsSubtype = "";
-            string subtypeAmounts = "";
-            string subtypeNumbers = "";
+            string chapterNames = "";
+            string chapterAmounts = "";
+            string chapterNumbers = "";
             var chapters = DokumentRechner.BerechnungUeberGruppen(_newDocument);
-            foreach(var subtype in chapters)
+            foreach(var chapterGroup in chapters)
             {
                 //not output empty chapters
-                if(!string.IsNullOrEmpty(subtype.Key))
+                if(!string.IsNullOrEmpty(chapterGroup.Key))
                 {
                     chapter++;
-                    paymentsSubtype += subtype.Key + "\n";
-                    subtypeNumbers += chapter + "\n";
+                    chapterNames += chapterGroup.Key + "\n";
+                    chapterNumbers += chapter + "\n";
                     // The chapter total follows the document's gross or net mode, matching how its
                     // positions are priced.
-                    decimal subAmount = _newDocument.IsBrutto ? subtype.Value.SummeBrutto : subtype.Value.SummeNetto;
+                    decimal chapterAmount = _newDocument.IsBrutto ? chapterGroup.Value.SummeBrutto : chapterGroup.Value.SummeNetto;
                     // Nummer, Name and Summe are newline-joined in the same order, so line n of
                     // each belongs to the same chapter. Two chapters totalling 1234.5 and 10 give
                     // "1\n2\n" and "# 1,234.50 §\n# 10.00 §\n", with "N" following the current
                     // culture.
-                    subtypeAmounts += "# " + subAmount.ToString("N") + " §\n";
+                    chapterAmounts += "# " + chapterAmount.ToString("N") + " §\n";
                 }
             }
 
-            _ll.Variables.Add("Kapitel.Nummer", subtypeNumbers);
-            _ll.Variables.Add("Kapitel.Name", paymentsSubtype);
-            _ll.Variables.Add("Kapitel.Summe", subtypeAmounts);
+            _ll.Variables.Add("Kapitel.Nummer", chapterNumbers);
+            _ll.Variables.Add("Kapitel.Name", chapterNames);
+            _ll.Variables.Add("Kapitel.Summe", chapterAmounts);
 
             _ll.Variables.Add("Kunde.Adresse", _newDocument.KundeAdresse, fieldType: ll.LlFieldType.Markup);
             _ll.Variables.Add("Kunde.Anrede", _newDocument.KundeAnrede, fieldType: ll.LlFieldType.Markup);
@@ -205,14 +205,14 @@ namespace WelleNex.Common
                 // The subject is split at single spaces, and the last word is taken as the
                 // document number. "Rechnung Nr 42" gives BetreffNummer "42" and BetreffText
                 // "Rechnung Nr ": the words before the last, joined with spaces.
-                string[] nummer = _newDocument.Betreff.Value.Split(' ');
+                string[] words = _newDocument.Betreff.Value.Split(' ');
                 // A subject without a space has no separate number, so both parts are left empty.
-                if (nummer.Length > 1)
+                if (words.Length > 1)
                 {
-                    string text = string.Join(" ", nummer, 0, nummer.Length - 1);
+                    string text = string.Join(" ", words, 0, words.Length - 1);
 
                     _ll.Variables.Add("BetreffText", text + " ", fieldType: ll.LlFieldType.Markup); //Buchungsbeleg Text
-                    _ll.Variables.Add("BetreffNummer", nummer.Last(), fieldType: ll.LlFieldType.Markup); //Buchungsbeleg Dokumentnummer
+                    _ll.Variables.Add("BetreffNummer", words.Last(), fieldType: ll.LlFieldType.Markup); //Buchungsbeleg Dokumentnummer
                 }
                 else
                 {
@@ -290,14 +290,14 @@ namespace WelleNex.Common
                         // Every payment must carry a date. Date and remark go into one text line,
                         // and the amount, in the document's currency as in Waehrung, goes into the
                         // same line of AnzahlungWert.
-                        paymentDate += payment.Datum.Value.ToString("dd.MM.yyyy") + " " + payment.Bemerkungen + "\n";
-                        payments +=
+                        paymentTexts += payment.Datum.Value.ToString("dd.MM.yyyy") + " " + payment.Bemerkungen + "\n";
+                        paymentValues +=
                             (_newDocument.CurCode ?? Settings.Instance.Waehrung) + " " + payment.Betrag.ToString("N") + "\n";
                         // The running total is what AnzahlungSummeEingaenge receives.
                         summeZahlungen += payment.Betrag;
                     }
-                    _ll.Variables.Add("AnzahlungText", paymentDate, fieldType: ll.LlFieldType.Markup);
-                    _ll.Variables.Add("AnzahlungWert", payments, fieldType: ll.LlFieldType.Markup);
+                    _ll.Variables.Add("AnzahlungText", paymentTexts, fieldType: ll.LlFieldType.Markup);
+                    _ll.Variables.Add("AnzahlungWert", paymentValues, fieldType: ll.LlFieldType.Markup);
                     _ll.Variables.Add("AnzahlungSummeEingaenge", summeZahlungen);
                 }
                 else

@@ -2,8 +2,6 @@ namespace WelleNex.Common
 {
     #region Usings
 
-    #region S
-
     using System;
     using System.ComponentModel;
     using System.Drawing.Printing;
@@ -14,8 +12,6 @@ namespace WelleNex.Common
     using WelleNex._Resources.Languages;
     using WelleNex.Einstellungen;
     using WelleNex.FileUtility;
-
-    #endregion
 
     #endregion
 
@@ -54,11 +50,11 @@ namespace WelleNex.Common
             // The list of available printers is refreshed before any name is checked.
             Settings.Instance.GetAvailablePrinters();
             // Drucker1
-            if (CheckPRinter(Settings.Instance.Drucker1))
+            if (CheckPrinter(Settings.Instance.Drucker1))
             {
                 // A follow-up printer is used only if it is set and installed. Otherwise the main
                 // printer also takes the follow-up pages.
-                if (CheckPRinter(Settings.Instance.Drucker1Folgeseiten))
+                if (CheckPrinter(Settings.Instance.Drucker1Folgeseiten))
                 {
                     if (LlStgsysPrint(Settings.Instance.Drucker1,
                         Settings.Instance.Drucker1Folgeseiten, Settings.Instance.Drucker1Betreff, endPageIndex,
@@ -80,9 +76,9 @@ namespace WelleNex.Common
             }
 
             //Drucker2
-            if (CheckPRinter(Settings.Instance.Drucker2))
+            if (CheckPrinter(Settings.Instance.Drucker2))
             {
-                if (CheckPRinter(Settings.Instance.Drucker2Folgeseiten))
+                if (CheckPrinter(Settings.Instance.Drucker2Folgeseiten))
                 {
                     if (LlStgsysPrint(Settings.Instance.Drucker2,
                         Settings.Instance.Drucker2Folgeseiten, Settings.Instance.Drucker2Betreff, endPageIndex,
@@ -102,9 +98,9 @@ namespace WelleNex.Common
             }
 
             //Drucker3
-            if (CheckPRinter(Settings.Instance.Drucker3))
+            if (CheckPrinter(Settings.Instance.Drucker3))
             {
-                if (CheckPRinter(Settings.Instance.Drucker3Folgeseiten))
+                if (CheckPrinter(Settings.Instance.Drucker3Folgeseiten))
                 {
                     if (LlStgsysPrint(Settings.Instance.Drucker3,
                         Settings.Instance.Drucker3Folgeseiten, Settings.Instance.Drucker3Betreff, endPageIndex,
@@ -124,9 +120,9 @@ namespace WelleNex.Common
             }
 
             //Drucker4
-            if (CheckPRinter(Settings.Instance.Drucker4))
+            if (CheckPrinter(Settings.Instance.Drucker4))
             {
-                if (CheckPRinter(Settings.Instance.Drucker4Folgeseiten))
+                if (CheckPrinter(Settings.Instance.Drucker4Folgeseiten))
                 {
                     if (LlStgsysPrint(Settings.Instance.Drucker4,
                         Settings.Instance.Drucker4Folgeseiten, Settings.Instance.Drucker4Betreff, endPageIndex,
@@ -146,9 +142,9 @@ namespace WelleNex.Common
             }
 
             //Drucker5
-            if (CheckPRinter(Settings.Instance.Drucker5))
+            if (CheckPrinter(Settings.Instance.Drucker5))
             {
-                if (CheckPRinter(Settings.Instance.Drucker5Folgeseiten))
+                if (CheckPrinter(Settings.Instance.Drucker5Folgeseiten))
                 {
                     if (LlStgsysPrint(Settings.Instance.Drucker5,
                         Settings.Instance.Drucker5Folgeseiten, Settings.Instance.Drucker5Betreff, endPageIndex,
@@ -175,7 +171,7 @@ namespace WelleNex.Common
         /// installed shows a message box, once for each call. The name must match exactly, with
         /// case counted.
         /// </summary>
-        private bool CheckPRinter(string printerName)
+        private bool CheckPrinter(string printerName)
         {
             if (String.IsNullOrEmpty(printerName)) return false;
             foreach (string strPrinter in PrinterSettings.InstalledPrinters)

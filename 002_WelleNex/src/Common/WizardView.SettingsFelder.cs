@@ -29,7 +29,8 @@ namespace WelleNex.Common
         /// Registers sample values for every report variable so the designer can show and check
         /// invoice layouts without a real document. Each value also fixes the type the designer
         /// offers for that variable. Bool samples give bool variables, strings give text unless a
-        /// field type is passed, and the number at 110 gives a numeric one.
+        /// field type is passed, and the one number sample (AnzahlungSummeEingaenge) gives a numeric
+        /// one.
         /// </summary>
         private void DefineSettingsVariables(object sender, DefineElementsEventArgs e)
         {

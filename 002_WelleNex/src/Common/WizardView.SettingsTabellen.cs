@@ -27,86 +27,86 @@ namespace WelleNex.Common
         {
             #region BisherigeZahlungen
 
-            var dt1 = new DataTable("BisherigeZahlungen");
-            dt1.Columns.Add("ID", typeof(int));
-            dt1.Columns.Add("ID_PayReminderLog", typeof(int));
-            dt1.Columns.Add("Betrag", typeof(decimal));
-            dt1.Columns.Add("Datum", typeof(DateTime));
-            var dr11 = dt1.NewRow();
+            var zahlungenTable = new DataTable("BisherigeZahlungen");
+            zahlungenTable.Columns.Add("ID", typeof(int));
+            zahlungenTable.Columns.Add("ID_PayReminderLog", typeof(int));
+            zahlungenTable.Columns.Add("Betrag", typeof(decimal));
+            zahlungenTable.Columns.Add("Datum", typeof(DateTime));
+            var zahlungRow = zahlungenTable.NewRow();
             // The sample payment date lies a hundred years back with amount 0, so it shows up as
             // an obviously dummy row rather than a real earlier payment.
-            dr11["Datum"] = DateTime.Today.AddYears(-100);
-            dr11["Betrag"] = 0;
-            dt1.Rows.Add(dr11);
+            zahlungRow["Datum"] = DateTime.Today.AddYears(-100);
+            zahlungRow["Betrag"] = 0;
+            zahlungenTable.Rows.Add(zahlungRow);
 
-            _dataset.Tables.Add(dt1);
+            _dataset.Tables.Add(zahlungenTable);
 
             #endregion BisherigeZahlungen
 
             #region Positionen
 
-            var dt3 = new DataTable("Positionen");
-            dt3.Columns.Add("Artikelbeschreibung");
-            dt3.Columns.Add("Artikelname");
-            dt3.Columns.Add("Artikelnummer");
-            dt3.Columns.Add("ArtikelnummerDokument");
-            dt3.Columns.Add("Barcode");
-            dt3.Columns.Add("Einheit");
-            dt3.Columns.Add("Einzelpreis");
-            dt3.Columns.Add("Kapitelname");
-            dt3.Columns.Add("Kommentar");
-            dt3.Columns.Add("Menge");
-            dt3.Columns.Add("MwSt");
-            dt3.Columns.Add("Positionsnummer");
-            dt3.Columns.Add("Rabatt");
-            dt3.Columns.Add("Summe", typeof(decimal));
-            dt3.Columns.Add("Unterkapitel");
-            dt3.Columns.Add("Zusatzfeld1");
-            dt3.Columns.Add("Zusatzfeld2");
-            dt3.Columns.Add("Zusatzfeld3");
-            dt3.Columns.Add("Zusatzfeld4");
-            dt3.Columns.Add("Zusatzfeld5");
-            dt3.Columns.Add("Zusatzfeld6");
-            dt3.Columns.Add("Zusatzfeld7");
-            dt3.Columns.Add("Zusatzfeld8");
-            dt3.Columns.Add("Zusatzfeld9");
-            dt3.Columns.Add("Zusatzfeld10");
-            dt3.Columns.Add("BildPfad");
-            dt3.Columns.Add("IsAlternativposition", typeof(bool));
+            var positionenTable = new DataTable("Positionen");
+            positionenTable.Columns.Add("Artikelbeschreibung");
+            positionenTable.Columns.Add("Artikelname");
+            positionenTable.Columns.Add("Artikelnummer");
+            positionenTable.Columns.Add("ArtikelnummerDokument");
+            positionenTable.Columns.Add("Barcode");
+            positionenTable.Columns.Add("Einheit");
+            positionenTable.Columns.Add("Einzelpreis");
+            positionenTable.Columns.Add("Kapitelname");
+            positionenTable.Columns.Add("Kommentar");
+            positionenTable.Columns.Add("Menge");
+            positionenTable.Columns.Add("MwSt");
+            positionenTable.Columns.Add("Positionsnummer");
+            positionenTable.Columns.Add("Rabatt");
+            positionenTable.Columns.Add("Summe", typeof(decimal));
+            positionenTable.Columns.Add("Unterkapitel");
+            positionenTable.Columns.Add("Zusatzfeld1");
+            positionenTable.Columns.Add("Zusatzfeld2");
+            positionenTable.Columns.Add("Zusatzfeld3");
+            positionenTable.Columns.Add("Zusatzfeld4");
+            positionenTable.Columns.Add("Zusatzfeld5");
+            positionenTable.Columns.Add("Zusatzfeld6");
+            positionenTable.Columns.Add("Zusatzfeld7");
+            positionenTable.Columns.Add("Zusatzfeld8");
+            positionenTable.Columns.Add("Zusatzfeld9");
+            positionenTable.Columns.Add("Zusatzfeld10");
+            positionenTable.Columns.Add("BildPfad");
+            positionenTable.Columns.Add("IsAlternativposition", typeof(bool));
 
-            var dr21 = dt3.NewRow();
-            dr21["Artikelbeschreibung"] = "Artikelbeschreibung";
-            dr21["Artikelname"] = "Artikelname";
-            dr21["Artikelnummer"] = "Artikelnummer";
-            dr21["ArtikelnummerDokument"] = "ArtikelnummerDokument";
-            dr21["Barcode"] = "Barcode";
-            dr21["Einheit"] = "Einheit";
-            dr21["Einzelpreis"] = "100";
-            dr21["Kapitelname"] = "Kapitelname";
-            dr21["Kommentar"] = "Kommentar";
-            dr21["Menge"] = "2";
-            dr21["MwSt"] = "0";
-            dr21["Positionsnummer"] = "1";
-            dr21["Rabatt"] = "0";
+            var positionRow = positionenTable.NewRow();
+            positionRow["Artikelbeschreibung"] = "Artikelbeschreibung";
+            positionRow["Artikelname"] = "Artikelname";
+            positionRow["Artikelnummer"] = "Artikelnummer";
+            positionRow["ArtikelnummerDokument"] = "ArtikelnummerDokument";
+            positionRow["Barcode"] = "Barcode";
+            positionRow["Einheit"] = "Einheit";
+            positionRow["Einzelpreis"] = "100";
+            positionRow["Kapitelname"] = "Kapitelname";
+            positionRow["Kommentar"] = "Kommentar";
+            positionRow["Menge"] = "2";
+            positionRow["MwSt"] = "0";
+            positionRow["Positionsnummer"] = "1";
+            positionRow["Rabatt"] = "0";
             // Consistent with the sample values: quantity 2 times unit price 100 gives 200.
-            dr21["Summe"] = "200";
-            dr21["Unterkapitel"] = "Unterkapitel";
-            dr21["Zusatzfeld1"] = "Zusatzfeld1";
-            dr21["Zusatzfeld2"] = "Zusatzfeld2";
-            dr21["Zusatzfeld3"] = "Zusatzfeld3";
-            dr21["Zusatzfeld4"] = "Zusatzfeld4";
-            dr21["Zusatzfeld5"] = "Zusatzfeld5";
-            dr21["Zusatzfeld6"] = "Zusatzfeld6";
-            dr21["Zusatzfeld7"] = "Zusatzfeld7";
-            dr21["Zusatzfeld8"] = "Zusatzfeld8";
-            dr21["Zusatzfeld9"] = "Zusatzfeld9";
-            dr21["Zusatzfeld10"] = "Zusatzfeld10";
-            dr21["BildPfad"] = "";
-            dr21["IsAlternativposition"] = false;
+            positionRow["Summe"] = "200";
+            positionRow["Unterkapitel"] = "Unterkapitel";
+            positionRow["Zusatzfeld1"] = "Zusatzfeld1";
+            positionRow["Zusatzfeld2"] = "Zusatzfeld2";
+            positionRow["Zusatzfeld3"] = "Zusatzfeld3";
+            positionRow["Zusatzfeld4"] = "Zusatzfeld4";
+            positionRow["Zusatzfeld5"] = "Zusatzfeld5";
+            positionRow["Zusatzfeld6"] = "Zusatzfeld6";
+            positionRow["Zusatzfeld7"] = "Zusatzfeld7";
+            positionRow["Zusatzfeld8"] = "Zusatzfeld8";
+            positionRow["Zusatzfeld9"] = "Zusatzfeld9";
+            positionRow["Zusatzfeld10"] = "Zusatzfeld10";
+            positionRow["BildPfad"] = "";
+            positionRow["IsAlternativposition"] = false;
 
-            dt3.Rows.Add(dr21);
+            positionenTable.Rows.Add(positionRow);
 
-            _dataset.Tables.Add(dt3);
+            _dataset.Tables.Add(positionenTable);
 
             #endregion Positionen
 

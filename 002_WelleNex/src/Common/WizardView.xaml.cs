@@ -46,7 +46,7 @@ namespace WelleNex.Common
         private DataSet _dataset = new DataSet();
 
         // Der Zeiger auf den Datensatz, den DefineMahnungFields liefert
-        private int _rows;
+        private int _rowIndex;
         private bool _firstTime = true;
 
         private string _printCopySubject = "";
@@ -225,7 +225,7 @@ namespace WelleNex.Common
             _ll.Fields.Clear();
             _ll.DataSource = null;
             _dataset = new DataSet();
-            _rows = 0;
+            _rowIndex = 0;
             _firstTime = true;
 
             switch (type)
@@ -297,10 +297,10 @@ namespace WelleNex.Common
         /// der DataContext, den die Seite des Assistenten weitergibt. Danach wird die Vorschau aus
         /// dem gespeicherten Dokument gebaut, denn die Ausgabe nimmt ihre Daten.
         /// </summary>
-        private bool CheckAndSave(bool ohne)
+        private bool CheckAndSave(bool nurPruefen)
         {
             var vm = DataContext as BodyWizardViewModel;
-            if (vm == null || _newDocument == null || !vm.Save(ohne))
+            if (vm == null || _newDocument == null || !vm.Save(nurPruefen))
                 return false;
             ErstellePreViewDokument(_type, _templateDatei);
             return CanPrint;
