@@ -46,11 +46,11 @@ namespace WelleNex.DbModel.DAL
         /// <summary>
         /// Holt alle Datensätze, die bei id höher als das Argument sind.
         /// </summary>
-        /// <param name="x">ActionLog ID</param>
+        /// <param name="id">ActionLog ID</param>
         /// <returns>Daten</returns>
-        public static ObservableCollection<TableDescription.ActionLog> GetHigherIdThen(int x)
+        public static ObservableCollection<TableDescription.ActionLog> GetHigherIdThen(int id)
         {
-            return table.Get("ID > " + x);
+            return table.Get("ID > " + id);
         }
 
         /// <summary>

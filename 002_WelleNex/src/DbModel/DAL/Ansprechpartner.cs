@@ -28,11 +28,11 @@ namespace WelleNex.DbModel.DAL
         /// <summary>
         /// Holt alle Datensätze, die bei id höher als das Argument sind.
         /// </summary>
-        /// <param name="x">Ansprechpartner ID</param>
+        /// <param name="id">Ansprechpartner ID</param>
         /// <returns>Daten</returns>
-        public static ObservableCollection<TableDescription.Ansprechpartner> GetHigherIdThen(int x)
+        public static ObservableCollection<TableDescription.Ansprechpartner> GetHigherIdThen(int id)
         {
-            return table.Get("ID > " + x);
+            return table.Get("ID > " + id);
         }
 
         /// <summary>

@@ -34,11 +34,11 @@ namespace WelleNex.DbModel.DAL
         /// <summary>
         /// Holt alle Datensätze, die bei id höher als das Argument sind.
         /// </summary>
-        /// <param name="x">Carrier ID</param>
+        /// <param name="id">Carrier ID</param>
         /// <returns>Daten</returns>
-        public static ObservableCollection<TableDescription.Carrier> GetHigherIdThen(int x)
+        public static ObservableCollection<TableDescription.Carrier> GetHigherIdThen(int id)
         {
-            return table.Get("ID > " + x);
+            return table.Get("ID > " + id);
         }
 
         /// <summary>
@@ -62,11 +62,11 @@ namespace WelleNex.DbModel.DAL
         /// <summary>
         /// Löscht einen Spediteur
         /// </summary>
-        /// <param name="carriers">Der zu löschende Spediteur</param>
-        public static void Delete(TableDescription.Carrier carriers)
+        /// <param name="carrier">Der zu löschende Spediteur</param>
+        public static void Delete(TableDescription.Carrier carrier)
         {
-            carriers._DELETE = true;
-            UpdateInsertDelete(carriers);
+            carrier._DELETE = true;
+            UpdateInsertDelete(carrier);
         }
 
         /// <summary>
@@ -92,8 +92,7 @@ namespace WelleNex.DbModel.DAL
                 return 0;
             }
             // Only, if new dataset
-            var new_entry = carrier.ID == 0;
-            if (new_entry)
+            if (carrier.ID == 0)
             {
                 CarrierNumberCheck(carrier);
             }
@@ -123,11 +122,11 @@ namespace WelleNex.DbModel.DAL
 
         public static TableDescription.Carrier First(int id)
         {
-            ObservableCollection<TableDescription.Carrier> carrier = Get(id);
+            ObservableCollection<TableDescription.Carrier> carriers = Get(id);
             TableDescription.Carrier spediteur = null;
-            if (carrier.Count > 0)
+            if (carriers.Count > 0)
             {
-                spediteur = carrier[0];
+                spediteur = carriers[0];
             }
             return spediteur;
         }
@@ -166,15 +165,13 @@ namespace WelleNex.DbModel.DAL
                     MessageBoxButton.YesNo);
                 if (result == MessageBoxResult.Yes)
                 {
-                    var x = new Hochzaehlen(carrier.Nummer.Value);
-                    Settings.Instance.SpediteursnummerNn = x.SourceString;
+                    Settings.Instance.SpediteursnummerNn = new Hochzaehlen(carrier.Nummer.Value).SourceString;
 
                 }
             }
             else
             {
-                var x = new Hochzaehlen(carrier.Nummer.Value);
-                Settings.Instance.SpediteursnummerNn = x.SourceString;
+                Settings.Instance.SpediteursnummerNn = new Hochzaehlen(carrier.Nummer.Value).SourceString;
             }
         }
     }

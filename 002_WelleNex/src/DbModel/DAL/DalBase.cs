@@ -134,7 +134,7 @@ namespace WelleNex.DbModel.DAL
             if (value == null)
                 return DBNull.Value;
             var nummer = value as NumberString;
-            return nummer != null ? (object)nummer.Value : value;
+            return nummer != null ? nummer.Value : value;
         }
 
         private static object ToProperty(object value, Type type)

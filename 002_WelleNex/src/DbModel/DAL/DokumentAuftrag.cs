@@ -34,12 +34,11 @@ namespace WelleNex.DbModel.DAL
         /// Get all entries with a higher id
         /// </summary>
         /// <returns></returns>
-        public static ObservableCollection<TableDescription.DokumentAuftrag> GetHigherIdThen(int x)
+        public static ObservableCollection<TableDescription.DokumentAuftrag> GetHigherIdThen(int id)
         {
-            // The id is concatenated into the filter text; x is an int, so the filter is always a
+            // The id is concatenated into the filter text; it is an int, so the filter is always a
             // plain numeric comparison.
-            var count = table.Get("ID > "+x);
-            return count;
+            return table.Get("ID > "+id);
         }
         /// <summary>
         /// Checksum über den zu verwaltende table
@@ -54,9 +53,9 @@ namespace WelleNex.DbModel.DAL
         /// Get all entries in the DataBase
         /// </summary>
         /// <returns></returns>
-        public static DataTable GetDataTable(int idCustomers = -1)
+        public static DataTable GetDataTable(int idCustomer = -1)
         {
-            return Dokument.GetDataTable(table.TableName, idCustomers);
+            return Dokument.GetDataTable(table.TableName, idCustomer);
         }
 
         /// <summary>
@@ -67,11 +66,11 @@ namespace WelleNex.DbModel.DAL
         public static TableDescription.DokumentAuftrag First(int id)
         {
             // Returns null when no row matches, so callers must check the result before using it.
-            var customerList = Get(id);
+            var auftraege = Get(id);
             TableDescription.DokumentAuftrag auftrag = null;
-            if (customerList.Count > 0)
+            if (auftraege.Count > 0)
             {
-                auftrag = customerList[0];
+                auftrag = auftraege[0];
             }
             return auftrag;
         }
@@ -83,8 +82,7 @@ namespace WelleNex.DbModel.DAL
         /// <returns></returns>
         public static ObservableCollection<TableDescription.DokumentAuftrag> Get(int id)
         {
-            var customerList = table.Get(" ID = " + id);
-            return customerList;
+            return table.Get(" ID = " + id);
         }
 
         /// <summary>
@@ -94,8 +92,7 @@ namespace WelleNex.DbModel.DAL
         public static ObservableCollection<TableDescription.DokumentAuftrag> Get()
         {
             // An empty filter returns every row of the table.
-            var customerList = table.Get("");
-            return customerList;
+            return table.Get("");
         }
 
         /// <summary>
@@ -215,36 +212,36 @@ namespace WelleNex.DbModel.DAL
 
                     // Only log entries whose Source_ID_DokumentAuftrag equals this order's ID are
                     // saved; the shared collection is updated to match each entry's _DELETE flag.
-                    foreach (var m in auftrag.ActionLog.Where(dokActionLog => dokActionLog != null && dokActionLog.Source_ID_DokumentAuftrag == auftrag.ID))
+                    foreach (var dokActionLog in auftrag.ActionLog.Where(dokActionLog => dokActionLog != null && dokActionLog.Source_ID_DokumentAuftrag == auftrag.ID))
                     {
-                        ActionLog.UpdateInsertDelete(m);
+                        ActionLog.UpdateInsertDelete(dokActionLog);
 
-                        if (m._DELETE)
+                        if (dokActionLog._DELETE)
                         {
-                            if (StaticTables.Actionlog.Collection.Contains(m))
-                                StaticTables.Actionlog.Collection.Remove(m);
+                            if (StaticTables.Actionlog.Collection.Contains(dokActionLog))
+                                StaticTables.Actionlog.Collection.Remove(dokActionLog);
                         }
                         else
                         {
-                            if (!StaticTables.Actionlog.Collection.Contains(m))
-                                StaticTables.Actionlog.Collection.Add(m);
+                            if (!StaticTables.Actionlog.Collection.Contains(dokActionLog))
+                                StaticTables.Actionlog.Collection.Add(dokActionLog);
                         }
                     }
 
                     // Status entries are written and kept in step with the shared collection the
                     // same way: removed when flagged, otherwise added once.
-                    foreach (var o in auftrag.DokumentStatus.Where(status => status != null))
+                    foreach (var status in auftrag.DokumentStatus.Where(status => status != null))
                     {
-                        DatensatzInformation.UpdateInsertDelete(o);
-                        if (o._DELETE)
+                        DatensatzInformation.UpdateInsertDelete(status);
+                        if (status._DELETE)
                         {
-                            if (StaticTables.DatensatzInformationen.Collection.Contains(o))
-                                StaticTables.DatensatzInformationen.Collection.Remove(o);
+                            if (StaticTables.DatensatzInformationen.Collection.Contains(status))
+                                StaticTables.DatensatzInformationen.Collection.Remove(status);
                         }
                         else
                         {
-                            if (!StaticTables.DatensatzInformationen.Collection.Contains(o))
-                                StaticTables.DatensatzInformationen.Collection.Add(o);
+                            if (!StaticTables.DatensatzInformationen.Collection.Contains(status))
+                                StaticTables.DatensatzInformationen.Collection.Add(status);
                         }
                     }
 
@@ -328,10 +325,9 @@ namespace WelleNex.DbModel.DAL
         /// Get all Entries with higher id
         /// </summary>
         /// <returns></returns>
-        public static ObservableCollection<TableDescription.DokumentAuftragPosition> GetHigherIdThen(int x)
+        public static ObservableCollection<TableDescription.DokumentAuftragPosition> GetHigherIdThen(int id)
         {
-            var count = table.Get("ID > " + x);
-            return count;
+            return table.Get("ID > " + id);
         }
 
         /// <summary>
@@ -352,10 +348,10 @@ namespace WelleNex.DbModel.DAL
             return table.Get(where);
         }
 
-        public static void Delete(TableDescription.DokumentAuftragPosition oDokumentAuftragPositionen)
+        public static void Delete(TableDescription.DokumentAuftragPosition position)
         {
-            oDokumentAuftragPositionen._DELETE = true;
-            DokumentAuftragPosition.UpdateInsertDelete(oDokumentAuftragPositionen);
+            position._DELETE = true;
+            DokumentAuftragPosition.UpdateInsertDelete(position);
         }
 
         /// <summary>

@@ -31,10 +31,9 @@ namespace WelleNex.DbModel.DAL
         /// Get all entries with a higher id
         /// </summary>
         /// <returns></returns>
-        public static ObservableCollection<TableDescription.DokumentBestellung> GetHigherIdThen(int x)
+        public static ObservableCollection<TableDescription.DokumentBestellung> GetHigherIdThen(int id)
         {
-            var count = table.Get("ID > "+x);
-            return count;
+            return table.Get("ID > "+id);
         }
 
         /// <summary>
@@ -50,9 +49,9 @@ namespace WelleNex.DbModel.DAL
         /// Get all entries in the DataBase
         /// </summary>
         /// <returns></returns>
-        public static DataTable GetDataTable(int idCustomers = -1)
+        public static DataTable GetDataTable(int idCustomer = -1)
         {
-            return Dokument.GetDataTable(table.TableName, idCustomers);
+            return Dokument.GetDataTable(table.TableName, idCustomer);
         }
 
         /// <summary>
@@ -63,13 +62,13 @@ namespace WelleNex.DbModel.DAL
         public static TableDescription.DokumentBestellung First(int id)
         {
             // Returns null when no row matches.
-            var customerList = Get(id);
-            TableDescription.DokumentBestellung angebot = null;
-            if (customerList.Count > 0)
+            var bestellungen = Get(id);
+            TableDescription.DokumentBestellung bestellung = null;
+            if (bestellungen.Count > 0)
             {
-                angebot = customerList[0];
+                bestellung = bestellungen[0];
             }
-            return angebot;
+            return bestellung;
         }
 
         /// <summary>
@@ -85,9 +84,9 @@ namespace WelleNex.DbModel.DAL
             if (id != -1)
                 sqlstring += " WHERE ID = " + id;
 
-            var employees = DalBase.SQL_select<TableDescription.DokumentBestellung>(sqlstring);
+            var bestellungen = DalBase.SQL_select<TableDescription.DokumentBestellung>(sqlstring);
 
-            return new ObservableCollection<TableDescription.DokumentBestellung>(employees);
+            return new ObservableCollection<TableDescription.DokumentBestellung>(bestellungen);
         }
 
         /// <summary>
@@ -160,24 +159,23 @@ namespace WelleNex.DbModel.DAL
                     foreach (var productMovement in bestellung.ProductMovements)
                     {
                         productMovement.ID_DokumentBestellung = id;
-                        var movement = productMovement;
 
                         // Movements with an ID above 0 were stored and booked earlier; skipping
                         // them keeps stock from being changed twice on each save.
-                        if (movement.ID > 0) continue;
+                        if (productMovement.ID > 0) continue;
 
                         // Stock is adjusted on the cached product: incoming adds the quantity,
                         // outgoing subtracts it; e.g. stock 10, outgoing 3 gives 7.
                         var product =
-                            StaticTables.Products.Collection.Where(p => p.ID == movement.ID_Product)
+                            StaticTables.Products.Collection.Where(p => p.ID == productMovement.ID_Product)
                                 .FirstOrDefault();
 
                         if (product != null)
                         {
-                            if (movement.Incoming)
-                                product.StockTot += movement.Quantity;
+                            if (productMovement.Incoming)
+                                product.StockTot += productMovement.Quantity;
                             else
-                                product.StockTot -= movement.Quantity;
+                                product.StockTot -= productMovement.Quantity;
 
                             // Only products found in the cache get their stock updated; the
                             // movement itself is written either way.
@@ -188,40 +186,40 @@ namespace WelleNex.DbModel.DAL
 
                         // Each movement is added to the shared collection once, even on repeated
                         // saves.
-                        if (!StaticTables.ProductMovements.Collection.Contains(movement))
-                            StaticTables.ProductMovements.Collection.Add(movement);
+                        if (!StaticTables.ProductMovements.Collection.Contains(productMovement))
+                            StaticTables.ProductMovements.Collection.Add(productMovement);
                     }
 
                     // Only action logs whose Source_ID_DokumentBestellung equals this purchase
                     // order's ID are saved and synced.
-                    foreach (var m in bestellung.ActionLog.Where(dokActionLog => dokActionLog != null && dokActionLog.Source_ID_DokumentBestellung == bestellung.ID))
+                    foreach (var dokActionLog in bestellung.ActionLog.Where(dokActionLog => dokActionLog != null && dokActionLog.Source_ID_DokumentBestellung == bestellung.ID))
                     {
-                        ActionLog.UpdateInsertDelete(m);
+                        ActionLog.UpdateInsertDelete(dokActionLog);
 
-                        if (m._DELETE)
+                        if (dokActionLog._DELETE)
                         {
-                            if (StaticTables.Actionlog.Collection.Contains(m))
-                                StaticTables.Actionlog.Collection.Remove(m);
+                            if (StaticTables.Actionlog.Collection.Contains(dokActionLog))
+                                StaticTables.Actionlog.Collection.Remove(dokActionLog);
                         }
                         else
                         {
-                            if (!StaticTables.Actionlog.Collection.Contains(m))
-                                StaticTables.Actionlog.Collection.Add(m);
+                            if (!StaticTables.Actionlog.Collection.Contains(dokActionLog))
+                                StaticTables.Actionlog.Collection.Add(dokActionLog);
                         }
                     }
 
-                    foreach (var o in bestellung.DokumentStatus.Where(status => status != null))
+                    foreach (var status in bestellung.DokumentStatus.Where(status => status != null))
                     {
-                        DatensatzInformation.UpdateInsertDelete(o);
-                        if (o._DELETE)
+                        DatensatzInformation.UpdateInsertDelete(status);
+                        if (status._DELETE)
                         {
-                            if (StaticTables.DatensatzInformationen.Collection.Contains(o))
-                                StaticTables.DatensatzInformationen.Collection.Remove(o);
+                            if (StaticTables.DatensatzInformationen.Collection.Contains(status))
+                                StaticTables.DatensatzInformationen.Collection.Remove(status);
                         }
                         else
                         {
-                            if (!StaticTables.DatensatzInformationen.Collection.Contains(o))
-                                StaticTables.DatensatzInformationen.Collection.Add(o);
+                            if (!StaticTables.DatensatzInformationen.Collection.Contains(status))
+                                StaticTables.DatensatzInformationen.Collection.Add(status);
                         }
                     }
 
@@ -270,8 +268,7 @@ namespace WelleNex.DbModel.DAL
 
         public static TableDescription.DokumentBestellung GetOne(int id)
         {
-            var bestellung = table.Get("ID = " + id).SingleOrDefault();
-            return bestellung;
+            return table.Get("ID = " + id).SingleOrDefault();
         }
 
 
@@ -297,10 +294,9 @@ namespace WelleNex.DbModel.DAL
         /// Get all Entries with higher id
         /// </summary>
         /// <returns></returns>
-        public static ObservableCollection<TableDescription.DokumentBestellungPosition> GetHigherIdThen(int x)
+        public static ObservableCollection<TableDescription.DokumentBestellungPosition> GetHigherIdThen(int id)
         {
-            var count = table.Get("ID > "+x);
-            return count;
+            return table.Get("ID > "+id);
         }
 
         /// <summary>
@@ -333,10 +329,10 @@ namespace WelleNex.DbModel.DAL
         /// <summary>
         /// Flags the item and saves it, which lets DalBase handle the removal.
         /// </summary>
-        public static void Delete(TableDescription.DokumentBestellungPosition oDokumentAuftragPositionen)
+        public static void Delete(TableDescription.DokumentBestellungPosition position)
         {
-            oDokumentAuftragPositionen._DELETE = true;
-            DokumentBestellungPosition.UpdateInsertDelete(oDokumentAuftragPositionen);
+            position._DELETE = true;
+            DokumentBestellungPosition.UpdateInsertDelete(position);
         }
 
         /// <summary>

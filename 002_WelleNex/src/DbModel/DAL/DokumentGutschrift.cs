@@ -23,9 +23,9 @@ namespace WelleNex.DbModel.DAL
             return table.Checksum();
         }
 
-        public static ObservableCollection<TableDescription.DokumentGutschrift> GetHigherIdThen(Int32 x)
+        public static ObservableCollection<TableDescription.DokumentGutschrift> GetHigherIdThen(Int32 id)
         {
-            return table.Get("ID > " + x);
+            return table.Get("ID > " + id);
         }
 
         public static ObservableCollection<TableDescription.DokumentGutschrift> ConvertFromBase(List<TableDescription.Dokument> aDokument)
@@ -39,33 +39,33 @@ namespace WelleNex.DbModel.DAL
             return new ObservableCollection<TableDescription.DokumentGutschrift>(gutschriften);
         }
 
-        public static DataTable GetDataTable(Int32 idCustomers = -1)
+        public static DataTable GetDataTable(Int32 idCustomer = -1)
         {
-            return Dokument.GetDataTable(table.TableName, idCustomers);
+            return Dokument.GetDataTable(table.TableName, idCustomer);
         }
 
         public static TableDescription.DokumentGutschrift First(Int32 id)
         {
-            ObservableCollection<TableDescription.DokumentGutschrift> gutschrift = Get(id);
+            ObservableCollection<TableDescription.DokumentGutschrift> gutschriften = Get(id);
 
             TableDescription.DokumentGutschrift result = null;
-            if (gutschrift.Count > 0)
+            if (gutschriften.Count > 0)
             {
-                result = gutschrift[0];
+                result = gutschriften[0];
             }
             return result;
         }
 
         public static ObservableCollection<TableDescription.DokumentGutschrift> Get(Int32 id = -1)
         {
-            var tmp = "SELECT * FROM " + table.TableName;
+            var sql = "SELECT * FROM " + table.TableName;
             if (id != -1)
             {
-                tmp += " WHERE ID = " + id;
+                sql += " WHERE ID = " + id;
             }
             // Omitting the id (or passing -1) returns every row of the table; any other value
             // filters on that ID.
-            var oList = DalBase.SQL_select<TableDescription.DokumentGutschrift>(tmp);
+            var oList = DalBase.SQL_select<TableDescription.DokumentGutschrift>(sql);
             return new ObservableCollection<TableDescription.DokumentGutschrift>(oList);
         }
 
@@ -103,9 +103,9 @@ namespace WelleNex.DbModel.DAL
 
                 // The counter setting is moved on before the row is written. If the save then
                 // fails, that number is skipped.
-                var nummerRechnung = new WelleNex.Dokumente.Hochzaehlen(WelleNex.Einstellungen.Settings.Instance.NummerGutschrift);
-                nummerRechnung.Increment();
-                WelleNex.Einstellungen.Settings.Instance.NummerGutschrift = nummerRechnung.SourceString;
+                var nummerGutschrift = new WelleNex.Dokumente.Hochzaehlen(WelleNex.Einstellungen.Settings.Instance.NummerGutschrift);
+                nummerGutschrift.Increment();
+                WelleNex.Einstellungen.Settings.Instance.NummerGutschrift = nummerGutschrift.SourceString;
             }
 
             if (delete)

@@ -19,9 +19,9 @@ namespace WelleNex.DbModel.DAL
             return table.Checksum();
         }
 
-        public static ObservableCollection<TableDescription.DokumentGutschriftPosition> GetHigherIdThen(Int32 x)
+        public static ObservableCollection<TableDescription.DokumentGutschriftPosition> GetHigherIdThen(Int32 id)
         {
-            return table.Get("ID > " + x);
+            return table.Get("ID > " + id);
         }
 
         public static DataTable GetDataTable(string addWhere = "")
@@ -37,10 +37,10 @@ namespace WelleNex.DbModel.DAL
             return table.Get(where);
         }
 
-        public static void Delete(TableDescription.DokumentGutschriftPosition oDokumentAuftragPositionen)
+        public static void Delete(TableDescription.DokumentGutschriftPosition position)
         {
-            oDokumentAuftragPositionen._DELETE = true;
-            UpdateInsertDelete(oDokumentAuftragPositionen);
+            position._DELETE = true;
+            UpdateInsertDelete(position);
         }
 
         /// <summary>

@@ -29,20 +29,20 @@ namespace WelleNex.DbModel.DAL
             return table.Checksum();
         }
 
-        public static ObservableCollection<TableDescription.DokumentLieferschein> GetHigherIdThen(Int32 x)
+        public static ObservableCollection<TableDescription.DokumentLieferschein> GetHigherIdThen(Int32 id)
         {
-            return table.Get("ID > " + x);
+            return table.Get("ID > " + id);
         }
 
         public static ObservableCollection<TableDescription.DokumentLieferschein> ConvertFromBase(List<TableDescription.Dokument> aDokument)
         {
-            var lieferschein = new List<TableDescription.DokumentLieferschein>();
+            var lieferscheine = new List<TableDescription.DokumentLieferschein>();
             if (aDokument != null)
             {
-                lieferschein.AddRange(aDokument.Select(oDokument => new TableDescription.DokumentLieferschein(oDokument)));
+                lieferscheine.AddRange(aDokument.Select(oDokument => new TableDescription.DokumentLieferschein(oDokument)));
             }
             
-            return new ObservableCollection<TableDescription.DokumentLieferschein>(lieferschein);
+            return new ObservableCollection<TableDescription.DokumentLieferschein>(lieferscheine);
         }
 
         public static DataTable GetDataTable(Int32 idCustomer = -1)
@@ -52,24 +52,24 @@ namespace WelleNex.DbModel.DAL
 
         public static TableDescription.DokumentLieferschein First(Int32 id)
         {
-            ObservableCollection<TableDescription.DokumentLieferschein> lieferschein = Get(id);
+            ObservableCollection<TableDescription.DokumentLieferschein> lieferscheine = Get(id);
 
             TableDescription.DokumentLieferschein result = null;
-            if (lieferschein.Count > 0)
+            if (lieferscheine.Count > 0)
             {
-                result = lieferschein[0];
+                result = lieferscheine[0];
             }
             return result;
         }
 
         public static ObservableCollection<TableDescription.DokumentLieferschein> Get(Int32 id = -1)
         {
-            var tmp = "SELECT * FROM " + table.TableName;
+            var sql = "SELECT * FROM " + table.TableName;
             if (id != -1)
             {
-                tmp += " WHERE ID = " + id;
+                sql += " WHERE ID = " + id;
             }
-            var oList = DalBase.SQL_select<TableDescription.DokumentLieferschein>(tmp);
+            var oList = DalBase.SQL_select<TableDescription.DokumentLieferschein>(sql);
             return new ObservableCollection<TableDescription.DokumentLieferschein>(oList);
         }
 
@@ -107,9 +107,9 @@ namespace WelleNex.DbModel.DAL
 
                 // The next delivery-note number is stored in settings before the row write, so a
                 // failed save leaves a gap in the numbering.
-                var nummerRechnung = new Hochzaehlen(Settings.Instance.NummerLieferschein);
-                nummerRechnung.Increment();
-                Settings.Instance.NummerLieferschein = nummerRechnung.SourceString;
+                var nummerLieferschein = new Hochzaehlen(Settings.Instance.NummerLieferschein);
+                nummerLieferschein.Increment();
+                Settings.Instance.NummerLieferschein = nummerLieferschein.SourceString;
             }
 
             if (delete)

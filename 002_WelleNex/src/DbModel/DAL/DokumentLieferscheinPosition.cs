@@ -23,11 +23,11 @@ namespace WelleNex.DbModel.DAL
             return table.Checksum();
         }
 
-        public static ObservableCollection<WelleNex.DbModel.TableDescription.DokumentLieferscheinPosition> GetHigherIdThen(int x)
+        public static ObservableCollection<WelleNex.DbModel.TableDescription.DokumentLieferscheinPosition> GetHigherIdThen(int id)
         {
-            // The id is concatenated into the filter, so x must come from code, never from user
+            // The id is concatenated into the filter, so it must come from code, never from user
             // text.
-            return table.Get("ID > " + x);
+            return table.Get("ID > " + id);
         }
 
         #endregion Functions
@@ -47,10 +47,10 @@ namespace WelleNex.DbModel.DAL
         /// Deletion is the same save path with the _DELETE flag set, so the flag stays set on the
         /// passed object afterwards.
         /// </summary>
-        public static void Delete(WelleNex.DbModel.TableDescription.DokumentLieferscheinPosition oDokumentAuftragPositionen)
+        public static void Delete(WelleNex.DbModel.TableDescription.DokumentLieferscheinPosition position)
         {
-            oDokumentAuftragPositionen._DELETE = true;
-            UpdateInsertDelete(oDokumentAuftragPositionen);
+            position._DELETE = true;
+            UpdateInsertDelete(position);
         }
 
         public static int UpdateInsertDelete(WelleNex.DbModel.TableDescription.DokumentLieferscheinPosition position)

@@ -11,9 +11,8 @@ namespace WelleNex.DbModel.DAL
         public static System.Data.DataTable GetDataTable(string tableName, string addWhere = "")
         {
      
-            string s_where = string.IsNullOrEmpty(addWhere) ? "" : " WHERE " + addWhere;
-            System.Data.DataTable t = DalBase.SQL_select_DataTable("SELECT * FROM " + tableName + s_where);
-            return t;
+            string where = string.IsNullOrEmpty(addWhere) ? "" : " WHERE " + addWhere;
+            return DalBase.SQL_select_DataTable("SELECT * FROM " + tableName + where);
         }   
     }
 }

@@ -37,9 +37,9 @@ namespace WelleNex.DbModel.DAL
             return table.Checksum();
         }
 
-        public static ObservableCollection<WelleNex.DbModel.TableDescription.DokumentRechnung> GetHigherIdThen(int x)
+        public static ObservableCollection<WelleNex.DbModel.TableDescription.DokumentRechnung> GetHigherIdThen(int id)
         {
-            return table.Get("ID > " + x);
+            return table.Get("ID > " + id);
         }
 
         #endregion Functions
@@ -60,9 +60,9 @@ namespace WelleNex.DbModel.DAL
             return erg;
         }
 
-        public static DataTable GetDataTable(int idCustomers = -1)
+        public static DataTable GetDataTable(int idCustomer = -1)
         {
-            return Dokument.GetDataTable(table.TableName, idCustomers);
+            return Dokument.GetDataTable(table.TableName, idCustomer);
         }
         
 
@@ -115,10 +115,10 @@ namespace WelleNex.DbModel.DAL
 
             int id = DalBase.UpdateInsertDelete(table.TableName, rechnung);
 
-            BackgroundWorker bgw = new BackgroundWorker();
+            BackgroundWorker bgwSavePositionen = new BackgroundWorker();
             // Waits for any other registered worker to finish before claiming the shared handler,
             // so background saves run one after another.
-            bgw.DoWork += delegate(object sender, DoWorkEventArgs args)
+            bgwSavePositionen.DoWork += delegate(object sender, DoWorkEventArgs args)
             {
                 try
                 {
@@ -132,10 +132,10 @@ namespace WelleNex.DbModel.DAL
 
                     // Positions can only be stored once the invoice row has an id, which is why
                     // they are written after the main save and given id here.
-                    foreach (var oDokumentAuftragPosition in rechnung.Positionen.Where(position => position != null))
+                    foreach (var position in rechnung.Positionen.Where(position => position != null))
                     {
-                        ((WelleNex.DbModel.TableDescription.DokumentRechnungPosition)oDokumentAuftragPosition).SetIdDokumentRechnungFromBackground(id);
-                        DokumentRechnungPosition.UpdateInsertDelete((WelleNex.DbModel.TableDescription.DokumentRechnungPosition)oDokumentAuftragPosition);
+                        ((WelleNex.DbModel.TableDescription.DokumentRechnungPosition)position).SetIdDokumentRechnungFromBackground(id);
+                        DokumentRechnungPosition.UpdateInsertDelete((WelleNex.DbModel.TableDescription.DokumentRechnungPosition)position);
                     }
                 }
                 catch (Exception ex)
@@ -147,19 +147,19 @@ namespace WelleNex.DbModel.DAL
             };
 
             // End runs on completion even when DoWork threw, so the handler is always released.
-            bgw.RunWorkerCompleted += delegate(object sender, RunWorkerCompletedEventArgs args)
+            bgwSavePositionen.RunWorkerCompleted += delegate(object sender, RunWorkerCompletedEventArgs args)
             {
                 BackgroundWorkerHandler.End();
             };
 
-            bgw.RunWorkerAsync();
+            bgwSavePositionen.RunWorkerAsync();
 
             // The text is saved after the row so a new invoice already has its id.
             if (!bIsDelete)
                 rechnung.SaveDokumentText();
 
-            BackgroundWorker bgw2 = new BackgroundWorker();
-            bgw2.DoWork += delegate(object sender, DoWorkEventArgs args)
+            BackgroundWorker bgwSaveExtra = new BackgroundWorker();
+            bgwSaveExtra.DoWork += delegate(object sender, DoWorkEventArgs args)
             {
                 try
                 {
@@ -175,24 +175,23 @@ namespace WelleNex.DbModel.DAL
                     {
                         movement.ID_DokumentRechnung = id;
                         
-                            var m = movement;
                             // Only movements not yet stored change stock; already stored ones are
                             // skipped so a resave does not count the same quantity twice.
                             if (movement.ID <= 0)
                             {
-                                var r = StaticTables.Products.Collection.FirstOrDefault(p => p.ID == movement.ID_Product);
-                                if (r != null)
+                                var product = StaticTables.Products.Collection.FirstOrDefault(p => p.ID == movement.ID_Product);
+                                if (product != null)
                                 {
                                     // Incoming quantities raise StockTot, outgoing ones lower it.
-                                    if (m.Incoming)
-                                        r.StockTot += m.Quantity;
+                                    if (movement.Incoming)
+                                        product.StockTot += movement.Quantity;
                                     else
-                                        r.StockTot -= m.Quantity;
-                                    Product.UpdateInsertDelete(r, true);
+                                        product.StockTot -= movement.Quantity;
+                                    Product.UpdateInsertDelete(product, true);
                                 }
                                 ProductMovement.UpdateInsertDelete(movement);
-                                if (!StaticTables.ProductMovements.Collection.Contains(m))
-                                    StaticTables.ProductMovements.Collection.Add(m);
+                                if (!StaticTables.ProductMovements.Collection.Contains(movement))
+                                    StaticTables.ProductMovements.Collection.Add(movement);
                             }
                         
                     }
@@ -201,9 +200,8 @@ namespace WelleNex.DbModel.DAL
                     {
                         payment.ID_DokumentRechnung = id;
                         Payment.UpdateInsertDelete(payment);
-                        var p = payment;
                         if (!StaticTables.Payments.Collection.Contains(payment))
-                            StaticTables.Payments.Collection.Add(p);
+                            StaticTables.Payments.Collection.Add(payment);
                     }
 
                     // Only log entries whose Source_ID_DokumentRechnung equals this invoice's id
@@ -211,29 +209,27 @@ namespace WelleNex.DbModel.DAL
                     foreach (var dokActionLog in rechnung.ActionLog.Where(dokActionLog => dokActionLog != null && dokActionLog.Source_ID_DokumentRechnung == rechnung.ID))
                     {
                         ActionLog.UpdateInsertDelete(dokActionLog);
-                        var a = dokActionLog;
                         // The cached collection mirrors the database: kept entries are added once,
                         // deleted ones removed.
-                        if (!a._DELETE)
+                        if (!dokActionLog._DELETE)
                         {
-                            if (!StaticTables.Actionlog.Collection.Contains(a))
-                                StaticTables.Actionlog.Collection.Add(a);
+                            if (!StaticTables.Actionlog.Collection.Contains(dokActionLog))
+                                StaticTables.Actionlog.Collection.Add(dokActionLog);
                         }
-                        else if (StaticTables.Actionlog.Collection.Contains(a))
-                                StaticTables.Actionlog.Collection.Remove(a);
+                        else if (StaticTables.Actionlog.Collection.Contains(dokActionLog))
+                                StaticTables.Actionlog.Collection.Remove(dokActionLog);
                     }
 
                     foreach (var dokumentstatus in rechnung.DokumentStatus.Where(status => status != null))
                     {
                         DatensatzInformation.UpdateInsertDelete(dokumentstatus);
-                        var d = dokumentstatus;
-                        if (!d._DELETE)
+                        if (!dokumentstatus._DELETE)
                         {
-                            if (!StaticTables.DatensatzInformationen.Collection.Contains(d))
-                                StaticTables.DatensatzInformationen.Collection.Add(d);
+                            if (!StaticTables.DatensatzInformationen.Collection.Contains(dokumentstatus))
+                                StaticTables.DatensatzInformationen.Collection.Add(dokumentstatus);
                         }
-                        else if (StaticTables.DatensatzInformationen.Collection.Contains(d))
-                                StaticTables.DatensatzInformationen.Collection.Remove(d);
+                        else if (StaticTables.DatensatzInformationen.Collection.Contains(dokumentstatus))
+                                StaticTables.DatensatzInformationen.Collection.Remove(dokumentstatus);
                     }
 
                     // A new invoice has no stored lines or payments to compare against, so cleanup
@@ -244,10 +240,10 @@ namespace WelleNex.DbModel.DAL
                     if (bIsDelete)
                     {
                         // Deleting an invoice also deletes all its current positions and payments.
-                        foreach (var oDokumentAuftragPosition in rechnung.Positionen.Where(position => position != null))
+                        foreach (var position in rechnung.Positionen.Where(position => position != null))
                         {
-                            oDokumentAuftragPosition._DELETE = true;
-                            DokumentRechnungPosition.UpdateInsertDelete((WelleNex.DbModel.TableDescription.DokumentRechnungPosition)oDokumentAuftragPosition);
+                            position._DELETE = true;
+                            DokumentRechnungPosition.UpdateInsertDelete((WelleNex.DbModel.TableDescription.DokumentRechnungPosition)position);
                         }
 
                         foreach (var payment in rechnung.Payments)
@@ -259,19 +255,19 @@ namespace WelleNex.DbModel.DAL
 
                     // Reloads the stored invoice to find positions and payments that are in the
                     // database but no longer in the edited object.
-                    WelleNex.DbModel.TableDescription.DokumentRechnung rechnung2 = First(rechnung.ID);
-                    if (rechnung2 != null)
+                    WelleNex.DbModel.TableDescription.DokumentRechnung gespeicherteRechnung = First(rechnung.ID);
+                    if (gespeicherteRechnung != null)
                     {
                         // A stored position whose ID is absent from the current list was removed
                         // by the user and is deleted now.
-                        foreach (var dokumentAuftragPosition in rechnung2.Positionen.Where(altePosition => rechnung.Positionen.All(neuePosition => neuePosition.ID != altePosition.ID)))
+                        foreach (var position in gespeicherteRechnung.Positionen.Where(altePosition => rechnung.Positionen.All(neuePosition => neuePosition.ID != altePosition.ID)))
                         {
-                            dokumentAuftragPosition._DELETE = true;
-                            DokumentRechnungPosition.UpdateInsertDelete((WelleNex.DbModel.TableDescription.DokumentRechnungPosition)dokumentAuftragPosition);
+                            position._DELETE = true;
+                            DokumentRechnungPosition.UpdateInsertDelete((WelleNex.DbModel.TableDescription.DokumentRechnungPosition)position);
                         }
                         // Same rule for payments; removed ones are also taken out of the cached
                         // payment collection.
-                        foreach (var payment in rechnung2.Payments.Where(altePayment => rechnung.Payments.All(neuePayment => neuePayment.ID != altePayment.ID)))
+                        foreach (var payment in gespeicherteRechnung.Payments.Where(altePayment => rechnung.Payments.All(neuePayment => neuePayment.ID != altePayment.ID)))
                         {
                             payment._DELETE = true;
                             Payment.UpdateInsertDelete(payment);
@@ -289,13 +285,13 @@ namespace WelleNex.DbModel.DAL
                 }
             };
 
-            bgw2.RunWorkerCompleted += delegate(object sender, RunWorkerCompletedEventArgs args)
+            bgwSaveExtra.RunWorkerCompleted += delegate(object sender, RunWorkerCompletedEventArgs args)
             {
                 BackgroundWorkerHandler.End();
                 
             };
 
-            bgw2.RunWorkerAsync();
+            bgwSaveExtra.RunWorkerAsync();
 
             // Returns the id while the workers may still be running, so callers must not assume
             // dependent records are stored yet.

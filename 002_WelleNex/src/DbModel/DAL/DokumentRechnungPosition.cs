@@ -24,9 +24,9 @@ namespace WelleNex.DbModel.DAL
             return table.Checksum();
         }
 
-        public static ObservableCollection<WelleNex.DbModel.TableDescription.DokumentRechnungPosition> GetHigherIdThen(int x)
+        public static ObservableCollection<WelleNex.DbModel.TableDescription.DokumentRechnungPosition> GetHigherIdThen(int id)
         {
-            return table.Get("ID > " + x);
+            return table.Get("ID > " + id);
         }
 
         #endregion Functions
@@ -68,10 +68,10 @@ namespace WelleNex.DbModel.DAL
         /// <summary>
         /// Deletion sets _DELETE on the caller's object and reuses the save path.
         /// </summary>
-        public static void Delete(WelleNex.DbModel.TableDescription.DokumentRechnungPosition oDokumentAuftragPositionen)
+        public static void Delete(WelleNex.DbModel.TableDescription.DokumentRechnungPosition position)
         {
-            oDokumentAuftragPositionen._DELETE = true;
-            UpdateInsertDelete(oDokumentAuftragPositionen);
+            position._DELETE = true;
+            UpdateInsertDelete(position);
         }
 
         /// <summary>

@@ -18,10 +18,10 @@ namespace WelleNex.DbModel.DAL
             return table.Checksum();
         }
 
-        public static ObservableCollection<WelleNex.DbModel.TableDescription.DokumentRechnungWiederholung> GetHigherIdThen(int x)
+        public static ObservableCollection<WelleNex.DbModel.TableDescription.DokumentRechnungWiederholung> GetHigherIdThen(int id)
         {
-            // Rows with an ID strictly greater than x; x is concatenated into the filter.
-            return table.Get("ID > " + x);
+            // Rows with an ID strictly greater than the argument, which is concatenated into the filter.
+            return table.Get("ID > " + id);
         }
         
         public static System.Data.DataTable GetDataTable(string addWhere = "")
@@ -41,20 +41,20 @@ namespace WelleNex.DbModel.DAL
         /// Marks the entry with _DELETE and saves it, so the deletion runs through
         /// UpdateInsertDelete.
         /// </summary>
-        public static void Delete(WelleNex.DbModel.TableDescription.DokumentRechnungWiederholung oDokumentAuftragPositionen)
+        public static void Delete(WelleNex.DbModel.TableDescription.DokumentRechnungWiederholung wiederholung)
         {
-            oDokumentAuftragPositionen._DELETE = true;
-            UpdateInsertDelete(oDokumentAuftragPositionen);
+            wiederholung._DELETE = true;
+            UpdateInsertDelete(wiederholung);
         }
 
-        public static int UpdateInsertDelete(WelleNex.DbModel.TableDescription.DokumentRechnungWiederholung oDokumentAuftragPositionen)
+        public static int UpdateInsertDelete(WelleNex.DbModel.TableDescription.DokumentRechnungWiederholung wiederholung)
         {
             // A null entry is ignored and reported as id 0.
-            if (oDokumentAuftragPositionen == null)
+            if (wiederholung == null)
                 return 0;
 
-            DalBase.UpdateInsertDelete(table.TableName, oDokumentAuftragPositionen);
-            return oDokumentAuftragPositionen.ID;
+            DalBase.UpdateInsertDelete(table.TableName, wiederholung);
+            return wiederholung.ID;
         }
         #endregion Update
 

@@ -27,7 +27,7 @@ namespace WelleNex.DbModel.TableDescription
         private DokumentText _text;
         private NumberString _betreff;
         private DateTime? _datum;
-        private int _iD_Customer;
+        private int _idCustomer;
         private int _mahnStatus;
         private string _kundeNummer;
         private string _kundeAnrede;
@@ -40,7 +40,7 @@ namespace WelleNex.DbModel.TableDescription
         private string _kundeEmail;
         private string _kundeTelefon;
         private string _kontaktPerson;
-        private string _uID;
+        private string _uid;
         private string _lieferAdresse;
         private string _referenzText;
         private string _leistungszeitraum;
@@ -98,8 +98,8 @@ namespace WelleNex.DbModel.TableDescription
         [DisplayName("ID_Customer")]
         public int ID_Customer
         {
-            get { return _iD_Customer; }
-            set { Setze(ref _iD_Customer, value, "ID_Customer"); }
+            get { return _idCustomer; }
+            set { Setze(ref _idCustomer, value, "ID_Customer"); }
         }
 
         [DisplayName("MahnStatus")]
@@ -189,8 +189,8 @@ namespace WelleNex.DbModel.TableDescription
         [DisplayName("UID")]
         public string UID
         {
-            get { return _uID; }
-            set { Setze(ref _uID, value, "UID"); }
+            get { return _uid; }
+            set { Setze(ref _uid, value, "UID"); }
         }
 
         [DisplayName("LieferAdresse")]

@@ -85,7 +85,7 @@ namespace WelleNex.DbModel.TableDescription
             {
                 // Loaded lazily from the cached log table, filtered by this offer's ID.
                 if (this.ActionLogs == null)
-                    this.ActionLogs = new ObservableCollection<ActionLog>(StaticTables.Actionlog.Collection.Where(status => status.Source_ID_DokumentAngebot == ID));
+                    this.ActionLogs = new ObservableCollection<ActionLog>(StaticTables.Actionlog.Collection.Where(log => log.Source_ID_DokumentAngebot == ID));
                 return this.ActionLogs;
             }
             set
@@ -151,13 +151,13 @@ namespace WelleNex.DbModel.TableDescription
         /// </summary>
         public override bool Refresh()
         {
-            var newbill = DalBase.SQL_select<DokumentAngebot>("SELECT * FROM DokumentAngebot WHERE ID = ?", ID).SingleOrDefault();
-            if (newbill != null)
+            var newAngebot = DalBase.SQL_select<DokumentAngebot>("SELECT * FROM DokumentAngebot WHERE ID = ?", ID).SingleOrDefault();
+            if (newAngebot != null)
             {
-                var properties = (from x in newbill.GetType().GetProperties() where x.CanRead && x.CanWrite && DalBase.IsDataBaseSupportedType(x.PropertyType) select x);
+                var properties = (from x in newAngebot.GetType().GetProperties() where x.CanRead && x.CanWrite && DalBase.IsDataBaseSupportedType(x.PropertyType) select x);
                 foreach (var property in properties)
                 {
-                    property.SetValue(this, property.GetValue(newbill));
+                    property.SetValue(this, property.GetValue(newAngebot));
                 }
                 return true;
             }

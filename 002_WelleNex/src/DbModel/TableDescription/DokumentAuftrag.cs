@@ -85,7 +85,7 @@ namespace WelleNex.DbModel.TableDescription
             {
                 // Loaded lazily from the cached log table, filtered by this order's ID.
                 if (this.ActionLogs == null)
-                    this.ActionLogs = new ObservableCollection<ActionLog>(StaticTables.Actionlog.Collection.Where(status => status.Source_ID_DokumentAuftrag == ID));
+                    this.ActionLogs = new ObservableCollection<ActionLog>(StaticTables.Actionlog.Collection.Where(log => log.Source_ID_DokumentAuftrag == ID));
                 return this.ActionLogs;
             }
             set
@@ -151,13 +151,13 @@ namespace WelleNex.DbModel.TableDescription
         /// </summary>
         public override bool Refresh()
         {
-            var newbill = DAL.DokumentAuftrag.GetOne(ID);
-            if (newbill != null)
+            var newAuftrag = DAL.DokumentAuftrag.GetOne(ID);
+            if (newAuftrag != null)
             {
-                var properties = (from x in newbill.GetType().GetProperties() where x.CanRead && x.CanWrite && DalBase.IsDataBaseSupportedType(x.PropertyType) select x);
+                var properties = (from x in newAuftrag.GetType().GetProperties() where x.CanRead && x.CanWrite && DalBase.IsDataBaseSupportedType(x.PropertyType) select x);
                 foreach (var property in properties)
                 {
-                    property.SetValue(this, property.GetValue(newbill));
+                    property.SetValue(this, property.GetValue(newAuftrag));
                 }
                 return true;
             }

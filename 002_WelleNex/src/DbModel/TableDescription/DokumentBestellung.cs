@@ -85,7 +85,7 @@ namespace WelleNex.DbModel.TableDescription
         {
             // Built once from the cached table and then kept, so movements added to the table
             // later do not show here until the property is set again.
-            get { return this._productmovements ?? (this._productmovements = new ObservableCollection<ProductMovement>(StaticTables.ProductMovements.Collection.Where(productmovements => productmovements.ID_DokumentBestellung == ID))); }
+            get { return this._productmovements ?? (this._productmovements = new ObservableCollection<ProductMovement>(StaticTables.ProductMovements.Collection.Where(bewegung => bewegung.ID_DokumentBestellung == ID))); }
             set { this._productmovements = value; OnPropertyChanged("ProductMovements"); }
         }
 
@@ -96,7 +96,7 @@ namespace WelleNex.DbModel.TableDescription
             {
                 // Loaded lazily from the cached log table, filtered by this order's ID.
                 if (this.ActionLogs == null)
-                    this.ActionLogs = new ObservableCollection<ActionLog>(StaticTables.Actionlog.Collection.Where(status => status.Source_ID_DokumentBestellung == ID));
+                    this.ActionLogs = new ObservableCollection<ActionLog>(StaticTables.Actionlog.Collection.Where(log => log.Source_ID_DokumentBestellung == ID));
                 return this.ActionLogs;
             }
             set
@@ -162,13 +162,13 @@ namespace WelleNex.DbModel.TableDescription
         /// </summary>
         public override bool Refresh()
         {
-            var newbill = DAL.DokumentBestellung.GetOne(ID);
-            if (newbill != null)
+            var newBestellung = DAL.DokumentBestellung.GetOne(ID);
+            if (newBestellung != null)
             {
-                var properties = (from x in newbill.GetType().GetProperties() where x.CanRead && x.CanWrite && DalBase.IsDataBaseSupportedType(x.PropertyType) select x);
+                var properties = (from x in newBestellung.GetType().GetProperties() where x.CanRead && x.CanWrite && DalBase.IsDataBaseSupportedType(x.PropertyType) select x);
                 foreach (var property in properties)
                 {
-                    property.SetValue(this, property.GetValue(newbill));
+                    property.SetValue(this, property.GetValue(newBestellung));
                 }
                 return true;
             }

@@ -81,7 +81,7 @@ namespace WelleNex.DbModel.TableDescription
         public ObservableCollection<ProductMovement> ProductMovements
         {
             // Built once from the cached movement table; later table changes are not picked up.
-            get { return this._productmovements ?? (this._productmovements = new ObservableCollection<ProductMovement>(StaticTables.ProductMovements.Collection.Where(productmovements => productmovements.ID_DokumentGutschrift == ID))); }
+            get { return this._productmovements ?? (this._productmovements = new ObservableCollection<ProductMovement>(StaticTables.ProductMovements.Collection.Where(bewegung => bewegung.ID_DokumentGutschrift == ID))); }
             set { this._productmovements = value; OnPropertyChanged("ProductMovements"); }
         }
 
@@ -92,7 +92,7 @@ namespace WelleNex.DbModel.TableDescription
             {
                 // Loaded lazily from the cached log, filtered by this credit note's ID.
                 if (this.ActionLogs == null)
-                    this.ActionLogs = new ObservableCollection<ActionLog>(StaticTables.Actionlog.Collection.Where(status => status.Source_ID_DokumentGutschrift == ID));
+                    this.ActionLogs = new ObservableCollection<ActionLog>(StaticTables.Actionlog.Collection.Where(log => log.Source_ID_DokumentGutschrift == ID));
                 return this.ActionLogs;
             }
             set
@@ -172,13 +172,13 @@ namespace WelleNex.DbModel.TableDescription
         /// </summary>
         public override bool Refresh()
         {
-            var newBill = DAL.DokumentGutschrift.GetOne(ID);
-            if (newBill != null)
+            var newGutschrift = DAL.DokumentGutschrift.GetOne(ID);
+            if (newGutschrift != null)
             {
-                var properties = (from x in newBill.GetType().GetProperties() where x.CanRead && x.CanWrite && DalBase.IsDataBaseSupportedType(x.PropertyType) select x);
+                var properties = (from x in newGutschrift.GetType().GetProperties() where x.CanRead && x.CanWrite && DalBase.IsDataBaseSupportedType(x.PropertyType) select x);
                 foreach (var property in properties)
                 {
-                    property.SetValue(this, property.GetValue(newBill));
+                    property.SetValue(this, property.GetValue(newGutschrift));
                 }
                 return true;
             }

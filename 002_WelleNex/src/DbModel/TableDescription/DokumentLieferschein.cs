@@ -85,7 +85,7 @@ namespace WelleNex.DbModel.TableDescription
         public ObservableCollection<ProductMovement> ProductMovements
         {
             // Built once from the cached movement table and kept.
-            get { return this._productmovements ?? (this._productmovements = new ObservableCollection<ProductMovement>(StaticTables.ProductMovements.Collection.Where(productmovements => productmovements.ID_DokumentLieferschein == ID))); }
+            get { return this._productmovements ?? (this._productmovements = new ObservableCollection<ProductMovement>(StaticTables.ProductMovements.Collection.Where(bewegung => bewegung.ID_DokumentLieferschein == ID))); }
             set { this._productmovements = value; OnPropertyChanged("ProductMovements"); }
         }
 
@@ -97,7 +97,7 @@ namespace WelleNex.DbModel.TableDescription
                 // Goes through the setter, so the change handler is attached when the collection
                 // is first loaded.
                 if (this.ActionLogs == null)
-                    this.ActionLog = new ObservableCollection<ActionLog>(StaticTables.Actionlog.Collection.Where(status => status.Source_ID_DokumentLieferschein == ID));
+                    this.ActionLog = new ObservableCollection<ActionLog>(StaticTables.Actionlog.Collection.Where(log => log.Source_ID_DokumentLieferschein == ID));
                 return this.ActionLogs;
             }
             set
@@ -178,13 +178,13 @@ namespace WelleNex.DbModel.TableDescription
         /// </summary>
         public override bool Refresh()
         {
-            var newBill = DAL.DokumentLieferschein.GetOne(ID);
-            if (newBill != null)
+            var newLieferschein = DAL.DokumentLieferschein.GetOne(ID);
+            if (newLieferschein != null)
             {
-                var properties = (from x in newBill.GetType().GetProperties() where x.CanRead && x.CanWrite && DalBase.IsDataBaseSupportedType(x.PropertyType) select x);
+                var properties = (from x in newLieferschein.GetType().GetProperties() where x.CanRead && x.CanWrite && DalBase.IsDataBaseSupportedType(x.PropertyType) select x);
                 foreach (var property in properties)
                 {
-                    property.SetValue(this, property.GetValue(newBill));
+                    property.SetValue(this, property.GetValue(newLieferschein));
                 }
                 return true;
             }

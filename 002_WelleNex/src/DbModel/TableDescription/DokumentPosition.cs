@@ -12,7 +12,7 @@ namespace WelleNex.DbModel.TableDescription
     public abstract class DokumentPosition : Tabelleneintrag
     {
         protected Dokument _dokument;
-        private int _iD_Product;
+        private int _idProduct;
         private int _posIndex;
         private string _posNummer;
         private string _hauptGruppe;
@@ -41,8 +41,8 @@ namespace WelleNex.DbModel.TableDescription
         [DisplayName("ID_Product")]
         public int ID_Product
         {
-            get { return _iD_Product; }
-            set { Setze(ref _iD_Product, value, "ID_Product"); }
+            get { return _idProduct; }
+            set { Setze(ref _idProduct, value, "ID_Product"); }
         }
 
         [DisplayName("PosIndex")]

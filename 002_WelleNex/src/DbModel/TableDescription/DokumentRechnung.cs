@@ -29,7 +29,7 @@ namespace WelleNex.DbModel.TableDescription
 
         #region attributes
 
-        private ObservableCollection<Payment> _aPayments;
+        private ObservableCollection<Payment> _payments;
         private ObservableCollection<ProductMovement> _productmovements;
         private bool? _fuerSchlussrechnungenAusgewaehlt = false;
         private bool? _zumMahnenAusgewaehlt = false;
@@ -134,8 +134,8 @@ namespace WelleNex.DbModel.TableDescription
                 // The filter on ID runs once on first access. A list read before the invoice has
                 // its ID stays cached until the setter replaces it.
                 return _productmovements ?? (_productmovements = new ObservableCollection<ProductMovement>(StaticTables.ProductMovements.Collection.Where(
-                                                                                               productmovements =>
-                                                                                               productmovements.ID_DokumentRechnung == ID)));
+                                                                                               bewegung =>
+                                                                                               bewegung.ID_DokumentRechnung == ID)));
 
 
             }
@@ -151,8 +151,8 @@ namespace WelleNex.DbModel.TableDescription
             get
             {
                 return ActionLogs ?? (ActionLogs = new ObservableCollection<ActionLog>(StaticTables.Actionlog.Collection.Where(
-                                                                                               status =>
-                                                                                               status.Source_ID_DokumentRechnung == ID)));
+                                                                                               log =>
+                                                                                               log.Source_ID_DokumentRechnung == ID)));
 
 
             }
@@ -169,8 +169,8 @@ namespace WelleNex.DbModel.TableDescription
             get
             {
                 // Without a transfer record the invoice counts as not transferred.
-                FibuUebertragung o = StaticTables.FibuUebertragung.Collection.FirstOrDefault(x => x.ID_DokumentRechnung == ID);
-                return o != null && o.IstUebertragen;
+                FibuUebertragung fibuUebertragung = StaticTables.FibuUebertragung.Collection.FirstOrDefault(x => x.ID_DokumentRechnung == ID);
+                return fibuUebertragung != null && fibuUebertragung.IstUebertragen;
             }
         }
 
@@ -209,7 +209,7 @@ namespace WelleNex.DbModel.TableDescription
             {
                 // An unsaved invoice (ID 0 or below) gets an empty list instead of a lookup.
                 // Without this, it could match stored payments whose invoice ID is unset.
-                return _aPayments ?? (_aPayments = ID > 0 ? new ObservableCollection<Payment>(StaticTables.Payments.Collection.Where(
+                return _payments ?? (_payments = ID > 0 ? new ObservableCollection<Payment>(StaticTables.Payments.Collection.Where(
                                                                                                payment =>
                                                                                                payment.ID_DokumentRechnung == ID)) : new ObservableCollection<Payment>());
 
@@ -217,7 +217,7 @@ namespace WelleNex.DbModel.TableDescription
             }
             set
             {
-                _aPayments = value;
+                _payments = value;
                 OnPropertyChanged("Payments");
             }
         }
@@ -376,7 +376,7 @@ namespace WelleNex.DbModel.TableDescription
             // because each reminder carries the interest accrued so far.
             List<Mahnung> list =
                  StaticTables.PaymentsReminderLogs.Collection.Where(x => x.ID_DokumentRechnung == ID).ToList();
-            var verzugszinsen = new decimal(0);
+            var verzugszinsen = 0m;
             Mahnung lastMahnung = null;
             foreach (Mahnung mahnung in list)
             {
@@ -403,10 +403,8 @@ namespace WelleNex.DbModel.TableDescription
         private decimal GetMahnspesen()
         {
             // Reminder fees, unlike interest, add up over all reminders.
-            decimal sumVerzugszinsen =
-                StaticTables.PaymentsReminderLogs.Collection.Where(x => x.ID_DokumentRechnung == ID)
+            return StaticTables.PaymentsReminderLogs.Collection.Where(x => x.ID_DokumentRechnung == ID)
                             .Sum(x => x.Mahnspesen);
-            return sumVerzugszinsen;
         }
 
 
@@ -515,7 +513,7 @@ namespace WelleNex.DbModel.TableDescription
         /// <summary>
         /// Same swap between the collective-invoice prefix and the final-invoice prefix.
         /// </summary>
-        private static string SchlussrechnungBetreffToSsammelrechnungBetreffInverter(string betreff)
+        private static string SchlussrechnungBetreffToSammelrechnungBetreffInverter(string betreff)
         {
             try
             {
@@ -769,22 +767,22 @@ namespace WelleNex.DbModel.TableDescription
             if (dokumentRechnungs.Any())
             {
                 // Customer data come from the first partial invoice.
-                DokumentRechnung dokumentLieferschein = dokumentRechnungs.FirstOrDefault();
-                if (dokumentLieferschein != null)
+                DokumentRechnung ersteRechnung = dokumentRechnungs.FirstOrDefault();
+                if (ersteRechnung != null)
                 {
-                    newRechnung.ID_Customer = dokumentLieferschein.ID_Customer;
-                    newRechnung.KundeNummer = dokumentLieferschein.KundeNummer;
-                    newRechnung.KundeAnrede = dokumentLieferschein.KundeAnrede;
-                    newRechnung.KundeTitel = dokumentLieferschein.KundeTitel;
-                    newRechnung.KundeName = dokumentLieferschein.KundeName;
-                    newRechnung.KundeAdresse = dokumentLieferschein.KundeAdresse;
-                    newRechnung.KundePLZ = dokumentLieferschein.KundePLZ;
-                    newRechnung.KundeOrt = dokumentLieferschein.KundeOrt;
-                    newRechnung.KundeLand = dokumentLieferschein.KundeLand;
-                    newRechnung.KundeEmail = dokumentLieferschein.KundeEmail;
-                    newRechnung.KundeTelefon = dokumentLieferschein.KundeTelefon;
-                    newRechnung.KontaktPerson = dokumentLieferschein.KontaktPerson;
-                    newRechnung.UID = dokumentLieferschein.UID;
+                    newRechnung.ID_Customer = ersteRechnung.ID_Customer;
+                    newRechnung.KundeNummer = ersteRechnung.KundeNummer;
+                    newRechnung.KundeAnrede = ersteRechnung.KundeAnrede;
+                    newRechnung.KundeTitel = ersteRechnung.KundeTitel;
+                    newRechnung.KundeName = ersteRechnung.KundeName;
+                    newRechnung.KundeAdresse = ersteRechnung.KundeAdresse;
+                    newRechnung.KundePLZ = ersteRechnung.KundePLZ;
+                    newRechnung.KundeOrt = ersteRechnung.KundeOrt;
+                    newRechnung.KundeLand = ersteRechnung.KundeLand;
+                    newRechnung.KundeEmail = ersteRechnung.KundeEmail;
+                    newRechnung.KundeTelefon = ersteRechnung.KundeTelefon;
+                    newRechnung.KontaktPerson = ersteRechnung.KontaktPerson;
+                    newRechnung.UID = ersteRechnung.UID;
                 }
             }
             return newRechnung;
@@ -796,7 +794,7 @@ namespace WelleNex.DbModel.TableDescription
             // invoice kind also counts as a duplicate.
             var betreffInverter01 = BetreffToSammelrechnungBetreffInverter(Betreff.Value);
             var betreffInverter02 = BetreffToSchlussrechnungBetreffInverter(Betreff.Value);
-            var betreffInverter03 = SchlussrechnungBetreffToSsammelrechnungBetreffInverter(Betreff.Value);
+            var betreffInverter03 = SchlussrechnungBetreffToSammelrechnungBetreffInverter(Betreff.Value);
             // Reloads first, so invoices saved by other users are included in the check.
             StaticTables.Rechnungen.Refresh();
             return StaticTables.Rechnungen.Collection.Any(rechnung => rechnung.Betreff.Value == Betreff.Value || rechnung.Betreff.Value == betreffInverter01
