@@ -91,9 +91,9 @@ namespace WelleNex.Backup
 
 			#region Methods
 
-			private string GetTypeString(BackupAndRestoreType bart)
+			private string GetTypeString(BackupAndRestoreType type)
 			{
-				switch (bart)
+				switch (type)
 				{
 					case BackupAndRestoreType.Daten:
 						return Strings.DATEN;
@@ -227,9 +227,9 @@ namespace WelleNex.Backup
 				}
 			}
 
-			private string getLocationString(LocationType lt)
+			private string getLocationString(LocationType location)
 			{
-				switch (lt)
+				switch (location)
 				{
 					case LocationType.Lokal:
 						return Strings.LOKAL;
@@ -300,18 +300,18 @@ namespace WelleNex.Backup
 		/// folder with the same relative layout. Pfad.Root is switched for the copy and set back at
 		/// the end, but not if an exception occurs.
 		/// </summary>
-		private static void CopyKingBillFoldersAndFilesToBackupTempOrdner(Ordner[] wechselOrdner, Datei[] wechselDatei, Ordner buTempPath, string root)
+		private static void CopyKingBillFoldersAndFilesToBackupTempOrdner(Ordner[] wechselOrdner, Datei[] wechselDatei, Ordner tempOrdner, string root)
 		{
 			var savedPath = Pfad.Root;
 			Pfad.Root = root;
 
-			if (buTempPath.Exists())
+			if (tempOrdner.Exists())
 			{
-				buTempPath.Delete();
+				tempOrdner.Delete();
 			}
-			buTempPath.Create();
+			tempOrdner.Create();
 
-			var buTempEnvironmentPath = buTempPath.AbsoluterPfad;
+			var buTempEnvironmentPath = tempOrdner.AbsoluterPfad;
 
 			foreach (var ordner in wechselOrdner)
 			{
@@ -336,13 +336,12 @@ namespace WelleNex.Backup
 		/// target is the full zip path; the optional letter-module zip goes into the same
 		/// directory.
 		/// </summary>
-		public static void DoBackup(string target, bool kncb)
+		public static void DoBackup(string target, bool includeKingNotes)
 		{
 			KbBackup(target);
-			if (kncb)
+			if (includeKingNotes)
 			{
-				var directory = Path.GetDirectoryName(target);
-				KnBackup(directory);
+				KnBackup(Path.GetDirectoryName(target));
 			}
 		}
 
@@ -357,7 +356,7 @@ namespace WelleNex.Backup
 			{
 				CopyKingBillFoldersAndFilesToBackupTempOrdner(folders, files, Paths.BackupTempOrdner, Pfad.AppRoot);
 
-				var targetFolder = kbTarget;
+				var targetFile = kbTarget;
 
 				// Mandant paths must resolve against the application root while the network
 				// folders are collected.
@@ -386,19 +385,19 @@ namespace WelleNex.Backup
 
 					// Stored as "network"+internal name at the archive root, the layout
 					// DoCopyOfTypeMandanten reads on restore.
-					var pathMandantExisting = Path.Combine(Paths.BackupTempOrdner.AbsoluterPfad, "network" + mandantenInternerName);
+					var pathMandantInTemp = Path.Combine(Paths.BackupTempOrdner.AbsoluterPfad, "network" + mandantenInternerName);
 
-					DirectoryCopy.Copy(networkPath, pathMandantExisting, true);
+					DirectoryCopy.Copy(networkPath, pathMandantInTemp, true);
 				}
 
 				// CreateFromDirectory throws if the zip exists, so an earlier backup of the same
 				// name is replaced.
-				if (File.Exists(targetFolder))
+				if (File.Exists(targetFile))
 				{
-					File.Delete(targetFolder);
+					File.Delete(targetFile);
 				}
 
-				ZipFile.CreateFromDirectory(Paths.BackupTempOrdner.AbsoluterPfad, targetFolder);
+				ZipFile.CreateFromDirectory(Paths.BackupTempOrdner.AbsoluterPfad, targetFile);
 
 				Pfad.Root = pfadZwischenSpeicher;
 
@@ -616,7 +615,7 @@ namespace WelleNex.Backup
 
 				// The support zip always lands on the desktop under a fixed name, replacing any
 				// earlier one.
-				var targetPath = Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop)), Strings.SUPPORTPAKET + ".zip");
+				var targetPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), Strings.SUPPORTPAKET + ".zip");
 				if (File.Exists(targetPath))
 				{
 					File.Delete(targetPath);

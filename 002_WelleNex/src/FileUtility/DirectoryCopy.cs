@@ -35,8 +35,8 @@ namespace WelleNex.FileUtility
             {
                 try
                 {
-                    var tempPath = Path.Combine(destDirName, file.Name);
-                    file.CopyTo(tempPath, overwrite);
+                    var targetPath = Path.Combine(destDirName, file.Name);
+                    file.CopyTo(targetPath, overwrite);
                 }
                 catch (Exception ex)
                 {
@@ -51,8 +51,8 @@ namespace WelleNex.FileUtility
                 {
                     try
                     {
-                        var tempPath = Path.Combine(destDirName, subdir.Name);
-                        Copy(subdir.FullName, tempPath, copySubDirs, overwrite);
+                        var targetPath = Path.Combine(destDirName, subdir.Name);
+                        Copy(subdir.FullName, targetPath, copySubDirs, overwrite);
                     }
                     catch (Exception ex)
                     {

@@ -326,18 +326,18 @@ namespace WelleNex.DbModel.DBUpdate
             // a less specific OLE DB error.
             if (!File.Exists(database))
                 throw new FileNotFoundException("Die Datenbank wurde nicht gefunden", database);
-            var conn = String.Format(ConnectionStringTemplate, database);
+            var connectionString = String.Format(ConnectionStringTemplate, database);
             const string query = @"select ID,PicturePath from products";
             OleDbConnection oAccessConnection = null;
-            DataTable tblb;
+            DataTable productTable;
             try
             {
-                oAccessConnection = new OleDbConnection(conn);
+                oAccessConnection = new OleDbConnection(connectionString);
                 oAccessConnection.Open();
                 using (var da = new OleDbDataAdapter(query, oAccessConnection))
                 {
-                    tblb = new DataTable();
-                    da.Fill(tblb);
+                    productTable = new DataTable();
+                    da.Fill(productTable);
                     da.Dispose();
                 }
             }
@@ -358,7 +358,7 @@ namespace WelleNex.DbModel.DBUpdate
 
             // The table was filled and the connection closed above, so files are copied with no
             // database connection held open.
-            foreach (DataRow row in tblb.Rows)
+            foreach (DataRow row in productTable.Rows)
             {
                 var id = DbNullInt32(row["ID"]);
                 // Stored paths may carry NUL characters; they are trimmed so File.Exists and
@@ -398,11 +398,11 @@ namespace WelleNex.DbModel.DBUpdate
         /// <returns></returns>
         private static bool table_exist(String database, String table)
         {
-            var conn = String.Format(ConnectionStringTemplate, database);
+            var connectionString = String.Format(ConnectionStringTemplate, database);
             OleDbConnection oAccessConnection = null;
             try
             {
-                oAccessConnection = new OleDbConnection(conn);
+                oAccessConnection = new OleDbConnection(connectionString);
                 oAccessConnection.Open();
                 // The table name is put straight into the query text. Any exception, not only a
                 // missing table, makes this return false.
@@ -775,18 +775,18 @@ namespace WelleNex.DbModel.DBUpdate
         {
             foreach (TableLineFooter line in table.Lines.Footer)
             {
-                for (var i2 = 0; i2 < line.Fields.Count; ++i2)
+                for (var i = 0; i < line.Fields.Count; ++i)
                 {
-                    if (line.Fields[i2] is TableFieldRtf && ((TableFieldRtf)(line.Fields[i2])).Contents.Contains("Zahlungsbedingung"))
+                    if (line.Fields[i] is TableFieldRtf && ((TableFieldRtf)(line.Fields[i])).Contents.Contains("Zahlungsbedingung"))
                     {
-                        var condition = line.Fields[i2].Condition;
-                        var width = line.Fields[i2].Width;
-                        var filling = ((PropertyFilling)(line.Fields[i2]).Filling).Style;
+                        var condition = line.Fields[i].Condition;
+                        var width = line.Fields[i].Width;
+                        var filling = ((PropertyFilling)(line.Fields[i]).Filling).Style;
 
                         // The new field is inserted at the index the old one had, so column order
                         // is kept. The loop then moves past it, so it is not replaced again.
-                        line.Fields.RemoveAt(i2);
-                        var newtxt = new TableFieldRtf(line.Fields, i2);
+                        line.Fields.RemoveAt(i);
+                        var newtxt = new TableFieldRtf(line.Fields, i);
                         newtxt.Name = "Zahlungsbedingungen";
                         newtxt.Contents = "«Cond(Skonto<>\"\",Skonto + \"¶\",\"\")»«Zahlungsbedingungen»";
                         newtxt.Condition = condition;
@@ -833,19 +833,19 @@ namespace WelleNex.DbModel.DBUpdate
                 // COUNTER is the highest slot index, so slots 0 to COUNTER are read inclusively. A
                 // missing entry gives a single pass for slot 0.
                 var total = int.Parse(counter ?? "0");
-                int numberMandatns = 0;
+                int numberMandanten = 0;
                 for (var i = 0; i <= total; i++)
                 {
                     Mandant mandant = Mandant.ReadMandant(iniFile, i, Paths.MandantenOrdner.GetPathWithAnotherRoot(oldRoot));
                     //Mandantenname muss wegen alter Mddbladren nothwendigerweise gesetzt sein.
                     if (mandant != null && !String.IsNullOrEmpty(mandant.Name))
                     {
-                        numberMandatns++;
+                        numberMandanten++;
                     }
                 }
 
-                mandanten += numberMandatns;
-                if (numberMandatns > 0)
+                mandanten += numberMandanten;
+                if (numberMandanten > 0)
                 {
                     var migrateMandanten = true;
                     //if settings in our new settings place exist there are some mandatns already created--we will ask them if they want to continue
@@ -889,7 +889,7 @@ namespace WelleNex.DbModel.DBUpdate
                             //Mandantenname muss wegen alter Mddbladren nothwendigerweise gesetzt sein.
                             if (mandant != null && !String.IsNullOrEmpty(mandant.Name))
                             {
-                                reportProgress((int)(i / mandanten * 100), String.Concat("Vorbeireitung der Migration von Mandant Nr. ", i + 1, " von ", numberMandatns, " ..."));
+                                reportProgress((int)(i / mandanten * 100), String.Concat("Vorbeireitung der Migration von Mandant Nr. ", i + 1, " von ", numberMandanten, " ..."));
 
 
                                 string mandantendbpath = Path.Combine(prevRoot, mandant.Nummer);
@@ -925,8 +925,8 @@ namespace WelleNex.DbModel.DBUpdate
                                 else //init file auslesen und schaung wos mit dem netzwerk is
                                 {
                                     var newmandantiniReader = new IniReader(Paths.SettingsDatei.GetPathWithAnotherRoot(mandantendbpath));
-                                    var dircetory = newmandantiniReader.GetSetting("NETWORK", "PATH");
-                                    string dbpath = Path.Combine(dircetory, Paths.DatabaseOrdner.Name, Paths.DatabaseDatei.Name);
+                                    var networkPath = newmandantiniReader.GetSetting("NETWORK", "PATH");
+                                    string dbpath = Path.Combine(networkPath, Paths.DatabaseOrdner.Name, Paths.DatabaseDatei.Name);
 
                                     Pfad.Root = Path.Combine(mandantBasePath, mandant.Nummer); //root changen, des brauchma im migration copy
                                     // The version is read from the shared database at dbpath,
@@ -1000,15 +1000,14 @@ namespace WelleNex.DbModel.DBUpdate
                     //check whether we are using a database in the network
                     //is just ini open, because 2013 stuff and after do not support to save network options in there, because we want to know if user is using the 13er sodtware
                     bool proceed = true;
-                    var path = oldPath;
                     try
                     {
-                        var iniReader = new IniReader(Paths.SettingsDatei.GetPathWithAnotherRoot(path));
+                        var iniReader = new IniReader(Paths.SettingsDatei.GetPathWithAnotherRoot(oldPath));
 
                         // The network flag comes from the old settings file. If that file cannot
                         // be read, the migration carries on as a local one.
                         networkInUse = iniReader.GetSetting("Network", "InUse") == "1";
-                        var newPath = iniReader.GetSetting("Network", "Path");
+                        var networkPath = iniReader.GetSetting("Network", "Path");
 
                         if (networkInUse)
                         {
@@ -1021,7 +1020,7 @@ namespace WelleNex.DbModel.DBUpdate
                                 return null;
 
                             //if network is active we have to use the shared source for the database migration
-                            pathToUpdate = Paths.DatabaseDatei.GetPathWithAnotherRoot(newPath);
+                            pathToUpdate = Paths.DatabaseDatei.GetPathWithAnotherRoot(networkPath);
                         }
 
                     }
@@ -1186,10 +1185,10 @@ namespace WelleNex.DbModel.DBUpdate
 
                 //the new connection string needs the file to exist, we copy the empty file and then migrate
 
-                var checkDir = new FileInfo(newPath);
+                var newFile = new FileInfo(newPath);
 
-                if (checkDir.DirectoryName != null)
-                    Directory.CreateDirectory(checkDir.DirectoryName);
+                if (newFile.DirectoryName != null)
+                    Directory.CreateDirectory(newFile.DirectoryName);
 
                 // The target is always replaced by the empty template database, and data then
                 // arrives through the patch statements. Any content at newPath is lost, including
@@ -1209,14 +1208,14 @@ namespace WelleNex.DbModel.DBUpdate
             Logger.Information("Going through SQL Queries, DBVersion = " + version);
             Logger.Information("Current highest DB Version = " + DbUpdateInfo.CurrentDatabaseVersion);
 
-            var sqlnewTempPath = String.Format(ConnectionString, newPath);
-            var sqloldTempPath = String.Format(ConnectionString, temppath);
+            var newConnectionString = String.Format(ConnectionString, newPath);
+            var oldConnectionString = String.Format(ConnectionString, temppath);
 
-            var connectionFrom = new OleDbConnection(sqloldTempPath);
+            var connectionFrom = new OleDbConnection(oldConnectionString);
 
             try
             {
-                using (var connection = new OleDbConnection(sqlnewTempPath))
+                using (var connection = new OleDbConnection(newConnectionString))
                 {
                     connection.Open();
                     // The source connection is opened only when the source differs from the target,
@@ -1413,10 +1412,10 @@ namespace WelleNex.DbModel.DBUpdate
 
 
                 }
-                int progress2 = CalculateProgress(progressRangeFrom, progressRangeTo, 50);
+                int halfProgress = CalculateProgress(progressRangeFrom, progressRangeTo, 50);
 
                 if (report != null)
-                    report(progress2, "Aktualisiere Tabellen");
+                    report(halfProgress, "Aktualisiere Tabellen");
 
                 // The data conversion below is needed only for databases that were version 12 or
                 // older before patching.
@@ -1447,7 +1446,7 @@ namespace WelleNex.DbModel.DBUpdate
                     //wir brauchen dringend wan wasdn gibt a kassa, weil muas i zwingan owa aussi
                     if (WelleNex.DbModel.DAL.KassenbuchKasse.Get().Count == 0)
                     {
-                        var ReminderList = new WelleNex.DbModel.TableDescription.KassenbuchKasse()
+                        var standardkasse = new WelleNex.DbModel.TableDescription.KassenbuchKasse()
                         {
                             Name = "Standardkasse",
                             ResetStyle = 0,
@@ -1456,7 +1455,7 @@ namespace WelleNex.DbModel.DBUpdate
                             NaechsteNummerTimeStamp = DateTime.Now
 
                         };
-                        WelleNex.DbModel.DAL.KassenbuchKasse.UpdateInsertDelete(ReminderList);
+                        WelleNex.DbModel.DAL.KassenbuchKasse.UpdateInsertDelete(standardkasse);
 
                     }
                     UpdateSettingsV12(oldConnection);
@@ -1527,9 +1526,9 @@ namespace WelleNex.DbModel.DBUpdate
                 }
 
 
-                int progress3 = CalculateProgress(progressRangeFrom, progressRangeTo, 100);
+                int endProgress = CalculateProgress(progressRangeFrom, progressRangeTo, 100);
                 if (report != null)
-                    report(progress3, "Migration der Datenbank erfolgreich.");
+                    report(endProgress, "Migration der Datenbank erfolgreich.");
 
             }
             finally
@@ -1559,7 +1558,7 @@ namespace WelleNex.DbModel.DBUpdate
 
             Logger.Information("Writing DB Version");
 
-            using (var connection = new OleDbConnection(sqlnewTempPath))
+            using (var connection = new OleDbConnection(newConnectionString))
             {
                 try
                 {
@@ -1770,9 +1769,9 @@ namespace WelleNex.DbModel.DBUpdate
                 {
                     if (druckvorlage13Handle && customName != null)
                     {
-                        var initreader = new IniReader(Paths.SettingsDatei.GetPathWithAnotherRoot(rootOldPath));
-                        var dircetory = initreader.GetSetting("NETWORK", "PATH");
-                        var networkmainreportPath = Paths.ReportsOrdnerNetzwerk.GetPathWithAnotherRoot(dircetory);
+                        var iniReader = new IniReader(Paths.SettingsDatei.GetPathWithAnotherRoot(rootOldPath));
+                        var networkPath = iniReader.GetSetting("NETWORK", "PATH");
+                        var networkmainreportPath = Paths.ReportsOrdnerNetzwerk.GetPathWithAnotherRoot(networkPath);
                         File.Copy(fileOrFolderToCopy.GetPathWithAnotherRoot(rootOldPath), Path.Combine(networkmainreportPath, customName), true);
                     }
                 }
@@ -1802,7 +1801,7 @@ namespace WelleNex.DbModel.DBUpdate
         {
             var oldConString = String.Format(ConnectionString, oldpath);
             var connection = new OleDbConnection(oldConString);
-            var cmde = new OleDbCommand("select Val from Settings where [Section]='Database' AND [Key]='Version'", connection);
+            var cmd = new OleDbCommand("select Val from Settings where [Section]='Database' AND [Key]='Version'", connection);
             int version;
             try
             {
@@ -1810,16 +1809,16 @@ namespace WelleNex.DbModel.DBUpdate
                 {
                     connection.Open();
                 }
-                var a2 = Convert.ToString(cmde.ExecuteScalar());
+                var versionText = Convert.ToString(cmd.ExecuteScalar());
                 // Non-numeric or missing values give 0.
-                Int32.TryParse(a2, out version);
+                Int32.TryParse(versionText, out version);
             }
             catch
             {
-                cmde = new OleDbCommand("select Val from Setting where [Section]='Database' AND [Key]='Version'",
+                cmd = new OleDbCommand("select Val from Setting where [Section]='Database' AND [Key]='Version'",
                                         connection);
-                string a2 = Convert.ToString(cmde.ExecuteScalar());
-                Int32.TryParse(a2, out version);
+                string versionText = Convert.ToString(cmd.ExecuteScalar());
+                Int32.TryParse(versionText, out version);
             }
             finally
             {
@@ -1840,20 +1839,20 @@ namespace WelleNex.DbModel.DBUpdate
         {
             try
             {
-                DataTable Tablestrct = conn.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, new object[] { null, null, null, "TABLE" });
-                if (Tablestrct == null)
+                DataTable tables = conn.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, new object[] { null, null, null, "TABLE" });
+                if (tables == null)
                     return;
 
 
-                for (var i = 0; i < Tablestrct.Rows.Count; i++)
+                for (var i = 0; i < tables.Rows.Count; i++)
                 {
-                    var name = Tablestrct.Rows[i].ItemArray[2].ToString();
+                    var name = tables.Rows[i].ItemArray[2].ToString();
                     Logger.Information(name);
-                    var Columnstrct = conn.GetOleDbSchemaTable(OleDbSchemaGuid.Columns, new object[] { null, null, name });
-                    if (Columnstrct == null)
+                    var columns = conn.GetOleDbSchemaTable(OleDbSchemaGuid.Columns, new object[] { null, null, name });
+                    if (columns == null)
                         continue;
 
-                    foreach (DataRow row in Columnstrct.Rows)
+                    foreach (DataRow row in columns.Rows)
                         Logger.Information(row["COLUMN_NAME"].ToString());
                 }
             }
