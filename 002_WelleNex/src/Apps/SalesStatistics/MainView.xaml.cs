@@ -247,9 +247,7 @@ namespace WelleNex.Apps.SalesStatistics
         {
             try
             {
-                ExportConfiguration config;
-                config = new ExportConfiguration(_exportTarget, _exportBase, _ll.AutoProjectFile);
-                _ll.Export(config);
+                _ll.Export(new ExportConfiguration(_exportTarget, _exportBase, _ll.AutoProjectFile));
                 return true;
             }
             catch (LL_General_Exception exception)
@@ -461,9 +459,7 @@ namespace WelleNex.Apps.SalesStatistics
                     _exportBase = WellenexFileDialog.SaveFileDialog("Excel (.xlsx)|*.xlsx", ".xlsx", Path.ChangeExtension(ListLabelHandler.GetBetreffExport(_type), ".xlsx"), "");
                     if (!String.IsNullOrEmpty(_exportBase))
                     {
-                        ExportConfiguration config;
-                        config = new ExportConfiguration(_exportTarget, _exportBase, _ll.AutoProjectFile);
-                        _ll.Export(config);
+                        _ll.Export(new ExportConfiguration(_exportTarget, _exportBase, _ll.AutoProjectFile));
                     }
                 }
                 catch (ListLabelException ex)
@@ -578,8 +574,8 @@ namespace WelleNex.Apps.SalesStatistics
             allesVorhanden = ValidateDataTable(prognoseEingangsrechnungenEinnahmenTable, "EingangsrechnungenEinnahmen") ? allesVorhanden : false;
             DataTable prognoseEingangsrechnungenEinnahmenZahlungenTable = UmsatzstatistikManager.Instance.GetRueckblickMonate("EingangsrechnungenEinnahmenZahlungen");
             allesVorhanden = ValidateDataTable(prognoseEingangsrechnungenEinnahmenZahlungenTable, "EingangsrechnungenEinnahmenZahlungen") ? allesVorhanden : false;
-            DataTable prognoseAusgangsrechnungeneEingaengeTable = UmsatzstatistikManager.Instance.GetRueckblickMonate("Eingang");
-            allesVorhanden = ValidateDataTable(prognoseAusgangsrechnungeneEingaengeTable, "Eingang") ? allesVorhanden : false;
+            DataTable prognoseAusgangsrechnungenEingaengeTable = UmsatzstatistikManager.Instance.GetRueckblickMonate("Eingang");
+            allesVorhanden = ValidateDataTable(prognoseAusgangsrechnungenEingaengeTable, "Eingang") ? allesVorhanden : false;
             DataTable prognoseOffenTable = UmsatzstatistikManager.Instance.GetRueckblickMonate("Offen");
             allesVorhanden = ValidateDataTable(prognoseOffenTable, "Offen") ? allesVorhanden : false;
             DataTable prognoseAusgaengeTable = UmsatzstatistikManager.Instance.GetRueckblickMonate("Ausgaenge");
@@ -604,78 +600,78 @@ namespace WelleNex.Apps.SalesStatistics
             prognoseTable.Columns.Add("Spalte5", typeof(string));
             prognoseTable.Columns.Add("Spalte6", typeof(string));
 
-            DataRow row = prognoseTable.NewRow();
-            row["Spalte1"] = "";
+            DataRow monatsnamenRow = prognoseTable.NewRow();
+            monatsnamenRow["Spalte1"] = "";
             // Month names follow the current thread culture. The columns run from the current
             // month back four months, matching rows 0 to 4 of the tables.
-            row["Spalte2"] = DateTime.Now.ToString("MMMM");
-            row["Spalte3"] = DateTime.Now.AddMonths(-1).ToString("MMMM");
-            row["Spalte4"] = DateTime.Now.AddMonths(-2).ToString("MMMM");
-            row["Spalte5"] = DateTime.Now.AddMonths(-3).ToString("MMMM");
-            row["Spalte6"] = DateTime.Now.AddMonths(-4).ToString("MMMM");
-            prognoseTable.Rows.Add(row);
+            monatsnamenRow["Spalte2"] = DateTime.Now.ToString("MMMM");
+            monatsnamenRow["Spalte3"] = DateTime.Now.AddMonths(-1).ToString("MMMM");
+            monatsnamenRow["Spalte4"] = DateTime.Now.AddMonths(-2).ToString("MMMM");
+            monatsnamenRow["Spalte5"] = DateTime.Now.AddMonths(-3).ToString("MMMM");
+            monatsnamenRow["Spalte6"] = DateTime.Now.AddMonths(-4).ToString("MMMM");
+            prognoseTable.Rows.Add(monatsnamenRow);
 
-            DataRow row2 = prognoseTable.NewRow();
-            row2["Spalte1"] = "Ausgangsrechnungen";
-            row2["Spalte2"] = (Convert.ToDecimal(prognoseUmsatzTable.Rows[0][0])).ToString("N2");
-            row2["Spalte3"] = (Convert.ToDecimal(prognoseUmsatzTable.Rows[1][0])).ToString("N2");
-            row2["Spalte4"] = (Convert.ToDecimal(prognoseUmsatzTable.Rows[2][0])).ToString("N2");
-            row2["Spalte5"] = (Convert.ToDecimal(prognoseUmsatzTable.Rows[3][0])).ToString("N2");
-            row2["Spalte6"] = (Convert.ToDecimal(prognoseUmsatzTable.Rows[4][0])).ToString("N2");
-            prognoseTable.Rows.Add(row2);
+            DataRow ausgangsrechnungenRow = prognoseTable.NewRow();
+            ausgangsrechnungenRow["Spalte1"] = "Ausgangsrechnungen";
+            ausgangsrechnungenRow["Spalte2"] = (Convert.ToDecimal(prognoseUmsatzTable.Rows[0][0])).ToString("N2");
+            ausgangsrechnungenRow["Spalte3"] = (Convert.ToDecimal(prognoseUmsatzTable.Rows[1][0])).ToString("N2");
+            ausgangsrechnungenRow["Spalte4"] = (Convert.ToDecimal(prognoseUmsatzTable.Rows[2][0])).ToString("N2");
+            ausgangsrechnungenRow["Spalte5"] = (Convert.ToDecimal(prognoseUmsatzTable.Rows[3][0])).ToString("N2");
+            ausgangsrechnungenRow["Spalte6"] = (Convert.ToDecimal(prognoseUmsatzTable.Rows[4][0])).ToString("N2");
+            prognoseTable.Rows.Add(ausgangsrechnungenRow);
 
-            DataRow row3 = prognoseTable.NewRow();
-            row3["Spalte1"] = "Eingangsrechnungen";
+            DataRow eingangsrechnungenRow = prognoseTable.NewRow();
+            eingangsrechnungenRow["Spalte1"] = "Eingangsrechnungen";
             // Incoming invoices less EingangsrechnungenEinnahmen, e.g. 1,000 − 200 = 800.00.
-            row3["Spalte2"] = ((Convert.ToDecimal(prognoseEingangsrechnungenTable.Rows[0][0]) - Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenTable.Rows[0][0]))).ToString("N2");
-            row3["Spalte3"] = ((Convert.ToDecimal(prognoseEingangsrechnungenTable.Rows[1][0]) - Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenTable.Rows[1][0]))).ToString("N2");
-            row3["Spalte4"] = ((Convert.ToDecimal(prognoseEingangsrechnungenTable.Rows[2][0]) - Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenTable.Rows[2][0]))).ToString("N2");
-            row3["Spalte5"] = ((Convert.ToDecimal(prognoseEingangsrechnungenTable.Rows[3][0]) - Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenTable.Rows[3][0]))).ToString("N2");
-            row3["Spalte6"] = ((Convert.ToDecimal(prognoseEingangsrechnungenTable.Rows[4][0]) - Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenTable.Rows[4][0]))).ToString("N2");
-            prognoseTable.Rows.Add(row3);
+            eingangsrechnungenRow["Spalte2"] = ((Convert.ToDecimal(prognoseEingangsrechnungenTable.Rows[0][0]) - Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenTable.Rows[0][0]))).ToString("N2");
+            eingangsrechnungenRow["Spalte3"] = ((Convert.ToDecimal(prognoseEingangsrechnungenTable.Rows[1][0]) - Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenTable.Rows[1][0]))).ToString("N2");
+            eingangsrechnungenRow["Spalte4"] = ((Convert.ToDecimal(prognoseEingangsrechnungenTable.Rows[2][0]) - Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenTable.Rows[2][0]))).ToString("N2");
+            eingangsrechnungenRow["Spalte5"] = ((Convert.ToDecimal(prognoseEingangsrechnungenTable.Rows[3][0]) - Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenTable.Rows[3][0]))).ToString("N2");
+            eingangsrechnungenRow["Spalte6"] = ((Convert.ToDecimal(prognoseEingangsrechnungenTable.Rows[4][0]) - Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenTable.Rows[4][0]))).ToString("N2");
+            prognoseTable.Rows.Add(eingangsrechnungenRow);
 
-            DataRow row4 = prognoseTable.NewRow();
-            row4["Spalte1"] = "Ergebnis";
+            DataRow ergebnisRechnungenRow = prognoseTable.NewRow();
+            ergebnisRechnungenRow["Spalte1"] = "Ergebnis";
             // Equals the Ausgangsrechnungen row minus the Eingangsrechnungen row, e.g. 5,000 −
             // 1,000 + 200 = 4,200.00.
-            row4["Spalte2"] = ((Convert.ToDecimal(prognoseUmsatzTable.Rows[0][0]) - Convert.ToDecimal(prognoseEingangsrechnungenTable.Rows[0][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenTable.Rows[0][0]))).ToString("N2");
-            row4["Spalte3"] = ((Convert.ToDecimal(prognoseUmsatzTable.Rows[1][0]) - Convert.ToDecimal(prognoseEingangsrechnungenTable.Rows[1][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenTable.Rows[1][0]))).ToString("N2");
-            row4["Spalte4"] = ((Convert.ToDecimal(prognoseUmsatzTable.Rows[2][0]) - Convert.ToDecimal(prognoseEingangsrechnungenTable.Rows[2][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenTable.Rows[2][0]))).ToString("N2");
-            row4["Spalte5"] = ((Convert.ToDecimal(prognoseUmsatzTable.Rows[3][0]) - Convert.ToDecimal(prognoseEingangsrechnungenTable.Rows[3][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenTable.Rows[3][0]))).ToString("N2");
-            row4["Spalte6"] = ((Convert.ToDecimal(prognoseUmsatzTable.Rows[4][0]) - Convert.ToDecimal(prognoseEingangsrechnungenTable.Rows[4][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenTable.Rows[4][0]))).ToString("N2");
-            prognoseTable.Rows.Add(row4);
+            ergebnisRechnungenRow["Spalte2"] = ((Convert.ToDecimal(prognoseUmsatzTable.Rows[0][0]) - Convert.ToDecimal(prognoseEingangsrechnungenTable.Rows[0][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenTable.Rows[0][0]))).ToString("N2");
+            ergebnisRechnungenRow["Spalte3"] = ((Convert.ToDecimal(prognoseUmsatzTable.Rows[1][0]) - Convert.ToDecimal(prognoseEingangsrechnungenTable.Rows[1][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenTable.Rows[1][0]))).ToString("N2");
+            ergebnisRechnungenRow["Spalte4"] = ((Convert.ToDecimal(prognoseUmsatzTable.Rows[2][0]) - Convert.ToDecimal(prognoseEingangsrechnungenTable.Rows[2][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenTable.Rows[2][0]))).ToString("N2");
+            ergebnisRechnungenRow["Spalte5"] = ((Convert.ToDecimal(prognoseUmsatzTable.Rows[3][0]) - Convert.ToDecimal(prognoseEingangsrechnungenTable.Rows[3][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenTable.Rows[3][0]))).ToString("N2");
+            ergebnisRechnungenRow["Spalte6"] = ((Convert.ToDecimal(prognoseUmsatzTable.Rows[4][0]) - Convert.ToDecimal(prognoseEingangsrechnungenTable.Rows[4][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenTable.Rows[4][0]))).ToString("N2");
+            prognoseTable.Rows.Add(ergebnisRechnungenRow);
 
-            DataRow row5 = prognoseTable.NewRow();
-            row5["Spalte1"] = "Einnahmen";
+            DataRow einnahmenRow = prognoseTable.NewRow();
+            einnahmenRow["Spalte1"] = "Einnahmen";
             // Payments received plus EingangsrechnungenEinnahmenZahlungen, e.g. 4,000 + 100 =
             // 4,100.00.
-            row5["Spalte2"] = (Convert.ToDecimal(prognoseAusgangsrechnungeneEingaengeTable.Rows[0][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenZahlungenTable.Rows[0][0])).ToString("N2");
-            row5["Spalte3"] = (Convert.ToDecimal(prognoseAusgangsrechnungeneEingaengeTable.Rows[1][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenZahlungenTable.Rows[1][0])).ToString("N2");
-            row5["Spalte4"] = (Convert.ToDecimal(prognoseAusgangsrechnungeneEingaengeTable.Rows[2][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenZahlungenTable.Rows[2][0])).ToString("N2");
-            row5["Spalte5"] = (Convert.ToDecimal(prognoseAusgangsrechnungeneEingaengeTable.Rows[3][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenZahlungenTable.Rows[3][0])).ToString("N2");
-            row5["Spalte6"] = (Convert.ToDecimal(prognoseAusgangsrechnungeneEingaengeTable.Rows[4][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenZahlungenTable.Rows[4][0])).ToString("N2");
-            prognoseTable.Rows.Add(row5);
+            einnahmenRow["Spalte2"] = (Convert.ToDecimal(prognoseAusgangsrechnungenEingaengeTable.Rows[0][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenZahlungenTable.Rows[0][0])).ToString("N2");
+            einnahmenRow["Spalte3"] = (Convert.ToDecimal(prognoseAusgangsrechnungenEingaengeTable.Rows[1][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenZahlungenTable.Rows[1][0])).ToString("N2");
+            einnahmenRow["Spalte4"] = (Convert.ToDecimal(prognoseAusgangsrechnungenEingaengeTable.Rows[2][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenZahlungenTable.Rows[2][0])).ToString("N2");
+            einnahmenRow["Spalte5"] = (Convert.ToDecimal(prognoseAusgangsrechnungenEingaengeTable.Rows[3][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenZahlungenTable.Rows[3][0])).ToString("N2");
+            einnahmenRow["Spalte6"] = (Convert.ToDecimal(prognoseAusgangsrechnungenEingaengeTable.Rows[4][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenZahlungenTable.Rows[4][0])).ToString("N2");
+            prognoseTable.Rows.Add(einnahmenRow);
 
-            DataRow row6 = prognoseTable.NewRow();
-            row6["Spalte1"] = "Ausgaben";
+            DataRow ausgabenRow = prognoseTable.NewRow();
+            ausgabenRow["Spalte1"] = "Ausgaben";
             // Shown negated, e.g. 300 becomes -300.00.
-            row6["Spalte2"] = ((Convert.ToDecimal(prognoseAusgaengeTable.Rows[0][0]) * -1)).ToString("N2");
-            row6["Spalte3"] = ((Convert.ToDecimal(prognoseAusgaengeTable.Rows[1][0]) * -1)).ToString("N2");
-            row6["Spalte4"] = ((Convert.ToDecimal(prognoseAusgaengeTable.Rows[2][0]) * -1)).ToString("N2");
-            row6["Spalte5"] = ((Convert.ToDecimal(prognoseAusgaengeTable.Rows[3][0]) * -1)).ToString("N2");
-            row6["Spalte6"] = ((Convert.ToDecimal(prognoseAusgaengeTable.Rows[4][0]) * -1)).ToString("N2");
-            prognoseTable.Rows.Add(row6);
+            ausgabenRow["Spalte2"] = ((Convert.ToDecimal(prognoseAusgaengeTable.Rows[0][0]) * -1)).ToString("N2");
+            ausgabenRow["Spalte3"] = ((Convert.ToDecimal(prognoseAusgaengeTable.Rows[1][0]) * -1)).ToString("N2");
+            ausgabenRow["Spalte4"] = ((Convert.ToDecimal(prognoseAusgaengeTable.Rows[2][0]) * -1)).ToString("N2");
+            ausgabenRow["Spalte5"] = ((Convert.ToDecimal(prognoseAusgaengeTable.Rows[3][0]) * -1)).ToString("N2");
+            ausgabenRow["Spalte6"] = ((Convert.ToDecimal(prognoseAusgaengeTable.Rows[4][0]) * -1)).ToString("N2");
+            prognoseTable.Rows.Add(ausgabenRow);
 
-            DataRow row7 = prognoseTable.NewRow();
-            row7["Spalte1"] = "Ergebnis";
+            DataRow ergebnisZahlungenRow = prognoseTable.NewRow();
+            ergebnisZahlungenRow["Spalte1"] = "Ergebnis";
             // Equals Einnahmen plus the already negated Ausgaben row, e.g. 4,000 + 100 − 300 =
             // 3,800.00.
-            row7["Spalte2"] = (Convert.ToDecimal(prognoseAusgangsrechnungeneEingaengeTable.Rows[0][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenZahlungenTable.Rows[0][0]) - Convert.ToDecimal(prognoseAusgaengeTable.Rows[0][0])).ToString("N2");
-            row7["Spalte3"] = (Convert.ToDecimal(prognoseAusgangsrechnungeneEingaengeTable.Rows[1][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenZahlungenTable.Rows[1][0]) - Convert.ToDecimal(prognoseAusgaengeTable.Rows[1][0])).ToString("N2");
-            row7["Spalte4"] = (Convert.ToDecimal(prognoseAusgangsrechnungeneEingaengeTable.Rows[2][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenZahlungenTable.Rows[2][0]) - Convert.ToDecimal(prognoseAusgaengeTable.Rows[2][0])).ToString("N2");
-            row7["Spalte5"] = (Convert.ToDecimal(prognoseAusgangsrechnungeneEingaengeTable.Rows[3][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenZahlungenTable.Rows[3][0]) - Convert.ToDecimal(prognoseAusgaengeTable.Rows[3][0])).ToString("N2");
-            row7["Spalte6"] = (Convert.ToDecimal(prognoseAusgangsrechnungeneEingaengeTable.Rows[4][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenZahlungenTable.Rows[4][0]) - Convert.ToDecimal(prognoseAusgaengeTable.Rows[4][0])).ToString("N2");
-            prognoseTable.Rows.Add(row7);
+            ergebnisZahlungenRow["Spalte2"] = (Convert.ToDecimal(prognoseAusgangsrechnungenEingaengeTable.Rows[0][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenZahlungenTable.Rows[0][0]) - Convert.ToDecimal(prognoseAusgaengeTable.Rows[0][0])).ToString("N2");
+            ergebnisZahlungenRow["Spalte3"] = (Convert.ToDecimal(prognoseAusgangsrechnungenEingaengeTable.Rows[1][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenZahlungenTable.Rows[1][0]) - Convert.ToDecimal(prognoseAusgaengeTable.Rows[1][0])).ToString("N2");
+            ergebnisZahlungenRow["Spalte4"] = (Convert.ToDecimal(prognoseAusgangsrechnungenEingaengeTable.Rows[2][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenZahlungenTable.Rows[2][0]) - Convert.ToDecimal(prognoseAusgaengeTable.Rows[2][0])).ToString("N2");
+            ergebnisZahlungenRow["Spalte5"] = (Convert.ToDecimal(prognoseAusgangsrechnungenEingaengeTable.Rows[3][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenZahlungenTable.Rows[3][0]) - Convert.ToDecimal(prognoseAusgaengeTable.Rows[3][0])).ToString("N2");
+            ergebnisZahlungenRow["Spalte6"] = (Convert.ToDecimal(prognoseAusgangsrechnungenEingaengeTable.Rows[4][0]) + Convert.ToDecimal(prognoseEingangsrechnungenEinnahmenZahlungenTable.Rows[4][0]) - Convert.ToDecimal(prognoseAusgaengeTable.Rows[4][0])).ToString("N2");
+            prognoseTable.Rows.Add(ergebnisZahlungenRow);
 
             dataSourcePrognose.Tables.Add(prognoseTable);
 
@@ -698,7 +694,7 @@ namespace WelleNex.Apps.SalesStatistics
                 // numeric type throws InvalidCastException here, unlike the Convert.ToDecimal
                 // calls above.
                 r["Umsätze"] = ((decimal)prognoseUmsatzTable.Rows[j][0]).ToString("N2");
-                r["Eingänge"] = ((decimal)prognoseAusgangsrechnungeneEingaengeTable.Rows[j][0]).ToString("N2");
+                r["Eingänge"] = ((decimal)prognoseAusgangsrechnungenEingaengeTable.Rows[j][0]).ToString("N2");
                 r["Ausgänge"] = ((decimal)prognoseAusgaengeTable.Rows[j][0]).ToString("N2");
                 r["Gutschriften"] = ((decimal)prognoseGutschriftenTable.Rows[j][0]).ToString("N2");
                 r["Offen"] = ((decimal)prognoseOffenTable.Rows[j][0]).ToString("N2");
@@ -711,7 +707,7 @@ namespace WelleNex.Apps.SalesStatistics
             // day 10 gives 600 per day × 30 = 18,000.00. Day is at least 1, so there is no
             // division by zero.
             decimal tmpCurrentMonth = Convert.ToDecimal(prognoseUmsatzTable.Rows[0][0]) / DateTime.Now.Day * 30;
-            decimal tmpCurrentMonthEin = Convert.ToDecimal(prognoseAusgangsrechnungeneEingaengeTable.Rows[0][0]) / Convert.ToDecimal(DateTime.Now.Day) * 30;
+            decimal tmpCurrentMonthEin = Convert.ToDecimal(prognoseAusgangsrechnungenEingaengeTable.Rows[0][0]) / Convert.ToDecimal(DateTime.Now.Day) * 30;
             decimal tmpCurrentMonthAus = Convert.ToDecimal(prognoseAusgaengeTable.Rows[0][0]) / Convert.ToDecimal(DateTime.Now.Day) * 30;
             decimal tmpCurrentMonthGut = Convert.ToDecimal(prognoseGutschriftenTable.Rows[0][0]) / Convert.ToDecimal(DateTime.Now.Day) * 30;
             // The yearly forecast is computed in float over 365 days, in leap years too, e.g.
@@ -729,106 +725,106 @@ namespace WelleNex.Apps.SalesStatistics
             prognoseAusblickTable.Columns.Add("Spalte4", typeof(string));
             prognoseAusblickTable.Columns.Add("Spalte5", typeof(string));
 
-            DataRow row8 = prognoseAusblickTable.NewRow();
-            row8["Spalte1"] = "";
-            row8["Spalte2"] = ("Monat " + DateTime.Now.ToString("MMMM"));
-            row8["Spalte3"] = "";
-            row8["Spalte4"] = ("Jahr " + DateTime.Now.Year);
-            row8["Spalte5"] = "";
-            prognoseAusblickTable.Rows.Add(row8);
+            DataRow ausblickKopfRow = prognoseAusblickTable.NewRow();
+            ausblickKopfRow["Spalte1"] = "";
+            ausblickKopfRow["Spalte2"] = ("Monat " + DateTime.Now.ToString("MMMM"));
+            ausblickKopfRow["Spalte3"] = "";
+            ausblickKopfRow["Spalte4"] = ("Jahr " + DateTime.Now.Year);
+            ausblickKopfRow["Spalte5"] = "";
+            prognoseAusblickTable.Rows.Add(ausblickKopfRow);
 
-            DataRow row9 = prognoseAusblickTable.NewRow();
-            row9["Spalte1"] = "Umsätze";
-            row9["Spalte2"] = tmpCurrentMonth.ToString("N2");
+            DataRow umsaetzeRow = prognoseAusblickTable.NewRow();
+            umsaetzeRow["Spalte1"] = "Umsätze";
+            umsaetzeRow["Spalte2"] = tmpCurrentMonth.ToString("N2");
             // Change against the previous month: (forecast / previous − 1) × 100, with no
             // decimals, e.g. 18,000 against 15,000 gives 20%. The cell is empty when the previous
             // month is zero or negative, which avoids a division by zero.
             if ((decimal)prognoseUmsatzTable.Rows[1][0] > 0)
             {
-                row9["Spalte3"] = ((tmpCurrentMonth / Convert.ToDecimal(prognoseUmsatzTable.Rows[1][0]) - 1) * 100).ToString("N0") + "%";
+                umsaetzeRow["Spalte3"] = ((tmpCurrentMonth / Convert.ToDecimal(prognoseUmsatzTable.Rows[1][0]) - 1) * 100).ToString("N0") + "%";
             }
             else
             {
-                row9["Spalte3"] = "";
+                umsaetzeRow["Spalte3"] = "";
             }
-            row9["Spalte4"] = tmpCurrentYear.ToString("N2");
+            umsaetzeRow["Spalte4"] = tmpCurrentYear.ToString("N2");
             if (UmsatzstatistikManager.ProgHoJahrGetTotalUmsatz(DateTime.Now.AddYears(-1).Year) > 0)
             {
                 // Compares against the whole previous year, e.g. 182,500 against 146,000 gives
                 // 25%.
-                row9["Spalte5"] = ((tmpCurrentYear / UmsatzstatistikManager.ProgHoJahrGetTotalUmsatz(DateTime.Now.AddYears(-1).Year) - 1) * 100).ToString("N0") + "%";
+                umsaetzeRow["Spalte5"] = ((tmpCurrentYear / UmsatzstatistikManager.ProgHoJahrGetTotalUmsatz(DateTime.Now.AddYears(-1).Year) - 1) * 100).ToString("N0") + "%";
             }
             else
             {
-                row9["Spalte5"] = "";
+                umsaetzeRow["Spalte5"] = "";
             }
-            prognoseAusblickTable.Rows.Add(row9);
+            prognoseAusblickTable.Rows.Add(umsaetzeRow);
 
-            DataRow row10 = prognoseAusblickTable.NewRow();
-            row10["Spalte1"] = "Eingänge";
-            row10["Spalte2"] = tmpCurrentMonthEin.ToString("N2");
-            if ((decimal)prognoseAusgangsrechnungeneEingaengeTable.Rows[1][0] > 0)
+            DataRow eingaengeRow = prognoseAusblickTable.NewRow();
+            eingaengeRow["Spalte1"] = "Eingänge";
+            eingaengeRow["Spalte2"] = tmpCurrentMonthEin.ToString("N2");
+            if ((decimal)prognoseAusgangsrechnungenEingaengeTable.Rows[1][0] > 0)
             {
-                row10["Spalte3"] = ((tmpCurrentMonthEin / Convert.ToDecimal(prognoseAusgangsrechnungeneEingaengeTable.Rows[1][0]) - 1) * 100).ToString("N0") + "%";
+                eingaengeRow["Spalte3"] = ((tmpCurrentMonthEin / Convert.ToDecimal(prognoseAusgangsrechnungenEingaengeTable.Rows[1][0]) - 1) * 100).ToString("N0") + "%";
             }
             else
             {
-                row10["Spalte3"] = "";
+                eingaengeRow["Spalte3"] = "";
             }
-            row10["Spalte4"] = tmpCurrentYearEin.ToString("N2");
+            eingaengeRow["Spalte4"] = tmpCurrentYearEin.ToString("N2");
             if (UmsatzstatistikManager.ProgHoJahrGetTotalEingaenge(DateTime.Now.AddYears(-1).Year) > 0)
             {
-                row10["Spalte5"] = ((tmpCurrentYearEin / UmsatzstatistikManager.ProgHoJahrGetTotalEingaenge(DateTime.Now.AddYears(-1).Year) - 1) * 100).ToString("N0") + "%";
+                eingaengeRow["Spalte5"] = ((tmpCurrentYearEin / UmsatzstatistikManager.ProgHoJahrGetTotalEingaenge(DateTime.Now.AddYears(-1).Year) - 1) * 100).ToString("N0") + "%";
             }
             else
             {
-                row10["Spalte5"] = "";
+                eingaengeRow["Spalte5"] = "";
             }
-            prognoseAusblickTable.Rows.Add(row10);
+            prognoseAusblickTable.Rows.Add(eingaengeRow);
 
-            DataRow row11 = prognoseAusblickTable.NewRow();
-            row11["Spalte1"] = "Ausgänge";
-            row11["Spalte2"] = tmpCurrentMonthAus.ToString("N2");
+            DataRow ausgaengeRow = prognoseAusblickTable.NewRow();
+            ausgaengeRow["Spalte1"] = "Ausgänge";
+            ausgaengeRow["Spalte2"] = tmpCurrentMonthAus.ToString("N2");
             if ((decimal)prognoseAusgaengeTable.Rows[1][0] > 0)
             {
-                row11["Spalte3"] = ((tmpCurrentMonthAus / Convert.ToDecimal(prognoseAusgaengeTable.Rows[1][0]) - 1) * 100).ToString("N0") + "%";
+                ausgaengeRow["Spalte3"] = ((tmpCurrentMonthAus / Convert.ToDecimal(prognoseAusgaengeTable.Rows[1][0]) - 1) * 100).ToString("N0") + "%";
             }
             else
             {
-                row11["Spalte3"] = "";
+                ausgaengeRow["Spalte3"] = "";
             }
-            row11["Spalte4"] = tmpCurrentYearAus.ToString("N2");
+            ausgaengeRow["Spalte4"] = tmpCurrentYearAus.ToString("N2");
             if (UmsatzstatistikManager.ProgHoJahrGetTotalAusgaenge(DateTime.Now.AddYears(-1).Year) > 0)
             {
-                row11["Spalte5"] = ((tmpCurrentYearAus / UmsatzstatistikManager.ProgHoJahrGetTotalAusgaenge(DateTime.Now.AddYears(-1).Year) - 1) * 100).ToString("N0") + "%";
+                ausgaengeRow["Spalte5"] = ((tmpCurrentYearAus / UmsatzstatistikManager.ProgHoJahrGetTotalAusgaenge(DateTime.Now.AddYears(-1).Year) - 1) * 100).ToString("N0") + "%";
             }
             else
             {
-                row11["Spalte5"] = "";
+                ausgaengeRow["Spalte5"] = "";
             }
-            prognoseAusblickTable.Rows.Add(row11);
+            prognoseAusblickTable.Rows.Add(ausgaengeRow);
 
-            DataRow row12 = prognoseAusblickTable.NewRow();
-            row12["Spalte1"] = "Gutschriften";
-            row12["Spalte2"] = tmpCurrentMonthGut.ToString("N2");
+            DataRow gutschriftenRow = prognoseAusblickTable.NewRow();
+            gutschriftenRow["Spalte1"] = "Gutschriften";
+            gutschriftenRow["Spalte2"] = tmpCurrentMonthGut.ToString("N2");
             if ((decimal)prognoseGutschriftenTable.Rows[1][0] > 0)
             {
-                row12["Spalte3"] = ((tmpCurrentMonthGut / Convert.ToDecimal(prognoseGutschriftenTable.Rows[1][0]) - 1) * 100).ToString("N0") + "%";
+                gutschriftenRow["Spalte3"] = ((tmpCurrentMonthGut / Convert.ToDecimal(prognoseGutschriftenTable.Rows[1][0]) - 1) * 100).ToString("N0") + "%";
             }
             else
             {
-                row12["Spalte3"] = "";
+                gutschriftenRow["Spalte3"] = "";
             }
-            row12["Spalte4"] = tmpCurrentYearGut.ToString("N2");
+            gutschriftenRow["Spalte4"] = tmpCurrentYearGut.ToString("N2");
             if (UmsatzstatistikManager.ProgHoJahrGetTotalGutschriften(DateTime.Now.AddYears(-1).Year) > 0)
             {
-                row12["Spalte5"] = ((tmpCurrentYearGut / UmsatzstatistikManager.ProgHoJahrGetTotalGutschriften(DateTime.Now.AddYears(-1).Year) - 1) * 100).ToString("N0") + "%";
+                gutschriftenRow["Spalte5"] = ((tmpCurrentYearGut / UmsatzstatistikManager.ProgHoJahrGetTotalGutschriften(DateTime.Now.AddYears(-1).Year) - 1) * 100).ToString("N0") + "%";
             }
             else
             {
-                row12["Spalte5"] = "";
+                gutschriftenRow["Spalte5"] = "";
             }
-            prognoseAusblickTable.Rows.Add(row12);
+            prognoseAusblickTable.Rows.Add(gutschriftenRow);
 
             dataSourcePrognose.Tables.Add(prognoseAusblickTable);
 
@@ -849,27 +845,27 @@ namespace WelleNex.Apps.SalesStatistics
 
         public void ErstelleDokumente(string tabellenArt)
         {
-            DataSet dataSourcePrognose = new DataSet();
+            DataSet dataSourceDokumente = new DataSet();
             CanPrint = true;
 
             // Tables are looked up by name for the relations below, so the copied tables must keep
             // their TableName.
-            dataSourcePrognose.Tables.Add(UmsatzstatistikManager.Instance.DokumenteAngebote.Copy());
-            dataSourcePrognose.Tables.Add(UmsatzstatistikManager.Instance.DokumenteAuftraege.Copy());
-            dataSourcePrognose.Tables.Add(UmsatzstatistikManager.Instance.DokumenteLieferscheine.Copy());
-            dataSourcePrognose.Tables.Add(UmsatzstatistikManager.Instance.DokumenteAusgangsrechnungen.Copy());
-            dataSourcePrognose.Tables.Add(UmsatzstatistikManager.Instance.DokumenteAusgangsrechnungenEingaenge.Copy());
-            dataSourcePrognose.Tables.Add(UmsatzstatistikManager.Instance.DokumenteEingangsrechnungen.Copy());
-            dataSourcePrognose.Tables.Add(UmsatzstatistikManager.Instance.DokumenteAusgaenge.Copy());
-            dataSourcePrognose.Tables.Add(UmsatzstatistikManager.Instance.DokumenteGutschriften.Copy());
-            dataSourcePrognose.Tables.Add(UmsatzstatistikManager.Instance.DokumenteBestellungen.Copy());
+            dataSourceDokumente.Tables.Add(UmsatzstatistikManager.Instance.DokumenteAngebote.Copy());
+            dataSourceDokumente.Tables.Add(UmsatzstatistikManager.Instance.DokumenteAuftraege.Copy());
+            dataSourceDokumente.Tables.Add(UmsatzstatistikManager.Instance.DokumenteLieferscheine.Copy());
+            dataSourceDokumente.Tables.Add(UmsatzstatistikManager.Instance.DokumenteAusgangsrechnungen.Copy());
+            dataSourceDokumente.Tables.Add(UmsatzstatistikManager.Instance.DokumenteAusgangsrechnungenEingaenge.Copy());
+            dataSourceDokumente.Tables.Add(UmsatzstatistikManager.Instance.DokumenteEingangsrechnungen.Copy());
+            dataSourceDokumente.Tables.Add(UmsatzstatistikManager.Instance.DokumenteAusgaenge.Copy());
+            dataSourceDokumente.Tables.Add(UmsatzstatistikManager.Instance.DokumenteGutschriften.Copy());
+            dataSourceDokumente.Tables.Add(UmsatzstatistikManager.Instance.DokumenteBestellungen.Copy());
 
             try
             {
                 // With createConstraints false, no unique or foreign-key constraints are added.
                 // Duplicate IDs or rows without a matching parent therefore do not throw. A
                 // missing table or column still throws.
-                dataSourcePrognose.Relations.Add("Relation1", dataSourcePrognose.Tables["Eingangsrechnungen"].Columns["ID"], dataSourcePrognose.Tables["Ausgaenge"].Columns["ID_Eingangsrechnung"], false);
+                dataSourceDokumente.Relations.Add("Relation1", dataSourceDokumente.Tables["Eingangsrechnungen"].Columns["ID"], dataSourceDokumente.Tables["Ausgaenge"].Columns["ID_Eingangsrechnung"], false);
             }
             catch (Exception ex)
             {
@@ -880,14 +876,14 @@ namespace WelleNex.Apps.SalesStatistics
 
             try
             {
-                dataSourcePrognose.Relations.Add("Relation2", dataSourcePrognose.Tables["Ausgangsrechnungen"].Columns["ID"], dataSourcePrognose.Tables["AusgangsrechnungenEingaenge"].Columns["REID"], false);
+                dataSourceDokumente.Relations.Add("Relation2", dataSourceDokumente.Tables["Ausgangsrechnungen"].Columns["ID"], dataSourceDokumente.Tables["AusgangsrechnungenEingaenge"].Columns["REID"], false);
             }
             catch (Exception ex)
             {
                 Handler.HandleException("MainView - ErstelleDokumenteRelation2", ex, true);
             }            
 
-            List<Tuple<string, string, LlFieldType>> prognoseVariablen = new List<Tuple<string, string, LlFieldType>>
+            List<Tuple<string, string, LlFieldType>> variablen = new List<Tuple<string, string, LlFieldType>>
             {
                 Tuple.Create("Waehrung", Settings.Instance.Waehrung, LlFieldType.Text),
                 Tuple.Create("Ust1", Settings.Instance.MwStSatz1.ToString(CultureBindingHelper.CurrentCulture), LlFieldType.Text),
@@ -895,29 +891,29 @@ namespace WelleNex.Apps.SalesStatistics
                 Tuple.Create("TabellenArt", tabellenArt, LlFieldType.Text),
             };
 
-            SchedulePrintJob(dataSourcePrognose, Path.GetFileNameWithoutExtension("Umsatzstatistik-Dokumente.lst"), prognoseVariablen);
+            SchedulePrintJob(dataSourceDokumente, Path.GetFileNameWithoutExtension("Umsatzstatistik-Dokumente.lst"), variablen);
         }
 
         public void ErstelleZahlungen(string tabellenArt)
         {
-            List<Tuple<string, string, LlFieldType>> prognoseVariablen = new List<Tuple<string, string, LlFieldType>>
+            List<Tuple<string, string, LlFieldType>> variablen = new List<Tuple<string, string, LlFieldType>>
             {
                 Tuple.Create("Waehrung", Settings.Instance.Waehrung, LlFieldType.Text),
                 Tuple.Create("TabellenArt", tabellenArt, LlFieldType.Text),
             };
 
-            SchedulePrintJob(DsZahlungen, Path.GetFileNameWithoutExtension("Umsatzstatistik-Zahlungen.lst"), prognoseVariablen);
+            SchedulePrintJob(DsZahlungen, Path.GetFileNameWithoutExtension("Umsatzstatistik-Zahlungen.lst"), variablen);
         }
 
         public void ErstelleKunden(string tabellenArt, string info)
         {
-            List<Tuple<string, string, LlFieldType>> prognoseVariablen = new List<Tuple<string, string, LlFieldType>>
+            List<Tuple<string, string, LlFieldType>> variablen = new List<Tuple<string, string, LlFieldType>>
             {
                 Tuple.Create("Info", info, LlFieldType.Text),
                 Tuple.Create("TabellenArt", tabellenArt, LlFieldType.Text),
             };
 
-            SchedulePrintJob(DsKunden, Path.GetFileNameWithoutExtension("Umsatzstatistik-Kunden.lst"), prognoseVariablen);
+            SchedulePrintJob(DsKunden, Path.GetFileNameWithoutExtension("Umsatzstatistik-Kunden.lst"), variablen);
         }
 
         /// <summary>
@@ -925,7 +921,7 @@ namespace WelleNex.Apps.SalesStatistics
         /// </summary>
         public void ErstelleArtikel(string tabellenArt, string info)
         {
-            List<Tuple<string, string, LlFieldType>> prognoseVariablen = new List<Tuple<string, string, LlFieldType>>
+            List<Tuple<string, string, LlFieldType>> variablen = new List<Tuple<string, string, LlFieldType>>
             {
                 Tuple.Create("Info", info, LlFieldType.Text),
                 Tuple.Create("TabellenArt", tabellenArt, LlFieldType.Text),
@@ -933,7 +929,7 @@ namespace WelleNex.Apps.SalesStatistics
                 Tuple.Create("UmsatzBrutto", "0", LlFieldType.Calculated),
                 Tuple.Create("Waehrung", Settings.Instance.Waehrung, LlFieldType.Text),
             };
-            SchedulePrintJob(DsProdukte, Path.GetFileNameWithoutExtension("Umsatzstatistik-Artikel.lst"), prognoseVariablen);
+            SchedulePrintJob(DsProdukte, Path.GetFileNameWithoutExtension("Umsatzstatistik-Artikel.lst"), variablen);
         }
 
         /// <summary>

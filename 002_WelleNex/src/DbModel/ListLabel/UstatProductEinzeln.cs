@@ -73,7 +73,7 @@ namespace WelleNex.DbModel.ListLabel
         /// </summary>
         private static List<UstatProductEinzeln> ConvertToObject(DataTable dt)
         {
-            var aV_ustatAusgaben = new List<UstatProductEinzeln>();
+            var list = new List<UstatProductEinzeln>();
             foreach (DataRow row in dt.Rows)
             {
                 var item = new UstatProductEinzeln();
@@ -88,9 +88,9 @@ namespace WelleNex.DbModel.ListLabel
                         prop.SetValue(item, Convert.ChangeType(row[column], t), null);
                     }
                 }
-                aV_ustatAusgaben.Add(item);
+                list.Add(item);
             }
-            return aV_ustatAusgaben;
+            return list;
         }
 
         public decimal Stueckzahl { get; set; }
