@@ -124,10 +124,10 @@ namespace WelleNex.Wizard
 
                 if( SelectedKassenbuchKasse == null )
                 {
-                    List list = StaticTables.Lists.Collection.FirstOrDefault( x => ( x.Section == "Zahlungsart" && NewPayment.Bemerkungen.Contains( x.Val ) ) );
+                    List zahlungsart = StaticTables.Lists.Collection.FirstOrDefault( x => ( x.Section == "Zahlungsart" && NewPayment.Bemerkungen.Contains( x.Val ) ) );
 
-                    if( list != null )
-                        ergebnis = list.Buchhaltungskonto;
+                    if( zahlungsart != null )
+                        ergebnis = zahlungsart.Buchhaltungskonto;
                 }
 
                 return ergebnis;
@@ -221,14 +221,14 @@ namespace WelleNex.Wizard
 
             if( SelectedKassenbuchKasse != null )
             {
-                var x = SelectedKassenbuchKasse.ErstelleKassenbuchEintraege( NewDocument, NewPayment, IstBezahlt );
+                var kassenbuchEintraege = SelectedKassenbuchKasse.ErstelleKassenbuchEintraege( NewDocument, NewPayment, IstBezahlt );
 
                 // Es kann null geliefert werden, wenn das neue Dokument Positionen mit MWSt enthält,
                 // bei dem das Kassenbuch nicht weiß auf welchem Konto ein evtl. MWSt-Betrag zu buchen wäre 
 
-                if( x != null )
+                if( kassenbuchEintraege != null )
                 {
-                    foreach( var kasseneintrag in x )
+                    foreach( var kasseneintrag in kassenbuchEintraege )
                     {
                         kasseneintrag.PaymentListIndex = indexNeuerEintrag;
                         NewDocument.ListeKassenbuchEintraegeNochZuSpeichern.Add( kasseneintrag );
@@ -275,15 +275,15 @@ namespace WelleNex.Wizard
                 {
                     // The index must be read before the payment is removed below, because removal
                     // shifts later payments and their index no longer matches.
-                    int paymentListId = NewDocument.Payments.IndexOf( payment );
-                    var nochZuSpeichern = NewDocument.ListeKassenbuchEintraegeNochZuSpeichern.FirstOrDefault( x => x.PaymentListIndex == paymentListId );
+                    int paymentListIndex = NewDocument.Payments.IndexOf( payment );
+                    var nochZuSpeichern = NewDocument.ListeKassenbuchEintraegeNochZuSpeichern.FirstOrDefault( x => x.PaymentListIndex == paymentListIndex );
 
                     // Repeats until no pending entry with this index is left, since one payment
                     // can produce several cash-book entries.
                     while( nochZuSpeichern != null )
                     {
                         NewDocument.ListeKassenbuchEintraegeNochZuSpeichern.Remove( nochZuSpeichern );
-                        nochZuSpeichern = NewDocument.ListeKassenbuchEintraegeNochZuSpeichern.FirstOrDefault( x => x.PaymentListIndex == paymentListId );
+                        nochZuSpeichern = NewDocument.ListeKassenbuchEintraegeNochZuSpeichern.FirstOrDefault( x => x.PaymentListIndex == paymentListIndex );
                     }
                 }
             }

@@ -127,9 +127,9 @@ namespace WelleNex.Wizard
                 if (position.Product != null && position.Product.UseStock && !position.IsAlternativposition)
                 {
                      
-                    var artikelId =
+                    var vorhanden =
                         alteArtikelMenge.FirstOrDefault(x => x.ArtikelId == position.ID_Product);
-                    if (artikelId == null)
+                    if (vorhanden == null)
                     {
                         alteArtikelMenge.Add(new GlobalePosition()
                         {
@@ -139,7 +139,7 @@ namespace WelleNex.Wizard
                     }
                     else
                     {
-                        artikelId.ArtikelMenge += position.Menge;
+                        vorhanden.ArtikelMenge += position.Menge;
                     }
                 }
             }
@@ -149,15 +149,15 @@ namespace WelleNex.Wizard
             {
                 if (position.Product != null && position.Product.UseStock && !position.IsAlternativposition)
                 {
-                    var artikelId =
+                    var vorhanden =
                         neueArtikelMenge.FirstOrDefault(x => x.ArtikelId == position.ID_Product);
-                    if (artikelId == null)
+                    if (vorhanden == null)
                     {
                         neueArtikelMenge.Add(new GlobalePosition() {ArtikelId = position.ID_Product, ArtikelMenge = position.Menge});
                     }
                     else
                     {
-                        artikelId.ArtikelMenge += position.Menge;
+                        vorhanden.ArtikelMenge += position.Menge;
                     }
                 }
             }
@@ -171,10 +171,10 @@ namespace WelleNex.Wizard
             {
                 foreach (var position in alteArtikelMenge)
                 {
-                    var posit = neueArtikelMenge.FirstOrDefault(x => x.ArtikelId == position.ArtikelId);
-                    if (posit != null)
+                    var gegenstueck = neueArtikelMenge.FirstOrDefault(x => x.ArtikelId == position.ArtikelId);
+                    if (gegenstueck != null)
                     {
-                        if (posit.ArtikelMenge == position.ArtikelMenge)
+                        if (gegenstueck.ArtikelMenge == position.ArtikelMenge)
                         {
                             continue;
                         }
@@ -187,10 +187,10 @@ namespace WelleNex.Wizard
             {
                 foreach (var position in neueArtikelMenge)
                 {
-                    var posit = alteArtikelMenge.FirstOrDefault(x => x.ArtikelId == position.ArtikelId);
-                    if (posit != null)
+                    var gegenstueck = alteArtikelMenge.FirstOrDefault(x => x.ArtikelId == position.ArtikelId);
+                    if (gegenstueck != null)
                     {
-                        if (posit.ArtikelMenge == position.ArtikelMenge)
+                        if (gegenstueck.ArtikelMenge == position.ArtikelMenge)
                         {
                             continue;
                         }
@@ -547,9 +547,9 @@ namespace WelleNex.Wizard
             {
                 return
                     NewDocument.Positionen.Where(pos => !pos.IsAlternativposition).Sum(
-                        oPositionen => oPositionen.SummeNetto) -
+                        pos => pos.SummeNetto) -
                     NewDocument.Positionen.Where(pos => pos.Product != null && !pos.IsAlternativposition).Sum(
-                        oPositionen => oPositionen.Product.PurchasePrice * oPositionen.Menge);
+                        pos => pos.Product.PurchasePrice * pos.Menge);
             }
         }
 
@@ -610,7 +610,7 @@ namespace WelleNex.Wizard
         /// Methode unsubscriben
         /// </summary>
         /// <param name="customerChangedExecuted"></param>
-        public void UnsubscibeToCustomerChanged(EventHandler customerChangedExecuted)
+        public void UnsubscribeToCustomerChanged(EventHandler customerChangedExecuted)
         {
             CustomerChanged -= customerChangedExecuted;
         }
@@ -655,7 +655,7 @@ namespace WelleNex.Wizard
         /// <summary>
         /// Speichert das Dokument in der Datenbank ab
         /// </summary>
-        public bool Save(bool ohne = false)
+        public bool Save(bool nurPruefen = false)
         {
             var rechnung = NewDocument as DokumentRechnung;
             var lieferschein = NewDocument as DokumentLieferschein;
@@ -695,7 +695,7 @@ namespace WelleNex.Wizard
             }
 
 
-            if (!ohne)
+            if (!nurPruefen)
             {
 
                 // Only invoices, delivery notes and credit notes move stock. The stock dialog

@@ -110,10 +110,10 @@ namespace WelleNex.Wizard
                 return;
             }
 
-            DateTime? fd = _dataContext.NewDocument.FaelligkeitsDatum;
+            DateTime? bisherigesFaelligkeitsDatum = _dataContext.NewDocument.FaelligkeitsDatum;
             // Ein gesetztes Fälligkeitsdatum rückt um den Abstand zum Datum vor der Änderung mit; ein
             // leeres wird unten vom neuen Datum aus gesetzt.
-            DateTime? dokDatum = fd == null ? _dataContext.NewDocument.Datum : e.OldValue as DateTime? ?? _dataContext.NewDocument.Datum;
+            DateTime? dokDatum = bisherigesFaelligkeitsDatum == null ? _dataContext.NewDocument.Datum : e.OldValue as DateTime? ?? _dataContext.NewDocument.Datum;
 
             // Only an empty due date is filled in. Premium or demo users get the customer's
             // payment term when it is zero or more; otherwise the term comes from the settings. If
@@ -145,7 +145,7 @@ namespace WelleNex.Wizard
             if (_dataContext.NewDocument.MahnStatus > 0)
             {
                 MessageBox.Show(Strings.WENN_DAS_MAHNVERFAHREN_FUER_EIN_DOKUMENT_USW, Strings.WARNUNG);
-                _dataContext.NewDocument.FaelligkeitsDatum = fd;
+                _dataContext.NewDocument.FaelligkeitsDatum = bisherigesFaelligkeitsDatum;
             }
             else
             {

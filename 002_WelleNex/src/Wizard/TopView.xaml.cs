@@ -50,8 +50,8 @@ namespace WelleNex.Wizard
         {
             if (ViewModel.NewDocument != null)
             {
-                var oDview = new DokumentEinzelnView(ViewModel.NewDocument);
-                oDview.ShowDialog();
+                var einzelAnsicht = new DokumentEinzelnView(ViewModel.NewDocument);
+                einzelAnsicht.ShowDialog();
                 // Refresh runs after the dialog closes because edits made in the single-document
                 // view must appear in the wizard preview.
                 ViewModel.WizardView.Refresh(ViewModel.NewDocument, true);
