@@ -96,10 +96,10 @@ namespace WelleNex
 
         private static void PruefeFreieRessourcen()
         {
-            var test = Path.GetPathRoot(Environment.SystemDirectory);
+            var systemLaufwerk = Path.GetPathRoot(Environment.SystemDirectory);
             var drives = DriveInfo.GetDrives();
             var freierSpeicherPlatz = 0.0;
-            foreach (var di in drives.Where(di => di.Name == test))
+            foreach (var di in drives.Where(di => di.Name == systemLaufwerk))
             {
                 freierSpeicherPlatz = (di.AvailableFreeSpace / 1024f) / 1024d;
             }
@@ -170,8 +170,7 @@ namespace WelleNex
 
         public void InitTheme()
         {
-            string pathToSettingsDatei = Paths.SettingsDatei.AbsoluterPfad;
-            var iniReader = new IniReader(pathToSettingsDatei);
+            var iniReader = new IniReader(Paths.SettingsDatei.AbsoluterPfad);
 
             string theme = iniReader.GetSetting("Theme", "Name");
 
@@ -264,8 +263,7 @@ namespace WelleNex
                         // Sagt dem Programm, dass beim nächsten Start kein Netzlaufwerk vorhanden sein muss
                         iniReader.AddSetting("Network", "InUse", "0");
                         iniReader.SaveSettings();
-                        string path = Assembly.GetExecutingAssembly().Location;
-                        Process.Start(path);
+                        Process.Start(Assembly.GetExecutingAssembly().Location);
                         Environment.Exit(0);
                     }
                     else
@@ -321,7 +319,7 @@ namespace WelleNex
                 return;
             }
 
-            if (dbVersion < 26)
+            if (dbVersion < SelsaVan.DBUpdate.DbUpdateInfo.CurrentDatabaseVersion)
             {
                 bool noError = DatabaseUpdater.StartupDatabaseUpdate(Paths.DatabaseDatei.AbsoluterPfad, dbVersion);
 
@@ -331,7 +329,7 @@ namespace WelleNex
                     Environment.Exit(0);
                 }
             }
-            else if (dbVersion > 26)
+            else if (dbVersion > SelsaVan.DBUpdate.DbUpdateInfo.CurrentDatabaseVersion)
             {
                 MessageBox.Show(Properties.Resources.WELLENEX_AELTER_ALS_DBVERSION);
                 Environment.Exit(0);
@@ -401,21 +399,19 @@ namespace WelleNex
         {
             try
             {
-                string tempDir = Pfad.AppRoot;
+                string appRoot = Pfad.AppRoot;
 
-                string pathFile = tempDir + "\\combit.ListLabel20.dll";
+                string pathFile = appRoot + "\\combit.ListLabel20.dll";
                 if (File.Exists(pathFile))
                 {
                     //Neue Version von LL19 ist nun LL20
-                    var version = FileVersionInfo.GetVersionInfo(pathFile);
+                    var versionInfo = FileVersionInfo.GetVersionInfo(pathFile);
 
-                    string v = version.FileVersion;
-
-                    if (v != "20.0.0.0")
-                        CopyLl20Good(tempDir);
+                    if (versionInfo.FileVersion != "20.0.0.0")
+                        CopyLl20Good(appRoot);
                 }
                 else
-                    CopyLl20Good(tempDir);
+                    CopyLl20Good(appRoot);
             }
             catch (Exception err)
             {
@@ -425,13 +421,12 @@ namespace WelleNex
 
         private void CopyLl20Good(string rootPath)
         {
-            var path = rootPath + "\\LL20Good";
-            string destinationDir = rootPath;
-            if (Directory.Exists(path))
+            var ll20GoodDir = rootPath + "\\LL20Good";
+            if (Directory.Exists(ll20GoodDir))
             {
-                foreach (string s in Directory.GetFiles(path))
+                foreach (string file in Directory.GetFiles(ll20GoodDir))
                 {
-                    File.Copy(s, Path.Combine(destinationDir, Path.GetFileName(s)), true);
+                    File.Copy(file, Path.Combine(rootPath, Path.GetFileName(file)), true);
                 }
             }
             else
@@ -442,7 +437,7 @@ namespace WelleNex
                     if (!File.Exists(rootPath + "\\" + "LL20Good.zip"))
                     {
                         MessageBox.Show("Zusätzliche DLL Dateien müssen heruntergeladen werden,\ndamit WelleNex starten kann.\n\nBitte klicken Sie auf OK und warten Sie einen Moment.\n\nWelleNex startet automatisch ...");
-                        var workers = new WorkerDescription(
+                        var download = new WorkerDescription(
                             delegate(object sender, DoWorkEventArgs args)
                                 {
                                     WebDownloader.Download("https://update.wellenex.example/aldavel/LL20Good.zip", rootPath + "\\" + "LL20Good.zip", delegate(int progress)
@@ -452,7 +447,7 @@ namespace WelleNex
                                 },
                             "Lade zusätzliche DLL Dateien herunter.");
 
-                        ProgressbarMessageBox pmb = new ProgressbarMessageBox(workers);
+                        ProgressbarMessageBox pmb = new ProgressbarMessageBox(download);
                         pmb.ShowDialog();
                     }
 

@@ -310,8 +310,8 @@ namespace WelleNex.Extensions
                 }
                 
                 // font size
-                var fontSizeTmp = textRange.GetPropertyValue(TextBlock.FontSizeProperty);
-                if (fontSizeTmp == DependencyProperty.UnsetValue)
+                var pixelFontSize = textRange.GetPropertyValue(TextBlock.FontSizeProperty);
+                if (pixelFontSize == DependencyProperty.UnsetValue)
                 {
                     try
                     {
@@ -331,7 +331,7 @@ namespace WelleNex.Extensions
                     // noise of the division. For example, 16 pixels gives 16/96*72 = 12. A size not
                     // in the list, such as 10.5, selects no item, so the selection handler applies
                     // nothing and the text keeps its size.
-                    var fontsize = Math.Round(Convert.ToDouble(fontSizeTmp.ToString()) / 96 * 72, 2).ToString(CultureInfo.InvariantCulture);
+                    var fontsize = Math.Round(Convert.ToDouble(pixelFontSize.ToString()) / 96 * 72, 2).ToString(CultureInfo.InvariantCulture);
                     try
                     {
                         FontSizeCombo.SelectedValue = fontsize;

@@ -2,13 +2,10 @@ namespace WelleNex.Extensions.Converter
 {
     #region Usings
 
-    #region S
-
     using System;
     using System.Windows.Data;
     using WelleNex.Einstellungen;
 
-    #endregion
     #endregion
 
     /// <summary>
@@ -23,14 +20,14 @@ namespace WelleNex.Extensions.Converter
         /// <param name="value">Der Wert in </param>
         /// <param name="targetType"></param>
         /// <param name="parameter"></param>
-        /// <param name="cultureBindingHelper"></param>
+        /// <param name="culture"></param>
         /// <returns></returns>
-        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo cultureBindingHelper)
+        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             var val = (decimal)value;
             // For example, 1234.5 with currency "€" and German culture gives "€ 1.234,50". A value
             // that is null or not a decimal throws.
-            return Settings.Instance.Waehrung + " " + val.ToString("N2", cultureBindingHelper);
+            return Settings.Instance.Waehrung + " " + val.ToString("N2", culture);
         }
 
         /// <summary>
@@ -40,14 +37,14 @@ namespace WelleNex.Extensions.Converter
         /// <param name="value">Der String im Format "Währung|Leerzeichem|Betrag" z.B. "€ 10"</param>
         /// <param name="targetType"></param>
         /// <param name="parameter"></param>
-        /// <param name="cultureBindingHelper"></param>
+        /// <param name="culture"></param>
         /// <returns></returns>
-        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo cultureBindingHelper)
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             var str = (string)value;
             // Takes the text after the first space. "€ 1.234,50" parses to 1234.50. Text with no
             // space throws, and so does a currency symbol that contains a space.
-            return decimal.Parse(str.Split(' ')[1], cultureBindingHelper);
+            return decimal.Parse(str.Split(' ')[1], culture);
         }
     }
 }

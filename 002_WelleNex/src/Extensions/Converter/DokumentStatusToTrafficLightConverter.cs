@@ -2,8 +2,6 @@ namespace WelleNex.Extensions.Converter
 {
     #region Usings
 
-    #region S
-
     using System;
     using System.Globalization;
     using System.IO;
@@ -14,7 +12,6 @@ namespace WelleNex.Extensions.Converter
     using WelleNex.DbModel.TableDescription;
     using WelleNex.Properties;
 
-    #endregion
     #endregion
 
     /// <summary>
@@ -32,9 +29,9 @@ namespace WelleNex.Extensions.Converter
         /// <param name="value">das ViewModel des Angebotes</param>
         /// <param name="targetType"></param>
         /// <param name="parameter"></param>
-        /// <param name="cultureBindingHelper"></param>
+        /// <param name="culture"></param>
         /// <returns>Ein Ampelsymbol, stelle eine Warnung dar an Bedeutung des Status.</returns>
-        public object Convert(object value, Type targetType, object parameter, CultureInfo cultureBindingHelper)
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // Stays 0, which shows the grey icon, if no ID is set or no record is found.
             var statusid = 0;
@@ -154,9 +151,9 @@ namespace WelleNex.Extensions.Converter
         /// <param name="value">Das Ampelsymbol als Quelle für den damals benutzen Status, diese Stelle an Quelle kann daher nicht korrekt sein zum durchgegeben Zeimpunkt</param>
         /// <param name="targetType"></param>
         /// <param name="parameter"></param>
-        /// <param name="cultureBindingHelper"></param>
+        /// <param name="culture"></param>
         /// <returns>NULL und Exception an Quelle</returns>
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo cultureBindingHelper)
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             throw new NotSupportedException();
         }

@@ -23,9 +23,9 @@ namespace WelleNex.Extensions.Converter
         /// <param name="value">Der Status der Mahnung als Integer</param>
         /// <param name="targetType"></param>
         /// <param name="parameter"></param>
-        /// <param name="cultureBindingHelper"></param>
+        /// <param name="culture"></param>
         /// <returns>Ein Ampelsymbol, stelle eine Warnung dar an Bedeutung des Status.</returns>
-        public object Convert(object value, Type targetType, object parameter, CultureInfo cultureBindingHelper)
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             if (value is int)
             {
@@ -84,9 +84,9 @@ namespace WelleNex.Extensions.Converter
         /// <param name="value">Das Ampelsymbol als Quelle für den damals benutzen Status, diese Stelle an Quelle kann daher nicht korrekt sein zum durchgegeben Zeimpunkt</param>
         /// <param name="targetType"></param>
         /// <param name="parameter"></param>
-        /// <param name="cultureBindingHelper"></param>
+        /// <param name="culture"></param>
         /// <returns>NULL und Exception an Quelle</returns>
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo cultureBindingHelper)
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             throw new NotSupportedException();
         }

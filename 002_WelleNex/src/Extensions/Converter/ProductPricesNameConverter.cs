@@ -3,13 +3,9 @@ namespace WelleNex.Extensions.Converter
 
     #region Usings
 
-    #region S
-
     using System;
     using System.Windows.Data;
     using WelleNex.DbModel.TableDescription;
-
-    #endregion
 
     #endregion
 
@@ -25,26 +21,26 @@ namespace WelleNex.Extensions.Converter
         /// <param name="value">Der Wert, der geparst werden soll</param>
         /// <param name="targetType"></param>
         /// <param name="parameter"></param>
-        /// <param name="cultureBindingHelper"></param>
+        /// <param name="culture"></param>
         /// <returns>Der geparste Wert ist der Name des Produktpreises</returns>
-        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo cultureBindingHelper)
+        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             // The value must be a ProductPrice. Null throws when Customers is read.
-            ProductPrice product = (ProductPrice)value;
+            ProductPrice productPrice = (ProductPrice)value;
 
-            if (product.Customers != null)
+            if (productPrice.Customers != null)
             {
                 // A private customer is shown as first name and last name, for example "Anna
                 // Berg". A business customer is shown by company name.
-                if (product.Customers.IsPrivat)
+                if (productPrice.Customers.IsPrivat)
                 {
-                    return product.Customers.Vorname + " " + product.Customers.Nachname;
+                    return productPrice.Customers.Vorname + " " + productPrice.Customers.Nachname;
                 }
-                return product.Customers.Firma;
+                return productPrice.Customers.Firma;
             }
-            if (product.Distributors != null)
+            if (productPrice.Distributors != null)
             {
-                return product.Distributors.Name;
+                return productPrice.Distributors.Name;
             }
             // Returned when neither a customer nor a distributor is linked.
             return "kein Name vorhanden";
@@ -56,9 +52,9 @@ namespace WelleNex.Extensions.Converter
         /// <param name="value">irrelevant.</param>
         /// <param name="targetType"></param>
         /// <param name="parameter"></param>
-        /// <param name="cultureBindingHelper"></param>
+        /// <param name="culture"></param>
         /// <returns>irrelevant.</returns>
-        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo cultureBindingHelper)
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             throw new NotSupportedException();
         }

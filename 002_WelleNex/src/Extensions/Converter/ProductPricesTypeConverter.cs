@@ -2,12 +2,8 @@ namespace WelleNex.Extensions.Converter
 {
     #region Usings
 
-    #region S
-
     using System.Windows.Data;
     using WelleNex.DbModel.TableDescription;
-
-    #endregion
 
     #endregion
 
@@ -23,15 +19,15 @@ namespace WelleNex.Extensions.Converter
         /// <param name="value">Der Wert, der geparst werden soll</param>
         /// <param name="targetType"></param>
         /// <param name="parameter"></param>
-        /// <param name="cultureBindingHelper"></param>
+        /// <param name="culture"></param>
         /// <returns>Der geparste Wert ist die Typ des Produktpreises</returns>
-        public object Convert(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo cultureBindingHelper)
+        public object Convert(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            ProductPrice product = (ProductPrice)value;
+            ProductPrice productPrice = (ProductPrice)value;
 
             // Any ID_Customer other than 0, including a negative one, counts as a customer.
             // Everything else is labelled as a supplier, even when no distributor is linked.
-            if (product.ID_Customer != 0)
+            if (productPrice.ID_Customer != 0)
             {
                 return "Kunde";
             }
@@ -47,9 +43,9 @@ namespace WelleNex.Extensions.Converter
         /// <param name="value">irrelevant.</param>
         /// <param name="targetType"></param>
         /// <param name="parameter"></param>
-        /// <param name="cultureBindingHelper"></param>
+        /// <param name="culture"></param>
         /// <returns>irrelevant</returns>
-        public object ConvertBack(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo cultureBindingHelper)
+        public object ConvertBack(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             throw new System.NotSupportedException();
         }

@@ -14,8 +14,7 @@ namespace WelleNex.Extensions.Converter
             // Scales points to WPF pixels (96 per inch, 72 points per inch), unrounded like the
             // format bar, so "10.5" becomes 14. Parsing uses the current culture and throws on
             // null or non-numeric text.
-            var result = (Double.Parse((string)value) * 96 / 72).ToString(CultureInfo.InvariantCulture);
-            return result;
+            return (Double.Parse((string)value) * 96 / 72).ToString(CultureInfo.InvariantCulture);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -16,21 +16,18 @@ namespace WelleNex.Extensions.Converter
         {
             if (value != null)
             {
-                var result = new BitmapImage();
-                if (value is Icon == true)
+                if (value is Icon)
                 {
-                    var temp = value as Icon;
-                    using (var bitmap = temp.ToBitmap())
+                    var icon = value as Icon;
+                    using (var bitmap = icon.ToBitmap())
                     {
-                        result = ToBitmapImage(bitmap);
+                        return ToBitmapImage(bitmap);
                     }
-                    return result;
                 }
-                else if (value is Bitmap == true)
+                else if (value is Bitmap)
                 {
                     var bitmap = value as Bitmap;
-                    result = ToBitmapImage(bitmap);
-                    return result;
+                    return ToBitmapImage(bitmap);
                 }
                 else
                 {
@@ -45,7 +42,7 @@ namespace WelleNex.Extensions.Converter
 
         private static BitmapImage ToBitmapImage(Bitmap bitmap)
         {
-            if (bitmap != null && bitmap != null)
+            if (bitmap != null)
             {
                 try 
                 {

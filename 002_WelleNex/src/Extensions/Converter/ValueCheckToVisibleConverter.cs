@@ -5,7 +5,7 @@ using System.Windows.Data;
 
 namespace WelleNex.Extensions.Converter
 {
-    //9. Value nach Visibility konvertieren: Value gleich Parameter = Visible, sonst Collapsed
+    //Value nach Visibility konvertieren: Value gleich Parameter = Visible, sonst Collapsed
     public class ValueCheckToVisibleConverter : IValueConverter
     {
         #region IValueConverter Members

@@ -164,12 +164,12 @@ namespace WelleNex.Extensions.DataGridViewColumns
         }
         protected override void OnTextChanged(EventArgs e)
         {
-            decimal i;
+            decimal number;
             // Only decimal text or empty text is kept. Other input returns to the last accepted
             // text. Setting Text re-enters this method, and the restored text parses, so the
             // recursion ends after one pass. Parsing uses the current culture.
-            var parsedok = decimal.TryParse(Text, out i);
-            if (!parsedok && Text != "")
+            var parsedOk = decimal.TryParse(Text, out number);
+            if (!parsedOk && Text != "")
             {
                 Text = _oldText;
             }
