@@ -51,12 +51,12 @@ namespace WelleNex.Settings {
 
         }
 
-        private void IntOnly(object sender, TextCompositionEventArgs e) => e.Handled = !IsTextInt(e.Text);
+        private void IntOnly(object sender, TextCompositionEventArgs e) => e.Handled = !ContainsDigit(e.Text);
 
         /// <summary>
         /// Returns true if the text contains at least one digit anywhere.
         /// </summary>
-        private static bool IsTextInt(string str) {
+        private static bool ContainsDigit(string str) {
             var regex = new Regex("[0-9]");
             return regex.IsMatch(str);
         }

@@ -15,7 +15,7 @@ namespace WelleNex.Settings.MeineFirma
     public partial class Start : WellenexWindow
     {
         private Dictionary<KbVersion, string> _existingVersions;
-        private string tmp;
+        private string _databasePath;
         private bool _canConnectToNetwork;
         
         /// <summary>
@@ -66,53 +66,53 @@ namespace WelleNex.Settings.MeineFirma
 // ReSharper disable once AssignNullToNotNullAttribute
             var rootFolder = Path.GetPathRoot(programFolder);
 
-            tmp = Path.Combine(rootFolder,
+            _databasePath = Path.Combine(rootFolder,
                 @"WelleNex GmbH\WelleNex 2008\database\main.mdb");
-            if (File.Exists(tmp))
+            if (File.Exists(_databasePath))
             {
-                _existingVersions.Add(KbVersion.Kb08, tmp);
+                _existingVersions.Add(KbVersion.Kb08, _databasePath);
             }
 
-            tmp = Path.Combine(rootFolder,
+            _databasePath = Path.Combine(rootFolder,
                 @"WelleNex GmbH\WelleNex 2009\database\main.mdb");
-            if (File.Exists(tmp))
+            if (File.Exists(_databasePath))
             {
-                _existingVersions.Add(KbVersion.Kb09, tmp);
+                _existingVersions.Add(KbVersion.Kb09, _databasePath);
             }
 
-            tmp = Path.Combine(rootFolder,
+            _databasePath = Path.Combine(rootFolder,
                 @"WelleNex GmbH\WelleNex 2010\database\main.mdb");
-            if (File.Exists(tmp))
+            if (File.Exists(_databasePath))
             {
-                _existingVersions.Add(KbVersion.Kb10, tmp);
+                _existingVersions.Add(KbVersion.Kb10, _databasePath);
             }
 
-            tmp = Path.Combine(rootFolder,
+            _databasePath = Path.Combine(rootFolder,
                 @"WelleNex GmbH\WelleNex 2011\database\main.mdb");
-            if (File.Exists(tmp))
+            if (File.Exists(_databasePath))
             {
-                _existingVersions.Add(KbVersion.Kb11, tmp);
+                _existingVersions.Add(KbVersion.Kb11, _databasePath);
             }
 
-            tmp =Path.Combine(rootFolder,
+            _databasePath =Path.Combine(rootFolder,
                 @"WelleNex GmbH\WelleNex 2012\database\main.mdb");
-            if (File.Exists(tmp))
+            if (File.Exists(_databasePath))
             {
-                _existingVersions.Add(KbVersion.Kb12, tmp);
+                _existingVersions.Add(KbVersion.Kb12, _databasePath);
             }
 
-            tmp =Path.Combine(rootFolder,
+            _databasePath =Path.Combine(rootFolder,
                 @"WelleNex GmbH\WelleNex 2013\database\main.mdb");
-            if (File.Exists(tmp))
+            if (File.Exists(_databasePath))
             {
-                _existingVersions.Add(KbVersion.Kb13, tmp);
+                _existingVersions.Add(KbVersion.Kb13, _databasePath);
             }
 
-            tmp =Path.Combine(rootFolder,
+            _databasePath =Path.Combine(rootFolder,
                 @"WelleNex GmbH\WelleNex 2014\database\main.mdb");
-            if (File.Exists(tmp))
+            if (File.Exists(_databasePath))
             {
-                _existingVersions.Add(KbVersion.Kb14, tmp);
+                _existingVersions.Add(KbVersion.Kb14, _databasePath);
             }
 
             // Any one database found is enough to offer migration; several found versions are all

@@ -68,7 +68,7 @@ namespace WelleNex.Settings.MitarbeiterZeiterfassung
                     {
                         var image = new Image
                         {
-                            Width = 32, Height = 32, Source = (ImageSource) ToBitmapImageConverter.Convert(img)
+                            Width = 32, Height = 32, Source = ToBitmapImageConverter.Convert(img)
                         };
 
                         var button = new Button {Content = image, Width = 48, Height = 48, Style = style};
