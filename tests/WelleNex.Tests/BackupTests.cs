@@ -63,7 +63,7 @@ namespace WelleNex.Tests
             Sicherung.DoBackup(zip, false);
             Sql("DELETE FROM Customer; INSERT INTO Customer (Nummer) VALUES ('K-2');");
 
-            var eintraege = Sicherung.RestorePreperation(zip);
+            var eintraege = Sicherung.RestorePreparation(zip);
             Assert.Contains(eintraege, e => e.Type == Sicherung.BackupAndRestoreType.Mandant && e.MandantenName == "Filiale");
             var daten = eintraege.Single(e => e.Type == Sicherung.BackupAndRestoreType.Daten);
             Assert.Equal(Sicherung.LocationType.Lokal, daten.Location);
@@ -76,7 +76,7 @@ namespace WelleNex.Tests
             var leer = Path.Combine(_ziel, "leer");
             Directory.CreateDirectory(leer);
             ZipFile.CreateFromDirectory(leer, Path.Combine(_ziel, "leer.zip"));
-            Assert.Null(Sicherung.RestorePreperation(Path.Combine(_ziel, "leer.zip")));
+            Assert.Null(Sicherung.RestorePreparation(Path.Combine(_ziel, "leer.zip")));
         }
 
         [Fact]
@@ -97,7 +97,7 @@ namespace WelleNex.Tests
             File.Delete(bild);
             File.WriteAllText(Path.Combine(netz, "daten.txt"), "neu");
 
-            Sicherung.Restore(Sicherung.RestorePreperation(zip));
+            Sicherung.Restore(Sicherung.RestorePreparation(zip));
 
             Assert.True(File.Exists(bild));
             Assert.Equal("alt", File.ReadAllText(Path.Combine(netz, "daten.txt")));

@@ -23,7 +23,7 @@ namespace WelleNex.Tests
                 partner.ID_Carrier = 9;
                 Assert.Equal(id, Ansprechpartner.UpdateInsertDelete(partner));
                 Assert.Equal(9, Ansprechpartner.GetOne(id).ID_Carrier);
-                Assert.Equal(new[] { zweiter.ID }, Ansprechpartner.GetHigherIdThen(id).Select(a => a.ID));
+                Assert.Equal(new[] { zweiter.ID }, Ansprechpartner.GetHigherIdThan(id).Select(a => a.ID));
                 Assert.Equal(2, Ansprechpartner.GetDataTable("ID_Carrier > 0").Rows.Count);
 
                 Ansprechpartner.Delete(partner);

@@ -182,16 +182,16 @@ namespace WelleNex.Tests
                 var neu = new TD.DokumentPosition[] { Position(2, 1, 20, lager.ID), Position(1, 1, 20, lager.ID), Position(4, 1, 20, dienst.ID), alternative };
 
                 // Die Rechnung gibt jetzt 3 statt 5 ab: 2 kommen zurück ins Lager.
-                var zurueck = Assert.Single(Wizard._wiLagerKontrolle.Lagerbewegungen(neu, alt, false));
+                var zurueck = Assert.Single(Wizard.WiLagerKontrolle.Lagerbewegungen(neu, alt, false));
                 Assert.Equal(lager.ID, zurueck.ID_Product);
                 Assert.True(zurueck.Incoming);
                 Assert.Equal(2m, zurueck.Quantity);
 
                 // Ein neues Dokument bucht alles: die Rechnung ab, die Gutschrift zu.
-                var ab = Assert.Single(Wizard._wiLagerKontrolle.Lagerbewegungen(neu, null, false));
+                var ab = Assert.Single(Wizard.WiLagerKontrolle.Lagerbewegungen(neu, null, false));
                 Assert.False(ab.Incoming);
                 Assert.Equal(3m, ab.Quantity);
-                Assert.True(Assert.Single(Wizard._wiLagerKontrolle.Lagerbewegungen(neu, null, true)).Incoming);
+                Assert.True(Assert.Single(Wizard.WiLagerKontrolle.Lagerbewegungen(neu, null, true)).Incoming);
             }
         }
 

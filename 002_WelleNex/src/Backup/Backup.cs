@@ -201,7 +201,7 @@ namespace WelleNex.Backup
 			}
 
 			/// <summary>
-			/// Always reads from the restore temp folder, so RestorePreperation must have extracted
+			/// Always reads from the restore temp folder, so RestorePreparation must have extracted
 			/// the archive first. Any failure is only logged.
 			/// </summary>
 			public void DoInstruction()
@@ -454,7 +454,7 @@ namespace WelleNex.Backup
 		/// Extracts the zip into the restore temp folder and lists the parts that can be restored.
 		/// Returns null if the archive has no settings file or any step fails.
 		/// </summary>
-		public static List<BackupAndRestoreInstructionEntry> RestorePreperation(string zipFilePath)
+		public static List<BackupAndRestoreInstructionEntry> RestorePreparation(string zipFilePath)
 		{
 			try
 			{

@@ -472,7 +472,7 @@ namespace WelleNex.Common
             CaretPosition = TextBoxMailMessage.CaretIndex;
         }
 
-        private void ButtonBase_OnClick(object sender, RoutedEventArgs e)
+        private void ButtonSignaturEinfuegen_Click(object sender, RoutedEventArgs e)
         {
             // The signature replaces the current selection, or is inserted at the caret when
             // nothing is selected, with placeholders resolved at insertion time.

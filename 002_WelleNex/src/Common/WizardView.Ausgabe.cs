@@ -363,12 +363,12 @@ namespace WelleNex.Common
                                 // export subject. It is removed again after sending.
                                 _exportTarget = LlExportTarget.Pdf;
 
-                                if (!Paths.MailTempOrnder.Exists())
+                                if (!Paths.MailTempOrdner.Exists())
                                 {
-                                    Paths.MailTempOrnder.Create();
+                                    Paths.MailTempOrdner.Create();
                                 }
 
-                                _exportBase = Paths.MailTempOrnder.AbsoluterPfad + "\\" + GetBetreffExport() + ".pdf";
+                                _exportBase = Paths.MailTempOrdner.AbsoluterPfad + "\\" + GetBetreffExport() + ".pdf";
 
                                 // If the PDF fails, nothing is sent; the flag/button reset at
                                 // the end of the handler still runs.

@@ -191,8 +191,8 @@ namespace WelleNex.FileUtility
         public static readonly Ordner BackupTempOrdner = new Ordner(Path.Combine("Temp", "Backup"));
         public static readonly Ordner KnBackupTempOrdner = new Ordner(Path.Combine("Temp", "KnBackup"));
         public static readonly Ordner RestoreTempOrdner = new Ordner(Path.Combine("Temp", "Restore"));
-        public static readonly Ordner PdfTempOrnder = new Ordner(Path.Combine("Temp", "Pdf"));
-        public static readonly Ordner MailTempOrnder = new Ordner(Path.Combine("Temp", "Mail"));
+        public static readonly Ordner PdfTempOrdner = new Ordner(Path.Combine("Temp", "Pdf"));
+        public static readonly Ordner MailTempOrdner = new Ordner(Path.Combine("Temp", "Mail"));
         public static readonly Ordner ReportsTempOrdner = new Ordner(Path.Combine("Temp", "Reports"));
         public static readonly Datei ReportsInUseMeinLogo = new Datei(Path.Combine("Reports", "InUse", "MeinLogo.jpg"));
     }

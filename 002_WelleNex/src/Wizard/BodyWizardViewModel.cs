@@ -212,7 +212,7 @@ namespace WelleNex.Wizard
         /// <summary>
         /// Positionen ausgewählt
         /// </summary>
-        public bool IsDoucmentPositionSelected
+        public bool IsDocumentPositionSelected
         {
             get { return SelectedDocumentPosition != null; }
         }
@@ -248,7 +248,7 @@ namespace WelleNex.Wizard
                 if (Equals(value, _selectedDocumentPosition)) return;
                 _selectedDocumentPosition = value;
                 OnPropertyChanged("SelectedDocumentPosition");
-                OnPropertyChanged("IsDoucmentPositionSelected");
+                OnPropertyChanged("IsDocumentPositionSelected");
                 OnPropertyChanged("ProvisionVisibility");
             }
         }
@@ -724,17 +724,17 @@ namespace WelleNex.Wizard
                             case DokumentArt.Rechnung:
                                 // These casts rely on the snapshot having the same concrete type
                                 // as the edited document, which holds because it is a Clone of it.
-                                _wiLagerKontrolle.Instance.ShowDialog(rechnung, (DokumentRechnung)_ausgangsDokument, CopyActionLog, fertigerstellen);
+                                WiLagerKontrolle.Instance.ShowDialog(rechnung, (DokumentRechnung)_ausgangsDokument, CopyActionLog, fertigerstellen);
                                 break;
                             case DokumentArt.Lieferschein:
-                                _wiLagerKontrolle.Instance.ShowDialog(lieferschein, (DokumentLieferschein)_ausgangsDokument, CopyActionLog, fertigerstellen);
+                                WiLagerKontrolle.Instance.ShowDialog(lieferschein, (DokumentLieferschein)_ausgangsDokument, CopyActionLog, fertigerstellen);
                                 break;
                             case DokumentArt.Gutschrift:
-                                _wiLagerKontrolle.Instance.ShowDialog(gutschrift, (DokumentGutschrift)_ausgangsDokument, CopyActionLog, fertigerstellen);
+                                WiLagerKontrolle.Instance.ShowDialog(gutschrift, (DokumentGutschrift)_ausgangsDokument, CopyActionLog, fertigerstellen);
                                 break;
                         }
                         // Cancelling the stock dialog stops the save before any database write.
-                        if (!_wiLagerKontrolle.Instance.DialogResult)
+                        if (!WiLagerKontrolle.Instance.DialogResult)
                         {
                             return false;
                         }

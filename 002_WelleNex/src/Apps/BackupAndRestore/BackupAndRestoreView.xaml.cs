@@ -98,7 +98,7 @@ namespace WelleNex.Apps.BackupAndRestore
             ListBoxEintraege.ItemsSource = null;
             ButtonWiederherstellen.IsEnabled = false;
 
-            Arbeite((o, args) => args.Result = Backup.Backup.RestorePreperation(zip),
+            Arbeite((o, args) => args.Result = Backup.Backup.RestorePreparation(zip),
                     args =>
                     {
                         var eintraege = args.Result as List<Backup.Backup.BackupAndRestoreInstructionEntry>;

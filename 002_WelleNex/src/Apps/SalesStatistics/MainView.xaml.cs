@@ -413,7 +413,7 @@ namespace WelleNex.Apps.SalesStatistics
                     string uebergabepfad = WellenexFileDialog.SaveFileDialog("PDF (.pdf)|*.pdf", ".pdf", Path.ChangeExtension(ListLabelHandler.GetBetreffExport(_type), ".pdf"), "");
                     if (!String.IsNullOrEmpty(uebergabepfad))
                     {
-                        _exportBase = Paths.PdfTempOrnder.AbsoluterPfad + "\\" + Path.ChangeExtension(ListLabelHandler.GetBetreffExport(_type), ".pdf");
+                        _exportBase = Paths.PdfTempOrdner.AbsoluterPfad + "\\" + Path.ChangeExtension(ListLabelHandler.GetBetreffExport(_type), ".pdf");
 
                         if (!CreatePDF())
                         {
@@ -504,11 +504,11 @@ namespace WelleNex.Apps.SalesStatistics
                 {
                     _exportTarget = LlExportTarget.Pdf;
 
-                    if (!Paths.MailTempOrnder.Exists())
+                    if (!Paths.MailTempOrdner.Exists())
                     {
-                        Paths.MailTempOrnder.Create();
+                        Paths.MailTempOrdner.Create();
                     }
-                    _exportBase = Paths.MailTempOrnder.AbsoluterPfad + "\\" + Path.ChangeExtension(ListLabelHandler.GetBetreffExport(_type), ".pdf");
+                    _exportBase = Paths.MailTempOrdner.AbsoluterPfad + "\\" + Path.ChangeExtension(ListLabelHandler.GetBetreffExport(_type), ".pdf");
 
                     if (!CreatePDF())
                     {

@@ -48,7 +48,7 @@ namespace WelleNex.DbModel.DAL
         /// </summary>
         /// <param name="id">ActionLog ID</param>
         /// <returns>Daten</returns>
-        public static ObservableCollection<TableDescription.ActionLog> GetHigherIdThen(int id)
+        public static ObservableCollection<TableDescription.ActionLog> GetHigherIdThan(int id)
         {
             return table.Get("ID > " + id);
         }

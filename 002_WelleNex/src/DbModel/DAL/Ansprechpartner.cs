@@ -30,7 +30,7 @@ namespace WelleNex.DbModel.DAL
         /// </summary>
         /// <param name="id">Ansprechpartner ID</param>
         /// <returns>Daten</returns>
-        public static ObservableCollection<TableDescription.Ansprechpartner> GetHigherIdThen(int id)
+        public static ObservableCollection<TableDescription.Ansprechpartner> GetHigherIdThan(int id)
         {
             return table.Get("ID > " + id);
         }

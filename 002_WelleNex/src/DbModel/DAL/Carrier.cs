@@ -36,7 +36,7 @@ namespace WelleNex.DbModel.DAL
         /// </summary>
         /// <param name="id">Carrier ID</param>
         /// <returns>Daten</returns>
-        public static ObservableCollection<TableDescription.Carrier> GetHigherIdThen(int id)
+        public static ObservableCollection<TableDescription.Carrier> GetHigherIdThan(int id)
         {
             return table.Get("ID > " + id);
         }

@@ -34,7 +34,7 @@ namespace WelleNex.DbModel.DAL
         /// Get all entries with a higher id
         /// </summary>
         /// <returns></returns>
-        public static ObservableCollection<TableDescription.DokumentAuftrag> GetHigherIdThen(int id)
+        public static ObservableCollection<TableDescription.DokumentAuftrag> GetHigherIdThan(int id)
         {
             // The id is concatenated into the filter text; it is an int, so the filter is always a
             // plain numeric comparison.
@@ -325,7 +325,7 @@ namespace WelleNex.DbModel.DAL
         /// Get all Entries with higher id
         /// </summary>
         /// <returns></returns>
-        public static ObservableCollection<TableDescription.DokumentAuftragPosition> GetHigherIdThen(int id)
+        public static ObservableCollection<TableDescription.DokumentAuftragPosition> GetHigherIdThan(int id)
         {
             return table.Get("ID > " + id);
         }

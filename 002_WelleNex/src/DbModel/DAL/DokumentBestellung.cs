@@ -31,7 +31,7 @@ namespace WelleNex.DbModel.DAL
         /// Get all entries with a higher id
         /// </summary>
         /// <returns></returns>
-        public static ObservableCollection<TableDescription.DokumentBestellung> GetHigherIdThen(int id)
+        public static ObservableCollection<TableDescription.DokumentBestellung> GetHigherIdThan(int id)
         {
             return table.Get("ID > "+id);
         }
@@ -294,7 +294,7 @@ namespace WelleNex.DbModel.DAL
         /// Get all Entries with higher id
         /// </summary>
         /// <returns></returns>
-        public static ObservableCollection<TableDescription.DokumentBestellungPosition> GetHigherIdThen(int id)
+        public static ObservableCollection<TableDescription.DokumentBestellungPosition> GetHigherIdThan(int id)
         {
             return table.Get("ID > "+id);
         }

@@ -23,7 +23,7 @@ namespace WelleNex.DbModel.DAL
             return table.Checksum();
         }
 
-        public static ObservableCollection<TableDescription.DokumentGutschrift> GetHigherIdThen(Int32 id)
+        public static ObservableCollection<TableDescription.DokumentGutschrift> GetHigherIdThan(Int32 id)
         {
             return table.Get("ID > " + id);
         }

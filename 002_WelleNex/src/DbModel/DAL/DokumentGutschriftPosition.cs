@@ -19,7 +19,7 @@ namespace WelleNex.DbModel.DAL
             return table.Checksum();
         }
 
-        public static ObservableCollection<TableDescription.DokumentGutschriftPosition> GetHigherIdThen(Int32 id)
+        public static ObservableCollection<TableDescription.DokumentGutschriftPosition> GetHigherIdThan(Int32 id)
         {
             return table.Get("ID > " + id);
         }

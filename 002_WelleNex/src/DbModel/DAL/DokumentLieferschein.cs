@@ -29,7 +29,7 @@ namespace WelleNex.DbModel.DAL
             return table.Checksum();
         }
 
-        public static ObservableCollection<TableDescription.DokumentLieferschein> GetHigherIdThen(Int32 id)
+        public static ObservableCollection<TableDescription.DokumentLieferschein> GetHigherIdThan(Int32 id)
         {
             return table.Get("ID > " + id);
         }

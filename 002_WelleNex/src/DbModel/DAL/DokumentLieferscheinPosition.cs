@@ -23,7 +23,7 @@ namespace WelleNex.DbModel.DAL
             return table.Checksum();
         }
 
-        public static ObservableCollection<WelleNex.DbModel.TableDescription.DokumentLieferscheinPosition> GetHigherIdThen(int id)
+        public static ObservableCollection<WelleNex.DbModel.TableDescription.DokumentLieferscheinPosition> GetHigherIdThan(int id)
         {
             // The id is concatenated into the filter, so it must come from code, never from user
             // text.

@@ -37,7 +37,7 @@ namespace WelleNex.DbModel.DAL
             return table.Checksum();
         }
 
-        public static ObservableCollection<WelleNex.DbModel.TableDescription.DokumentRechnung> GetHigherIdThen(int id)
+        public static ObservableCollection<WelleNex.DbModel.TableDescription.DokumentRechnung> GetHigherIdThan(int id)
         {
             return table.Get("ID > " + id);
         }

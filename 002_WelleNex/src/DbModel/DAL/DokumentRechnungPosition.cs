@@ -24,7 +24,7 @@ namespace WelleNex.DbModel.DAL
             return table.Checksum();
         }
 
-        public static ObservableCollection<WelleNex.DbModel.TableDescription.DokumentRechnungPosition> GetHigherIdThen(int id)
+        public static ObservableCollection<WelleNex.DbModel.TableDescription.DokumentRechnungPosition> GetHigherIdThan(int id)
         {
             return table.Get("ID > " + id);
         }

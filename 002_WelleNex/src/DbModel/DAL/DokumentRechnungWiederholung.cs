@@ -18,7 +18,7 @@ namespace WelleNex.DbModel.DAL
             return table.Checksum();
         }
 
-        public static ObservableCollection<WelleNex.DbModel.TableDescription.DokumentRechnungWiederholung> GetHigherIdThen(int id)
+        public static ObservableCollection<WelleNex.DbModel.TableDescription.DokumentRechnungWiederholung> GetHigherIdThan(int id)
         {
             // Rows with an ID strictly greater than the argument, which is concatenated into the filter.
             return table.Get("ID > " + id);

@@ -545,7 +545,7 @@ namespace WelleNex.DbModel.TableDescription
                 Datum = DateTime.Today,
                 Betreff = CreateSammelrechnungsBetreff(),
                 CurCode = Settings.Instance.Waehrung,
-                IsBrutto = Settings.Instance.Einzelpreise == 1.ToString(),
+                IsBrutto = Settings.Instance.Einzelpreise == "1",
                 _istSammelrechnung = true
             };
 

@@ -11,13 +11,13 @@ namespace WelleNex.Wizard
     /// zeigt je Lagerartikel, wie sich der Bestand ändert, und gibt die Änderungen nach der
     /// Bestätigung als Lagerbewegungen dem Dokument mit, das sie beim Speichern bucht.
     /// </summary>
-    public class _wiLagerKontrolle
+    public class WiLagerKontrolle
     {
-        private static _wiLagerKontrolle _instance;
+        private static WiLagerKontrolle _instance;
 
-        public static _wiLagerKontrolle Instance
+        public static WiLagerKontrolle Instance
         {
-            get { return _instance ?? (_instance = new _wiLagerKontrolle()); }
+            get { return _instance ?? (_instance = new WiLagerKontrolle()); }
         }
 
         /// <summary>
