@@ -341,7 +341,7 @@ namespace WelleNex.Common
                                 _isCopyMode = false;
                                 _printCopySubject = "";
                                 VorschauEinschraenken();
-                                ErstellePreViewDokument(_type, _templateDatei);
+                                ErstellePreviewDokument(_type, _templateDatei);
                                 MessageBox.Show(string.Format(_Resources.Languages.Strings.ES_WURDEN_X_KOPIEN_ERFOLGREICH_GEDRUCKT,
                                                               result));
                                 break;
@@ -424,7 +424,7 @@ namespace WelleNex.Common
 
                                 // Rebuilds the preview without a template file before the Excel
                                 // export, which uses the auto project file.
-                                ErstellePreViewDokument(_type, "");
+                                ErstellePreviewDokument(_type, "");
                                 _betreffExport = GetBetreffExport();
                                 _exportTarget = LlExportTarget.Excel2007;
                                 _exportBase = WellenexFileDialog.SaveFileDialog("Excel (.xlsx)|*.xlsx", ".xlsx", _betreffExport + ".xlsx", GetDefaultPath());

@@ -202,7 +202,7 @@ namespace WelleNex.Common
                 // The preview control is detached so that the build writes a file and not into the
                 // visible preview.
                 _ll.PreviewControl = null;
-                ErstellePreViewDokument(_type, _templateDatei);
+                ErstellePreviewDokument(_type, _templateDatei);
                 // The stored file has the project file's name with the extension .LL.
                 string sFilename = Path.ChangeExtension(_ll.AutoProjectFile, ".LL");
                 using (PreviewFile myPreviewFile = new PreviewFile(sFilename, false))

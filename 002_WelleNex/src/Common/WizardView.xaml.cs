@@ -31,7 +31,7 @@ namespace WelleNex.Common
     {
         #region Felder
 
-        // Die Arten der Vorschau, nach denen ErstellePreViewDokument Variablen und Felder anmeldet
+        // Die Arten der Vorschau, nach denen ErstellePreviewDokument Variablen und Felder anmeldet
         private const string TypDokument = "Dokument";
         private const string TypMahnung = "Mahnung";
         private const string TypSettings = "Settings";
@@ -174,7 +174,7 @@ namespace WelleNex.Common
                 }
                 else if (_type == TypDokument)
                 {
-                    ErstellePreViewDokument(_type, _templateDatei);
+                    ErstellePreviewDokument(_type, _templateDatei);
                 }
 
                 if (_refreshAusstehend)
@@ -192,7 +192,7 @@ namespace WelleNex.Common
         /// Temp-Datei und druckt sie in die Vorschau. Ohne Vorlagenname wird eine leere Vorlage
         /// gedruckt (der Excel-Export gibt so nur die Daten aus).
         /// </summary>
-        private void ErstellePreViewDokument(string type, string templateDatei)
+        private void ErstellePreviewDokument(string type, string templateDatei)
         {
             try
             {
@@ -302,7 +302,7 @@ namespace WelleNex.Common
             var vm = DataContext as BodyWizardViewModel;
             if (vm == null || _newDocument == null || !vm.Save(nurPruefen))
                 return false;
-            ErstellePreViewDokument(_type, _templateDatei);
+            ErstellePreviewDokument(_type, _templateDatei);
             return CanPrint;
         }
 
@@ -344,7 +344,7 @@ namespace WelleNex.Common
                 Logger.Error(exception.ToString());
                 MessageBox.Show(exception.Message);
             }
-            ErstellePreViewDokument(_type, _templateDatei);
+            ErstellePreviewDokument(_type, _templateDatei);
         }
 
         /// <summary>
@@ -436,7 +436,7 @@ namespace WelleNex.Common
             _type = TypMahnung;
             _templateDatei = rechnung.TemplateDatei ?? "";
 
-            ErstellePreViewDokument(_type, _templateDatei);
+            ErstellePreviewDokument(_type, _templateDatei);
             if (CanPrint)
             {
                 PrintPreviewControl(true);

@@ -14,7 +14,7 @@ namespace WelleNex.Extensions
 
             //Scheint für Kbo3 immer wieder kurz auf Hidden gesetzt zu werden
             //, selbst wenn auf Visible, das führt dann zum darunterliegenden KB2, ist umständlich zu machen!
-            IsVisibleChanged += WelleNexWindow_VisibleChanged;
+            IsVisibleChanged += WellenexWindow_VisibleChanged;
         }
 
         #endregion
@@ -27,7 +27,7 @@ namespace WelleNex.Extensions
             Visibility = Visibility.Hidden;
         }
 
-        private static void WelleNexWindow_VisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
+        private static void WellenexWindow_VisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             if (CommonCode.IsKbo3)
             {
